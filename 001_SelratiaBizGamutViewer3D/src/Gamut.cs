@@ -466,7 +466,7 @@ namespace Selratia.Biz.GamutViewer3D {
         /// <summary>
         /// Returns the first match's index, or -1 (no selection in a combo box) for an empty list or no match.
         /// </summary>
-        public static int GetPositionOfDropdownstringInList(IList<string> list, string dropdownString) { // used by 063_SelratiaUIGamutViewer3D
+        public static int GetPositionOfDropdownstringInList(IList<string> list, string dropdownString) {
             return GetPositionOfDropdownstringInList(list, dropdownString, -1);
         }
     }

@@ -21,5 +21,5 @@ public static class MinoltaService
     /// A tolerance value in the form the "TTS" command takes: tenths, padded to four digits, e.g.
     /// 1.25 gives "0013".
     /// </summary>
-    public static string FormatNumberForUpload(double number) => FormatNumberForUpload(number, 10, 4); // used by 181_GalreNo
+    public static string FormatNumberForUpload(double number) => FormatNumberForUpload(number, 10, 4);
 }

@@ -332,7 +332,7 @@ namespace Selratia.DataLayer
         /// single sample, in one transaction; the dataset then holds no pending deletions, so the
         /// caller can mark and flush more rows.
         /// </summary>
-        public void DeleteSampleBulk(SampleDS sampleDs) // used by 197_Selratia
+        public void DeleteSampleBulk(SampleDS sampleDs)
         {
             this.SaveSamples(sampleDs);
             sampleDs.AcceptChanges();

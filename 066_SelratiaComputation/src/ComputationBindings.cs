@@ -45,7 +45,7 @@ namespace Selratia.Computation {
       diContainer.Register<Domain.Interfaces.Computation.ISmartmatchUndertoneCalculator, Colorimetry.Implementations.SmartmatchUndertoneCalculator>(LifeStyle.Singleton);
       diContainer.Register<Compute.Abstractions.Common.Colorimetry.Interfaces.ISmartmatchUndertoneCalculator, Compute.Services.Colorimetry.SmartmatchUndertoneCalculator>(LifeStyle.Singleton);
       diContainer.Register<Compute.Abstractions.Common.Colorimetry.Interfaces.ISmartmatchCalculator, Compute.Services.Colorimetry.SmartMatchCalculator>(LifeStyle.Singleton);
-      diContainer.Register<Domain.Interfaces.Computation.ISmartmatchCalculator, Colorimetry.Implementations.SmartmatchCalculator>(LifeStyle.Singleton); // used by 197_Selratia (ColorDifferenceImpl)
+      diContainer.Register<Domain.Interfaces.Computation.ISmartmatchCalculator, Colorimetry.Implementations.SmartmatchCalculator>(LifeStyle.Singleton); // used by ColorDifferenceImpl
       diContainer.Register<Domain.Interfaces.Computation.IDeltaECmcCalculator, Colorimetry.Implementations.DeltaECmcCalculator>(LifeStyle.Singleton);
       diContainer.Register<Compute.Abstractions.Common.Colorimetry.Interfaces.IDeltaE2000Calculator, Compute.Services.Colorimetry.DeltaE2000Calculator>(LifeStyle.Singleton);
       diContainer.Register<Domain.Interfaces.Computation.IDeltaE94Calculator, Colorimetry.Implementations.DeltaE94Calculator>(LifeStyle.Singleton);

@@ -12,7 +12,7 @@ namespace GalsaTia
         ScanComplete = 3,
         PaperInProgress = 4,
         PaperComplete = 5,
-        // used by 246_AlraLioEXact: scan states of the older scan API whose native codes are not in the tree
+        // Scan states of the older scan API whose native codes are not in the tree
         MSC_SCAN_PAUSED = 6,
         MSC_SCAN_UNDEFINED = 7
     }

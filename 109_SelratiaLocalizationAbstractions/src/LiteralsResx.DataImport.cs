@@ -72,7 +72,7 @@ namespace Selratia.Localization.Abstractions {
         /// <summary>
         ///   Looks up a localized string similar to nm.
         /// </summary>
-        public static string nm { // used by 051_SelratiaDataImport
+        public static string nm {
             get {
                 return ResourceManager.GetString("nm", resourceCulture);
             }
@@ -81,7 +81,7 @@ namespace Selratia.Localization.Abstractions {
         /// <summary>
         ///   Looks up a localized string similar to absolute.
         /// </summary>
-        public static string absolute { // used by 051_SelratiaDataImport
+        public static string absolute {
             get {
                 return ResourceManager.GetString("ABSOLUTE_UNIT", resourceCulture);
             }
@@ -90,7 +90,7 @@ namespace Selratia.Localization.Abstractions {
         /// <summary>
         ///   Looks up a localized string similar to sml.
         /// </summary>
-        public static string sml { // used by 051_SelratiaDataImport
+        public static string sml {
             get {
                 return ResourceManager.GetString("sml", resourceCulture);
             }
@@ -99,7 +99,7 @@ namespace Selratia.Localization.Abstractions {
         /// <summary>
         ///   Looks up a localized string similar to Constructed by SpectraMagic NX.
         /// </summary>
-        public static string Constructed_by_Spectramagic_NX { // used by 051_SelratiaDataImport
+        public static string Constructed_by_Spectramagic_NX {
             get {
                 return ResourceManager.GetString("Constructed_by_Spectramagic_NX", resourceCulture);
             }

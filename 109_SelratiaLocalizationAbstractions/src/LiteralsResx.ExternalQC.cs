@@ -9,7 +9,7 @@ namespace Selratia.Localization.Abstractions {
         /// <summary>
         ///   Looks up a localized string similar to The standard was not found..
         /// </summary>
-        public static string STANDARD_NOT_FOUND { // used by 046_SelratiaExternalQC
+        public static string STANDARD_NOT_FOUND {
             get {
                 return ResourceManager.GetString("STANDARD_NOT_FOUND", resourceCulture);
             }

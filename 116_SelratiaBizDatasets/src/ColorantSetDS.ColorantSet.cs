@@ -93,10 +93,8 @@ namespace Selratia.Biz.Datasets {
                 this.GetIndustryOrDefault().IsOpticalContactEditable()
                 && (!this.IsOpticalContactNull() ? this.OpticalContact : this.GetSubIndustryOrDefault().HasOpticalContact);
 
-            // used by 134_Selratia
             public bool IsInkIndustry() => this.GetIndustryOrDefault().IsInkIndustry;
 
-            // used by 134_Selratia
             public bool IsOpticalContactEditable() => this.GetIndustryOrDefault().IsOpticalContactEditable();
         }
     }

@@ -73,7 +73,7 @@ namespace Selratia.Biz.Datasets {
                 this.GetOpticalDataRows().Where(r => r.RowState != DataRowState.Deleted).ToList<IReadOnlyCommonOpticalData>();
 
             /// <summary>
-            /// Never null; a missing lot number is empty, as SolidRecipe.GetLotNo gives it. // used by 218_ExternalRecipe
+            /// Never null; a missing lot number is empty, as SolidRecipe.GetLotNo gives it.
             /// </summary>
             public string GetLotNo() => this.IsLotNoNull() ? string.Empty : this.LotNo;
         }
@@ -122,7 +122,7 @@ namespace Selratia.Biz.Datasets {
 
         /// <summary>
         /// Whether every ingredient that is not deleted has the density 1 (a missing density counts
-        /// as 1, the value weight and volume share when no density is known). // used by 130_Selratia
+        /// as 1, the value weight and volume share when no density is known).
         /// </summary>
         public static bool AreAllIngredientDensitiesOne(IngredientDataTable ingredients) =>
             ingredients.Where(r => r.RowState != DataRowState.Deleted).All(r => r.IsDensityNull() || r.Density == 1d);

@@ -5,7 +5,7 @@ using Selratia.Domain.Computation;
 namespace Selratia.Biz.Datasets {
     // Hand-kept: reading the source database's colorimetry back from copied clipboard data.
     public partial class DatabaseInfoDS {
-        // used by 159_Selratia: the clipboard fields of a paste (split at '|') end with the DatabaseInfoDS XML of
+        // The clipboard fields of a paste (split at '|') end with the DatabaseInfoDS XML of
         // the database the data was copied from. Lab values are recalculated when that database's illuminant or
         // observer differs from the current one, or when the copy carries no readable database info.
         public static bool LabRecalculationRequired(string[] clipboardFields) {

@@ -26,7 +26,7 @@ namespace Selratia.Biz.Datasets {
                     IsObserverNull() ? null : StdObserver.TryGetFromInt(Observer));
             }
 
-            // used by 159_Selratia (ImporterExporter sample export)
+            // ImporterExporter sample export
             /// <summary>
             /// Copies the colour differences the data browser added to the sample table against a
             /// reference colour (SampleDataTable.AddDeltaColumns / AddDeltaContrastColumn: DeltaE, DeltaL,
@@ -41,7 +41,7 @@ namespace Selratia.Biz.Datasets {
                 }
             }
 
-            // used by 159_Selratia (ImporterExporter sample import)
+            // ImporterExporter sample import
             /// <summary>
             /// DoCalculateArtificialSpectrum; a missing value means false.
             /// </summary>

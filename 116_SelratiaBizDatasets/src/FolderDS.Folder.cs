@@ -20,7 +20,6 @@ namespace Selratia.Biz.Datasets {
             public bool IsRootFolder() =>
                 this.Folder_OID == global::Selratia.Domain.Constants.FolderType.GetFolderType(this.FolderType).RootFolderOid;
 
-            // used by 159_Selratia
             /// <summary>
             /// The folder type this row's FolderType column names.
             /// </summary>

@@ -9,7 +9,7 @@ namespace Selratia.Biz.Datasets {
         private static object ValueOrDbNull(object value) => value ?? System.DBNull.Value;
 
         public partial class ResultDataTable {
-            public ResultRow AddResultRow(DomainResult result) { // used by 197_Selratia
+            public ResultRow AddResultRow(DomainResult result) {
                 ResultRow row = this.NewResultRow();
                 row.Result_OID = result.Oid;
                 row.Sequence = result.Sequence;

@@ -10,7 +10,7 @@ namespace Selratia.Biz.Datasets {
         private static object ValueOrDbNull(object value) => value ?? System.DBNull.Value;
 
         public partial class SampleDataTable {
-            public SampleRow AddSampleRow(AbstractSample sample) { // used by 197_Selratia
+            public SampleRow AddSampleRow(AbstractSample sample) {
                 SampleRow row = this.NewSampleRow();
                 row.Sample_OID = sample.Oid;
                 row.SampleType = sample.SampleType;
@@ -82,7 +82,7 @@ namespace Selratia.Biz.Datasets {
         }
 
         public partial class SolidRecipeDataTable {
-            public SolidRecipeRow AddSolidRecipeRow(SampleRow parentSampleRow, DomainSolidRecipe solidRecipe) { // used by 197_Selratia
+            public SolidRecipeRow AddSolidRecipeRow(SampleRow parentSampleRow, DomainSolidRecipe solidRecipe) {
                 SolidRecipeRow row = this.NewSolidRecipeRow();
                 row.SolidRecipe_OID = solidRecipe.Oid;
                 row.Sample_OID = parentSampleRow.Sample_OID;

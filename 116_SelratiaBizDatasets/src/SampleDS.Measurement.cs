@@ -9,7 +9,7 @@ namespace Selratia.Biz.Datasets {
     // (a spectrum is over black when it links to an over-white spectrum).
     public partial class SampleDS {
         public partial class Sample_SpectrumDataTable {
-            // used by 134_Selratia: an empty measurement of the sample with a new sequential OID, numbered
+            // An empty measurement of the sample with a new sequential OID, numbered
             // after the sample's other measurements.
             public Sample_SpectrumRow AddSample_SpectrumRow(SampleRow sampleRow) {
                 Sample_SpectrumRow row = NewSample_SpectrumRow();
@@ -28,7 +28,7 @@ namespace Selratia.Biz.Datasets {
                 GetSpectrumRows().Where(s => s.RowState != DataRowState.Deleted
                                              && (s.IsOverwhiteSpectrum_OidNull() || s.OverwhiteSpectrum_Oid == Guid.Empty)).ToArray();
 
-            // used by 134_Selratia: the over-white spectra at the default angle of the measurement's
+            // The over-white spectra at the default angle of the measurement's
             // geometry; at the first spectrum's angle when that angle was not measured.
             public SpectrumRow[] DefaultAngleSpectrumRows {
                 get {
@@ -46,14 +46,14 @@ namespace Selratia.Biz.Datasets {
                 }
             }
 
-            // used by 134_Selratia: the over-white spectrum of the given angle sequence, null when there is none.
+            // The over-white spectrum of the given angle sequence, null when there is none.
             public SpectrumRow GetWhiteSpectrum(int sequence) {
                 return OverWhiteSpectrumRows.FirstOrDefault(s => (s.IsSequenceNull() ? 1 : s.Sequence) == sequence);
             }
         }
 
         public partial class SampleRow {
-            // used by 051_SelratiaDataImport: the sample's live measurement with the given MeasurementID,
+            // The sample's live measurement with the given MeasurementID,
             // null when there is none.
             public Sample_SpectrumRow GetSampleSpectrum(int measurementId) {
                 return GetSample_SpectrumRows().FirstOrDefault(r => r.RowState != DataRowState.Deleted

@@ -3,7 +3,7 @@ using Selratia.Framework.SequentialGuids;
 namespace Selratia.Biz.Datasets {
     // Hand-kept: new identifiers for a copied sample data set.
     public partial class SampleDS {
-        // used by 159_Selratia: gives every row a new sequential OID, as SampleBO.CreateNewGuids does; the
+        // Gives every row a new sequential OID, as SampleBO.CreateNewGuids does; the
         // relations cascade the new parent keys to the child rows.
         public void CreateNewGuids() {
             foreach (SampleRow r in Sample) r.Sample_OID = SequentialGuidCreator.NewGuid();

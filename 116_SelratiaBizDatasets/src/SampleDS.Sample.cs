@@ -115,7 +115,7 @@ namespace Selratia.Biz.Datasets {
             public void AddSolvent() =>
                 this.AddSupportLine(INGREDIENT_GUID.SOLVENT_OID, IngredientType.Solvent, LiteralsResx.SOLVENT, 0, 0, VISCOSITY_UNIT.Ford_Cup_4);
 
-            // used by 159_Selratia (ImporterExporter recipe export: the colorant set's solvent name)
+            // ImporterExporter recipe export: the colorant set's solvent name
             /// <summary>
             /// As AddSolvent(), the line named <paramref name="solventName"/> (the generic solvent
             /// literal when it is empty).

@@ -19,7 +19,7 @@ namespace Selratia.Biz.Datasets {
                 return row;
             }
 
-            // used by 250_GarleVia: a measurement's gloss and, when known, its brilliance index (the
+            // A measurement's gloss and, when known, its brilliance index (the
             // table's last two columns); a null brilliance index stays null.
             public Sample_Spectrum_ExtRow AddSample_Spectrum_ExtRow(Sample_SpectrumRow parentSample_SpectrumRowByFK_Sample_Spectrum_Sample_Spectrum_Ext, double Gloss, double? BrillianceIndex) {
                 Sample_Spectrum_ExtRow row = ((Sample_Spectrum_ExtRow)(this.NewRow()));
@@ -32,7 +32,7 @@ namespace Selratia.Biz.Datasets {
                 return row;
             }
 
-            // used by 249_KonicaMinoltaCm26xxBase: a measurement's gloss and brilliance index, each
+            // A measurement's gloss and brilliance index, each
             // when known; a null value stays null.
             public Sample_Spectrum_ExtRow AddSample_Spectrum_ExtRow(Sample_SpectrumRow parentSample_SpectrumRowByFK_Sample_Spectrum_Sample_Spectrum_Ext, double? Gloss, double? BrillianceIndex) {
                 Sample_Spectrum_ExtRow row = ((Sample_Spectrum_ExtRow)(this.NewRow()));
@@ -47,7 +47,7 @@ namespace Selratia.Biz.Datasets {
                 return row;
             }
 
-            // used by 062_MelreNix: the appearance values a LORVENEX device gives, without gloss and
+            // The appearance values a LORVENEX device gives, without gloss and
             // brilliance index (those stay null).
             public Sample_Spectrum_ExtRow AddSample_Spectrum_ExtRow(Sample_SpectrumRow parentSample_SpectrumRowByFK_Sample_Spectrum_Sample_Spectrum_Ext, double Graininess, double Coarseness, double DiffuseCoarseness, double Flop, double SparkleGrade15, double SparkleGrade45, double SparkleGrade75, double SparkleArea15, double SparkleArea45, double SparkleArea75, double SparkleInt15, double SparkleInt45, double SparkleInt75, double LORVENEX15, double LORVENEX45, double LORVENEX75, double Glint25, double Glint45, double Glint75) {
                 Sample_Spectrum_ExtRow row = ((Sample_Spectrum_ExtRow)(this.NewRow()));

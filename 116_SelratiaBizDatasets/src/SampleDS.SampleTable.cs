@@ -84,7 +84,6 @@ namespace Selratia.Biz.Datasets {
                 }
             }
 
-            // used by 159_Selratia
             /// <summary>
             /// Adds (once) the column DeltaContrast and fills it for every sample with its contrast
             /// minus the reference colour's contrast. A sample without contrast, or a reference

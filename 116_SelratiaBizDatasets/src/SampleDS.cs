@@ -18,7 +18,7 @@ namespace Selratia.Biz.Datasets {
                 }
             }
 
-            // used by 159_Selratia (ImporterExporter sample export decrypts it like YData)
+            // ImporterExporter sample export decrypts it like YData
             /// <summary>
             /// The X data, or "" when the column is null (a spectrum stored without explicit wavelengths).
             /// </summary>

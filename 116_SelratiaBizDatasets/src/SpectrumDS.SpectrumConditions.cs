@@ -40,24 +40,24 @@ namespace Selratia.Biz.Datasets {
                     ? default
                     : (global::Selratia.Spectrometer.Abstractions.Constants.BandpassCorrectedState)this.BandpassCorrectedState;
 
-            // used by 242_SelratiaStartupMain: geometry, specular and instrument type read apart, as
+            // Geometry, specular and instrument type read apart, as
             // SpectrumConditionsRowDefaults reads them together.
 
             /// <summary>
             /// The geometry of the Geometry code.
             /// </summary>
-            public GeometryType GetGeometryType() => GeometryType.GetGeometryType(this.Geometry); // used by 242_SelratiaStartupMain
+            public GeometryType GetGeometryType() => GeometryType.GetGeometryType(this.Geometry);
 
             /// <summary>
             /// The specular component of the Specular code; an unknown or null code counts as the wildcard.
             /// </summary>
-            public SpecularType GetSpecularType() => // used by 242_SelratiaStartupMain
+            public SpecularType GetSpecularType() =>
                 SpecularType.GetSpecularTypeByCode(this.IsSpecularNull() ? null : this.Specular) ?? SpecularType.Wildcard;
 
             /// <summary>
             /// The stored instrument type id; null when none is stored.
             /// </summary>
-            public string GetInstrumentTypeId() => this.IsInstrumentTypeNull() ? null : this.InstrumentType; // used by 242_SelratiaStartupMain
+            public string GetInstrumentTypeId() => this.IsInstrumentTypeNull() ? null : this.InstrumentType;
         }
 
         public partial class SpectrumConditionsDataTable {

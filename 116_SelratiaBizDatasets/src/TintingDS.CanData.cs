@@ -64,25 +64,25 @@ namespace Selratia.Biz.Datasets {
                 set => this.DosageUnit = (int)value;
             }
 
-            // used by 097_SelratiaDispenser: DosageUnit as the unit list that includes SHOT (the first
+            // DosageUnit as the unit list that includes SHOT (the first
             // eight values are those of DOSAGE_UNIT).
             public DOSAGE_UNIT_WITH_SHOTS DosageUnitEnumWithShots {
                 get => (DOSAGE_UNIT_WITH_SHOTS)this.DosageUnit;
                 set => this.DosageUnit = (int)value;
             }
 
-            // used by 097_SelratiaDispenser: an unset count of additional labels reads as 0.
+            // An unset count of additional labels reads as 0.
             public int NumberOfAdditionalLabelsVal {
                 get => this.IsNumberOfAdditionalLabelsNull() ? 0 : this.NumberOfAdditionalLabels;
                 set => this.NumberOfAdditionalLabels = value;
             }
 
-            // used by 097_SelratiaDispenser: the can's folder (DefaultFolder_OID, mirrored by its
+            // The can's folder (DefaultFolder_OID, mirrored by its
             // Folder_CanData link), Guid.Empty when it has none.
             public System.Guid FolderOID_noNullProblems =>
                 this.IsDefaultFolder_OIDNull() ? System.Guid.Empty : this.DefaultFolder_OID;
 
-            // used by 159_Selratia: the name of the can's folder (DefaultFolderName), "" when it has none.
+            // The name of the can's folder (DefaultFolderName), "" when it has none.
             public string FolderName_noNullProblems =>
                 this.IsDefaultFolderNameNull() ? "" : this.DefaultFolderName;
         }

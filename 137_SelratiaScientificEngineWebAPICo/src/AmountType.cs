@@ -10,9 +10,7 @@ public enum AmountType
     /// </summary>
     BasicInkAmount,
     PrintReadyAmount,
-    // used by 044_SelratiaComputationMatching
     PercentageSolid, PercentageFormulation,
-    // used by 132_SelratiaServices
     PercentageWt, PhTr,
 #pragma warning restore CS1591
 }

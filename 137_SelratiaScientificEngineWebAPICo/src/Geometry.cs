@@ -38,6 +38,5 @@ public enum Geometry
     Ma6_75 = 0x00000019,
     Ma6_110 = 0x0000001A,
 #pragma warning restore CS1591
-    // used by 132_SelratiaServices
     D8, Ma3Circular, Ma4Circular, Ma5Planar, Ma6Planar, Transmission,
 }

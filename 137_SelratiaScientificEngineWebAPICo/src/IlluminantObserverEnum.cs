@@ -57,6 +57,5 @@ public enum IlluminantObserverEnum
     LedV2Two,
     #endregion
 #pragma warning restore CS1591
-    // used by 132_SelratiaServices
     D60Ten, D60Two, F10Ten, F10Two, F12Ten, F12Two, F1Ten, F1Two, F3Ten, F3Two, F4Ten, F4Two, F5Ten, F5Two, F6Ten, F6Two, F8Ten, F8Two, F9Ten, F9Two, Unknown,
 }

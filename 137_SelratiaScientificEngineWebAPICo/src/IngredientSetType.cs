@@ -10,7 +10,6 @@ public enum IngredientSetType
     /// </summary>
     Basic,
     PrintReady,
-    // used by 044_SelratiaComputationMatching
     WithoutViscosity, WithViscosity,
 #pragma warning restore CS1591
 }

@@ -12,7 +12,6 @@ public enum IngredientType
     White,
     Black,
     Colorant,
-    // used by 044_SelratiaComputationMatching
     Ink, Mixer, LightnessAdjuster, SaturationAdjuster,
 #pragma warning restore CS1591
 }

@@ -13,7 +13,6 @@ public enum InkSubstrateType
     Uncoated,
     BlackCoated,
     BlackUncoated,
-    // used by 044_SelratiaComputationMatching
     White, Black, WhiteNonMetallic, BlackNonMetallic, Variable,
 #pragma warning restore CS1591
 }

@@ -12,7 +12,6 @@ public enum MeasurementConditionEnum
     M1,
     M2,
     M3,
-    // used by 044_SelratiaComputationMatching
     MeasurementConditionC, MeasurementConditionD, MeasurementConditionDLow, MeasurementConditionDHigh,
 #pragma warning restore CS1591
 }

@@ -6,6 +6,5 @@ public enum SubstrateRegionRole
     Color,
     /// <summary>Contrast region, printed on the black substrate for contrast matching.</summary>
     Contrast,
-    // used by 044_SelratiaComputationMatching
     Invariant, Variant,
 }

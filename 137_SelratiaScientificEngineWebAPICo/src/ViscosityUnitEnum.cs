@@ -26,9 +26,7 @@ public enum ViscosityUnitEnum
     Zahn_Cup_Signature_3 = 12,
     Zahn_Cup_Signature_4 = 13,
     Zahn_Cup_Signature_5 = 14,
-    // used by 044_SelratiaComputationMatching
     Sk1, Sk2, Sk3, Sk4, Sk5, Sk6, FordDIN4, FordDIN5, FordDIN6, FordDIN8, KrebsDin53211, Din1342, Pascal,
 #pragma warning restore CS1591
-    // used by 132_SelratiaServices
     SecDin6, SecFlowCup4, SecFlowCup6, SecFord3, SecFord5, SecZahn1, SecZahn3, SecZahn4, SecZahn5, SecZahn6, SecZahn7,
 }

@@ -14,13 +14,13 @@ public enum FilterTypeDtoEnum
     M2_420,
     M2_460,
     M3,
-    Clear, // used by 053_SelratiaProduceProductionAssessm
-    _420, // used by 053_SelratiaProduceProductionAssessm
-    _460, // used by 053_SelratiaProduceProductionAssessm
-    HighD65, // used by 053_SelratiaProduceProductionAssessm
-    None, // used by 053_SelratiaProduceProductionAssessm
-    Out, // used by 053_SelratiaProduceProductionAssessm
-    Uv, // used by 053_SelratiaProduceProductionAssessm
-    Xy6mm, // used by 053_SelratiaProduceProductionAssessm
-    Polarized, // used by 053_SelratiaProduceProductionAssessm
+    Clear,
+    _420,
+    _460,
+    HighD65,
+    None,
+    Out,
+    Uv,
+    Xy6mm,
+    Polarized,
 }

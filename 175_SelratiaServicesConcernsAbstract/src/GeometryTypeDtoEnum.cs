@@ -8,10 +8,10 @@ public enum GeometryTypeDtoEnum
     D8Sce,
     D8SciSce,
     Transmittance,
-    D4dIn, // used by 053_SelratiaProduceProductionAssessm
-    DefinitiveNoUv, // used by 053_SelratiaProduceProductionAssessm
-    D8dIn, // used by 053_SelratiaProduceProductionAssessm
-    D0175DegreeRing, // used by 053_SelratiaProduceProductionAssessm
-    NoneEpsilon, // used by 053_SelratiaProduceProductionAssessm
-    D110In, // used by 053_SelratiaProduceProductionAssessm
+    D4dIn,
+    DefinitiveNoUv,
+    D8dIn,
+    D0175DegreeRing,
+    NoneEpsilon,
+    D110In,
 }

@@ -44,6 +44,6 @@ namespace Selratia.QC.Model
         TRANSPARENCY,
         INFO,
         CUSTOM_PROPERTIES,
-        Sample // used by 041_SelratiaReporting
+        Sample
     }
 }

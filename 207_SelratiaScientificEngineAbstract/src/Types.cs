@@ -16,7 +16,6 @@ public enum ComponentType
     METALLIC,
     PEARL,
     SOLVENT,
-    // used by 044_SelratiaComputationMatching
     Raw, Formula, custom,
 }
 
@@ -29,7 +28,6 @@ public enum BoundsProfileKind
     Ink = 0,
     TranslucentPaint = 1,
     OpaquePaint = 2,
-    // used by 044_SelratiaComputationMatching
     ExtendedIngredientSupport,
 }
 
@@ -67,7 +65,6 @@ public enum MeasurementType
     TRANSMISSION,
     REMISSION_OVER_WHITE,
     REMISSION_OVER_WHITE_AND_BLACK,
-    // used by 044_SelratiaComputationMatching
     Reflective, MEASURE_TRANS_OVER_BLACK,
 }
 
@@ -98,6 +95,5 @@ public enum PredictionModel
     RteModelTest = 1000,
     RteModel = 1001,
     RteModelOpaque = 1002,
-    // used by 044_SelratiaComputationMatching
     Default, SimpleRegression, FirstDerive, StrongIntegral, StrongIntegralRgbLab, MultiFluxOptimized16_70_400_700,
 }

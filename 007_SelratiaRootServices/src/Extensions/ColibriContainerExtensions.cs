@@ -3,7 +3,6 @@ using Selratia.Framework.DependencyInjection;
 
 namespace Selratia.Root.Extensions
 {
-    // used by 089_SelratiaRootPersistenceSimpleInj
     public static class ColibriContainerExtensions
     {
         /// <summary>

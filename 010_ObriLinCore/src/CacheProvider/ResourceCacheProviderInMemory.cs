@@ -7,7 +7,6 @@ namespace ObriLin.Core.CacheProvider
     /// The cache that keeps every resource's bytes in memory after its first read. Each Get hands
     /// out a new stream over the stored bytes, so callers may read and dispose it freely.
     /// </summary>
-    // used by 149_SelratiaUI
     public class ResourceCacheProviderInMemory : IResourceCacheProvider
     {
         private readonly ConcurrentDictionary<string, byte[]> cache = new ConcurrentDictionary<string, byte[]>();

@@ -135,7 +135,6 @@ namespace ObriLin.Core.Configuration
         None,
         RamLocalize,
         SatelliteAssembly,
-        // used by 149_SelratiaUI
         Inline,
     }
 

@@ -15,7 +15,6 @@ namespace ObriLin.Core.MessageBox
         RetryCancel,
         YesNo,
         YesNoCancel,
-        // used by 149_SelratiaUI
         YesPreselected,
     }
 
@@ -32,7 +31,6 @@ namespace ObriLin.Core.MessageBox
         Yes,
         No,
         Ignore,
-        // used by 149_SelratiaUI
         Help,
     }
 }

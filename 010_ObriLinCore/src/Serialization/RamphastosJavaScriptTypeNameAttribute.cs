@@ -7,6 +7,6 @@ namespace ObriLin.Core.Serialization;
 /// name the client can identify it by. It carries no data; the mark itself is the information.
 /// </summary>
 [AttributeUsage(AttributeTargets.Class)]
-public class RamphastosJavaScriptTypeNameAttribute : Attribute, IRamphastosAttribute // used by 149_SelratiaUI
+public class RamphastosJavaScriptTypeNameAttribute : Attribute, IRamphastosAttribute
 {
 }

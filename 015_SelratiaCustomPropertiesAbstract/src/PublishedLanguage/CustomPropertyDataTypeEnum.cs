@@ -26,7 +26,6 @@ public enum CustomPropertyDataTypeEnum
     TimeSpan, Laboratory, Color, TimeOfDay, // values the Cq exchange mappers convert
     Timestamp,
     Name,
-    // used by 149_SelratiaUI
     Composite, List, ManyToManyRelation, CustomListValue, ListValue, Complex, ComplexList, NotDefined, NAND,
     Number, Rank, Unknown, Contact, ExternalMap, ExternalReference, TranslatableText, MonthAndYear,
 }

@@ -25,9 +25,8 @@ public enum CustomPropertyEntityTypeEnum
     ColorQualitySample,
     EvaluationJob,
     EvaluationTarget,
-    Assessment, // used by 025_SelratiaProduceProductionAssessm
-    ClrRecipes, // used by 025_SelratiaProduceProductionAssessm
-    // used by 149_SelratiaUI
+    Assessment,
+    ClrRecipes,
     SAMPLE_QCJOB, JobConfig, StdMaster, ColorSpecification, SpectroSku, Job, JobMeasurement,
     ColibriSearchSubFolder,
 }

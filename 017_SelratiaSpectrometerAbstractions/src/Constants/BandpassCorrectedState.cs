@@ -8,19 +8,17 @@ namespace Selratia.Spectrometer.Abstractions.Constants
         Unknown,
         NotCorrected,
         Corrected,
-        // used by 066_SelratiaComputation: the two correction methods its conversions name
+        // The two correction methods its conversions name
         Simple,
         Advanced,
-        // used by 118_SelratiaBizObjectViewer3D
         Emission,
         Absorption,
         Illuminant,
         Reflectance,
-        // used by 149_SelratiaUI
         Will,
-        // used by 152_Simulator: colour of a spectrum whose bandpass state was not worked out
+        // Colour of a spectrum whose bandpass state was not worked out
         NotCalculated,
-        // used by 052_AlraLioCi7xxxBase: colour of a measured reflectance factor spectrum
+        // Colour of a measured reflectance factor spectrum
         ReflectanceFactor,
     }
 }

@@ -16,7 +16,6 @@ namespace Selratia.Spectrometer.Abstractions.Constants
         M2_420 = 7,
         M2_460 = 8,
         UserIllumination = 9,
-        // used by 044_SelratiaComputationMatching
         UV_UVA_CUT_20, UV_UVA_CUT_40, UV_UVA_CUT_60, UV_UVA_CUT_80,
     }
 }

@@ -22,7 +22,6 @@ public enum SpecularGeometryTypeEnum
     Ma5Planar = 10,
     Ma6Planar = 11,
     Transmission = 12,
-    // used by 149_SelratiaUI
     Unknown = 13, NA = 14, D80_0 = 15, D80_10 = 16, D80_20 = 17, D45_0 = 18, D80_0_D80_10 = 19,
 }
 

@@ -8,5 +8,5 @@ public enum BatchCorrectionStrategy
     MinimalAdditionNoBinder = 0,
     MinimalAdditionWithBinder = 1,
     TargetTotalAmount = 2,
-    NoStrategy, // used by 025_SelratiaProduceProductionAssessm
+    NoStrategy,
 }

@@ -50,5 +50,5 @@ public enum IlluminantObserverType
     LedV2Two = 41,
     HorizonTen = 42,
     HorizonTwo = 43,
-    D65Uv420, // used by 025_SelratiaProduceProductionAssessm
+    D65Uv420,
 }

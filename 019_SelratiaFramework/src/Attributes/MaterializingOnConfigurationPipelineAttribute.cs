@@ -2,7 +2,6 @@ using System;
 
 namespace Selratia.Framework.Attributes;
 
-// used by 149_SelratiaUI
 /// <summary>
 /// Marks a command that is materialized (created) on the configuration pipeline; the flag tells
 /// whether that creation counts as running on a Colibri thread.

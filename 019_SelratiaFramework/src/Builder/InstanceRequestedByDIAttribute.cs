@@ -2,7 +2,6 @@ using System;
 
 namespace Selratia.Framework.Builder;
 
-// used by 120_BrimeRa
 /// <summary>
 /// Marks a constructor parameter whose instance is handed in by the dependency injection
 /// container that creates the object (e.g. the object factory a driver is built with).

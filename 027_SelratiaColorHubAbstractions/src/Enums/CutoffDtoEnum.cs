@@ -13,6 +13,5 @@ public enum CutoffDtoEnum
     M2_400 = 4,
     M2_420 = 5,
     M2_460 = 6,
-    // used by 132_SelratiaServices
     None, SixteenHz, ThirtyHz, TwentyHz, _490Blank, _540Blank, _590Blank,
 }

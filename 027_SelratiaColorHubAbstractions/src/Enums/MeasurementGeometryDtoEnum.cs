@@ -15,5 +15,5 @@ public enum MeasurementGeometryDtoEnum
     Ma6 = 6,
     Transmittance = 7,
     D8SciSce = 8,
-    DRflTwoTimes, // used by 025_SelratiaProduceProductionAssessm
+    DRflTwoTimes,
 }

@@ -32,6 +32,5 @@ public enum PosSettingsDtoEnum
     ColorimetricDefaultE00KcOid = 21,
     ColorimetricDefaultE00KhOid = 22,
     ColorimetricDefaultE00KlOid = 23,
-    // used by 132_SelratiaServices
     SysImeIsRecipeProductMapSet, SysImeIsRecipeSkuMapSet, SysImeIsShadeSkuMapSet,
 }

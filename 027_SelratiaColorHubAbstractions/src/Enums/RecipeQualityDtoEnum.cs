@@ -7,6 +7,5 @@ public enum RecipeQualityDtoEnum
 {
     Calculated = 0,
     Engineered = 1,
-    // used by 132_SelratiaServices
     Commit, Reference,
 }

@@ -8,6 +8,5 @@ public enum UnitDtoEnum
     Kg = 1,
     Gramm = 2,
     Liter = 3,
-    // used by 132_SelratiaServices
     Percent, Volume, Weight,
 }

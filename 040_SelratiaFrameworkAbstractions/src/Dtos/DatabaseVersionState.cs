@@ -8,7 +8,6 @@ public enum DatabaseVersionState
     NeedsUpgrade = 1,
     VersionsMatch = 2,
     ConnectedWithOldVersion = 3,
-    // used by 132_SelratiaServices
     HasUnknownVersion,
-    Obsolete, // used by 188_SelratiaPersistence
+    Obsolete,
 }

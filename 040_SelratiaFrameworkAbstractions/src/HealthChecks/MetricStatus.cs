@@ -13,7 +13,7 @@ namespace Selratia.Framework.Abstractions.HealthChecks
         Warning = 0b_0000_0010,
         Error = 0b_0000_0100,
         AutoHealingSuggested = 0b_0000_1000,
-        IsReachable = 0b_0001_0000, // used by 166_SelratiaPlatformServicesStartup
-        UnknownMetric = 0b_0010_0000, // used by 166_SelratiaPlatformServicesStartup
+        IsReachable = 0b_0001_0000,
+        UnknownMetric = 0b_0010_0000,
     }
 }

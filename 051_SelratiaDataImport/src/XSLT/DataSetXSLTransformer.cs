@@ -61,7 +61,7 @@ namespace Selratia.XSLT
             return dataSet;
         }
 
-        // used by 159_Selratia: the import options of a text source (ImporterExporter, RecipeImportEnterprise set them
+        // The import options of a text source (ImporterExporter, RecipeImportEnterprise set them
         // from UserSettings' ImportSample*/ImportRecipe*/ImportQcJob* settings).
 
         /// <summary>Format of the file read by TransformFile: XML is transformed as it is; the text formats are

@@ -29,15 +29,15 @@ public static class ColibriApplication
     /// <summary>
     /// Not deployed, so there is no deployment to download a file group from.
     /// </summary>
-    public static void DownloadFileGroup(string isoCode) => throw new InvalidOperationException("The application is not network deployed."); // used by 073_C5
+    public static void DownloadFileGroup(string isoCode) => throw new InvalidOperationException("The application is not network deployed.");
 
     /// <summary>
     /// Not deployed, so no newer version is ever found: the answer reports no update.
     /// </summary>
-    public static ColibriUpdateCheckInfo CheckForDetailedUpdate() => new ColibriUpdateCheckInfo(); // used by 159_Selratia
+    public static ColibriUpdateCheckInfo CheckForDetailedUpdate() => new ColibriUpdateCheckInfo();
 
     /// <summary>
     /// Not deployed, so there is no deployment to update from.
     /// </summary>
-    public static void UpdateAsync() => throw new InvalidOperationException("The application is not network deployed."); // used by 159_Selratia
+    public static void UpdateAsync() => throw new InvalidOperationException("The application is not network deployed.");
 }

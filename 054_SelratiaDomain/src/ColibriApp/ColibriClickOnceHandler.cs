@@ -11,7 +11,7 @@ public class ColibriClickOnceHandler
     /// the deployment server drops its cached copy of the manifest before the update check. Does
     /// nothing when there is no update location.
     /// </summary>
-    public void SendNoCacheRequest() // used by 159_Selratia
+    public void SendNoCacheRequest()
     {
         var location = ColibriApplication.DeploymentUpdateLocation;
         if (location == null)

@@ -30,7 +30,6 @@ namespace Selratia.Domain.Constants
         OnlineLoginState,
         OfflineLoggedInState,
         None,
-        // used by 203_Selratia
         OnlineNotLoggedIn,
     }
 }

@@ -5,7 +5,7 @@ namespace Selratia.Domain.Constants
         None,
         Shades,
         Recipes,
-        ProductionAssessment, // used by 025_SelratiaProduceProductionAssessm
-        RealTime, // used by 025_SelratiaProduceProductionAssessm
+        ProductionAssessment,
+        RealTime,
     }
 }

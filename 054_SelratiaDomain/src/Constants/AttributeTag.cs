@@ -247,7 +247,7 @@ namespace Selratia.Domain.Constants
             AttributeTagEnum.SpectralStandard,
             () => "Spectral Standard");
 
-        // used by 149_SelratiaUI (attribute selection tree)
+        // Attribute selection tree
         public static readonly AttributeTag External = new(
             AttributeTagEnum.External,
             () => LiteralsResx.External);

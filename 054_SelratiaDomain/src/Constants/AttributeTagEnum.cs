@@ -61,7 +61,7 @@ namespace Selratia.Domain.Constants
         Brightness,
         Chroma,
         TargetPosition,
-        // used by 149_SelratiaUI (attribute selection tree)
+        // Attribute selection tree
         SpectralStandard,
         External
     };

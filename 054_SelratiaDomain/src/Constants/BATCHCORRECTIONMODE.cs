@@ -50,13 +50,10 @@ namespace Selratia.Domain.Constants
         /// </summary>
         RecipeCorrection = 7,
         Recipe, GivenNumberPigment, MaximumNumberPigments, BestPossibleNumberPigments, MinimalNumberPigments, ParticularPigmentAsTopUp, Normal, StandardRecipe, // values the Cq exchange mappers convert
-        // used by 044_SelratiaComputationMatching
         On, Extended, FixedFormulation, ScientificEngine, FROM_SCRATCH,
-        // used by 132_SelratiaServices
         Off,
-        MIXED_COLOR_PASTE, ABSOLUTE_COLOR, ScientificEngineRecipe, // used by 197_Selratia
-        // used by 149_SelratiaUI
+        MIXED_COLOR_PASTE, ABSOLUTE_COLOR, ScientificEngineRecipe,
         Absolute,
-        BATCH_CORR_AUTO, BATCH_CORR_AUTO_WITHOUT_BINDER, BATCH_CORR_RELATIVE, BATCH_CORR_RELATIVE_WITHOUT_BINDER, BINDER, BOTH_BINDERS_AND_LEFT_OVERS, ConcentrationBase, FIXED_BATCH_OTHER_ADDITIVES, NoBatchCorrectionNew, WithFixedBaseColorAndWithKeepingRatios, // used by 159_Selratia
+        BATCH_CORR_AUTO, BATCH_CORR_AUTO_WITHOUT_BINDER, BATCH_CORR_RELATIVE, BATCH_CORR_RELATIVE_WITHOUT_BINDER, BINDER, BOTH_BINDERS_AND_LEFT_OVERS, ConcentrationBase, FIXED_BATCH_OTHER_ADDITIVES, NoBatchCorrectionNew, WithFixedBaseColorAndWithKeepingRatios,
     }
 }

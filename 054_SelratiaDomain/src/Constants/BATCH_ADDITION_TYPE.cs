@@ -10,14 +10,11 @@ namespace Selratia.Domain.Constants
         TO_FORMULATION = 2,
         LIMIT_DELTA_E = 3,
         NONE, ABSOLUTE, PERCENTAGE, WITH_COMPUTATION, // values the Cq exchange mappers convert
-        // used by 066_SelratiaComputation
         OLD_NEW_COLORANT,
-        // used by 044_SelratiaComputationMatching
         FLEXIBLE_BATCH_AMOUNT, BATCH_AMOUNT_CORRECTION, COLORS_ONLY_CORRECTION, TARGET_AMOUNT_CORRECTION,
-        // used by 132_SelratiaServices
         BY_PREDICTION,
-        THEORY_VS_PHYSICAL, // used by 197_Selratia
-        AMOUNT, // used by 159_Selratia
-        METERED, // used by 159_Selratia
+        THEORY_VS_PHYSICAL,
+        AMOUNT,
+        METERED,
     }
 }

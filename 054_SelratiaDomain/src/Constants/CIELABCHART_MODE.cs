@@ -17,6 +17,6 @@ namespace Selratia.Domain.Constants
         /// Displays measurement metamerism intensitities
         /// </summary>
         METAMERISM = 2,
-        DELTA_ONLY, // used by 134_Selratia
+        DELTA_ONLY,
     }
 }

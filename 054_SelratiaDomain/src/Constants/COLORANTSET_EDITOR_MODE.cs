@@ -8,6 +8,6 @@ namespace Selratia.Domain.Constants
         NEW_COLORANTSET = 0,
         EDIT_COLORANTSET = 1,
         EDIT_NEW_COLORANTSET = 2,
-        DEFAULT = 3, // used by 073_C5
+        DEFAULT = 3,
     }
 }

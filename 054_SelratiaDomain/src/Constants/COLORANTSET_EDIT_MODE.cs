@@ -13,6 +13,6 @@ namespace Selratia.Domain.Constants
         EDIT_KEY = 21,
         NEW_OPTION = 30,
         EDIT_OPTION = 31,
-        PIGMENT, // used by 159_Selratia
+        PIGMENT,
     }
 }

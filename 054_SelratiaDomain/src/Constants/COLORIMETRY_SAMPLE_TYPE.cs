@@ -39,15 +39,11 @@ namespace Selratia.Domain.Constants
         /// </summary>
         TEXTILE_PAPER = 5,
         Unknown, Original, Target, Copy, Ink, Solution, // values the Cq exchange mappers convert
-        // used by the factories of 198_SelratiaBiz
         ColorimetricCalculationOnly,
         COLORANT,
         Standard,
-        // used by 044_SelratiaComputationMatching
         SUBSTRATE, USER_ENTERED,
-        // used by 132_SelratiaServices
         COATED, ILLUMINANT_D50_10, PREDICTED, PROCESS_REFERENCE_FROM_MMCHUB, shade,
-        // used by 149_SelratiaUI
         THICKNESS_DEFINITION,
     }
 }

@@ -35,10 +35,8 @@ namespace Selratia.Domain.Constants
         ColorStrengthWsum,
         ColorStrengthConcentrationThickness,
         ColorDepthSelf,
-        // used by the factories of 198_SelratiaBiz
         WavelengthRanged,
-        // used by 066_SelratiaComputation
         FatiAbsolute,
-        ADJUST_CS_GALL, // used by 197_Selratia
+        ADJUST_CS_GALL,
     };
 }

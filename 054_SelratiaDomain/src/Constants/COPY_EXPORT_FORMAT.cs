@@ -10,13 +10,12 @@ namespace Selratia.Domain.Constants
         QC1=2,
         CXF=3,
         CXF3=4,
-        // used by 203_Selratia: the program's own clipboard text (key|compressed data sets|database info)
+        // The program's own clipboard text (key|compressed data sets|database info)
         Default=Colibri2,
-        // used by 203_Selratia: a folder copied to the clipboard, written in the default format
+        // A folder copied to the clipboard, written in the default format
         Copy=Default,
-        // used by 203_Selratia
         Cviz=ColorViz,
-        // used by 203_Selratia: template identifier, '|', sample XML
+        // Template identifier, '|', sample XML
         Template=5
     }
 }

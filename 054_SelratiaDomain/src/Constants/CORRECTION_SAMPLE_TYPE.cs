@@ -1,6 +1,5 @@
 namespace Selratia.Domain.Constants;
 
-// used by 197_Selratia
 /// <summary>
 /// The kind of sample a correction searches with, as stored in a result's SearchSampleType.
 /// </summary>

@@ -12,7 +12,6 @@ namespace Selratia.Domain.Constants
         Black = 40,
         SpotColor = 50,
         Screenprint, Offsetprint, Gravure, Substrate, Ink, // values the Cq exchange mappers convert
-        // used by the factories of 198_SelratiaBiz
         Solid,
         Tint,
     }

@@ -9,6 +9,5 @@ public enum ClipboardCommandType
     Copy = 1,
     Cut = 2,
     ExportToClipboard = 3,
-    // used by 149_SelratiaUI
     Import = 4,
 }

@@ -9,12 +9,10 @@ namespace Selratia.Domain.Constants
         Coated=1,
         Uncoated=2,
         THIN, BALANCED, THICK, // values the Cq exchange mappers convert
-        // used by 044_SelratiaComputationMatching
         Ink,
-        // used by 132_SelratiaServices
         Conventional, Wet,
-        Any, // used by 025_SelratiaProduceProductionAssessm
-        Solvent, // used by 025_SelratiaProduceProductionAssessm
-        REFERENCE, // used by 197_Selratia
+        Any,
+        Solvent,
+        REFERENCE,
     }
 }

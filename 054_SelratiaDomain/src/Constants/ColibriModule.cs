@@ -18,62 +18,62 @@ public class ColibriModule
     ColorHub,
     Analytics,
     Evaluation,
-    AbsorbencyDefinitionEditor, // used by 149_SelratiaUI
-    AdministrationModule, // used by 149_SelratiaUI
-    AdministrationUi, // used by 149_SelratiaUI
-    BFF, // used by 149_SelratiaUI
-    BIZ, // used by 149_SelratiaUI
-    Biz, // used by 149_SelratiaUI
-    BrandAndDesign, // used by 149_SelratiaUI
-    Colibri, // used by 149_SelratiaUI
-    ColibriDomain, // used by 149_SelratiaUI
-    ColibriDomainModule, // used by 149_SelratiaUI
-    ColibriOutputProducerUi, // used by 149_SelratiaUI
-    ColibriUi_Core, // used by 149_SelratiaUI
-    ColorAgent, // used by 149_SelratiaUI
-    ColorQualityEditor, // used by 149_SelratiaUI
-    ColormatchAdministration, // used by 149_SelratiaUI
-    ContextMenu, // used by 149_SelratiaUI
-    Dashboard, // used by 149_SelratiaUI
-    DataBrowser, // used by 149_SelratiaUI
-    DataExchange, // used by 149_SelratiaUI
-    Device, // used by 149_SelratiaUI
-    FILES, // used by 149_SelratiaUI
-    Global, // used by 149_SelratiaUI
-    GridViewModel, // used by 149_SelratiaUI
-    ImportExport, // used by 149_SelratiaUI
-    IngredientCombi, // used by 149_SelratiaUI
-    InstrumentDataTransfer, // used by 149_SelratiaUI
-    Library, // used by 149_SelratiaUI
-    LibraryApi, // used by 149_SelratiaUI
-    Maintenance, // used by 149_SelratiaUI
-    MeasureModule, // used by 149_SelratiaUI
-    PPU, // used by 149_SelratiaUI
-    Produce, // used by 149_SelratiaUI
-    ProductTemplatesEditor, // used by 149_SelratiaUI
-    ProductionAssessment, // used by 149_SelratiaUI
-    QtxIo, // used by 149_SelratiaUI
-    Search, // used by 149_SelratiaUI
-    Settings, // used by 149_SelratiaUI
-    SettingsUi, // used by 149_SelratiaUI
-    SpectroAdminTools, // used by 149_SelratiaUI
-    Technical, // used by 149_SelratiaUI
-    ThicknessDefinitionDeviationReport, // used by 149_SelratiaUI
-    UI, // used by 149_SelratiaUI
-    UI_EDITOR, // used by 149_SelratiaUI
-    Ui, // used by 149_SelratiaUI
-    UiAvalonia, // used by 149_SelratiaUI
-    UiBackend, // used by 149_SelratiaUI
-    UiJobManager, // used by 149_SelratiaUI
-    UiLibrary, // used by 149_SelratiaUI
-    UiSelratia5, // used by 149_SelratiaUI
-    UiWidgets, // used by 149_SelratiaUI
-    WebApp, // used by 149_SelratiaUI
-    Widgets, // used by 149_SelratiaUI
+    AbsorbencyDefinitionEditor,
+    AdministrationModule,
+    AdministrationUi,
+    BFF,
+    BIZ,
+    Biz,
+    BrandAndDesign,
+    Colibri,
+    ColibriDomain,
+    ColibriDomainModule,
+    ColibriOutputProducerUi,
+    ColibriUi_Core,
+    ColorAgent,
+    ColorQualityEditor,
+    ColormatchAdministration,
+    ContextMenu,
+    Dashboard,
+    DataBrowser,
+    DataExchange,
+    Device,
+    FILES,
+    Global,
+    GridViewModel,
+    ImportExport,
+    IngredientCombi,
+    InstrumentDataTransfer,
+    Library,
+    LibraryApi,
+    Maintenance,
+    MeasureModule,
+    PPU,
+    Produce,
+    ProductTemplatesEditor,
+    ProductionAssessment,
+    QtxIo,
+    Search,
+    Settings,
+    SettingsUi,
+    SpectroAdminTools,
+    Technical,
+    ThicknessDefinitionDeviationReport,
+    UI,
+    UI_EDITOR,
+    Ui,
+    UiAvalonia,
+    UiBackend,
+    UiJobManager,
+    UiLibrary,
+    UiSelratia5,
+    UiWidgets,
+    WebApp,
+    Widgets,
     WpfFramework, // used by 149_SelratiaUI,
-    ColibriEngine, // used by 149_SelratiaUI
-    PluginUi, // used by 149_SelratiaUI
-    DomainUi, // used by 217_SelratiaUiForms
+    ColibriEngine,
+    PluginUi,
+    DomainUi,
   }
 
   private ColibriModule(string name, ColibriModuleEnum enumValue, Func<string> displayNameDelegate, string moduleClass)

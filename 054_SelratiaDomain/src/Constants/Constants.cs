@@ -1691,7 +1691,7 @@ namespace Selratia.Domain.Constants
     /// <summary>
     /// Factor that converts degrees to radians.
     /// </summary>
-    public const double DEG2RAD = Math.PI / 180.0; // used by 066_SelratiaComputation
+    public const double DEG2RAD = Math.PI / 180.0;
 
     /// <summary>
     /// Default white base spectrum sized by the given spectrum format.

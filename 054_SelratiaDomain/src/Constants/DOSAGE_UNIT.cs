@@ -13,13 +13,11 @@ namespace Selratia.Domain.Constants
         GALLON = 5,
         MILLI_LITER = 6,
         FL_OZ = 7,
-        QUART, // used by 086_SelratiaServicesLegacy
-        // used by 132_SelratiaServices
+        QUART,
         LYCRA_DROPS, MG, TABLETS, UL, Unit,
-        // used by 122_SelratiaServicesLegacy
         OUNCE, VOLUMETRIC,
-        WEIGHT, // used by 197_Selratia
-        NONE, // used by 247_SelratiaDispenserDriver (a balance unit that maps to none)
-        LB_TO_OZ, // used by 159_Selratia (a pound can whose amounts are shown in ounces; the tinting screen scales its prefilled amount)
+        WEIGHT,
+        NONE, // A balance unit that maps to none
+        LB_TO_OZ, // A pound can whose amounts are shown in ounces; the tinting screen scales its prefilled amount
     }
 }

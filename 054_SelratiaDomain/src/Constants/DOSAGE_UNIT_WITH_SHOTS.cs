@@ -20,8 +20,7 @@ namespace Selratia.Domain.Constants
         /// Only this enum has SHOT; converting 8 to DOSAGE_UNIT gives no named unit.
         /// </summary>
         SHOT = 8,
-        // used by 132_SelratiaServices
         GRAIN_PER_POUND, GRAM_PER_100_GRAMS, GRAM_PER_KG, OUNCE_PER_100_OUNCES, POUNDS_PER_1000_POUNDS, Unit,
-        PART, // used by 159_Selratia (a can formulated by parts; the tinting screen shows its total in kilograms)
+        PART, // A can formulated by parts; the tinting screen shows its total in kilograms
     }
 }

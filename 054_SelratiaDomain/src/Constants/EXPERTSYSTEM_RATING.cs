@@ -11,9 +11,7 @@ namespace Selratia.Domain.Constants
         YELLOW = 1,
         ORANGE = 2,
         RED = 3,
-        // used by the factories of 198_SelratiaBiz
         UNDEFINED,
-        // used by 132_SelratiaServices
         COMPATIBLE,
     }
 }

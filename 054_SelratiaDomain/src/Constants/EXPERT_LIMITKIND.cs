@@ -11,7 +11,6 @@ namespace Selratia.Domain.Constants
         GENERALIZED = 2,
         PROHIBITIVE = 3,
         RANGE, FIX, FIXRANGE, // values the Cq exchange mappers convert
-        // used by 044_SelratiaComputationMatching
         SameMax100, SameMin0, Both,
     }
 }

@@ -17,24 +17,19 @@ namespace Selratia.Domain.Constants
         PIGMENT,
         Correction,
         LIQUID,
-        // used by 066_SelratiaComputation
         DeltaE, ColorBase, ColorMatch, RelDeltaE, Bronzing, WhiteBasis, MultiColor,
-        // used by 044_SelratiaComputationMatching
         Formulation, Can, BatchWeight, MVC, SVC, MEASURED, SOLVENT_BORNE, PowderCoating, PlasticColoration, LiquidCoating, LiquidPlasticColoration, MasterbatchPlasticColoration, MasterbatchPowderCoatings, DosageLimited, PARTIAL_FORMULATION, BATCH_FROM_BINDER_AND_PIGMENTS, MIXING,
-        // used by 086_SelratiaServicesLegacy
         MixingScheme, CmyWeight,
-        // used by 132_SelratiaServices
         FIXED_PART_TINTING, RECIPE,
-        BATCH, // used by 025_SelratiaProduceProductionAssessm
-        Classical_Added, // used by 025_SelratiaProduceProductionAssessm
-        BINDER_SOLUTION, COLOR_PASTE, BATCH_ADDITION, UNDEFINED, DEFAULT, VOLUME_TO_SURFACE, TONE_AND_MODIFICATION, // used by 197_Selratia
-        // used by 149_SelratiaUI
+        BATCH,
+        Classical_Added,
+        BINDER_SOLUTION, COLOR_PASTE, BATCH_ADDITION, UNDEFINED, DEFAULT, VOLUME_TO_SURFACE, TONE_AND_MODIFICATION,
         SOLIDS_ONLY, Manual,
-        SOLVENT, POWDER, ASSISTANCE, BASE, LIQUID_CONTAINER, // used by 097_SelratiaDispenser
+        SOLVENT, POWDER, ASSISTANCE, BASE, LIQUID_CONTAINER,
         NORMAL, TINTOLINE, // used by 214_SelratiaDispenserDriver (PrismaPro: TINTOLINE is its amount unit id 1)
-        FACTOR, PARTS, // used by 024_SelratiaDispenserDriver (Universal Batching System: recipes as factors / parts)
-        PRECISION, // used by 158_SelratiaDispenserDriver (the DRADETEC window's default formulation type)
-        Additive, BASE_INK_TYPE, COATING_FORMULATION_TYPE, FORMULATION_TYPE_QUANTITY, FT_CIEATB_CONCENTRATE, FT_CIEATB_MASTERBATCH, FT_PERCENT, HEAVY_FORMULATION_TYPE, LATEX_HEAVY_FORMULATION_TYPE, MASTER, MASTERBATCH6L, NO_CALCULATE, ORTHO, PASTE, PLAIN, WEIGHT_VOLUME, XRAY_FORMULATION_TYPE, // used by 159_Selratia
+        FACTOR, PARTS, // Universal Batching System: recipes as factors / parts
+        PRECISION, // The DRADETEC window's default formulation type
+        Additive, BASE_INK_TYPE, COATING_FORMULATION_TYPE, FORMULATION_TYPE_QUANTITY, FT_CIEATB_CONCENTRATE, FT_CIEATB_MASTERBATCH, FT_PERCENT, HEAVY_FORMULATION_TYPE, LATEX_HEAVY_FORMULATION_TYPE, MASTER, MASTERBATCH6L, NO_CALCULATE, ORTHO, PASTE, PLAIN, WEIGHT_VOLUME, XRAY_FORMULATION_TYPE,
         SINGLE, FT_REFLECTANCE, // used by 130_Selratia (calibration samples of another version's sets: binder derived / binder fixed at 100)
     }
 }

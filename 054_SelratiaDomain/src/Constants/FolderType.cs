@@ -186,9 +186,7 @@ public class FolderType
         /// <summary>Folder type folder for ColorQualityReportTemplates</summary>
         ColorQualityReportTemplateId = 25,
         ReferenceStandardId,
-        // used by 132_SelratiaServices
         BlockList, BlockTemplateList, BrandsRoot, FolderWrapper, FolderWrapperForBlock, VqRangeVisualEvaluationReportTemplate,
-        // used by 149_SelratiaUI
         SearchRoot, Measurement, Compute, StrategyInspectCheckup, ProduceCq, Measure, NumericValue,
         NumericValueNominal, IngredientList, Price, Inspect, SimpleValue, MixingRatio, DoubleValue, IntValue,
         StringValue, TenantHierarchy, ConvertingSegment, QualityCommunication, SpectroElement, Specify,

@@ -1,6 +1,5 @@
 namespace Selratia.Domain.Constants;
 
-// used by 044_SelratiaComputationMatching
 /// <summary>
 /// Classifies formulation types; the volume based ones (those with the volume flag in
 /// <see cref="FormulationTypeSafe"/>: Volume and Shots) keep the coating's volume constant.

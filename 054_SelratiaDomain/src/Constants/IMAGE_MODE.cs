@@ -8,6 +8,6 @@ public enum IMAGE_MODE
     NONE,
     DEFAULT,
     ALL,
-    GRAY, // used by 168_SelratiaSpectrometerLegacy
-    Table, // used by 202_SelratiaSpectrometerLegacyUI
+    GRAY,
+    Table,
 }

@@ -34,6 +34,6 @@ public enum IMPORT_OPTIONS
     /// </summary>
     FORCE_IMPORT,
 
-    // used by 159_Selratia (CmdLineController combines the command-line recipe import's folder flags into one value)
+    // CmdLineController combines the command-line recipe import's folder flags into one value
     IgpSelected = 0x100, SubFoldersSelected = 0x200, FolderStructureSelected = 0x400,
 }

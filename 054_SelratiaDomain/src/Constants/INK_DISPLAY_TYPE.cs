@@ -10,11 +10,8 @@ public enum INK_DISPLAY_TYPE
     PrintReadyInk,
     NONE, STANDARD, WITHINLEFTOVER, // values the Cq exchange mappers convert
     RelativeToTransparentBase,
-    // used by 066_SelratiaComputation
     QC, PRODUCTION, QC_AND_PRODUCTION,
-    // used by 132_SelratiaServices
     SOLID, Volume, Weight,
-    // used by 149_SelratiaUI
     LAB,
-    INPUT_PASTE, PR_VOLUME, PasteRest, // used by 159_Selratia
+    INPUT_PASTE, PR_VOLUME, PasteRest,
 }

@@ -20,10 +20,7 @@ public enum InkCalibrationSampleInputTypeEnum
     /// </summary>
     BasicInksWithSolventOnTop = 2,
 
-    // used by 066_SelratiaComputation
     HeavyInkInNewSolidConcentration,
-    // used by 044_SelratiaComputationMatching
     PercentageSolid, PercentageFormulation,
-    // used by 149_SelratiaUI
     Sheet, SheetAndViscosity,
 }

@@ -14,9 +14,7 @@ public enum JobSequenceClassification
     Target = 4,
     Deleted = 5,
     Active = 6,
-    // used by 132_SelratiaServices
     LOAD_SEQUENCE,
-    ExtrapolatedRecipes, // used by 025_SelratiaProduceProductionAssessm
-    // used by 149_SelratiaUI
+    ExtrapolatedRecipes,
     Calibration, Broken, Yellow,
 }

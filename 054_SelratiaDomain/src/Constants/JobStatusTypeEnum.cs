@@ -14,10 +14,7 @@ public enum JobStatusTypeEnum
     Production = 3,
     Completed = 4,
     Archived = 5,
-    // used by the factories of 198_SelratiaBiz
     NotStarted,
-    // used by 132_SelratiaServices
     Open,
-    // used by 149_SelratiaUI
     Idle,
 }

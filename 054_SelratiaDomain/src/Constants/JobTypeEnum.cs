@@ -44,7 +44,6 @@ public enum JobTypeEnum
     /// Multiple sequences where all sequences are tied together and with one correction color and one end result color. Uses also a standard 
     /// </summary>
     IndustrialWithCorrection = 6,
-    // used by the factories of 198_SelratiaBiz
     ArtificialSingleMultiColor,
     Spectral,
     ArtificialCmyk,
@@ -59,7 +58,6 @@ public enum JobTypeEnum
     ColorAndMattingFlop,
     AirFuelMixture,
     JobTypeCount,
-    // used by 149_SelratiaUI
     SingleColorimetricColorCorrection, MultipleColorimetricColorCorrectionWithFixedStandard,
     SingleColormatchColorCorrection, MultipleColormatchColorCorrectionWithFixedStandard,
     SingleColorimetricColorControl, MultipleColorimetricColorControl, MultidensityColorControl, JOB_SINGLE,
@@ -67,6 +65,5 @@ public enum JobTypeEnum
     J_2_WOOD_INDUSTRIAL, Single, Multi, SingleColor, SingleColorWithCorrection, CmykWithCorrection,
     PrintProductions, CmykOpv, Smartmatch, SmartmatchUndertone, CanMatch, ScannerColorQuality,
     Unknown,
-    // used by 217_SelratiaUiForms
     Qc, ColormatchTemplate,
 }

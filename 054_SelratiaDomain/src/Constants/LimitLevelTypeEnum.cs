@@ -16,6 +16,5 @@ public enum LimitLevelTypeEnum
     MeasurementEvaluationStatistics = 4,
     ///<see cref="JobMeasurementDefinition"/> definition to limit result measurement. For example Pass/Fail results.
     Job = 5,
-    // used by 132_SelratiaServices
     CATEGORY_LIMIT_CQ, CONDITION_LIMIT_CQ, ENTITY_LIMIT, TARGET_LIMIT_CQ,
 }

@@ -8,9 +8,7 @@ public enum LimitType
 {
     OnlyPositive,
     PositiveAndNegative,
-    // used by 066_SelratiaComputation
     GLOSS,
-    Target, // used by 025_SelratiaProduceProductionAssessm
-    // used by 149_SelratiaUI
+    Target,
     Lower, UpperLower,
 }

@@ -24,7 +24,6 @@ public enum MANUAL_RECIPE_CALC_MODE
     /// Calculation via Correction
     /// </summary>
     CORRECTION = 3,
-    // used by 044_SelratiaComputationMatching
     COMPLETE,
-    CORRECT_RECIPE_WITH_ORIGINAL_COMPONENTS, Calculate, SIMPLE_CLICK, TARGET_CHANGED, // used by 159_Selratia
+    CORRECT_RECIPE_WITH_ORIGINAL_COMPONENTS, Calculate, SIMPLE_CLICK, TARGET_CHANGED,
 }

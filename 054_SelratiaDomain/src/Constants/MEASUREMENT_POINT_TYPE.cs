@@ -7,5 +7,5 @@ public enum MEASUREMENT_POINT_TYPE
     /// Value 1 is never used; MEASUREMENT_ZONE is 2.
     /// </summary>
     MEASUREMENT_ZONE = 2,
-    PATCH, // used by 197_Selratia
+    PATCH,
 }

@@ -10,16 +10,13 @@ public enum MeasurementClassification
     Target = 2,
     Predicted = 3,
     Physical = 4,
-    // used by the factories of 198_SelratiaBiz
     Standard,
     Trial,
-    // used by 132_SelratiaServices
     CMYK_PRINT, GroundTruthStandard, Reference, Reproduction, TARGET_STANDARD, TARGET_STANDARD_METAMERIC,
-    Compare, // used by 025_SelratiaProduceProductionAssessm
-    Measurement, // used by 025_SelratiaProduceProductionAssessm
-    TargetPhysical, // used by 025_SelratiaProduceProductionAssessm
-    SHADE_INFORMATION, // used by 188_SelratiaPersistence
-    // used by 149_SelratiaUI
+    Compare,
+    Measurement,
+    TargetPhysical,
+    SHADE_INFORMATION,
     Sample, NoSample, Patch,
-    AcceptanceSample, // used by 053_SelratiaProduceProductionAssessm
+    AcceptanceSample,
 }

@@ -83,7 +83,6 @@ public class MinMaxFixMode
 		Relative = 0,
 		Absolute = 1,
 		MIN_MAX, FIX, // values the Cq exchange mappers convert
-		// used by 132_SelratiaServices
 		FixMin,
 	}
 }

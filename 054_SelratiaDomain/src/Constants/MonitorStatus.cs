@@ -9,5 +9,5 @@ public enum MonitorStatus
 	Running,
 	Completed,
 	NotMonitored,
-	Idle, // used by 188_SelratiaPersistence
+	Idle,
 }

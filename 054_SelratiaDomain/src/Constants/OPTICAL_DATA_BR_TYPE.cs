@@ -1,6 +1,5 @@
 namespace Selratia.Domain.Constants;
 
-// used by 197_Selratia
 /// <summary>
 /// The entries of an optical data row's Br spectrum string, by index.
 /// </summary>

@@ -14,5 +14,5 @@ public enum PARTNER_FOLDER_TYPE
     /// Determines if the Partner is the Owner of a Project/Job
     /// </summary>
     JobOwner,
-    MEMBER, CONSUMER, // used by 197_Selratia
+    MEMBER, CONSUMER,
 }

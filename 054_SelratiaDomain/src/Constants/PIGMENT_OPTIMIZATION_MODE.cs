@@ -8,7 +8,6 @@ public enum PIGMENT_OPTIMIZATION_MODE
     OPTIMIZATION,
     FIXED,
     OPTIMIZATION_WITHIN_LIMITS,
-    // used by the factories of 198_SelratiaBiz
     TRY_TOLERATE,
-    ABSOLUTE, NONE, RELATIVE, // used by 159_Selratia
+    ABSOLUTE, NONE, RELATIVE,
 }

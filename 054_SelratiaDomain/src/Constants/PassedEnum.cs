@@ -36,6 +36,5 @@ public enum PassedEnum
     /// Measurement value is in the specified Limits, but the value is also stored back to DB.
     /// </summary>
     Passed_Override = 4,
-    // used by 149_SelratiaUI
     Inconclusive = 6,
 }

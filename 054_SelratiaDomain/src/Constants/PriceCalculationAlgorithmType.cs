@@ -7,7 +7,7 @@ namespace Selratia.Domain.Constants;
 /// The price calculation algorithms of a price list with their display names, for the algorithm
 /// selector of the price list settings.
 /// </summary>
-public class PriceCalculationAlgorithmType // used by 149_SelratiaUI
+public class PriceCalculationAlgorithmType
 {
 	/// <summary>
 	/// Must stay above the instances, whose constructors register into it.

@@ -8,6 +8,5 @@ public enum PriceCalculationFormulation
     Undefined,
     Gravimetric,
     Volumetric,
-    // used by 132_SelratiaServices
     FixedPart,
 }

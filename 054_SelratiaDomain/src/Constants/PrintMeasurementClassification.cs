@@ -15,14 +15,11 @@ public enum PrintMeasurementClassification
     Substrate = 4,
     Tertiary = 5,
     GrayBalance = 6,
-    // used by the factories of 198_SelratiaBiz
     BreakdownMeasurement,
     DataSeries,
     SingleIndependentMeasurement,
     Target,
-    // used by 132_SelratiaServices
     DuoColor, Process, UserCustomized,
-    // used by 149_SelratiaUI
     StandardPatchFullTone, PureColor, Control, Proof, Scale, ColorantOverprint, ColorantOverprintAdditive,
     GammaRamp, Calibration, GDI,
 }

@@ -25,8 +25,7 @@ public enum PropertyDataType
     PropertyTypeSelect,
     TimeRange,
     LongText,
-    // used by 132_SelratiaServices
     ValueListInt16, ValueListInt32, ValueListInt64,
-    CustomProperty, // used by 188_SelratiaPersistence
-    ENUM_MULTI, ENUM_COLORSCT, ENUM_DOUBLE, // used by 197_Selratia
+    CustomProperty,
+    ENUM_MULTI, ENUM_COLORSCT, ENUM_DOUBLE,
 }

@@ -1,6 +1,5 @@
 namespace Selratia.Domain.Constants;
 
-// used by 159_Selratia
 /// <summary>
 /// How the amounts of a manually entered recipe are given: as solids, or as formulation (batch)
 /// amounts taken as given. The values are those of the input type radio group.

@@ -15,14 +15,11 @@ public enum RECIPE_TYPE
     PRODUCED,
     QC,
     INPRODUCTION,
-    // used by the factories of 198_SelratiaBiz
     Recipe_Formulation,
     SYSTEM_GENERATED,
     UpdatedRecipe,
-    // used by 044_SelratiaComputationMatching
     NORMAL, Corrected, RECIPE_CORRECTOR,
-    // used by 132_SelratiaServices
     INK_RECIPE, PUMP_AUTO_SHADE_MATCH, RECIPEIMPORT,
-    PREDICTED_RECIPE, SpectrumExpress, // used by 197_Selratia
-    InProductionAndProduced, PRODUCTION, Mix, // used by 159_Selratia
+    PREDICTED_RECIPE, SpectrumExpress,
+    InProductionAndProduced, PRODUCTION, Mix,
 }

@@ -16,11 +16,8 @@ public enum RESULT_LIFECYCLE_STATUS
     PRODUCTION,
     FROZEN,
     DELETED = 10,
-    // used by the factories of 198_SelratiaBiz
     FORMULATION,
     Unknown,
-    // used by 044_SelratiaComputationMatching
     NEW, CREATED, Pending,
-    // used by 132_SelratiaServices
     APPROVED, EMPTY, READY,
 }

@@ -57,15 +57,12 @@ public enum RESULT_TYPE
     /// </summary>
     TEMPORARY = 999,
     Unknown, Measurement, Calibration, SubSpectralFunctionEvaluation, Migration, Primaries, Thickness, Comparison, // values the Cq exchange mappers convert
-    // used by the factories of 198_SelratiaBiz
     ResultType_Producible,
     COLORTOL_RELATED,
     RECIPE,
     RASTERIMAGE,
-    // used by 132_SelratiaServices
     INK_COORDINATES_CAUGHT_NOT_REMAKEABLE,
-    Physical, // used by 012_SelratiaDataLayer
-    Target, DESIGN, // used by 197_Selratia
-    // used by 149_SelratiaUI
+    Physical,
+    Target, DESIGN,
     RecipeMeasurement,
 }

@@ -2,7 +2,6 @@ using System;
 
 namespace Selratia.Domain.Constants;
 
-// used by 197_Selratia
 /// <summary>
 /// Fixed Oids of the default report templates: the default job template and the default standard,
 /// when they hold no report settings of their own, use the template under these Oids. These are

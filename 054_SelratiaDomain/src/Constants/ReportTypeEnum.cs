@@ -11,9 +11,8 @@ public enum ReportTypeEnum
     RecipeReport,
     AdvancedStandardReport,
     AdvancedRecipeReport,
-    // used by 149_SelratiaUI
     ColorantList, Qc,
-    // used by 203_Selratia: the report templates whose images travel with a copied template
+    // The report templates whose images travel with a copied template
     FiguresOut, ProtocolOut, SingleSpectra,
-    Constant, Log, DataLogger, // used by 159_Selratia (ReportStyleConfigurationControl)
+    Constant, Log, DataLogger, // used by ReportStyleConfigurationControl
 }

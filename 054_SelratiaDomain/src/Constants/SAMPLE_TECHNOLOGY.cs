@@ -25,6 +25,5 @@ public enum SAMPLE_TECHNOLOGY
     Metallic_scattering = 9,
     None, Black, Offset, Metallic, Speed, NoSubstrate, // values the Cq exchange mappers convert
     Rgb,
-    // used by 044_SelratiaComputationMatching
     OPV, ABSORPTION_METERS, PROCESS, FOUR_COLOR, WHITE, SPOT, SPOT_HEXACHROME,
 }

@@ -22,19 +22,16 @@ public enum SAMPLE_TYPE
     InkMatchPredicted = 14,
     InkMatchPhysical = 15,
     ExposedPrediction,
-    // used by 132_SelratiaServices
     BLACKBACK, CALIBRATION_SUBSTRATE, COLORIMETRY, Calculated, INK_BATCH, INK_BATCH_SUBSTRATE_AND_LEFTOVER, Master, SAMPLE, SUBSTRATE,
-    // used by 091_Selratia
     STD_CALIBRATE, STD_TARGET, STD_CORRECT_ON, STD_CORRECT_OFF, STD_VERIFY,
-    COLOR, COMPLEXCOLOR, GLOSS, HAZE, DOI, COLORRANGE, IMAGE, FILE, GLONEAR, GLODISTINCT, PATTERN, SLS, DOIMEASURED, STANDARDPATTERN, // used by 188_SelratiaPersistence
-    RECIPE, NORMAL, DEPENDENT_STANDARD, DEPENDENT_STANDARD_FULLTONE, DEPENDENT_STANDARD_BREAKDOWN, DEPENDENT_SAMPLE_BREAKDOWN, Batch, BatchPredicted, RECALL_INPUT, Gas, Lights, // used by 197_Selratia
-    // used by 149_SelratiaUI
+    COLOR, COMPLEXCOLOR, GLOSS, HAZE, DOI, COLORRANGE, IMAGE, FILE, GLONEAR, GLODISTINCT, PATTERN, SLS, DOIMEASURED, STANDARDPATTERN,
+    RECIPE, NORMAL, DEPENDENT_STANDARD, DEPENDENT_STANDARD_FULLTONE, DEPENDENT_STANDARD_BREAKDOWN, DEPENDENT_SAMPLE_BREAKDOWN, Batch, BatchPredicted, RECALL_INPUT, Gas, Lights,
     LIQUID, TweAKSolidSample, Cal_Raw, Cal_Predicted, Cal_Weighted, Stylemaster, Digicol, Ral, NCol_Standard,
     DigicolEffect, StylemasterEffect,
     ThicknessDefinition,
-    FULLSHADE_SMPL, // used by 203_Selratia
-    FILTER, BackingMeasured, TRIAL, COLORANT, PredictedTarget, METAMERIC_SET, UNKNOWN, COMMERCIAL_STANDARD, Measurement, // used by 051_SelratiaDataImport
-    COLORED, PHYSICAL_SAMPLE, PREDICTED_BY_FORMULATION, PhysicalSample, REAL_SAMPLE_MEASURE_COLOR, SOLIDSPECTRUM, Simulation, UserDefined, // used by 159_Selratia
-    TINT, CALBAR, B02_STANDARD_WITH_WHITEBASE, B03_ONLY_STANDARD, // used by 159_Selratia (StandardDefForm, StandardColorDefControl)
-    SampleMeasCollectionSingle, // used by 077_SelratiaQC (ResultGrid: a sample edited only through its measurement collection)
+    FULLSHADE_SMPL,
+    FILTER, BackingMeasured, TRIAL, COLORANT, PredictedTarget, METAMERIC_SET, UNKNOWN, COMMERCIAL_STANDARD, Measurement,
+    COLORED, PHYSICAL_SAMPLE, PREDICTED_BY_FORMULATION, PhysicalSample, REAL_SAMPLE_MEASURE_COLOR, SOLIDSPECTRUM, Simulation, UserDefined,
+    TINT, CALBAR, B02_STANDARD_WITH_WHITEBASE, B03_ONLY_STANDARD, // used by StandardDefForm, StandardColorDefControl
+    SampleMeasCollectionSingle, // ResultGrid: a sample edited only through its measurement collection
 }

@@ -1,6 +1,5 @@
 namespace Selratia.Domain.Constants;
 
-// used by 197_Selratia
 /// <summary>
 /// How a batch recipe is calculated, as written to a formulation parameter's BatchCalculationMode.
 /// </summary>

@@ -12,6 +12,5 @@ public enum SE_INGREDIENT_CONSTRAINT
     SUM_OF_GROUP,
     LOWER_UPPER_OF_GROUP,
     MULTIPLE_ATTACHMENT,
-    // used by 044_SelratiaComputationMatching
     FixToBinderRel, Parent, FixRel, Scaled,
 }

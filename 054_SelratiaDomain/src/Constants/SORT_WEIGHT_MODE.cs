@@ -23,7 +23,6 @@ public enum SORT_WEIGHT_MODE
     /// </summary>
     USE_NUMBERS = -1,
     DISABLED = 11, LINEAR, BELL, // values the Cq exchange mappers convert
-    // used by the factories of 198_SelratiaBiz
     DEFAULT_EXPERT_SORT,
     ABSOLUTE,
 }

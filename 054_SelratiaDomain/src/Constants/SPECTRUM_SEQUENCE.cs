@@ -10,5 +10,5 @@ public enum SPECTRUM_SEQUENCE
     SPECTRUM_OVER_WHITE = 1,
     [Obsolete("TODO don't use old Sample_Spectrum (Sequence, MeasurementID, Spectrum_OID) for OverBlack COL-3767")]
     SPECTRUM_OVER_BLACK = 2,
-    SAMPLE = 1, // used by 197_Selratia: the measurement's own spectra, over white
+    SAMPLE = 1, // The measurement's own spectra, over white
 }

@@ -39,7 +39,6 @@ public enum SampleLifeCycleStatusEnum
     Inactive,
     Locked,
     Invalid,
-    // used by 132_SelratiaServices
     REJECTED,
-    IN_CREATION, IN_PROGRESS, CREATED, MODIFIED, DELETED, // used by 188_SelratiaPersistence
+    IN_CREATION, IN_PROGRESS, CREATED, MODIFIED, DELETED,
 }

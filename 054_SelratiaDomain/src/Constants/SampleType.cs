@@ -223,7 +223,6 @@ public class SampleType
 		() => LiteralsResx.SAMPLE_TYPE_Real
 	);
 
-	// used by 149_SelratiaUI
 	public static readonly SampleType ThicknessDefinition = new(
 		SAMPLE_TYPE.ThicknessDefinition,
 		() => LiteralsResx.ThicknessDefinition

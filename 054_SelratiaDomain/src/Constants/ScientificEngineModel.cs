@@ -34,16 +34,13 @@ public enum ScientificEngineModel
     /// Multiflux RTE model.
     /// </summary>
     RTE = 1001,
-    // used by the factories of 198_SelratiaBiz
     Unknown,
     UniversalKubelkaMunk,
-    // used by 044_SelratiaComputationMatching
     Base, Legacy, Original, TENFLUX, SubstrateAbsorbencyCalibration, MultiFluxOptimized16_70_400_700, SimpleRegressionModel, FirstDeriveModel, StrongIntegralModel, StrongIntegralRgbLabModel, LabSegmentedModel, ColorIntegralRgbModel,
-    // used by 125_SelratiaDORROROColibri
     SixFlux,
-    MonoFlux, SixSigma, FourSigma, SixteenSigma, Monte, SYSTELLAR, Ckm, CkmAnisotrop, CkmPSPigment, CkmPSPigmentAnisotrop, // used by 197_Selratia
-    CLR, C27, // used by 134_Selratia
-    NearestInterpolation, // used by 130_Selratia
-    OracleKM, ReuleauxModelN, Flux6, Flux16, // used by 159_Selratia
-    Augmented, // used by 159_Selratia (the result grid hides the flop index for it)
+    MonoFlux, SixSigma, FourSigma, SixteenSigma, Monte, SYSTELLAR, Ckm, CkmAnisotrop, CkmPSPigment, CkmPSPigmentAnisotrop,
+    CLR, C27,
+    NearestInterpolation,
+    OracleKM, ReuleauxModelN, Flux6, Flux16,
+    Augmented, // The result grid hides the flop index for it
 }

@@ -27,10 +27,8 @@ public enum SettingsType
 	LibraryGlobalSettings = 18,
 	UserImportExportSettings = 19,
 	GlobalMaintenanceMessageSettings = 20,
-	// used by the factories of 198_SelratiaBiz
 	AbsorbencyDefinitionEditorSettings = 21,
 	ProductionAssessmentSettings = 22,
-	// used by 132_SelratiaServices
 	Property,
-	User, // used by 188_SelratiaPersistence
+	User,
 }

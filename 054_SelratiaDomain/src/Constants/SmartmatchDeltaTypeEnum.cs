@@ -10,6 +10,5 @@ public enum SmartmatchDeltaTypeEnum
 	Cmc21,
 	Cmc11,
 	E94,
-	// used by the factories of 198_SelratiaBiz
 	ENorm,
 }

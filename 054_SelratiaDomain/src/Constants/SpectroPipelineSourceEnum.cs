@@ -11,6 +11,5 @@ public enum SpectroPipelineSourceEnum
     /// Library with standard data is the origin of the measurement
     ///</summary>
     Library,
-    // used by 149_SelratiaUI
     FromCloud, GetAnalysis, InProduceClassic, Unknown, Unspecified, FirstBest,
 }

@@ -55,9 +55,8 @@ public enum StdIlluminantEnum
 
     Ud2 = 1002,
     TL83, III_B, D93, // values the Cq exchange mappers convert
-    // used by 132_SelratiaServices
     ILLUMINANT_D65_9000KELVIN, ILLUMINANT_F11MODIFIED_12000KELVIN, ILLUMINANT_F11MODIFIED_15000KELVIN, ILLUMINANT_F11_NARROW, ILLUMINANT_F2MODIFIED,
-    Custom, // used by 025_SelratiaProduceProductionAssessm
-    D2000K, // used by 025_SelratiaProduceProductionAssessm
-    D3000K, // used by 025_SelratiaProduceProductionAssessm
+    Custom,
+    D2000K,
+    D3000K,
 }

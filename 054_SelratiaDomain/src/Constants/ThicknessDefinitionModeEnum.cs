@@ -16,6 +16,5 @@ public enum ThicknessDefinitionModeEnum
     /// ICT are directly converted into real- or LFT-thickness via the thickness calibration and can then be converted into CT or CFT.
     /// </summary>
     Relative = 1,
-    // used by 149_SelratiaUI
     Automatic = 2,
 }

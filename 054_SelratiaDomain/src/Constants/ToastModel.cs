@@ -21,9 +21,8 @@ namespace Selratia.Domain.Constants
             ToastColorHub,
             ToastColorQualityAndCorrect,
             ToastAnalytics,
-            Information, // used by 149_SelratiaUI
-            Critical, // used by 149_SelratiaUI
-            // used by 149_SelratiaUI
+            Information,
+            Critical,
             Error, Warning, Success, Toast, Exclamation, Ui, Temporary, Permanent, None, Hmi, NavigationPane,
             Toastr_Small, TOASTR, TaskDone, BottomRightCorner, ColorQualityReport, Danger, Attention,
             Standard, Save, Failed, HubPushSuccess, Other, ErrorMessage, ALERT, FULL, Titled, System, Regular,
@@ -78,7 +77,6 @@ namespace Selratia.Domain.Constants
             public static readonly ToastrType ToastAnalytics =
                 new ToastrType(ToastrTypeEnum.ToastAnalytics, "toast-analytics");
 
-            // used by 149_SelratiaUI
             public static readonly ToastrType Error = new ToastrType(ToastrTypeEnum.Error, "toast-error");
             public static readonly ToastrType Warning = new ToastrType(ToastrTypeEnum.Warning, "toast-warning");
             public static readonly ToastrType Success = new ToastrType(ToastrTypeEnum.Success, "toast-success");
@@ -167,9 +165,8 @@ namespace Selratia.Domain.Constants
             ToastSuccess,
             ToastWarning,
             ToastError,
-            Toast, // used by 149_SelratiaUI
-            Normal, // used by 149_SelratiaUI
-            // used by 149_SelratiaUI
+            Toast,
+            Normal,
             Shown, Exception, Attention, Client, RestApi, Message, None, Blocking, Short, doesNotClose,
             Publish, Thrown, Persistent, ImportantMessage, Dialog, ModalDialog, Rampastos, Modal, SERVERERROR,
             Override, Negative, Manual, Danger, ExclamationSign, NOTSUCCESS, LogDetails, ServerMessage,
@@ -213,7 +210,7 @@ namespace Selratia.Domain.Constants
 
             public static readonly ToastrMessageType ToastError = new ToastrMessageType(ToastrMessageTypeEnum.ToastError, "error");
 
-            // used by 149_SelratiaUI; the instance of Exception is named ExceptionType because the property Exception holds that name
+            // The instance of Exception is named ExceptionType because the property Exception holds that name
             public static readonly ToastrMessageType Shown = new ToastrMessageType(ToastrMessageTypeEnum.Shown, "shown");
             public static readonly ToastrMessageType ExceptionType = new ToastrMessageType(ToastrMessageTypeEnum.Exception, "exception");
             public static readonly ToastrMessageType Attention = new ToastrMessageType(ToastrMessageTypeEnum.Attention, "attention");

@@ -80,9 +80,7 @@ public class WeightMode
 
         WeightOfInks = 3,
         ALL_WEIGHT, NO_WEIGHT, ONLY_PIGMENTS_AND_BINDER, ONLY_PIGMENTS, // values the Cq exchange mappers convert
-        // used by 066_SelratiaComputation
         WeightOfClears,
-        // used by 044_SelratiaComputationMatching
         FixedBatchWeight, TargetWeight, TargetWeightMatting, MixtureWeight, WeightOfBase, WeightOfInks_NG,
     }
 

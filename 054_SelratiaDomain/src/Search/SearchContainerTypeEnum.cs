@@ -23,7 +23,6 @@ public enum SearchContainerTypeEnum
     RecipeScanResult,
     ColorQualityJobObsolete,
     ColorQualityResult,
-    // used by 132_SelratiaServices
     ContainerSku,
-    ColorQuality, Job, RecipeSample, QcJobSample, DependentStandard, // used by 188_SelratiaPersistence
+    ColorQuality, Job, RecipeSample, QcJobSample, DependentStandard,
 }

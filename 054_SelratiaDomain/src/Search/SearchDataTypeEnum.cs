@@ -25,6 +25,5 @@ public enum SearchDataTypeEnum
     AbstractSample,
     Job,
     BrandLogo,
-    // used by 132_SelratiaServices
     Recipe,
 }

@@ -11,9 +11,9 @@ public enum FolderCreationGroupInheritanceEnum
     TakeGroupsFromParent = 1,
     
     IntersectionOfOwnGroupsAndGroupsFromParent = 2,
-    GroupAdminInheritance, // used by 025_SelratiaProduceProductionAssessm
-    TakeDefaultGroupAsFallback, TakeAllGroups, NONE, // used by 197_Selratia
-    OVERWRITE_ALL, InheritHumanUserGroups, // used by 051_SelratiaDataImport
+    GroupAdminInheritance,
+    TakeDefaultGroupAsFallback, TakeAllGroups, NONE,
+    OVERWRITE_ALL, InheritHumanUserGroups,
 }
 
 /*

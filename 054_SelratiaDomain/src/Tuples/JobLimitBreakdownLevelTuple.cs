@@ -10,7 +10,7 @@ public class JobLimitBreakdownLevelTuple(JobLimit limit, double? breakdownLevel)
 	public JobLimit Limit { get; } = limit;
 	public double? BreakdownLevel { get; } = breakdownLevel;
 
-	// used by 025_SelratiaProduceProductionAssessm: foreach (var (jobLimit, breakdownLevel) in ...)
+	// Foreach (var (jobLimit, breakdownLevel) in ...)
 	public void Deconstruct(out JobLimit limit, out double? breakdownLevel)
 	{
 		limit = Limit;

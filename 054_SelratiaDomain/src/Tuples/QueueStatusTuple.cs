@@ -22,7 +22,6 @@ public class QueueStatusTuple
     public long? QueueSizeInBytes { get; }
     public DateTime? UpdatedAt { get; }
 
-    // used by 086_SelratiaServicesLegacy
     public void Deconstruct(out long? numMsg, out long? numActiveMessageCount, out long? numDeadLetterMessages, out long? numScheduledMessageCount, out long? queueSizeInBytes, out DateTime? updatedAt)
     {
         numMsg = NumMsg;

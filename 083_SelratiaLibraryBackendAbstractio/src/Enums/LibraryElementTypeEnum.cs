@@ -26,6 +26,6 @@ public enum LibraryElementTypeEnum
     SearchResult,
     JobMeasurement,
     Transient,
-    ProductionMeasurement, // used by 053_SelratiaProduceProductionAssessm
-    ReferenceMeasurement, // used by 053_SelratiaProduceProductionAssessm
+    ProductionMeasurement,
+    ReferenceMeasurement,
 }

@@ -11,5 +11,5 @@ public enum LifeCycleStatusEnum
     Expired,
     Archived,
     Historized,
-    IN_CREATION, IN_PROGRESS, CREATED, MODIFIED, DELETED, // used by 188_SelratiaPersistence
+    IN_CREATION, IN_PROGRESS, CREATED, MODIFIED, DELETED,
 }

@@ -25,16 +25,12 @@ public enum ColorGroup
 
    White = 9,
    Magenta, Cyan, Special, // values the Cq exchange mappers convert
-   // used by the factories of 198_SelratiaBiz
    PROCESS,
    Effect,
    Pigment,
-   // used by 066_SelratiaComputation
    High, Low, DarkRedYellow, StandardRedYellow, DeepRedYellow, YellowGreenOrangeBrown,
-   // used by 044_SelratiaComputationMatching
    Base,
-   GoldSilver, PearlescentPigments, // used by 197_Selratia
-   // used by 149_SelratiaUI
+   GoldSilver, PearlescentPigments,
    GENERIC,
-   Binder, // used by 130_Selratia (the colorant set editor forces a new ingredient as the default binder)
+   Binder, // The colorant set editor forces a new ingredient as the default binder
 }

@@ -8,6 +8,5 @@ public enum RelativeConstraintBaseLine
    All = 0,
    ExcludingSolvent = 1,
    PASTE, FULLFORMULATION, // values the Cq exchange mappers convert
-   // used by 132_SelratiaServices
    FFF, Sample,
 }

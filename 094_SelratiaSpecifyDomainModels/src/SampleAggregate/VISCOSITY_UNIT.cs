@@ -21,15 +21,10 @@ public enum VISCOSITY_UNIT
    Zahn_Cup_Signature_4 = 13,
    Zahn_Cup_Signature_5 = 14,
    AU_at_70F_g_1_faz, AU_at_70F_g_0_66_faz, AU_at_70F_g_0_75_faz, KU_at_25C_PaS, AU_at_70F_g_1_075_faz, GU_at_25C, AU_at_65F_g_1_faz, FI, MPa_1_5_S, mPa_1_5_S, EnumTVP_LIQUID_ADDITION_KMP, EnumTVP_LIQUID_ADDITION_Oz_in, cP, cSt, ZahnCup1, ZahnCup3, ZahnCup4, ZahnCup5, ZahnCup6, CustomZahnCup1, CustomZahnCup2, CustomZahnCup3, CustomZahnCup4, CustomZahnCup5, CustomZahnCup6, // values the Cq exchange mappers convert
-   // used by the factories of 198_SelratiaBiz
    Pas,
    DP,
-   // used by 066_SelratiaComputation
    VISCOBALL, ENGLER_CARD, MAIN_ENGLER_CARD,
-   // used by 044_SelratiaComputationMatching
    SK1, SK2, SK3, SK4, SK5, SK6, FordDIN4, FordDIN5, FordDIN6, FordDIN8, KREBS_DIN53211, DIN1342, KNOEPNER,
-   // used by 132_SelratiaServices
    DIN_53214_SEC, DIN_EN_ISO_2431_SEC, ISO2431_3_SEC, ISO2431_4_SEC, ISO5_SEC, ISO6_SEC, PAS_M, PAS_S, POISE,
-   // used by 149_SelratiaUI
    COEPS, MEQ,
 }

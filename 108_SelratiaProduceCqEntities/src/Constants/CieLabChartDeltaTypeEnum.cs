@@ -18,6 +18,5 @@ public enum CieLabChartDeltaTypeEnum
     FMC2 = 5,
     DeltaLab = 6,
     DeltaLch = 7,
-    // used by 132_SelratiaServices
     CMetric,
 }

@@ -47,81 +47,53 @@ public enum DeviceCapability
     // with a meaning of their own keep their own values; so do SampleDownload (246 reports it
     // beside SampleFolderDownload), ExternalTrigger (003 reports it beside Local) and
     // UploadSamples (249 downloads samples with it, while screens upload standards with it).
-    // used by 250_GarleVia
     CanUploadUserDefinedGroupFolder = 121, CanSetUpdateUserGroupFolderName = 122,
     SupportsSampleData = 131, CanUploadSamples = UploadSample, SupportsSingleSampleNaming = 133,
     ProductionStandard = 141,
-    // used by 003_KonicaMinoltaCm36xxBase
     Local = LocalTrigger, ExternalTrigger = 152, Browsing = 153, Matching = 154, PrecisionPathMatching = DownloadHistory,
-    // used by 112_Selvera45G
     DeviceInformation = 161, LastSample = 162, SpectrumData = 163,
-    // used by 126_AlraLioCi6xBase
     SETTINGS = 171, LOCAL_MENU = 172, AUTO_CALIBRATION = InstrumentAutoCalibration, STDREF_DATA_CAPACITY = 174,
     UPLOADSTDREF = UploadStandard, DOWNLOADSTDREF = DownloadStandard, DOWNLOADSMPL = DownloadSample, DOWNLOADMEASSMPL = DownloadHistory,
-    // used by 052_AlraLioCi7xxxBase
     Calibrating = 181, SpectrumTransferToLmx = 182, IlluminantChange = 183, LocalTriggering = LocalTrigger,
     StartApplicationSampleName = DownloadHistory,
-    // used by 128_QuaveNor
     AVERAGE_MEASUREMENTS = 191, RETRIEVE_PRESET_SPECTRUMCONDITIONS = 192, SAVE_PRESET_SPECTRUMCONDITIONS = 193,
     SAVE_CALIBRATION = 194, LOCAL_TRIGGER = LocalTrigger, UPLOAD_TARGETS = UploadStandard, UPLOAD_SAVELOCATION = 197,
     DOWNLOAD_SAMPLES = DownloadSample, DOWNLOAD_HISTORY = DownloadHistory, DOWNLOAD_TARGETS = DownloadStandard,
-    // used by 181_GalreNo
     SetNames = 201, MultipleTargetUpload = 202, ClearDevice = 203, MaxSamples = DownloadSample,
     DownloadSampleOverWhiteSpectrumAndTristimulusValuesOnly = DownloadHistory, MaxTargets = DownloadStandard, FolderHierarchy = UploadStandard,
     RenameFolder = RenameGroupFolder,
-    // used by 220_QuaveNor12M3
     CanDownloadMeasurements = 211, IsSyncronousMeasurement = 212, SupportsReflectance = MeasureReflectance,
-    // used by 224_MireMex
     MEAS_CONDITIONS = 221, TARGET = 222, CALIBRATE = 223, TOLERANCE = 224, DOWNLOAD_ALL = DownloadSample,
     UPLOAD_STANDARD = UploadStandard, DOWNLOAD_STANDARD = DownloadStandard,
-    // used by 085_TelvaVan
     Spectrum = 231, GetSamples = 232, SpectrumIllumAbs = 233, SpectrumIllumRel = 234, CanRenameGroupFolder = RenameGroupFolder,
-    // used by 064_VeldeVan
     SupportsCalibrationData = 241, SupportsGroupFolderImport = 242,
-    // used by 171_VelleVik
     HasAbsoluteWhite = 251, HasBatteryCheck = 252, HasLockingMode = 253,
-    // used by 121_Myiro1
     SendSample = 261, LoadTargets = 262, LoadSamples = 263,
-    // used by 062_MelreNix
     CALIBRATION = 271, MAX_MULTI_MEASUREMENT_AVERAGES = 272, MEASURING_MODE_APP_TRIGGERED = RemoteTrigger, MEASURING_MODE_SELF_TRIGGERED = LocalTrigger, MEASURING_MODE_TRANSFER = 275, SAMPLE_TYPE_DEVICE_SAMPLE = DownloadSample, SAMPLE_TYPE_MEASUREMENT_HISTORY = DownloadHistory, SAMPLE_TYPE_STANDARD = DownloadStandard, SAMPLE_TYPE_TARGET_SAMPLE = 279, UPLOAD_SAMPLE_TYPE_STANDARD = UploadStandard,
-    // used by 249_KonicaMinoltaCm26xxBase
     Measure = 281, RenameFolders = RenameGroupFolder, DownloadFolders = 283, UploadGroups = 284, UploadSamples = 285,
     UploadStandards = UploadStandard, DownloadStandards = DownloadStandard, ReceiveGroups = DownloadHistory, UploadDeleteStandards = 289,
-    // used by 191_SelreRelMsezCfezBase
     SupportMeasureReflectance = MeasureReflectance, SupportHistory = 292, SupportMultipleSampleAfterOneMeasurement = 293, SupportDownload = 294, SupportDownloadHistory = DownloadHistory, SupportDownloadSamples = DownloadSample, SupportDownloadStandards = DownloadStandard, SupportUploadStandards = UploadStandard, SupportUploadSamples = UploadSample, SupportUploadHistory = 300,
-    // used by 119_AlraLioCi4200
     ColibriInDeviceSampleStorage = 311, GetSampleGroups = 312, MaximumMeasurementLimit = 313,
-    // used by 246_AlraLioEXact
     ReflectSampleFilter = 321, TargetsFolderDownload = 322, SampleDownload = 323, NamedTargetsDownload = 324,
     SampleFolderDownload = DownloadSample, StandardDownload = DownloadStandard, NamedSamplesDownload = DownloadHistory,
-    // used by 055_AlraLioMA68
     DeviceStatusStreamSupport = 341, WindowsUsbPortDetectionSupport = 342, DeviceHistorySupport = DownloadHistory, DeviceStandardSampleSupport = 344, DeviceMeasurementConditionsSupport = 345,
-    // used by 133_ZalleNia
     UploadStandardsAndUserColor = UploadStandard, GroupsOnDevice = 352, PartialTargetsDownload = 353, MakeNamesUnique = 354, SamplesDownload = DownloadSample, History = DownloadHistory, TargetsDownload = DownloadStandard,
-    // used by 147_TordeTro
     Drift = 361, RenameGroup = RenameGroupFolder, ClearGroup = 363, DownloadBatch = DownloadHistory, UploadCalibration = 365, UploadVerificationSample = 366,
-    // used by 223_FennoVan
     AdjustableObserver = 371, AdjustableWavelength = 372, AdjustableWavelengthInterval = 373, SetCertificameColorSet = 374, ReadBuildInSamples = 375,
-    // used by 240_NixSpectro2
     CanStoreModels = 381,
-    // used by 222_KonicaMinoltaCM25d
     ClearAfterDownloadSample = 391, ClearAfterDownloadStandard = 392, ClearBeforeUploadStandard = 393, DeleteAllSamples = 394,
-    // used by 184_KonicaMinoltaCM25cG
     Corrupted = 401, CreateGroup = 402, DeleteGroup = 403,
-    // used by 029_KonicaMinoltaCmM6
     StandardDevPositions = 411, MaxNumberOfStandardDev = 412, IsOpenSphere = 413, SpectrumsPerSample = 414,
-    // used by 074_MinoltaCM2600
     HAS_TEMPERATURE = 421,
     // used by 026_Selvera100 (SCI measurement), 140_Selvera700 (small aperture)
     ScIMeasurement = 431, ApertureSmall = 432,
-    // used by 233_EvleRel
     CanConnect = 441, SupportsFactoryReset = 442,
-    // used by 159_Selratia (data browser spectrometer nodes)
+    // Data browser spectrometer nodes
     DownloadOfPreviouslyMeasuredSamples = DownloadHistory, DownloadOfOalibsStandards = DownloadStandard,
     DownloadOfOalibsSamples = DownloadSample, DownloadTarget = DownloadStandard, RenameSpectrometerGroup = RenameGroupFolder,
-    // used by 159_Selratia (CommandUploadSample: standards uploaded to an image-capture device)
+    // CommandUploadSample: standards uploaded to an image-capture device
     ImageCapture = 451,
-    // used by 159_Selratia: the data browser shows the spectrometer root when the device can deliver catalog, backing or
+    // The data browser shows the spectrometer root when the device can deliver catalog, backing or
     // standard spectra - the downloads its nodes offer (samples, previously measured samples, standards)
     CatalogSpectrum = DownloadSample, BackingSpectrum = DownloadHistory, StandardSpectrum = DownloadStandard
 }

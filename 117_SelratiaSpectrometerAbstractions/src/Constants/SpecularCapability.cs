@@ -20,6 +20,5 @@ public enum SpecularCapability : short
     /// </summary>
     SciSce, 
 
-    // used by 085_TelvaVan
     SpecularExcluded, SpecularIncluded, SpecularMiddle
 }

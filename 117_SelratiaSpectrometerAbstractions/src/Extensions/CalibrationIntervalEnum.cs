@@ -3,7 +3,7 @@ namespace Selratia.Spectrometer.Abstractions.OnTheWayOut.Extensions;
 /// <summary>
 /// Calibration intervals a driver offers, each value the interval in hours.
 /// </summary>
-public enum CalibrationIntervalEnum // used by 240_NixSpectro2
+public enum CalibrationIntervalEnum
 {
     Four = 4,
     Eight = 8,

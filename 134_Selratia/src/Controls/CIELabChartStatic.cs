@@ -95,7 +95,6 @@ namespace Selratia.Controls
             Refresh();
         }
 
-        // used by 041_SelratiaReporting
         /// <summary>
         /// Shows a whole recipe sequence: its target as the standard, its physical and predicted samples.
         /// </summary>
@@ -808,12 +807,12 @@ namespace Selratia.Controls
         }
 
         /// <summary>
-        /// The static chart has no settings panel; hosts of the interactive chart switch it off. // used by 159_Selratia
+        /// The static chart has no settings panel; hosts of the interactive chart switch it off.
         /// </summary>
         public bool ShowSettings { get; set; }
 
         /// <summary>
-        /// Kept for hosts of the interactive chart; the static chart takes the angles from the sample slot's geometry. // used by 159_Selratia
+        /// Kept for hosts of the interactive chart; the static chart takes the angles from the sample slot's geometry.
         /// </summary>
         public bool ShowMultiAngle { get; set; }
     }

@@ -123,7 +123,6 @@ namespace Selratia.Controls
         /// <summary>The illuminant and observer the colours are shown under; the global default when none is set.</summary>
         [DefaultValue(null)]
         [EditorBrowsable(EditorBrowsableState.Never)]
-        // used by 041_SelratiaReporting
         /// <summary>
         /// Shows a whole recipe sequence: its target, its physical and its predicted sample.
         /// </summary>

@@ -191,7 +191,6 @@ namespace Selratia.Controls
             tableLayoutPanel.ResumeLayout();
         }
 
-        // used by 041_SelratiaReporting
         /// <summary>
         /// Shows a whole recipe sequence: its target, physical and predicted sample, with the delta
         /// type and weights of its calculation parameters and one grid per light of them.
@@ -220,7 +219,6 @@ namespace Selratia.Controls
             }
         }
 
-        // used by 041_SelratiaReporting
         /// <summary>The print table of each delta grid, in the order of the conditions.</summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public IList<Selratia.BusinessObject.PrintTable> PrintTables

@@ -12,7 +12,7 @@ namespace Selratia.Controls
     /// samples' values in their colours joined by a line, and the lower and upper limit as dashed
     /// lines. Draws the same on screen, into an image and onto a print page.
     /// </summary>
-    public class TrendChartContainerControlOld : UserControl, IRepaintable // used by 204_SelratiaQCModel, 077_SelratiaQC
+    public class TrendChartContainerControlOld : UserControl, IRepaintable
     {
         private ITrendChartModel trendChartModel;
 

@@ -1,4 +1,4 @@
-// used by 159_Selratia (ExternalQCDravavoConfigurationCommand)
+// used by ExternalQCDravavoConfigurationCommand
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -29,40 +29,40 @@ namespace Selratia.Factory
         }
 
         /// <summary>Creates the QC job explorer window (part 077); the caller shows it.</summary>
-        public static System.Windows.Forms.Form CreateInstanceQCJobExplorer() // used by 159_Selratia
+        public static System.Windows.Forms.Form CreateInstanceQCJobExplorer()
         {
             return (System.Windows.Forms.Form)CreateSelratiaInstance(QcAssemblyName, "Selratia.QC.Dialog.QCJobExplorer");
         }
 
         /// <summary>Creates the QC report window (part 077); the caller shows it.</summary>
-        public static System.Windows.Forms.Form CreateInstanceQCReportMainForm() // used by 159_Selratia
+        public static System.Windows.Forms.Form CreateInstanceQCReportMainForm()
         {
             return (System.Windows.Forms.Form)CreateSelratiaInstance(QcAssemblyName, "Selratia.QC.QCReport.QCReportMainForm");
         }
 
         /// <summary>Creates the external QC job window (part 077); the caller shows it.</summary>
-        public static System.Windows.Forms.Form CreateInstanceExternalQCJobForm() // used by 159_Selratia
+        public static System.Windows.Forms.Form CreateInstanceExternalQCJobForm()
         {
             return (System.Windows.Forms.Form)CreateSelratiaInstance(QcAssemblyName, "Selratia.QC.Dialog.ExternalQCJobForm");
         }
 
         /// <summary>Creates the 3D gamut viewer window (part 063); the caller shows it.</summary>
-        public static System.Windows.Forms.Form CreateInstanceGamutViewer() // used by 159_Selratia
+        public static System.Windows.Forms.Form CreateInstanceGamutViewer()
         {
             return (System.Windows.Forms.Form)CreateSelratiaInstance("063_SelratiaUIGamutViewer3D", "Selratia.UI.GamutViewer3D.GamutViewerForm");
         }
 
         /// <summary>Creates the 3D object viewer window (part 078); the caller shows it.</summary>
-        public static System.Windows.Forms.Form CreateInstanceObjectViewer() // used by 159_Selratia
+        public static System.Windows.Forms.Form CreateInstanceObjectViewer()
         {
             return (System.Windows.Forms.Form)CreateSelratiaInstance("078_SelratiaUIObjectViewer3D", "Selratia.UI.ObjectViewer3D.ObjectViewerForm");
         }
 
         /// <summary>
         /// Creates the QC result view (part 077, Selratia.QC.QCControl) that the recipe wizard's
-        /// quality control step hosts; the caller sets its QCData by name. // used by 159_Selratia
+        /// quality control step hosts; the caller sets its QCData by name.
         /// </summary>
-        public static System.Windows.Forms.UserControl CreateInstanceQCControl() // used by 159_Selratia
+        public static System.Windows.Forms.UserControl CreateInstanceQCControl()
         {
             return (System.Windows.Forms.UserControl)CreateSelratiaInstance(QcAssemblyName, "Selratia.QC.QCControl");
         }

@@ -20,6 +20,6 @@ namespace Selratia.Produce.ProductionAssessment.Domain.Enums
         /// adding members.
         /// </summary>
         ClassicalStandard,
-        Sample, // used by 025_SelratiaProduceProductionAssessm
+        Sample,
     }
 }

@@ -17,8 +17,8 @@ public enum AssessmentCustomPropertyContextEnum
     /// Sample condition
     /// </summary>
     Sample,
-    Request, // used by 025_SelratiaProduceProductionAssessm
-    Result, // used by 025_SelratiaProduceProductionAssessm
-    Standard, // used by 025_SelratiaProduceProductionAssessm
-    SpecifySampleAssessment, // used by 053_SelratiaProduceProductionAssessm
+    Request,
+    Result,
+    Standard,
+    SpecifySampleAssessment,
 }

@@ -45,13 +45,13 @@ public enum FilterTypeEnum
     /// User defined illumination filter type.
     /// </summary>
     UserIllumination,
-    Beam, // used by 025_SelratiaProduceProductionAssessm
-    Clear, // used by 053_SelratiaProduceProductionAssessm
-    FourHundredTwenty, // used by 053_SelratiaProduceProductionAssessm
-    FourHundredSixty, // used by 053_SelratiaProduceProductionAssessm
-    Xy6mm, // used by 053_SelratiaProduceProductionAssessm
-    None, // used by 053_SelratiaProduceProductionAssessm
-    Out, // used by 053_SelratiaProduceProductionAssessm
-    UV, // used by 053_SelratiaProduceProductionAssessm
-    Polarized, // used by 053_SelratiaProduceProductionAssessm
+    Beam,
+    Clear,
+    FourHundredTwenty,
+    FourHundredSixty,
+    Xy6mm,
+    None,
+    Out,
+    UV,
+    Polarized,
 }

@@ -13,8 +13,8 @@ public enum FormulationTypeEnum
     /// Volume formulation type. Used to calculate parts by volume (pbv).
     /// </summary>
     Volume,
-    Auto, // used by 025_SelratiaProduceProductionAssessm
-    Batch, // used by 025_SelratiaProduceProductionAssessm
-    MatchAndCorrect, // used by 025_SelratiaProduceProductionAssessm
-    Recipe, // used by 025_SelratiaProduceProductionAssessm
+    Auto,
+    Batch,
+    MatchAndCorrect,
+    Recipe,
 }

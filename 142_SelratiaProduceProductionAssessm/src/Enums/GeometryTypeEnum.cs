@@ -29,12 +29,12 @@ public enum GeometryTypeEnum
     /// Transmittance geometry type.
     /// </summary>
     Transmittance,
-    GeometricResponse, // used by 025_SelratiaProduceProductionAssessm
-    WildCard, // used by 025_SelratiaProduceProductionAssessm
-    D4dIn, // used by 053_SelratiaProduceProductionAssessm
-    DefinitiveNoUv, // used by 053_SelratiaProduceProductionAssessm
-    D8dIn, // used by 053_SelratiaProduceProductionAssessm
-    D0175DegreeRing, // used by 053_SelratiaProduceProductionAssessm
-    NoneEpsilon, // used by 053_SelratiaProduceProductionAssessm
-    D110In, // used by 053_SelratiaProduceProductionAssessm
+    GeometricResponse,
+    WildCard,
+    D4dIn,
+    DefinitiveNoUv,
+    D8dIn,
+    D0175DegreeRing,
+    NoneEpsilon,
+    D110In,
 }

@@ -181,6 +181,6 @@ namespace Selratia.Produce.ProductionAssessment.Domain.Enums
         /// Horizon illuminant with under the 2° observer.
         /// </summary>
         HorizonTwo,
-        A, // used by 053_SelratiaProduceProductionAssessm
+        A,
     }
 }

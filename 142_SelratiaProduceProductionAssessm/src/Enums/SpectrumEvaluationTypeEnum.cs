@@ -17,10 +17,9 @@ public enum SpectrumEvaluationTypeEnum
     /// Calculate the spectrum for all limits with d/8° SCE values.
     /// </summary>
     D8Sce = 2,
-    Gloss, // used by 025_SelratiaProduceProductionAssessm
-    NoGeometry, // used by 025_SelratiaProduceProductionAssessm
-    SpectralOnly, // used by 025_SelratiaProduceProductionAssessm
-    // used by 149_SelratiaUI
+    Gloss,
+    NoGeometry,
+    SpectralOnly,
     SpecificValue,
-    Error, // used by 053_SelratiaProduceProductionAssessm
+    Error,
 }

@@ -9,7 +9,7 @@ namespace Selratia.Biz.LocalSettings.Windows;
 ///   The desktop's proxy settings (<see cref="IConnectionSettings" />), kept as JSON in the user's
 ///   configuration folder beside UserSettings.xml.
 /// </summary>
-public class ConnectionSettingsRepository : IConnectionSettingsRepository // used by 206_Selratia (BizLocalSettingsWindowsBindings)
+public class ConnectionSettingsRepository : IConnectionSettingsRepository // used by BizLocalSettingsWindowsBindings
 {
   /// <summary>
   ///   The file the settings are kept in: ConnectionSettings.json in the user's configuration folder.

@@ -3,7 +3,7 @@ namespace Selratia.Biz.LocalSettings.Windows;
 /// <summary>
 ///   The QC screens' result filter (last N samples, passed/borderline/failed) and result paging.
 /// </summary>
-public class QCSettings // used by 204_SelratiaQCModel
+public class QCSettings
 {
   private readonly UserSettingsDS.QCSettingsRow row;
 
@@ -19,9 +19,9 @@ public class QCSettings // used by 204_SelratiaQCModel
   public bool ShowFailedSamples { get => row.ShowFailedSamples; set => row.ShowFailedSamples = value; }
   public bool EnablePaging { get => row.EnablePaging; set => row.EnablePaging = value; }
   public int ItemsPerPage { get => row.ItemsPerPage; set => row.ItemsPerPage = value; }
-  public bool ShowOnlyTopStandard { get => row.ShowOnlyTopStandard; set => row.ShowOnlyTopStandard = value; } // used by 077_SelratiaQC
-  public bool ShowOnlyLastSample { get => row.ShowOnlyLastSample; set => row.ShowOnlyLastSample = value; } // used by 077_SelratiaQC
-  public bool ShowInactiveSamples { get => row.ShowInactiveSamples; set => row.ShowInactiveSamples = value; } // used by 077_SelratiaQC
-  public int LowerTabIndex { get => row.LowerTabIndex; set => row.LowerTabIndex = value; } // used by 077_SelratiaQC
-  public System.Guid ExportButton { get => row.IsExportButtonNull() ? System.Guid.Empty : row.ExportButton; set => row.ExportButton = value; } // used by 077_SelratiaQC
+  public bool ShowOnlyTopStandard { get => row.ShowOnlyTopStandard; set => row.ShowOnlyTopStandard = value; }
+  public bool ShowOnlyLastSample { get => row.ShowOnlyLastSample; set => row.ShowOnlyLastSample = value; }
+  public bool ShowInactiveSamples { get => row.ShowInactiveSamples; set => row.ShowInactiveSamples = value; }
+  public int LowerTabIndex { get => row.LowerTabIndex; set => row.LowerTabIndex = value; }
+  public System.Guid ExportButton { get => row.IsExportButtonNull() ? System.Guid.Empty : row.ExportButton; set => row.ExportButton = value; }
 }

@@ -49,7 +49,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Whether dispensing goes on without asking when the machine's densities differ from the colorant set's.
   /// </summary>
-  public bool IgnoreDensityMismatch // used by 097_SelratiaDispenser
+  public bool IgnoreDensityMismatch
   {
     get => UserRow.IgnoreDensityMismatch;
     set => UserRow.IgnoreDensityMismatch = value;
@@ -58,7 +58,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The file an export writes to when no file is named for it.
   /// </summary>
-  public string ExportFile // used by 051_SelratiaDataImport
+  public string ExportFile
   {
     get => UserRow.ExportFile;
     set => UserRow.ExportFile = value;
@@ -68,7 +68,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   ///   The user's interface language, from the language code kept in the settings; English when none
   ///   is kept or the code is unknown.
   /// </summary>
-  public ColibriLanguage GetColibriLanguage() // used by 046_SelratiaExternalQC
+  public ColibriLanguage GetColibriLanguage()
   {
     return ColibriLanguage.FromCodeOrDefault(UserRow.IsLanguageCodeNull() ? null : UserRow.LanguageCode);
   }
@@ -76,7 +76,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Whether a beep sounds after each measurement.
   /// </summary>
-  public bool BeepAfterMeasurement // used by 168_SelratiaSpectrometerLegacy, 202_SelratiaSpectrometerLegacyUI
+  public bool BeepAfterMeasurement
   {
     get => EMeasRow.BeepAfterMeasurement;
     set => EMeasRow.BeepAfterMeasurement = value;
@@ -85,7 +85,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Whether failed readings of an auto-triggered series are skipped without asking.
   /// </summary>
-  public bool AutoSkipErrors // used by 168_SelratiaSpectrometerLegacy
+  public bool AutoSkipErrors
   {
     get => EMeasRow.AutoSkipErrors;
     set => EMeasRow.AutoSkipErrors = value;
@@ -94,7 +94,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Milliseconds waited before the first reading of a measuring series.
   /// </summary>
-  public int InitialDelay // used by 168_SelratiaSpectrometerLegacy, 202_SelratiaSpectrometerLegacyUI
+  public int InitialDelay
   {
     get => EMeasRow.InitialDelay;
     set => EMeasRow.InitialDelay = value;
@@ -103,7 +103,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Milliseconds between the readings of a series (0: wait until each reading is accepted).
   /// </summary>
-  public int TimeInterval // used by 168_SelratiaSpectrometerLegacy, 202_SelratiaSpectrometerLegacyUI
+  public int TimeInterval
   {
     get => EMeasRow.TimeInterval;
     set => EMeasRow.TimeInterval = value;
@@ -112,7 +112,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Readings taken per measure command (0: one reading).
   /// </summary>
-  public int NumberOfReadings // used by 168_SelratiaSpectrometerLegacy, 202_SelratiaSpectrometerLegacyUI
+  public int NumberOfReadings
   {
     get => EMeasRow.NumberOfReadings;
     set => EMeasRow.NumberOfReadings = value;
@@ -121,7 +121,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Whether the measure dialog measures and closes by itself.
   /// </summary>
-  public bool AutoTrigger // used by 168_SelratiaSpectrometerLegacy, 202_SelratiaSpectrometerLegacyUI
+  public bool AutoTrigger
   {
     get => EMeasRow.AutoTrigger;
     set => EMeasRow.AutoTrigger = value;
@@ -130,7 +130,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The measure dialog's view (simple, standard, expert).
   /// </summary>
-  public int EMeasDetailsMode // used by 202_SelratiaSpectrometerLegacyUI
+  public int EMeasDetailsMode
   {
     get => EMeasRow.EMeasDetailsMode;
     set => EMeasRow.EMeasDetailsMode = value;
@@ -139,7 +139,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Splitter 1 position of the measure control's standard view, layout A.
   /// </summary>
-  public int Splitter1StandardA // used by 202_SelratiaSpectrometerLegacyUI
+  public int Splitter1StandardA
   {
     get => EMeasRow.Splitter1StandardA;
     set => EMeasRow.Splitter1StandardA = value;
@@ -148,7 +148,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Splitter 2 position of the measure control's standard view, layout A.
   /// </summary>
-  public int Splitter2StandardA // used by 202_SelratiaSpectrometerLegacyUI
+  public int Splitter2StandardA
   {
     get => EMeasRow.Splitter2StandardA;
     set => EMeasRow.Splitter2StandardA = value;
@@ -157,7 +157,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Splitter 1 position of the measure control's standard view, layout B.
   /// </summary>
-  public int Splitter1StandardB // used by 202_SelratiaSpectrometerLegacyUI
+  public int Splitter1StandardB
   {
     get => EMeasRow.Splitter1StandardB;
     set => EMeasRow.Splitter1StandardB = value;
@@ -166,7 +166,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Splitter 2 position of the measure control's standard view, layout B.
   /// </summary>
-  public int Splitter2StandardB // used by 202_SelratiaSpectrometerLegacyUI
+  public int Splitter2StandardB
   {
     get => EMeasRow.Splitter2StandardB;
     set => EMeasRow.Splitter2StandardB = value;
@@ -175,7 +175,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Splitter 1 position of the measure control's expert view, layout A.
   /// </summary>
-  public int Splitter1ExpertA // used by 202_SelratiaSpectrometerLegacyUI
+  public int Splitter1ExpertA
   {
     get => EMeasRow.Splitter1ExpertA;
     set => EMeasRow.Splitter1ExpertA = value;
@@ -184,7 +184,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Splitter 2 position of the measure control's expert view, layout A.
   /// </summary>
-  public int Splitter2ExpertA // used by 202_SelratiaSpectrometerLegacyUI
+  public int Splitter2ExpertA
   {
     get => EMeasRow.Splitter2ExpertA;
     set => EMeasRow.Splitter2ExpertA = value;
@@ -193,7 +193,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Splitter 1 position of the measure control's expert view, layout B.
   /// </summary>
-  public int Splitter1ExpertB // used by 202_SelratiaSpectrometerLegacyUI
+  public int Splitter1ExpertB
   {
     get => EMeasRow.Splitter1ExpertB;
     set => EMeasRow.Splitter1ExpertB = value;
@@ -202,7 +202,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Splitter 2 position of the measure control's expert view, layout B.
   /// </summary>
-  public int Splitter2ExpertB // used by 202_SelratiaSpectrometerLegacyUI
+  public int Splitter2ExpertB
   {
     get => EMeasRow.Splitter2ExpertB;
     set => EMeasRow.Splitter2ExpertB = value;
@@ -211,7 +211,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Vendor id of the USB device that gets commands before a measurement.
   /// </summary>
-  public int UsbVendorId // used by 202_SelratiaSpectrometerLegacyUI
+  public int UsbVendorId
   {
     get => EMeasRow.UsbVendorId;
     set => EMeasRow.UsbVendorId = value;
@@ -220,7 +220,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Product id of that USB device.
   /// </summary>
-  public int UsbProductId // used by 202_SelratiaSpectrometerLegacyUI
+  public int UsbProductId
   {
     get => EMeasRow.UsbProductId;
     set => EMeasRow.UsbProductId = value;
@@ -229,7 +229,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   ';'-separated commands sent to that USB device before a measurement.
   /// </summary>
-  public string UsbCommands // used by 202_SelratiaSpectrometerLegacyUI
+  public string UsbCommands
   {
     get => EMeasRow.IsUsbCommandsNull() ? null : EMeasRow.UsbCommands;
     set => EMeasRow.UsbCommands = value;
@@ -238,7 +238,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Serial port (e.g. COM3) that gets commands before a measurement; none when empty.
   /// </summary>
-  public string ComPort // used by 202_SelratiaSpectrometerLegacyUI
+  public string ComPort
   {
     get => EMeasRow.IsComPortNull() ? null : EMeasRow.ComPort;
     set => EMeasRow.ComPort = value;
@@ -247,7 +247,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Baud rate of that serial port.
   /// </summary>
-  public int ComBaudRate // used by 202_SelratiaSpectrometerLegacyUI
+  public int ComBaudRate
   {
     get => EMeasRow.ComBaudRate;
     set => EMeasRow.ComBaudRate = value;
@@ -256,7 +256,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Parity of that serial port, as the System.IO.Ports.Parity value (0 = None).
   /// </summary>
-  public int ComParity // used by 202_SelratiaSpectrometerLegacyUI
+  public int ComParity
   {
     get => EMeasRow.ComParity;
     set => EMeasRow.ComParity = value;
@@ -265,7 +265,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Data bits of that serial port.
   /// </summary>
-  public int ComDataBits // used by 202_SelratiaSpectrometerLegacyUI
+  public int ComDataBits
   {
     get => EMeasRow.ComDataBits;
     set => EMeasRow.ComDataBits = value;
@@ -274,7 +274,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Stop bits of that serial port, as the System.IO.Ports.StopBits value (1 = One).
   /// </summary>
-  public int ComStopBits // used by 202_SelratiaSpectrometerLegacyUI
+  public int ComStopBits
   {
     get => EMeasRow.ComStopBits;
     set => EMeasRow.ComStopBits = value;
@@ -283,7 +283,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Whether DTR is set on that serial port.
   /// </summary>
-  public bool ComDtrEnable // used by 202_SelratiaSpectrometerLegacyUI
+  public bool ComDtrEnable
   {
     get => EMeasRow.ComDtrEnable;
     set => EMeasRow.ComDtrEnable = value;
@@ -292,7 +292,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Whether RTS is set on that serial port.
   /// </summary>
-  public bool ComRtsEnable // used by 202_SelratiaSpectrometerLegacyUI
+  public bool ComRtsEnable
   {
     get => EMeasRow.ComRtsEnable;
     set => EMeasRow.ComRtsEnable = value;
@@ -301,7 +301,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Milliseconds waited after opening that serial port before the commands are sent.
   /// </summary>
-  public int ComOpenWaitTime // used by 202_SelratiaSpectrometerLegacyUI
+  public int ComOpenWaitTime
   {
     get => EMeasRow.ComOpenWaitTime;
     set => EMeasRow.ComOpenWaitTime = value;
@@ -310,7 +310,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   ';'-separated commands sent to that serial port before a measurement.
   /// </summary>
-  public string ComCommands // used by 202_SelratiaSpectrometerLegacyUI
+  public string ComCommands
   {
     get => EMeasRow.IsComCommandsNull() ? null : EMeasRow.ComCommands;
     set => EMeasRow.ComCommands = value;
@@ -319,7 +319,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The single row of the measure dialog's settings; made with the schema's defaults on first use.
   /// </summary>
-  private UserSettingsDS.EMeasRow EMeasRow // used by 168_SelratiaSpectrometerLegacy, 202_SelratiaSpectrometerLegacyUI
+  private UserSettingsDS.EMeasRow EMeasRow
   {
     get
     {
@@ -334,7 +334,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The tab last open in the colorant set editor's upper chart: 0 = spectra, 1 = optical data.
   /// </summary>
-  public int CSEChart1 // used by 130_Selratia
+  public int CSEChart1
   {
     get => ColorantSetEditorRow.CSEChart1;
     set => ColorantSetEditorRow.CSEChart1 = value;
@@ -343,7 +343,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The tab last open in the colorant set editor's lower chart: 0 = spectra, 1 = optical data.
   /// </summary>
-  public int CSEChart2 // used by 130_Selratia
+  public int CSEChart2
   {
     get => ColorantSetEditorRow.CSEChart2;
     set => ColorantSetEditorRow.CSEChart2 = value;
@@ -354,7 +354,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   ///   chart); a chart seen for the first time gets the defaults. The returned object writes straight
   ///   into the settings.
   /// </summary>
-  public CSESpectrumChartConfig GetCSESpectrumChartConfig(string name) // used by 130_Selratia
+  public CSESpectrumChartConfig GetCSESpectrumChartConfig(string name)
   {
     var row = userSettingsDS.CSESpectrumChartConfig.FirstOrDefault(r => r.Name == name);
     if (row == null)
@@ -366,7 +366,6 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
     return new CSESpectrumChartConfig(row);
   }
 
-  // used by 130_Selratia
   private UserSettingsDS.ColorantSetEditorRow ColorantSetEditorRow
   {
     get
@@ -397,7 +396,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The QC screens' filter and paging settings. The returned object writes straight into the settings.
   /// </summary>
-  public QCSettings GetQCSettings() // used by 204_SelratiaQCModel
+  public QCSettings GetQCSettings()
   {
     return new QCSettings(QCSettingsRow);
   }
@@ -405,7 +404,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The single row of the QC screens' settings; made with the schema's defaults on first use.
   /// </summary>
-  private UserSettingsDS.QCSettingsRow QCSettingsRow // used by 204_SelratiaQCModel
+  private UserSettingsDS.QCSettingsRow QCSettingsRow
   {
     get
     {
@@ -450,13 +449,13 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   }
 
   private readonly System.Collections.Generic.Dictionary<string, PrintSettings> printSettings =
-    new System.Collections.Generic.Dictionary<string, PrintSettings>(); // used by 097_SelratiaDispenser
+    new System.Collections.Generic.Dictionary<string, PrintSettings>();
 
   /// <summary>
   ///   The print settings of one kind of print for the database of <paramref name="connectionString"/>;
   ///   made with the defaults on first use and then kept, so changes made to it stay for the process.
   /// </summary>
-  public PrintSettings GetPrintSettings(string connectionString, PrintSettingsType printSettingsType) // used by 097_SelratiaDispenser; public: used by 159_Selratia
+  public PrintSettings GetPrintSettings(string connectionString, PrintSettingsType printSettingsType) // Public: used by 159_Selratia
   {
     var key = (int)printSettingsType + "|" + connectionString;
     if (!printSettings.TryGetValue(key, out var settings))
@@ -470,7 +469,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The print settings of the dispenser's recipe print.
   /// </summary>
-  public PrintSettings GetPrintSettingsDispenserRecipe(string connectionString) // used by 097_SelratiaDispenser
+  public PrintSettings GetPrintSettingsDispenserRecipe(string connectionString)
   {
     return GetPrintSettings(connectionString, PrintSettingsType.PrintSettingsDispenserRecipe);
   }
@@ -478,7 +477,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The print settings of the dispenser's can label print.
   /// </summary>
-  public PrintSettings GetPrintSettingsDispenserLabel(string connectionString) // used by 097_SelratiaDispenser
+  public PrintSettings GetPrintSettingsDispenserLabel(string connectionString)
   {
     return GetPrintSettings(connectionString, PrintSettingsType.PrintSettingsDispenserLabel);
   }
@@ -487,30 +486,30 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   ///   The print settings of the QC print. It names no database, so it is the one kept for the process
   ///   (connection string left empty).
   /// </summary>
-  public PrintSettings PrintSettingsQc => GetPrintSettings(string.Empty, PrintSettingsType.PrintSettingsQc); // used by 077_SelratiaQC
+  public PrintSettings PrintSettingsQc => GetPrintSettings(string.Empty, PrintSettingsType.PrintSettingsQc);
 
   /// <summary>
   ///   The print settings of the standard report. It names no database, so it is the one kept for the process
   ///   (connection string left empty).
   /// </summary>
-  public PrintSettings PrintSettingsStandardReport => GetPrintSettings(string.Empty, PrintSettingsType.PrintSettingsStandardReport); // used by 041_SelratiaReporting
+  public PrintSettings PrintSettingsStandardReport => GetPrintSettings(string.Empty, PrintSettingsType.PrintSettingsStandardReport);
 
   /// <summary>
   ///   The print settings of the recipe report. It names no database, so it is the one kept for the process
   ///   (connection string left empty).
   /// </summary>
-  public PrintSettings PrintSettingsRecipeReport => GetPrintSettings(string.Empty, PrintSettingsType.PrintSettingsRecipeReport); // used by 041_SelratiaReporting
+  public PrintSettings PrintSettingsRecipeReport => GetPrintSettings(string.Empty, PrintSettingsType.PrintSettingsRecipeReport);
 
   /// <summary>
   ///   The print settings of the QC report. It names no database, so it is the one kept for the process
   ///   (connection string left empty).
   /// </summary>
-  public PrintSettings PrintSettingsQcReport => GetPrintSettings(string.Empty, PrintSettingsType.PrintSettingsQcReport); // used by 077_SelratiaQC
+  public PrintSettings PrintSettingsQcReport => GetPrintSettings(string.Empty, PrintSettingsType.PrintSettingsQcReport);
 
   /// <summary>
   ///   The print settings of the QC report's first option.
   /// </summary>
-  public PrintSettings GetPrintSettingsQcReportOption1(string connectionString) // used by 077_SelratiaQC
+  public PrintSettings GetPrintSettingsQcReportOption1(string connectionString)
   {
     return GetPrintSettings(connectionString, PrintSettingsType.PrintSettingsQcReportOption1);
   }
@@ -518,7 +517,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The print settings of the QC report's second option.
   /// </summary>
-  public PrintSettings GetPrintSettingsQcReportOption2(string connectionString) // used by 077_SelratiaQC
+  public PrintSettings GetPrintSettingsQcReportOption2(string connectionString)
   {
     return GetPrintSettings(connectionString, PrintSettingsType.PrintSettingsQcReportOption2);
   }
@@ -526,13 +525,13 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The QC screens' settings (same object as <see cref="GetQCSettings"/>).
   /// </summary>
-  public QCSettings QCSettings => GetQCSettings(); // used by 077_SelratiaQC
+  public QCSettings QCSettings => GetQCSettings();
 
   /// <summary>
   ///   The QC trend chart's options; made with the schema's defaults on first use. The returned object
   ///   writes straight into the settings.
   /// </summary>
-  public TrendChartConfig GetTrendChartConfig() // used by 077_SelratiaQC
+  public TrendChartConfig GetTrendChartConfig()
   {
     if (userSettingsDS.TrendChartSettings.Count == 0)
     {
@@ -545,7 +544,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   ///   The 3D CIELab chart settings kept under <paramref name="name"/> (one per chart); a chart seen for
   ///   the first time gets the defaults. The returned object writes straight into the settings.
   /// </summary>
-  public CIELabChart3DConfig GetCIELabChart3DConfig(string name) // used by 077_SelratiaQC
+  public CIELabChart3DConfig GetCIELabChart3DConfig(string name)
   {
     var row = userSettingsDS.CIELabChart3DConfig.FirstOrDefault(r => r.Name == name);
     if (row == null)
@@ -560,7 +559,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The QC trend chart's options, over its settings row.
   /// </summary>
-  public class TrendChartConfig // used by 077_SelratiaQC
+  public class TrendChartConfig
   {
     private readonly UserSettingsDS.TrendChartSettingsRow row;
 
@@ -582,7 +581,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   ///   One 3D CIELab chart's settings, over its settings row: the A* members apply in absolute mode,
   ///   the D* members in delta mode.
   /// </summary>
-  public class CIELabChart3DConfig // used by 077_SelratiaQC
+  public class CIELabChart3DConfig
   {
     private readonly UserSettingsDS.CIELabChart3DConfigRow row;
 
@@ -623,7 +622,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   One colorant set editor spectrum chart's settings, over its settings row.
   /// </summary>
-  public class CSESpectrumChartConfig // used by 130_Selratia
+  public class CSESpectrumChartConfig
   {
     private readonly UserSettingsDS.CSESpectrumChartConfigRow row;
 
@@ -692,7 +691,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The connection string of the database a recipe export writes to (export type DB_TABLE).
   /// </summary>
-  public string ExportConnectionString // used by 159_Selratia
+  public string ExportConnectionString
   {
     get => UserRow.ExportConnectionString;
     set => UserRow.ExportConnectionString = value;
@@ -701,7 +700,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The ADO.NET provider (namespace) of the export database.
   /// </summary>
-  public string ExportProvider // used by 159_Selratia
+  public string ExportProvider
   {
     get => UserRow.ExportProvider;
     set => UserRow.ExportProvider = value;
@@ -710,7 +709,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The file a QC job export writes.
   /// </summary>
-  public string ExportQCJobFile // used by 159_Selratia
+  public string ExportQCJobFile
   {
     get => UserRow.ExportQCJobFile;
     set => UserRow.ExportQCJobFile = value;
@@ -719,7 +718,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The style sheet a QC job export applies.
   /// </summary>
-  public string ExportQCJobStyleSheet // used by 159_Selratia
+  public string ExportQCJobStyleSheet
   {
     get => UserRow.ExportQCJobStyleSheet;
     set => UserRow.ExportQCJobStyleSheet = value;
@@ -728,7 +727,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The style sheet that writes the footer of a recipe export.
   /// </summary>
-  public string ExportRecipeFooterXslt // used by 159_Selratia
+  public string ExportRecipeFooterXslt
   {
     get => UserRow.ExportRecipeFooterXslt;
     set => UserRow.ExportRecipeFooterXslt = value;
@@ -737,7 +736,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The style sheet that writes the header of a recipe export.
   /// </summary>
-  public string ExportRecipeHeaderXslt // used by 159_Selratia
+  public string ExportRecipeHeaderXslt
   {
     get => UserRow.ExportRecipeHeaderXslt;
     set => UserRow.ExportRecipeHeaderXslt = value;
@@ -746,7 +745,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The file a standard export writes.
   /// </summary>
-  public string ExportSampleFile // used by 159_Selratia
+  public string ExportSampleFile
   {
     get => UserRow.ExportSampleFile;
     set => UserRow.ExportSampleFile = value;
@@ -755,7 +754,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The style sheet a standard export applies.
   /// </summary>
-  public string ExportSampleStyleSheet // used by 159_Selratia
+  public string ExportSampleStyleSheet
   {
     get => UserRow.ExportSampleStyleSheet;
     set => UserRow.ExportSampleStyleSheet = value;
@@ -764,7 +763,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The style sheet a recipe export applies.
   /// </summary>
-  public string ExportStyleSheet // used by 159_Selratia
+  public string ExportStyleSheet
   {
     get => UserRow.ExportStyleSheet;
     set => UserRow.ExportStyleSheet = value;
@@ -773,7 +772,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The client id a recipe export sends to the web service.
   /// </summary>
-  public string ExportWebServiceClientId // used by 159_Selratia
+  public string ExportWebServiceClientId
   {
     get => UserRow.ExportWebServiceClientId;
     set => UserRow.ExportWebServiceClientId = value;
@@ -782,7 +781,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The address of the web service a recipe export posts to.
   /// </summary>
-  public string ExportWebServiceUrl // used by 159_Selratia
+  public string ExportWebServiceUrl
   {
     get => UserRow.ExportWebServiceUrl;
     set => UserRow.ExportWebServiceUrl = value;
@@ -791,7 +790,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The database of a direct QC job import/export.
   /// </summary>
-  public string ImpExpQCJobDatabase // used by 159_Selratia
+  public string ImpExpQCJobDatabase
   {
     get => UserRow.ImpExpQCJobDatabase;
     set => UserRow.ImpExpQCJobDatabase = value;
@@ -800,7 +799,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The password of a direct QC job import/export.
   /// </summary>
-  public string ImpExpQCJobDbPassword // used by 159_Selratia
+  public string ImpExpQCJobDbPassword
   {
     get => UserRow.ImpExpQCJobDbPassword;
     set => UserRow.ImpExpQCJobDbPassword = value;
@@ -809,7 +808,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The user of a direct QC job import/export.
   /// </summary>
-  public string ImpExpQCJobDbUserID // used by 159_Selratia
+  public string ImpExpQCJobDbUserID
   {
     get => UserRow.ImpExpQCJobDbUserID;
     set => UserRow.ImpExpQCJobDbUserID = value;
@@ -818,7 +817,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The server of a direct QC job import/export.
   /// </summary>
-  public string ImpExpQCJobServer // used by 159_Selratia
+  public string ImpExpQCJobServer
   {
     get => UserRow.ImpExpQCJobServer;
     set => UserRow.ImpExpQCJobServer = value;
@@ -827,7 +826,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The file a recipe import reads.
   /// </summary>
-  public string ImportFile // used by 159_Selratia
+  public string ImportFile
   {
     get => UserRow.ImportFile;
     set => UserRow.ImportFile = value;
@@ -836,7 +835,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Element separator of a text QC job import.
   /// </summary>
-  public string ImportQcJobElementSeparator // used by 159_Selratia
+  public string ImportQcJobElementSeparator
   {
     get => UserRow.ImportQcJobElementSeparator;
     set => UserRow.ImportQcJobElementSeparator = value;
@@ -845,7 +844,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The file a QC job import reads.
   /// </summary>
-  public string ImportQcJobFile // used by 159_Selratia
+  public string ImportQcJobFile
   {
     get => UserRow.ImportQcJobFile;
     set => UserRow.ImportQcJobFile = value;
@@ -854,7 +853,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Line separator of a text QC job import.
   /// </summary>
-  public string ImportQcJobLineSeparator // used by 159_Selratia
+  public string ImportQcJobLineSeparator
   {
     get => UserRow.ImportQcJobLineSeparator;
     set => UserRow.ImportQcJobLineSeparator = value;
@@ -863,7 +862,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Main elements of a text QC job import.
   /// </summary>
-  public string ImportQcJobMainElements // used by 159_Selratia
+  public string ImportQcJobMainElements
   {
     get => UserRow.ImportQcJobMainElements;
     set => UserRow.ImportQcJobMainElements = value;
@@ -872,7 +871,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The style sheet a QC job import applies.
   /// </summary>
-  public string ImportQcJobStyleSheet // used by 159_Selratia
+  public string ImportQcJobStyleSheet
   {
     get => UserRow.ImportQcJobStyleSheet;
     set => UserRow.ImportQcJobStyleSheet = value;
@@ -881,7 +880,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Element separator of a text recipe import.
   /// </summary>
-  public string ImportRecipeElementSeparator // used by 159_Selratia
+  public string ImportRecipeElementSeparator
   {
     get => UserRow.ImportRecipeElementSeparator;
     set => UserRow.ImportRecipeElementSeparator = value;
@@ -890,7 +889,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Line separator of a text recipe import.
   /// </summary>
-  public string ImportRecipeLineSeparator // used by 159_Selratia
+  public string ImportRecipeLineSeparator
   {
     get => UserRow.ImportRecipeLineSeparator;
     set => UserRow.ImportRecipeLineSeparator = value;
@@ -899,7 +898,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Main elements of a text recipe import.
   /// </summary>
-  public string ImportRecipeMainElements // used by 159_Selratia
+  public string ImportRecipeMainElements
   {
     get => UserRow.ImportRecipeMainElements;
     set => UserRow.ImportRecipeMainElements = value;
@@ -908,7 +907,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Element separator of a text standard import.
   /// </summary>
-  public string ImportSampleElementSeparator // used by 159_Selratia
+  public string ImportSampleElementSeparator
   {
     get => UserRow.ImportSampleElementSeparator;
     set => UserRow.ImportSampleElementSeparator = value;
@@ -917,7 +916,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The file a standard import reads.
   /// </summary>
-  public string ImportSampleFile // used by 159_Selratia
+  public string ImportSampleFile
   {
     get => UserRow.ImportSampleFile;
     set => UserRow.ImportSampleFile = value;
@@ -926,7 +925,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Line separator of a text standard import.
   /// </summary>
-  public string ImportSampleLineSeparator // used by 159_Selratia
+  public string ImportSampleLineSeparator
   {
     get => UserRow.ImportSampleLineSeparator;
     set => UserRow.ImportSampleLineSeparator = value;
@@ -935,7 +934,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Main elements of a text standard import.
   /// </summary>
-  public string ImportSampleMainElements // used by 159_Selratia
+  public string ImportSampleMainElements
   {
     get => UserRow.ImportSampleMainElements;
     set => UserRow.ImportSampleMainElements = value;
@@ -944,7 +943,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The style sheet a standard import applies.
   /// </summary>
-  public string ImportSampleStyleSheet // used by 159_Selratia
+  public string ImportSampleStyleSheet
   {
     get => UserRow.ImportSampleStyleSheet;
     set => UserRow.ImportSampleStyleSheet = value;
@@ -953,7 +952,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The style sheet a recipe import applies.
   /// </summary>
-  public string ImportStyleSheet // used by 159_Selratia
+  public string ImportStyleSheet
   {
     get => UserRow.ImportStyleSheet;
     set => UserRow.ImportStyleSheet = value;
@@ -962,7 +961,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The search-and-correct types offered, as the search configuration stores them.
   /// </summary>
-  public string SearchAndCorrectTypes // used by 159_Selratia
+  public string SearchAndCorrectTypes
   {
     get => UserRow.SearchAndCorrectTypes;
     set => UserRow.SearchAndCorrectTypes = value;
@@ -971,7 +970,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Whether the recipe search corrects the found recipes automatically.
   /// </summary>
-  public bool AutoCorrect // used by 159_Selratia
+  public bool AutoCorrect
   {
     get => UserRow.AutoCorrect;
     set => UserRow.AutoCorrect = value;
@@ -980,7 +979,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Whether the recipe search keeps the ingredients fixed when correcting.
   /// </summary>
-  public bool AutoFixIngredients // used by 159_Selratia
+  public bool AutoFixIngredients
   {
     get => UserRow.AutoFixIngredients;
     set => UserRow.AutoFixIngredients = value;
@@ -989,7 +988,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Whether a recipe export skips recipes exported before.
   /// </summary>
-  public bool ExportIgnoreDoublets // used by 159_Selratia
+  public bool ExportIgnoreDoublets
   {
     get => UserRow.ExportIgnoreDoublets;
     set => UserRow.ExportIgnoreDoublets = value;
@@ -998,7 +997,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Whether a recipe export includes the production details.
   /// </summary>
-  public bool ExportIncludeProductionDetails // used by 159_Selratia
+  public bool ExportIncludeProductionDetails
   {
     get => UserRow.ExportIncludeProductionDetails;
     set => UserRow.ExportIncludeProductionDetails = value;
@@ -1007,7 +1006,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Whether recipes are exported in the big data layout.
   /// </summary>
-  public bool ExportRecipeBigData // used by 159_Selratia
+  public bool ExportRecipeBigData
   {
     get => UserRow.ExportRecipeBigData;
     set => UserRow.ExportRecipeBigData = value;
@@ -1016,7 +1015,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Whether recipes are also exported to the web service.
   /// </summary>
-  public bool ExportWebServiceEnabled // used by 159_Selratia
+  public bool ExportWebServiceEnabled
   {
     get => UserRow.ExportWebServiceEnabled;
     set => UserRow.ExportWebServiceEnabled = value;
@@ -1025,7 +1024,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Whether QC jobs are imported/exported directly into a database.
   /// </summary>
-  public bool ImpExpQCJobDirectDbAccess // used by 159_Selratia
+  public bool ImpExpQCJobDirectDbAccess
   {
     get => UserRow.ImpExpQCJobDirectDbAccess;
     set => UserRow.ImpExpQCJobDirectDbAccess = value;
@@ -1034,7 +1033,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Whether imports write their debug output.
   /// </summary>
-  public bool ImportDebugMode // used by 159_Selratia
+  public bool ImportDebugMode
   {
     get => UserRow.ImportDebugMode;
     set => UserRow.ImportDebugMode = value;
@@ -1043,7 +1042,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Whether a recipe import fixes the amounts of the non-colorants.
   /// </summary>
-  public bool ImportNonColorantsAsFixed // used by 159_Selratia
+  public bool ImportNonColorantsAsFixed
   {
     get => UserRow.ImportNonColorantsAsFixed;
     set => UserRow.ImportNonColorantsAsFixed = value;
@@ -1052,7 +1051,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Whether the first line of a text QC job import holds the column names.
   /// </summary>
-  public bool ImportQcJobUseFirstLine // used by 159_Selratia
+  public bool ImportQcJobUseFirstLine
   {
     get => UserRow.ImportQcJobUseFirstLine;
     set => UserRow.ImportQcJobUseFirstLine = value;
@@ -1061,7 +1060,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Whether imported recipes are corrected.
   /// </summary>
-  public bool ImportRecipeCorrect // used by 159_Selratia
+  public bool ImportRecipeCorrect
   {
     get => UserRow.ImportRecipeCorrect;
     set => UserRow.ImportRecipeCorrect = value;
@@ -1070,7 +1069,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Whether the recipe file is deleted after its import.
   /// </summary>
-  public bool ImportRecipeDeleteFileAfterImport // used by 159_Selratia
+  public bool ImportRecipeDeleteFileAfterImport
   {
     get => UserRow.ImportRecipeDeleteFileAfterImport;
     set => UserRow.ImportRecipeDeleteFileAfterImport = value;
@@ -1079,7 +1078,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Whether the first line of a text recipe import holds the column names.
   /// </summary>
-  public bool ImportRecipeUseFirstLine // used by 159_Selratia
+  public bool ImportRecipeUseFirstLine
   {
     get => UserRow.ImportRecipeUseFirstLine;
     set => UserRow.ImportRecipeUseFirstLine = value;
@@ -1088,7 +1087,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Whether imported recipes are predicted from the optical data.
   /// </summary>
-  public bool ImportRecipeUseOpticalDataForPrediction // used by 159_Selratia
+  public bool ImportRecipeUseOpticalDataForPrediction
   {
     get => UserRow.ImportRecipeUseOpticalDataForPrediction;
     set => UserRow.ImportRecipeUseOpticalDataForPrediction = value;
@@ -1097,7 +1096,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Whether the first line of a text standard import holds the column names.
   /// </summary>
-  public bool ImportSampleUseFirstLine // used by 159_Selratia
+  public bool ImportSampleUseFirstLine
   {
     get => UserRow.ImportSampleUseFirstLine;
     set => UserRow.ImportSampleUseFirstLine = value;
@@ -1106,7 +1105,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Timeout of the web service export in seconds (0 = the client default).
   /// </summary>
-  public int ExportWebServiceTimeout // used by 159_Selratia
+  public int ExportWebServiceTimeout
   {
     get => UserRow.ExportWebServiceTimeout;
     set => UserRow.ExportWebServiceTimeout = value;
@@ -1115,7 +1114,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Lines a text QC job import skips at the start.
   /// </summary>
-  public int ImportQcJobIgnoreLines // used by 159_Selratia
+  public int ImportQcJobIgnoreLines
   {
     get => UserRow.ImportQcJobIgnoreLines;
     set => UserRow.ImportQcJobIgnoreLines = value;
@@ -1124,7 +1123,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Lines per QC job in a fixed-lines import.
   /// </summary>
-  public int ImportQcJobNumberOfLines // used by 159_Selratia
+  public int ImportQcJobNumberOfLines
   {
     get => UserRow.ImportQcJobNumberOfLines;
     set => UserRow.ImportQcJobNumberOfLines = value;
@@ -1133,7 +1132,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Lines a text recipe import skips at the start.
   /// </summary>
-  public int ImportRecipeIgnoreLines // used by 159_Selratia
+  public int ImportRecipeIgnoreLines
   {
     get => UserRow.ImportRecipeIgnoreLines;
     set => UserRow.ImportRecipeIgnoreLines = value;
@@ -1142,7 +1141,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Lines per recipe in a fixed-lines import.
   /// </summary>
-  public int ImportRecipeNumberOfLines // used by 159_Selratia
+  public int ImportRecipeNumberOfLines
   {
     get => UserRow.ImportRecipeNumberOfLines;
     set => UserRow.ImportRecipeNumberOfLines = value;
@@ -1151,7 +1150,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Lines a text standard import skips at the start.
   /// </summary>
-  public int ImportSampleIgnoreLines // used by 159_Selratia
+  public int ImportSampleIgnoreLines
   {
     get => UserRow.ImportSampleIgnoreLines;
     set => UserRow.ImportSampleIgnoreLines = value;
@@ -1160,7 +1159,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Lines per standard in a fixed-lines import.
   /// </summary>
-  public int ImportSampleNumberOfLines // used by 159_Selratia
+  public int ImportSampleNumberOfLines
   {
     get => UserRow.ImportSampleNumberOfLines;
     set => UserRow.ImportSampleNumberOfLines = value;
@@ -1169,7 +1168,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The most results a recipe search loads.
   /// </summary>
-  public int MaxRecords // used by 159_Selratia
+  public int MaxRecords
   {
     get => UserRow.MaxRecords;
     set => UserRow.MaxRecords = value;
@@ -1178,7 +1177,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Which standards a standard export writes. (kept as its number)
   /// </summary>
-  public Selratia.Domain.Constants.EXPORT_SAMPLE_TYPE ExportSampleType // used by 159_Selratia
+  public Selratia.Domain.Constants.EXPORT_SAMPLE_TYPE ExportSampleType
   {
     get => (Selratia.Domain.Constants.EXPORT_SAMPLE_TYPE)UserRow.ExportSampleType;
     set => UserRow.ExportSampleType = (int)value;
@@ -1187,7 +1186,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Where a recipe export writes (file or database table). (kept as its number)
   /// </summary>
-  public Selratia.Domain.Constants.EXPORT_TYPE ExportType // used by 159_Selratia
+  public Selratia.Domain.Constants.EXPORT_TYPE ExportType
   {
     get => (Selratia.Domain.Constants.EXPORT_TYPE)UserRow.ExportType;
     set => UserRow.ExportType = (int)value;
@@ -1196,7 +1195,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   File format of a QC job import. (kept as its number)
   /// </summary>
-  public Selratia.Domain.Constants.IMPORT_FORMATS ImportQcJobFormat // used by 159_Selratia
+  public Selratia.Domain.Constants.IMPORT_FORMATS ImportQcJobFormat
   {
     get => (Selratia.Domain.Constants.IMPORT_FORMATS)UserRow.ImportQcJobFormat;
     set => UserRow.ImportQcJobFormat = (int)value;
@@ -1205,7 +1204,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   File format of a recipe import. (kept as its number)
   /// </summary>
-  public Selratia.Domain.Constants.IMPORT_FORMATS ImportRecipeFormat // used by 159_Selratia
+  public Selratia.Domain.Constants.IMPORT_FORMATS ImportRecipeFormat
   {
     get => (Selratia.Domain.Constants.IMPORT_FORMATS)UserRow.ImportRecipeFormat;
     set => UserRow.ImportRecipeFormat = (int)value;
@@ -1214,7 +1213,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   File format of a standard import. (kept as its number)
   /// </summary>
-  public Selratia.Domain.Constants.IMPORT_FORMATS ImportSampleFormat // used by 159_Selratia
+  public Selratia.Domain.Constants.IMPORT_FORMATS ImportSampleFormat
   {
     get => (Selratia.Domain.Constants.IMPORT_FORMATS)UserRow.ImportSampleFormat;
     set => UserRow.ImportSampleFormat = (int)value;
@@ -1223,7 +1222,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   What a QC job import does with existing items. (kept as its number)
   /// </summary>
-  public Selratia.Domain.Constants.IMPORT_OPTIONS ImportQcJobOptions // used by 159_Selratia
+  public Selratia.Domain.Constants.IMPORT_OPTIONS ImportQcJobOptions
   {
     get => (Selratia.Domain.Constants.IMPORT_OPTIONS)UserRow.ImportQcJobOptions;
     set => UserRow.ImportQcJobOptions = (int)value;
@@ -1232,7 +1231,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   What a recipe import does with existing items. (kept as its number)
   /// </summary>
-  public Selratia.Domain.Constants.IMPORT_OPTIONS ImportRecipeOptions // used by 159_Selratia
+  public Selratia.Domain.Constants.IMPORT_OPTIONS ImportRecipeOptions
   {
     get => (Selratia.Domain.Constants.IMPORT_OPTIONS)UserRow.ImportRecipeOptions;
     set => UserRow.ImportRecipeOptions = (int)value;
@@ -1241,7 +1240,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   What a standard import does with existing items. (kept as its number)
   /// </summary>
-  public Selratia.Domain.Constants.IMPORT_OPTIONS ImportSampleOptions // used by 159_Selratia
+  public Selratia.Domain.Constants.IMPORT_OPTIONS ImportSampleOptions
   {
     get => (Selratia.Domain.Constants.IMPORT_OPTIONS)UserRow.ImportSampleOptions;
     set => UserRow.ImportSampleOptions = (int)value;
@@ -1250,7 +1249,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Where a QC job import takes the limits from. (kept as its number)
   /// </summary>
-  public Selratia.Domain.Constants.ImportQcJobLimitMode ImportQcJobLimitMode // used by 159_Selratia
+  public Selratia.Domain.Constants.ImportQcJobLimitMode ImportQcJobLimitMode
   {
     get => (Selratia.Domain.Constants.ImportQcJobLimitMode)UserRow.ImportQcJobLimitMode;
     set => UserRow.ImportQcJobLimitMode = (int)value;
@@ -1259,7 +1258,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Where a QC job import takes the standard from. (kept as its number)
   /// </summary>
-  public Selratia.Domain.Constants.ImportQcJobStandardMode ImportQcJobStandardMode // used by 159_Selratia
+  public Selratia.Domain.Constants.ImportQcJobStandardMode ImportQcJobStandardMode
   {
     get => (Selratia.Domain.Constants.ImportQcJobStandardMode)UserRow.ImportQcJobStandardMode;
     set => UserRow.ImportQcJobStandardMode = (int)value;
@@ -1268,7 +1267,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   How a recipe import reads the amounts. (kept as its number)
   /// </summary>
-  public Selratia.Domain.Constants.IMPORT_AMOUNT_MODE ImportRecipeAmountMode // used by 159_Selratia
+  public Selratia.Domain.Constants.IMPORT_AMOUNT_MODE ImportRecipeAmountMode
   {
     get => (Selratia.Domain.Constants.IMPORT_AMOUNT_MODE)UserRow.ImportRecipeAmountMode;
     set => UserRow.ImportRecipeAmountMode = (int)value;
@@ -1277,7 +1276,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Where a recipe import takes the standard from. (kept as its number)
   /// </summary>
-  public Selratia.Domain.Constants.IMPORT_STANDARD_MODE ImportRecipeStandardMode // used by 159_Selratia
+  public Selratia.Domain.Constants.IMPORT_STANDARD_MODE ImportRecipeStandardMode
   {
     get => (Selratia.Domain.Constants.IMPORT_STANDARD_MODE)UserRow.ImportRecipeStandardMode;
     set => UserRow.ImportRecipeStandardMode = (int)value;
@@ -1286,7 +1285,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The optimization the recipe search corrects with. (kept as its number)
   /// </summary>
-  public Selratia.Domain.Constants.OPTIMIZATION_TYPE OptimizationType // used by 159_Selratia
+  public Selratia.Domain.Constants.OPTIMIZATION_TYPE OptimizationType
   {
     get => (Selratia.Domain.Constants.OPTIMIZATION_TYPE)UserRow.OptimizationType;
     set => UserRow.OptimizationType = (int)value;
@@ -1296,12 +1295,12 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   ///   The print settings of the recipe print. It names no database, so it is the one kept for the process
   ///   (connection string left empty).
   /// </summary>
-  public PrintSettings PrintSettingsRecipe => GetPrintSettings(string.Empty, PrintSettingsType.PrintSettingsRecipe); // used by 159_Selratia
+  public PrintSettings PrintSettingsRecipe => GetPrintSettings(string.Empty, PrintSettingsType.PrintSettingsRecipe);
 
   /// <summary>
   ///   The print settings of the standard report's first option for the database of <paramref name="connectionString"/>.
   /// </summary>
-  public PrintSettings GetPrintSettingsStandardReportOption1(string connectionString) // used by 159_Selratia
+  public PrintSettings GetPrintSettingsStandardReportOption1(string connectionString)
   {
     return GetPrintSettings(connectionString, PrintSettingsType.PrintSettingsStandardReportOption1);
   }
@@ -1309,7 +1308,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The print settings of the standard report's second option for the database of <paramref name="connectionString"/>.
   /// </summary>
-  public PrintSettings GetPrintSettingsStandardReportOption2(string connectionString) // used by 159_Selratia
+  public PrintSettings GetPrintSettingsStandardReportOption2(string connectionString)
   {
     return GetPrintSettings(connectionString, PrintSettingsType.PrintSettingsStandardReportOption2);
   }
@@ -1317,7 +1316,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The manual recipe dialogs recalculate after every change.
   /// </summary>
-  public bool AutoRecalculate // used by 159_Selratia
+  public bool AutoRecalculate
   {
     get => UserRow.AutoRecalculate;
     set => UserRow.AutoRecalculate = value;
@@ -1326,7 +1325,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The manual recipe dialogs scale the recipe automatically.
   /// </summary>
-  public bool AutoScaling // used by 159_Selratia
+  public bool AutoScaling
   {
     get => UserRow.AutoScaling;
     set => UserRow.AutoScaling = value;
@@ -1335,7 +1334,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The recipe input type last chosen in the manual recipe dialogs.
   /// </summary>
-  public int ManualRecipeInputType // used by 159_Selratia
+  public int ManualRecipeInputType
   {
     get => UserRow.ManualRecipeInputType;
     set => UserRow.ManualRecipeInputType = value;
@@ -1344,7 +1343,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The standard's colour offsets are shown as LCh (true) or Lab (false).
   /// </summary>
-  public bool OffsetType // used by 159_Selratia
+  public bool OffsetType
   {
     get => UserRow.OffsetType;
     set => UserRow.OffsetType = value;
@@ -1353,7 +1352,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The tab last selected on the right side of the recipe result.
   /// </summary>
-  public int TabPageIndexRight // used by 159_Selratia
+  public int TabPageIndexRight
   {
     get => UserRow.TabPageIndexRight;
     set => UserRow.TabPageIndexRight = value;
@@ -1362,7 +1361,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The menu item the recipe result's first action button runs (Guid.Empty: none chosen yet).
   /// </summary>
-  public Guid ActionButton1 // used by 159_Selratia
+  public Guid ActionButton1
   {
     get => UserRow.IsActionButton1Null() ? Guid.Empty : UserRow.ActionButton1;
     set => UserRow.ActionButton1 = value;
@@ -1371,7 +1370,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The menu item the recipe result's second action button runs (Guid.Empty: none chosen yet).
   /// </summary>
-  public Guid ActionButton2 // used by 159_Selratia
+  public Guid ActionButton2
   {
     get => UserRow.IsActionButton2Null() ? Guid.Empty : UserRow.ActionButton2;
     set => UserRow.ActionButton2 = value;
@@ -1380,7 +1379,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The print settings of the recipe report's first option for the database of <paramref name="connectionString"/>.
   /// </summary>
-  public PrintSettings GetPrintSettingsRecipeReportOption1(string connectionString) // used by 159_Selratia
+  public PrintSettings GetPrintSettingsRecipeReportOption1(string connectionString)
   {
     return GetPrintSettings(connectionString, PrintSettingsType.PrintSettingsRecipeReportOption1);
   }
@@ -1388,7 +1387,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The print settings of the recipe report's second option for the database of <paramref name="connectionString"/>.
   /// </summary>
-  public PrintSettings GetPrintSettingsRecipeReportOption2(string connectionString) // used by 159_Selratia
+  public PrintSettings GetPrintSettingsRecipeReportOption2(string connectionString)
   {
     return GetPrintSettings(connectionString, PrintSettingsType.PrintSettingsRecipeReportOption2);
   }
@@ -1396,7 +1395,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Whether closing the main window asks first.
   /// </summary>
-  public bool ConfirmClose // used by 159_Selratia
+  public bool ConfirmClose
   {
     get => UserRow.ConfirmClose;
     set => UserRow.ConfirmClose = value;
@@ -1405,7 +1404,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The name of the skin the user chose.
   /// </summary>
-  public string Skin // used by 159_Selratia
+  public string Skin
   {
     get => UserRow.Skin;
     set => UserRow.Skin = value;
@@ -1414,7 +1413,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Whether the status bar shows the test period's remaining days.
   /// </summary>
-  public bool ShowTestPeriodInDays // used by 159_Selratia
+  public bool ShowTestPeriodInDays
   {
     get => UserRow.ShowTestPeriodInDays;
     set => UserRow.ShowTestPeriodInDays = value;
@@ -1423,7 +1422,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Whether recipes are calculated by the distributed calculation.
   /// </summary>
-  public bool DistributedRecipeCalculationEnabled // used by 159_Selratia
+  public bool DistributedRecipeCalculationEnabled
   {
     get => UserRow.DistributedRecipeCalculationEnabled;
     set => UserRow.DistributedRecipeCalculationEnabled = value;
@@ -1432,7 +1431,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Whether the licence expiry warning is still shown (false once the user chose not to see it again).
   /// </summary>
-  public bool ConfirmLicenseExpiration // used by 159_Selratia
+  public bool ConfirmLicenseExpiration
   {
     get => UserRow.ConfirmLicenseExpiration;
     set => UserRow.ConfirmLicenseExpiration = value;
@@ -1441,7 +1440,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The licence expiry date the user last dismissed the warning for; null when never dismissed.
   /// </summary>
-  public System.DateTime? ConfirmLicenseExpirationDate // used by 159_Selratia
+  public System.DateTime? ConfirmLicenseExpirationDate
   {
     get => UserRow.IsConfirmLicenseExpirationDateNull() ? null : UserRow.ConfirmLicenseExpirationDate;
     set
@@ -1460,7 +1459,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The user's default (folder access) group as last chosen; Guid.Empty when none is kept.
   /// </summary>
-  public System.Guid DefaultGroup // used by 159_Selratia
+  public System.Guid DefaultGroup
   {
     get => UserRow.IsDefaultGroupNull() ? System.Guid.Empty : UserRow.DefaultGroup;
     set => UserRow.DefaultGroup = value;
@@ -1469,7 +1468,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The group whose ingredient visibility applies, as last chosen; Guid.Empty when none is kept.
   /// </summary>
-  public System.Guid IngredientVisibilityGroup // used by 159_Selratia
+  public System.Guid IngredientVisibilityGroup
   {
     get => UserRow.IsIngredientVisibilityGroupNull() ? System.Guid.Empty : UserRow.IngredientVisibilityGroup;
     set => UserRow.IngredientVisibilityGroup = value;
@@ -1478,7 +1477,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The quick menu shortcuts kept for the database of <paramref name="connectionString"/>, ordered by number.
   /// </summary>
-  public System.Collections.Generic.IList<Selratia.Domain.WinForms.Interfaces.IMenuShortcut> GetMenuShortcuts(string connectionString) // used by 159_Selratia
+  public System.Collections.Generic.IList<Selratia.Domain.WinForms.Interfaces.IMenuShortcut> GetMenuShortcuts(string connectionString)
   {
     return userSettingsDS.MenuShortcut
       .Where(r => r.ConnectionString == (connectionString ?? string.Empty))
@@ -1490,7 +1489,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Replaces the quick menu shortcuts kept for the database of <paramref name="connectionString"/>.
   /// </summary>
-  public void SetMenuShortcuts(string connectionString, System.Collections.Generic.IEnumerable<MenuShortcut> menuShortcuts) // used by 159_Selratia
+  public void SetMenuShortcuts(string connectionString, System.Collections.Generic.IEnumerable<MenuShortcut> menuShortcuts)
   {
     connectionString ??= string.Empty;
     foreach (var row in userSettingsDS.MenuShortcut.Where(r => r.ConnectionString == connectionString).ToList())
@@ -1515,7 +1514,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The unit prices are entered in (per kilogram or per litre).
   /// </summary>
-  public Selratia.Domain.Constants.COST_UNIT CostUnit // used by 159_Selratia
+  public Selratia.Domain.Constants.COST_UNIT CostUnit
   {
     get => (Selratia.Domain.Constants.COST_UNIT)UserRow.CostUnit;
     set => UserRow.CostUnit = (int)value;
@@ -1524,7 +1523,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Whether a price entered in the price list applies to the ingredient in all colorant sets.
   /// </summary>
-  public bool ApplyToAllColorantSets // used by 159_Selratia
+  public bool ApplyToAllColorantSets
   {
     get => UserRow.ApplyToAllColorantSets;
     set => UserRow.ApplyToAllColorantSets = value;
@@ -1534,13 +1533,13 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The file the settings are kept in: UserSettings.xml in the user's configuration folder.
   /// </summary>
-  private static string SettingsFile => // used by 159_Selratia
+  private static string SettingsFile =>
     System.IO.Path.Combine(Selratia.Domain.WinForms.Services.ColibriPaths.Instance.UserConfigurationPath, "UserSettings.xml");
 
   /// <summary>
   ///   Made once for the process: takes the settings last saved, when a file of them is there.
   /// </summary>
-  private UserSettings() // used by 159_Selratia
+  private UserSettings()
   {
     LoadFromDatabase();
   }
@@ -1548,7 +1547,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Writes all settings to the user's settings file (read back when the process next starts).
   /// </summary>
-  public void Save() // used by 159_Selratia
+  public void Save()
   {
     System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(SettingsFile));
     userSettingsDS.WriteXml(SettingsFile, System.Data.XmlWriteMode.IgnoreSchema);
@@ -1558,7 +1557,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   ///   Whether the message kept under <paramref name="messageHash"/> is still shown; true until the user
   ///   chose not to see it again.
   /// </summary>
-  public bool IsMessageActive(string messageHash) // used by 158_SelratiaDispenserDriver
+  public bool IsMessageActive(string messageHash)
   {
     var row = userSettingsDS.MessageState.FirstOrDefault(r => r.MessageHash == messageHash);
     return row == null || row.Active;
@@ -1567,7 +1566,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Keeps whether the message under <paramref name="messageHash"/> is shown.
   /// </summary>
-  public void SetMessageState(string messageHash, bool active) // used by 158_SelratiaDispenserDriver
+  public void SetMessageState(string messageHash, bool active)
   {
     var row = userSettingsDS.MessageState.FirstOrDefault(r => r.MessageHash == messageHash);
     if (row == null)
@@ -1582,7 +1581,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Forgets every "do not show again" choice, so all messages are shown again.
   /// </summary>
-  public void ClearAllMessageStates() // used by 159_Selratia
+  public void ClearAllMessageStates()
   {
     userSettingsDS.MessageState.Clear();
   }
@@ -1591,7 +1590,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   ///   The 3D gamut viewer's settings kept under <paramref name="name"/>; a viewer seen for the first
   ///   time gets the defaults. The returned object writes straight into the settings.
   /// </summary>
-  public GamutViewer3DConfig GetGamutView3DConfig(string name) // used by 063_SelratiaUIGamutViewer3D
+  public GamutViewer3DConfig GetGamutView3DConfig(string name)
   {
     var row = userSettingsDS.GamutViewer3DConfig.FirstOrDefault(r => r.Name == name);
     if (row == null)
@@ -1606,7 +1605,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   One 3D gamut viewer's settings, over its settings row.
   /// </summary>
-  public class GamutViewer3DConfig // used by 063_SelratiaUIGamutViewer3D
+  public class GamutViewer3DConfig
   {
     private readonly UserSettingsDS.GamutViewer3DConfigRow row;
 
@@ -1633,7 +1632,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   The user's default group; <see cref="System.Guid.Empty"/> when none is kept.
   /// </summary>
-  public System.Guid GetDefaultGroup() // used by 242_SelratiaStartupMain
+  public System.Guid GetDefaultGroup()
   {
     return DefaultGroup;
   }
@@ -1641,7 +1640,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   /// <summary>
   ///   Keeps <paramref name="colibriLanguage"/> as the user's interface language and writes the settings.
   /// </summary>
-  public void SetLanguageCodeAndSave(ColibriLanguage colibriLanguage) // used by 242_SelratiaStartupMain
+  public void SetLanguageCodeAndSave(ColibriLanguage colibriLanguage)
   {
     UserRow.LanguageCode = colibriLanguage.LanguageCode;
     Save();
@@ -1651,7 +1650,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   ///   Takes the settings last saved again (after a login), dropping what was changed and not saved;
   ///   with no saved settings the defaults stay.
   /// </summary>
-  public void LoadFromDatabase() // used by 242_SelratiaStartupMain
+  public void LoadFromDatabase()
   {
     if (System.IO.File.Exists(SettingsFile))
     {

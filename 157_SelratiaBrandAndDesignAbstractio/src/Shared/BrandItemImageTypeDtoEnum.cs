@@ -9,6 +9,5 @@ public enum BrandItemImageTypeDtoEnum
 	Jpg,
 	Png,
 	Tiff,
-	// used by 132_SelratiaServices
 	GrayScale, Ink, LineLayout, UCR,
 }

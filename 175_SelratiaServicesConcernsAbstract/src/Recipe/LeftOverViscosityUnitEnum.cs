@@ -74,6 +74,5 @@ public enum LeftoverViscosityUnitEnum
     /// Zahn Cup Signature 5.
     /// </summary>
     Zahn_Cup_Signature_5,
-    // used by 132_SelratiaServices
     CST, DIN_53214_SEC, DIN_EN_ISO_2431_SEC, ISO2431_3_SEC, ISO2431_4_SEC, ISO5_SEC, ISO6_SEC, PAS, PAS_M, PAS_S, POISE,
 }

@@ -15,6 +15,5 @@ public enum RelativeConstraintBaselineType
     /// The baseline excludes the solvent component.
     /// </summary>
     ExcludingSolvent = 1,
-    // used by 132_SelratiaServices
     FFF, Sample,
 }

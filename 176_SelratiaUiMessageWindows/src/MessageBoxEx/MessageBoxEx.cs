@@ -26,7 +26,7 @@ namespace Selratia.Ui.Message.MessageBoxEx
 
 		public bool AllowSaveResponse { get; set; }
 
-		/// <summary>Plays the system's exclamation sound when the box is shown. // used by 158_SelratiaDispenserDriver</summary>
+		/// <summary>Plays the system's exclamation sound when the box is shown.</summary>
 		public bool PlayAlertSound { get; set; }
 
 		/// <summary>Whether the check box was ticked when the box closed.</summary>
@@ -44,7 +44,7 @@ namespace Selratia.Ui.Message.MessageBoxEx
 		}
 
 		/// <summary>
-		/// Adds one standard button, captioned from the literals. // used by 159_Selratia
+		/// Adds one standard button, captioned from the literals.
 		/// </summary>
 		public void AddButton(MessageBoxExButtons button)
 		{
@@ -62,7 +62,7 @@ namespace Selratia.Ui.Message.MessageBoxEx
 
 		/// <summary>
 		/// Makes the already added button with the given standard result the default one; a result no
-		/// added button has leaves the default unchanged. // used by 130_Selratia
+		/// added button has leaves the default unchanged.
 		/// </summary>
 		public void SetCustomDefaultButton(MessageBoxExButtons button)
 		{
@@ -131,7 +131,7 @@ namespace Selratia.Ui.Message.MessageBoxEx
 		{
 			using(var form = new MessageBoxExForm(Caption, Text, Icon, buttons, CustomDefaultButton, AllowSaveResponse ? SaveResponseText : null, renameTextEdit))
 			{
-				if (PlayAlertSound) MessageBoxExForm.MessageBeep(0x30); // used by 158_SelratiaDispenserDriver
+				if (PlayAlertSound) MessageBoxExForm.MessageBeep(0x30);
 				form.ShowDialog();
 				SaveResponse = form.SaveResponse;
 				Renamed = renameTextEdit?.Text;

@@ -6,7 +6,7 @@ namespace Selratia.Ui.Message.MessageBoxEx
 	/// <summary>
 	/// Creates message boxes and keeps the named ones, so a caller can fetch the same box again
 	/// (for example to keep a "don't ask again" answer for the session) and drop it when done.
-	/// Unnamed boxes are not kept. // used by 130_Selratia, 046, 158, 159
+	/// Unnamed boxes are not kept.
 	/// </summary>
 	public static class MessageBoxExManager
 	{

@@ -24,7 +24,6 @@ public enum ImportExportGeometryType
     Ma6Planar,
     Transmission,
     Unknown,
-    // used by 132_SelratiaServices
     EightD,
 }
 

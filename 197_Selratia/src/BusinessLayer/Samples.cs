@@ -36,9 +36,9 @@ namespace Selratia.BusinessLayer
             Master = 0x0040,
             Fulltone = 0x0080,
             // every sample but the standard and the physical one of a result
-            NonStandardPhysical = Target | Predicted | Backing | Whitebase | Master | Fulltone, // used by 051_SelratiaDataImport
+            NonStandardPhysical = Target | Predicted | Backing | Whitebase | Master | Fulltone,
             // the recipe export reads a result's standard, target, predicted and physical samples only
-            ForRecipeExport = Backing | Whitebase | Master | Fulltone, // used by 159_Selratia
+            ForRecipeExport = Backing | Whitebase | Master | Fulltone,
         }
 
         public static SampleBO GetSamplesByResult(ResultDS resultDs, SamplesToIgnore samplesToIgnore, ISet<string> tablesToIgnore)

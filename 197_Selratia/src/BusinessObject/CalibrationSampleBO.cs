@@ -1222,9 +1222,7 @@ namespace Selratia.BusinessObject
 				}
 			}
 		}
-		// used by 130_Selratia
 		public const string BACKING_NAME_COLUMN = "BackingName";
-		// used by 130_Selratia
 		public const string BACKING_STATUS_COLUMN = "BackingStatus";
 
 		/// <summary>
@@ -1235,7 +1233,6 @@ namespace Selratia.BusinessObject
 		/// no condition is given). A sample without substrate gets null in both. Rows that had no
 		/// changes stay unchanged, so the columns do not mark the samples as edited.
 		/// </summary>
-		// used by 130_Selratia
 		public void AddBackingNames(SampleBO backings, SpectrumConditionsDS.SpectrumConditionsRow spectrumCondition)
 		{
 			if (!Sample.Columns.Contains(BACKING_NAME_COLUMN))
@@ -1278,7 +1275,6 @@ namespace Selratia.BusinessObject
 	/// <summary>
 	/// A calibration sample's substrate, as CalibrationSampleBO.AddBackingNames rates it.
 	/// </summary>
-	// used by 130_Selratia
 	public enum BackingStatus
 	{
 		/// <summary>The substrate is not among the colorant set's substrates.</summary>

@@ -4,7 +4,6 @@ using Selratia.Biz.Datasets;
 
 namespace Selratia.BusinessObject;
 
-// used by 041_SelratiaReporting
 /// <summary>
 /// Operations the reports run on a ReportDS.
 /// </summary>

@@ -280,7 +280,6 @@ namespace Selratia.BusinessObject
 
         #endregion
 
-        // used by 041_SelratiaReporting
         /// <summary>
         /// Sum of the ingredients' concentrations, shown as each ingredient's ConcentrationDisplay is
         /// (the recipe's concentration digits, "N2" without calculation parameters; "-" for zero).
@@ -288,7 +287,6 @@ namespace Selratia.BusinessObject
         public string SumConcentrationDisplay =>
             FormatSum(Ingredients.Sum(i => i.Concentration), CalculationParameters == null ? "N2" : "N" + CalculationParameters.NoDigitsConcentration);
 
-        // used by 041_SelratiaReporting
         /// <summary>
         /// Sum of the ingredients' amounts, shown as each ingredient's AmountDisplay is (the recipe's
         /// formulation digits, "N2" without calculation parameters; "-" for zero).

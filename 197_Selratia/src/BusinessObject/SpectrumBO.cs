@@ -553,7 +553,7 @@ namespace Selratia.BusinessObject
         /// <summary>
         /// Takes every spectrum out (with the samples a driver keyed to them) and tells the state.
         /// </summary>
-        public void RemoveAll() // used by 168_SelratiaSpectrometerLegacy
+        public void RemoveAll()
         {
             foreach (var row in LiveRows)
             {
@@ -713,18 +713,16 @@ namespace Selratia.BusinessObject
         /// <summary>
         /// Index of the default spectrum (see GetIndexOfDefaultAngle); -1 without spectra.
         /// </summary>
-        // used by 134_Selratia
         public int GetDefaultSpectrumRowIndex() => LiveRows.Count == 0 ? -1 : GetIndexOfDefaultAngle();
 
-        // used by 134_Selratia: the default spectrum's values
+        // The default spectrum's values
         public double[] GetOverWhiteSpectrumY() => GetOverWhiteSpectrumY(GetIndexOfDefaultAngle());
 
-        // used by 134_Selratia: the default spectrum's values
+        // The default spectrum's values
         public double[] GetOverBlackSpectrumY() => GetOverBlackSpectrumY(GetIndexOfDefaultAngle());
 
         #endregion
 
-        // used by 202_SelratiaSpectrometerLegacyUI
         /// <summary>
         /// Whether RemoveWorst has a measurement to remove: at least three measurements (the
         /// NumberOfAngles spectra added together), one of them lying away from the mean of all

@@ -24,7 +24,7 @@ public static class ColibriDatabase
     /// <summary>
     /// Outcome of LoginAndGetUserGroupIDs. Only LOGIN_AS_OK lets the caller go on.
     /// </summary>
-    public enum LOGIN_RESULT // used by 159_Selratia
+    public enum LOGIN_RESULT
     {
         LOGIN_AS_OK,
         LOGIN_AS_WRONG_USER_OR_PASSWORD,
@@ -37,7 +37,7 @@ public static class ColibriDatabase
     /// Wrong credentials give LOGIN_AS_WRONG_USER_OR_PASSWORD and no groups; other failures are
     /// thrown. A silent login writes no warning for wrong credentials.
     /// </summary>
-    public static LOGIN_RESULT LoginAndGetUserGroupIDs(out IDictionary<Guid, string> userGroupIds, string userName, string password, bool silentLogin) // used by 159_Selratia
+    public static LOGIN_RESULT LoginAndGetUserGroupIDs(out IDictionary<Guid, string> userGroupIds, string userName, string password, bool silentLogin)
     {
         userGroupIds = new Dictionary<Guid, string>();
         GroupUserAdministration administration;
@@ -66,27 +66,27 @@ public static class ColibriDatabase
         return LOGIN_RESULT.LOGIN_AS_OK;
     }
 
-    private static readonly ILog Log = LogManager.GetLogger(typeof(ColibriDatabase)); // used by 159_Selratia
+    private static readonly ILog Log = LogManager.GetLogger(typeof(ColibriDatabase));
 
-    // used by 159_Selratia: the database maintenance calls below hand the work to the persistence's
+    // The database maintenance calls below hand the work to the persistence's
     // IColibriDatabaseHelper (SQL Server); the bacpac calls return (success, message).
-    private static IColibriDatabaseHelper Helper => ServiceLocator.ObjectFactory.Create<IColibriDatabaseHelper>(); // used by 159_Selratia
+    private static IColibriDatabaseHelper Helper => ServiceLocator.ObjectFactory.Create<IColibriDatabaseHelper>();
 
     /// <summary>
     /// Writes one backed-up table (the first table of <paramref name="tableDsToRestore"/>) into the
     /// database, trying a bulk copy first.
     /// </summary>
-    public static void WriteBackupData(System.Data.DataSet tableDsToRestore, string connectionString) // used by 159_Selratia
+    public static void WriteBackupData(System.Data.DataSet tableDsToRestore, string connectionString)
     {
         Helper.WriteBackupData(tableDsToRestore, connectionString, true);
     }
 
-    public static void RebuildIndexOfTable(string connectionString, string tableName) // used by 159_Selratia
+    public static void RebuildIndexOfTable(string connectionString, string tableName)
     {
         Helper.RebuildIndexOfTable(connectionString, tableName);
     }
 
-    public static bool ShrinkDb(string connectionString, string tableName = null) // used by 159_Selratia
+    public static bool ShrinkDb(string connectionString, string tableName = null)
     {
         return Helper.ShrinkDb(connectionString, tableName);
     }
@@ -95,7 +95,7 @@ public static class ColibriDatabase
     /// Brings restored data up to the program's schema (from <paramref name="fromDbVersion"/>; null for
     /// a backup without version), reporting on <paramref name="bgWorker"/>.
     /// </summary>
-    public static void RestorePostprocessing(System.ComponentModel.BackgroundWorker bgWorker, IReadonlyColibriDbConnection colibriDbConnection, DboSchemaVersionInfo fromDbVersion) // used by 159_Selratia
+    public static void RestorePostprocessing(System.ComponentModel.BackgroundWorker bgWorker, IReadonlyColibriDbConnection colibriDbConnection, DboSchemaVersionInfo fromDbVersion)
     {
         Helper.RestorePostprocessing(bgWorker, colibriDbConnection, fromDbVersion);
     }
@@ -103,27 +103,27 @@ public static class ColibriDatabase
     /// <summary>
     /// The restore postprocessing after a bacpac restore, reporting through <paramref name="progress"/>.
     /// </summary>
-    public static void RestorePostprocessingCleanupBacPac(IReadonlyColibriDbConnection colibriDbConnection, DboSchemaVersionInfo fromDbVersion, IProgress<ProgressInformation> progress, CancellationToken ct = default) // used by 159_Selratia
+    public static void RestorePostprocessingCleanupBacPac(IReadonlyColibriDbConnection colibriDbConnection, DboSchemaVersionInfo fromDbVersion, IProgress<ProgressInformation> progress, CancellationToken ct = default)
     {
         Helper.RestorePostprocessing(colibriDbConnection, fromDbVersion, progress, ct);
     }
 
-    public static Task<Tuple<bool, string>> BacPacRestorePermissionCheckAsync(IReadonlyColibriDbConnection dbConnection, CancellationToken ct = default) // used by 159_Selratia
+    public static Task<Tuple<bool, string>> BacPacRestorePermissionCheckAsync(IReadonlyColibriDbConnection dbConnection, CancellationToken ct = default)
     {
         return Helper.BacPacRestorePermissionCheckAsync(dbConnection, ct);
     }
 
-    public static Task<Tuple<bool, string>> BacPacRestoreAsync(IReadonlyColibriDbConnection dbConnection, System.IO.Stream stream, IProgress<ProgressInformation> progress, CancellationToken ct = default) // used by 159_Selratia
+    public static Task<Tuple<bool, string>> BacPacRestoreAsync(IReadonlyColibriDbConnection dbConnection, System.IO.Stream stream, IProgress<ProgressInformation> progress, CancellationToken ct = default)
     {
         return Helper.BacPacRestoreAsync(dbConnection, stream, progress, ct);
     }
 
-    public static Task<Tuple<bool, string>> BacPacRestoreAsync(IReadonlyColibriDbConnection dbConnection, string filePath, IProgress<ProgressInformation> progress, CancellationToken ct = default) // used by 159_Selratia
+    public static Task<Tuple<bool, string>> BacPacRestoreAsync(IReadonlyColibriDbConnection dbConnection, string filePath, IProgress<ProgressInformation> progress, CancellationToken ct = default)
     {
         return Helper.BacPacRestoreAsync(dbConnection, filePath, progress, ct);
     }
 
-    public static Task<Tuple<bool, string>> BacPacUpgradeAsync(IReadonlyColibriDbConnection dbConnection, DboSchemaVersionInfo fromDbVersion, IProgress<ProgressInformation> progress, CancellationToken ct = default) // used by 159_Selratia
+    public static Task<Tuple<bool, string>> BacPacUpgradeAsync(IReadonlyColibriDbConnection dbConnection, DboSchemaVersionInfo fromDbVersion, IProgress<ProgressInformation> progress, CancellationToken ct = default)
     {
         return Helper.BacPacUpgradeAsync(dbConnection, fromDbVersion, progress, ct);
     }
@@ -132,7 +132,7 @@ public static class ColibriDatabase
     /// Fills <paramref name="tableName"/> of <paramref name="dataSet"/> with the rows of a stored
     /// procedure or of a given query text, over the caller's open connection.
     /// </summary>
-    public static void FillDataSet(Microsoft.Data.SqlClient.SqlConnection connection, System.Data.DataSet dataSet, string tableName, string commandText, System.Data.CommandType commandType) // used by 159_Selratia
+    public static void FillDataSet(Microsoft.Data.SqlClient.SqlConnection connection, System.Data.DataSet dataSet, string tableName, string commandText, System.Data.CommandType commandType)
     {
         using var command = new Microsoft.Data.SqlClient.SqlCommand(commandText, connection) { CommandType = commandType };
         using var adapter = new Microsoft.Data.SqlClient.SqlDataAdapter(command);
@@ -143,7 +143,7 @@ public static class ColibriDatabase
     /// Whether the database of <paramref name="connectionString"/> holds a user table of that name
     /// (a restore skips backed-up tables the schema no longer has).
     /// </summary>
-    public static bool TableExists(string tableName, string connectionString) // used by 159_Selratia
+    public static bool TableExists(string tableName, string connectionString)
     {
         using var connection = new Microsoft.Data.SqlClient.SqlConnection(connectionString);
         using var command = new Microsoft.Data.SqlClient.SqlCommand("SELECT CASE WHEN OBJECT_ID(@tableName, N'U') IS NULL THEN 0 ELSE 1 END", connection);
@@ -157,7 +157,7 @@ public static class ColibriDatabase
     /// with the program's schema and no data (the restore's WriteDatabase then lays down the schema of
     /// the backup).
     /// </summary>
-    public static void ClearDatabase(IReadonlyColibriDbConnection dbConnection) // used by 159_Selratia
+    public static void ClearDatabase(IReadonlyColibriDbConnection dbConnection)
     {
         Helper.KillSqlProcesses(dbConnection);
         var exception = Helper.CreateNewDatabase(dbConnection, false, false, false, null);
@@ -172,7 +172,7 @@ public static class ColibriDatabase
     /// (<paramref name="dboSchemaVersionInfo"/>; null: the program's schema). The catalog is made anew
     /// without initial data: the backup brings the users and groups.
     /// </summary>
-    public static void WriteDatabase(bool legacyBackup, DboSchemaVersionInfo dboSchemaVersionInfo, IReadonlyColibriDbConnection dbConnection, bool restoreInProgress = false) // used by 159_Selratia
+    public static void WriteDatabase(bool legacyBackup, DboSchemaVersionInfo dboSchemaVersionInfo, IReadonlyColibriDbConnection dbConnection, bool restoreInProgress = false)
     {
         var exception = Helper.CreateNewDatabase(dbConnection, false, dboSchemaVersionInfo);
         if (exception != null)
@@ -186,7 +186,7 @@ public static class ColibriDatabase
     /// the initial data when an empty database is wanted (else a restore fills it). Returns the error
     /// text, or null when it succeeded.
     /// </summary>
-    public static string OverWriteDatabase(IReadonlyColibriDbConnection dbConnection, DboSchemaVersionInfo dboSchemaVersionInfo, bool createEmptyDatabase) // used by 159_Selratia
+    public static string OverWriteDatabase(IReadonlyColibriDbConnection dbConnection, DboSchemaVersionInfo dboSchemaVersionInfo, bool createEmptyDatabase)
     {
         Helper.KillSqlProcesses(dbConnection);
         return Helper.CreateNewDatabase(dbConnection, createEmptyDatabase, dboSchemaVersionInfo)?.Message;
@@ -195,7 +195,7 @@ public static class ColibriDatabase
     /// <summary>
     /// Runs the database optimisation (indexes, statistics of all concerns) and waits for it.
     /// </summary>
-    public static void OptimizeDatabase(IReadonlyColibriDbConnection dbConnection) // used by 159_Selratia
+    public static void OptimizeDatabase(IReadonlyColibriDbConnection dbConnection)
     {
         var runner = ServiceLocator.ObjectFactory.Create<IBacPacOptimizationRunner>();
         Task.Run(() => runner.OptimizeAsync(dbConnection, null)).GetAwaiter().GetResult();
@@ -205,7 +205,7 @@ public static class ColibriDatabase
     /// Writes a backup of the connected database as a .cbak file (used by 159_Selratia; the
     /// command line backup). See the overload.
     /// </summary>
-    public static bool Backup(string fileName) // used by 159_Selratia
+    public static bool Backup(string fileName)
         => Backup(fileName, null, null, null);
 
     /// <summary>
@@ -220,7 +220,7 @@ public static class ColibriDatabase
     /// backup sets <paramref name="e"/>.Cancel, deletes the partial file and returns true.
     /// Returns false when the backup failed (logged).
     /// </summary>
-    public static bool Backup(string fileName, string constraintsViolations, System.ComponentModel.BackgroundWorker worker, System.ComponentModel.DoWorkEventArgs e) // used by 159_Selratia
+    public static bool Backup(string fileName, string constraintsViolations, System.ComponentModel.BackgroundWorker worker, System.ComponentModel.DoWorkEventArgs e)
     {
         try
         {
@@ -308,7 +308,7 @@ public static class ColibriDatabase
         }
     }
 
-    // used by 159_Selratia: the lines BackupInfo reads, in its order.
+    // The lines BackupInfo reads, in its order.
     private static string GetBackupInfoText(string connectionString, Selratia.BusinessLayer.DatabaseVersion databaseVersion, DboSchemaVersionInfo versionInfo)
     {
         var builder = new Microsoft.Data.SqlClient.SqlConnectionStringBuilder(connectionString);
@@ -336,7 +336,6 @@ public static class ColibriDatabase
         return string.Join("\n", lines);
     }
 
-    // used by 159_Selratia
     private static void WriteTextEntry(ICSharpCode.SharpZipLib.Zip.ZipOutputStream zipOut, string name, string text)
     {
         zipOut.PutNextEntry(new ICSharpCode.SharpZipLib.Zip.ZipEntry(name));
@@ -350,7 +349,7 @@ public static class ColibriDatabase
     /// handed to the database's stored procedure by the naming of its sibling fix
     /// (usp_Colibri_FixUserGroup_Folder), as ExecuteStoredProcedure runs it.
     /// </summary>
-    public static void FixSpectrumConditions() // used by 159_Selratia
+    public static void FixSpectrumConditions()
     {
         ExecuteStoredProcedure("usp_Colibri_FixSpectrumConditions");
     }
@@ -360,7 +359,7 @@ public static class ColibriDatabase
     /// before CreateSubscription). What the legacy client did here is not known in this version
     /// (no script or helper of that meaning exists), so it refuses rather than guess.
     /// </summary>
-    public static void PrepareReplication() // used by 159_Selratia
+    public static void PrepareReplication()
     {
         throw new NotSupportedException("Preparing a database for merge replication is not available in this version.");
     }
@@ -371,7 +370,7 @@ public static class ColibriDatabase
     /// subscription the replication agent (WindowsColibriDatabase.Synchronize: pull subscription,
     /// publisher database named as the publication) then synchronizes.
     /// </summary>
-    public static void CreateSubscription(string publisher, string publication) // used by 159_Selratia
+    public static void CreateSubscription(string publisher, string publication)
     {
         DataLayerBase.CreateDataHelper().ExecuteNonQuery(
             Query.Create("sp_addmergepullsubscription")

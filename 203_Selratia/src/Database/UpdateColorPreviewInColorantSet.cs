@@ -1,4 +1,4 @@
-// used by 159_Selratia (database administration)
+// Database administration
 using Selratia.Biz.Datasets;
 using Selratia.BusinessObject;
 using Selratia.DataLayer;

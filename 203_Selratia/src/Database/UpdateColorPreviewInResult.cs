@@ -1,4 +1,4 @@
-// used by 159_Selratia (database administration, light editor)
+// Database administration, light editor
 using Selratia.Biz.Datasets;
 using Selratia.BusinessObject;
 using Selratia.DataLayer;

@@ -10,7 +10,7 @@ public enum BandpassCorrectedState
     [Display(Name = nameof(Unknown))] Unknown,
     [Display(Name = nameof(NotCorrected))] NotCorrected,
     [Display(Name = nameof(Corrected))] Corrected,
-    // used by 066_SelratiaComputation: the two correction methods its conversions name
+    // The two correction methods its conversions name
     [Display(Name = nameof(Simple))] Simple,
     [Display(Name = nameof(Advanced))] Advanced,
 }

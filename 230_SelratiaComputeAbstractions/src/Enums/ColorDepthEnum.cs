@@ -21,5 +21,5 @@ public enum ColorDepthEnum
     [Display(Name = nameof(_9))] _9 = 9,
     [Display(Name = nameof(_25))] _25 = 25,
     [Display(Name = nameof(_200))] _200 = 200,
-    c2Deg, // used by 025_SelratiaProduceProductionAssessm
+    c2Deg,
 }

@@ -68,7 +68,6 @@ public enum IlluminantObserverEnum
     /// </summary>
     [Display(Name = nameof(HorizonTen))] HorizonTen,
     [Display(Name = nameof(HorizonTwo))] HorizonTwo,
-    // used by 132_SelratiaServices
     [Display(Name = nameof(D60Ten))] D60Ten,
     [Display(Name = nameof(D60Two))] D60Two,
     [Display(Name = nameof(F10Ten))] F10Ten,

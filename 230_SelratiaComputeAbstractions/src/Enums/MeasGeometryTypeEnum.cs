@@ -20,6 +20,6 @@ public enum MeasGeometryTypeEnum
     [Display(Name = nameof(Transmittance))] Transmittance,
     [Display(Name = nameof(Undefined))] Undefined,
     [Display(Name = nameof(ComputerSim))] ComputerSim,
-    eMapB, // used by 025_SelratiaProduceProductionAssessm
-    eMapM, // used by 025_SelratiaProduceProductionAssessm
+    eMapB,
+    eMapM,
 }

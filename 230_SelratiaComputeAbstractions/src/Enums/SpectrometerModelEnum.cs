@@ -228,8 +228,6 @@ public enum SpectrometerModelEnum
     /// The instrument model the hub writes for spectra it converts itself.
     /// </summary>
     [Display(Name = nameof(RM43))] RM43,
-    // used by 215_SelratiaColorHub
     [Display(Name = nameof(SensoraV2))] SensoraV2,
-    // used by 215_SelratiaColorHub
     [Display(Name = nameof(Mini2))] Mini2,
 }

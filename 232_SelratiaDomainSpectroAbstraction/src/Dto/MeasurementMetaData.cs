@@ -27,7 +27,7 @@ public class MeasurementMetaData
     /// <summary>
     /// A device that scans one row of patches: no patch height or row count.
     /// </summary>
-    public MeasurementMetaData(bool isScanModeActive, double? patchWidth, int? patchCount) // used by 242_SelratiaStartupMain
+    public MeasurementMetaData(bool isScanModeActive, double? patchWidth, int? patchCount)
         : this(isScanModeActive, patchWidth, patchCount, null, null)
     {
     }
@@ -35,7 +35,7 @@ public class MeasurementMetaData
     /// <summary>
     /// A device that can scan but tells nothing of its patches.
     /// </summary>
-    public MeasurementMetaData(bool isScanModeActive) // used by 242_SelratiaStartupMain
+    public MeasurementMetaData(bool isScanModeActive)
         : this(isScanModeActive, null, null, null, null)
     {
     }

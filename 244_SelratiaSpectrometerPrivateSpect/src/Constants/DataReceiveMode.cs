@@ -8,5 +8,5 @@ public enum DataReceiveMode
     None = 0,
     WaitForData = 1,
     DataComplete = 2,
-    NOOP = 3, WAITING_FOR_ANSWER = 4, ANSWER_RECEIVED = 5, // used by 114_SolvoNia
+    NOOP = 3, WAITING_FOR_ANSWER = 4, ANSWER_RECEIVED = 5,
 }

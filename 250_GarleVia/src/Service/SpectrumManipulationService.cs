@@ -23,7 +23,6 @@ public class SpectrumManipulationService
         mathematicsService = spectrumHelper;
     }
 
-    // used by 233_EvleRel
     /// <summary>
     /// Without a spectrum helper: for callers that only check and scale spectra. The format
     /// conversions (ConvertSpectrumToDeviceFormat, ConvertSpectrumToColibriWavelength by format)
@@ -123,7 +122,6 @@ public class SpectrumManipulationService
         return scaledSpectrum;
     }
 
-    // used by 233_EvleRel
     /// <summary>
     /// The spectrum must lie on the nominal format's grid: first wavelength, step and number of
     /// values. Its values are then divided by 100 like the other device spectra (Scale). A

@@ -45,7 +45,6 @@ namespace JH.CommBase
         }
     }
 
-    // used by 120_BrimeRa, 190_CE2180, 210_WeltaFen
     /// <summary>The error the port raises when it cannot be opened or a transfer fails.</summary>
     public class CommPortException : Exception
     {

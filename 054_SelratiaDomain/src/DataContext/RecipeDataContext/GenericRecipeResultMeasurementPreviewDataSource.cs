@@ -13,7 +13,7 @@ namespace Selratia.Domain.DataContext.RecipeDataContext;
 /// </summary>
 [SuppressMessage("Microsoft.Design", "CA1063")]
 public class GenericRecipeResultMeasurementPreviewDataSource : IRecipeResultMeasurementPreviewDataSource,
-    IDataSource // used by 149_SelratiaUI
+    IDataSource
 {
     private IHasRecipeResultMeasurementPreviews data;
 

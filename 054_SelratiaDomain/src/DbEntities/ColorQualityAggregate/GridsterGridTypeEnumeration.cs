@@ -12,7 +12,6 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate
         Fixed = 3,
         VerticalFixed = 4,
         HorizontalFixed = 5,
-        // used by 149_SelratiaUI
         GridsterGridTypeUnset = 6, SixtyFour = 7,
     }
 }

@@ -28,7 +28,7 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate
 		IEvaluationConditionWithConditionOidAndName,
 		IEvaluationCondition,
 		INameable,
-		IHasReadableNameAndOid // used by 149_SelratiaUI (condition selection lists)
+		IHasReadableNameAndOid // Condition selection lists
 	{
 		private ColorQuality colorQuality;
 		private Guid colorQualityOid;

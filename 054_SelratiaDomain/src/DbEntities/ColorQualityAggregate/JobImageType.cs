@@ -16,7 +16,6 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate
         Jpg = 1,
         Png = 2,
         Tiff = 3,
-        // used by 132_SelratiaServices
         GrayScale, Ink, LineLayout, UCR,
     }
 }

@@ -208,7 +208,7 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate
             this.TrackingState = TrackingState.Deleted;
         }
 
-        // used by 025_SelratiaProduceProductionAssessm: the metamerism index parameters are those
+        // The metamerism index parameters are those
         // MetamerismIndexResult owns in the job's attribute settings (added with defaults when absent).
         [DoNotSerializeToUi]
         [System.ComponentModel.DataAnnotations.Schema.NotMapped]
@@ -218,7 +218,7 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate
             this.JobAttributeSettings.GetParameter<Selratia.Domain.Attributes.AttributeImplementation.Parameters.ParametersIndexOfMetamerism>(
                 Selratia.Domain.Constants.Attributes.AttributeType.MetamerismIndexResult.AttributeOid);
 
-        // used by 025_SelratiaProduceProductionAssessm: after parameters were changed in place, the
+        // After parameters were changed in place, the
         // attribute settings are reported as changed, so the save handler writes them into the blob again.
         public void SerializeParameters()
         {

@@ -18,8 +18,7 @@ namespace Selratia.Domain.DbEntities.ColorQualityReportTemplateAggregate
         ColorQualityPassedFailed,
         ColorQualityUser,
         ColorQualityFolderPath,
-        Spectrum, // used by 149_SelratiaUI
-        // used by 149_SelratiaUI
+        Spectrum,
         SpectralMeasurementFile, ImportedLibraryFile, Static,
     }
 }

@@ -10,7 +10,6 @@ namespace Selratia.Domain.DbEntities.ColorQualityReportTemplateAggregate
         PrintLast5Sequences,
         PrintLast10Sequences,
         PrintLast50Sequences,
-        // used by the factories of 198_SelratiaBiz
         RANDOM,
     }
 }

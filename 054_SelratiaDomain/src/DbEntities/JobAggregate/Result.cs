@@ -448,7 +448,7 @@ public partial class Result : ModelBaseCustomProperties, INameableWithParentFold
     /// <summary>
     /// True for a result of the inks industry, the same test GetAmountType makes.
     /// </summary>
-    public bool IsInk() => IndustryTypeSafe.FromGuid(IndustryOid).IsInkIndustry; // used by 149_SelratiaUI
+    public bool IsInk() => IndustryTypeSafe.FromGuid(IndustryOid).IsInkIndustry;
 
     /// <summary>
     /// Guid.Empty when the result has no colorant set.

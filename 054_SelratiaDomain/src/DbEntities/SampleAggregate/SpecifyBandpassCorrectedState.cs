@@ -8,6 +8,6 @@ public enum SpecifyBandpassCorrectedState
     Unknown,
     NotCorrected,
     Corrected,
-    BandpassCorrectedYesUncertainty, // used by 250_GarleVia
-    BandpassCorrectedColorInstrument // used by 249_KonicaMinoltaCm26xxBase
+    BandpassCorrectedYesUncertainty,
+    BandpassCorrectedColorInstrument
 }

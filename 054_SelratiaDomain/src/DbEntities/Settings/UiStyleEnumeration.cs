@@ -11,6 +11,5 @@ public enum UiStyleEnumeration
     Christmas,
     StarWars,
     StPatricksDay,
-    // used by 149_SelratiaUI
     Standard = 6, Dark = 7, DesertSand = 8,
 }

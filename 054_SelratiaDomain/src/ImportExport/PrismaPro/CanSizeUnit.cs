@@ -17,6 +17,5 @@ public enum CanSizeUnit
     LT,
     [StringValue("ML")]
     ML,
-    // used by 122_SelratiaServicesLegacy
     PoundCan
 }

@@ -38,9 +38,8 @@ public enum UnitSpecificationName
     /// </summary>
     [StringValue("OTHER")]
     OTHER,
-    // used by 122_SelratiaServicesLegacy
     Ounce,
-    // used by 009_SelratiaUiImportExport (PrismaPro settings: the kind of colour card the recipes are written for)
+    // PrismaPro settings: the kind of colour card the recipes are written for
     [StringValue("Coverage")]
     Coverage,
     [StringValue("Delta")]

@@ -11,7 +11,7 @@ public enum UnitSpecificationType
     LT,
     [StringValue("KG")]
     KG,
-    // used by 009_SelratiaUiImportExport (PrismaPro settings: coverage, delta and generic cards go with Color, fan and deck with Recipe)
+    // PrismaPro settings: coverage, delta and generic cards go with Color, fan and deck with Recipe
     [StringValue("Color")]
     Color,
     [StringValue("Recipe")]

@@ -2,7 +2,6 @@ using System;
 
 namespace Selratia.Domain.Interfaces.Code;
 
-// used by 149_SelratiaUI
 /// <summary>
 /// Registers a view for navigation under the given name.
 /// </summary>

@@ -71,7 +71,7 @@ public static class SpectrumConditionsRowDefaults
 	/// </summary>
 	public static SpectrumType GetSpectrumTypeOfMode(ISpectrumConditionsRow row) => SpectrumType.FromString(row.Mode);
 
-	// used by 197_Selratia: the remaining read-only members, read the way SpectrumCondition reads them.
+	// The remaining read-only members, read the way SpectrumCondition reads them.
 
 	/// <summary>
 	/// Geometry and specular code combined; an unknown or null specular code counts as the wildcard.

@@ -1,4 +1,4 @@
-// used by 122_SelratiaServicesLegacy (ServiceLegacyWindowsBindings, SpectrometerPathService, ConfigReader, Selvera/PrismaPro writers)
+// ServiceLegacyWindowsBindings, SpectrometerPathService, ConfigReader, Selvera/PrismaPro writers
 // and by 051, 059, 073, 097, 134, 138, 159, 168, 180, 217, 242 (ColibriPaths.Instance)
 using System;
 using System.IO;

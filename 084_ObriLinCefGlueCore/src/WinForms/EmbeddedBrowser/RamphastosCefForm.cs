@@ -10,7 +10,6 @@ namespace ObriLin.CefGlue.WinForms.EmbeddedBrowser
     /// </summary>
     public class RamphastosCefForm : Form
     {
-        // used by 217_SelratiaUiForms
         /// <summary>
         /// Hosts the window model: its title becomes the caption and its Close request closes the
         /// form (on the form's thread). Named "RamphastosCefForm" so callers can find the window among the open forms.
@@ -39,7 +38,6 @@ namespace ObriLin.CefGlue.WinForms.EmbeddedBrowser
             }
         }
 
-        // used by 217_SelratiaUiForms
         /// <summary>
         /// The window model whose view this form shows.
         /// </summary>

@@ -201,7 +201,7 @@ public class LRUCache<T> where T : class
     }
 
     /// <summary>Puts the item into the cache under its key in every index, replacing the entries it had.</summary>
-    public void AddItem(T item) // used by 197_Selratia
+    public void AddItem(T item)
     {
         lock (syncRoot)
         {

@@ -50,7 +50,6 @@ namespace Selratia.Utils
             return InverseColor( r,g,b );
         }
 
-        // used by 041_SelratiaReporting
         /// <summary>
         /// The swatch of a colour preview, which holds one ARGB value per angle separated by commas,
         /// each reading (over white, over black) ended by ';' (SpectrumMeasImpl.ColorPreview):

@@ -45,7 +45,6 @@ public class SmnxInstrumentAttribute
         EuropeanPharmacopoeiaR = 2038,
         UsPharmacopoeia = 2039,
 
-        // used by 132_SelratiaServices
         Otherinformation = 2100, Targetreading = 2101,
     }
 

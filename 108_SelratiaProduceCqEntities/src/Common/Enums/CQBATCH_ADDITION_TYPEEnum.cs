@@ -17,7 +17,6 @@ namespace Selratia.Produce.Cq.Entities.Common.Enums
         TO_FORMULATION = 2,
         LIMIT_DELTA_E = 3,
         NONE, ABSOLUTE, PERCENTAGE, WITH_COMPUTATION, // values the Cq exchange mappers convert
-        // used by 066_SelratiaComputation
         Weight, Concentration, Volume, Titer,
     }
 

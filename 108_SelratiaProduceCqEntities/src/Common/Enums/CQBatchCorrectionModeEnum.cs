@@ -21,7 +21,6 @@ namespace Selratia.Produce.Cq.Entities.Common.Enums
         SingleInspectionLotWithoutBinder = 6,
         RecipeCorrection = 7,
         Recipe, GivenNumberPigment, MaximumNumberPigments, BestPossibleNumberPigments, MinimalNumberPigments, ParticularPigmentAsTopUp, Normal, StandardRecipe, // values the Cq exchange mappers convert
-        // used by 066_SelratiaComputation
         Batch, Total, SkipBatchIfBelowSampling, SkipTotalIfBelowSampling, SkipBatchIfBelowPredicted, SkipTotalIfBelowPredicted,
     }
 

@@ -9,6 +9,5 @@ public enum CQINK_DISPLAY_TYPEEnum
     PasteInk = 1,
     PrintReadyInk = 2,
     NONE, STANDARD, WITHINLEFTOVER, // values the Cq exchange mappers convert
-    // used by 132_SelratiaServices
     LIQUID, SOLID, UV,
 }

@@ -28,7 +28,6 @@ namespace Selratia.Produce.Cq.Entities.Common.Enums
         Zahn_Cup_Signature_4 = 13,
         Zahn_Cup_Signature_5 = 14,
         AU_at_70F_g_1_faz, AU_at_70F_g_0_66_faz, AU_at_70F_g_0_75_faz, KU_at_25C_PaS, AU_at_70F_g_1_075_faz, GU_at_25C, AU_at_65F_g_1_faz, FI, MPa_1_5_S, mPa_1_5_S, EnumTVP_LIQUID_ADDITION_KMP, EnumTVP_LIQUID_ADDITION_Oz_in, CPoise, CSt, ZahnCup1, ZahnCup3, ZahnCup4, ZahnCup5, ZahnCup6, CustomZahnCup1, CustomZahnCup2, CustomZahnCup3, CustomZahnCup4, CustomZahnCup5, CustomZahnCup6, Undefined = 0, // values the Cq exchange mappers convert
-        // used by 132_SelratiaServices
         SEC_DIN_6 = CustomZahnCup6 + 1, SEC_FLOW_CUP_4, SEC_FLOW_CUP_6, SEC_FORD_3, SEC_FORD_5, SEC_ZAHN_7,
     }
 

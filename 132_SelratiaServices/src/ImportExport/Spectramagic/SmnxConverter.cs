@@ -675,7 +675,7 @@ namespace Selratia.Services.ImportExport.Spectramagic
         /// (101, 102) and UV three-phase (301, 302, 303) are the codes GetConditionsModel reads; white/black
         /// and multi-angle follow the same numbering by group.
         /// </summary>
-        public enum OperatingModeEnum // used by 051_SelratiaDataImport
+        public enum OperatingModeEnum
         {
             SCI_SCE = 101,
             SCI_SCE_STD = 102,
@@ -692,7 +692,7 @@ namespace Selratia.Services.ImportExport.Spectramagic
         /// <summary>
         /// Targetreading settings as GetConditionsModel maps them to a geometry.
         /// </summary>
-        public enum TargetreadingEnum // used by 051_SelratiaDataImport
+        public enum TargetreadingEnum
         {
             MULTIANGLE = 4,
         }

@@ -12,7 +12,6 @@ namespace Selratia.Controls.UI
     /// one row. Step size and number of steps follow each other as LabRange computes them; a
     /// changed bound keeps the number of steps and recomputes the step size.
     /// </summary>
-    // used by 159_Selratia
     public class RangeEditControl : XtraUserControl
     {
         private readonly LabelControl labelMini;

@@ -81,10 +81,10 @@ namespace Selratia.Controls.UI
 		/// <summary>Called once by the navigator after it made the view, before it shows it.</summary>
 		public virtual void Initialize(TaskArgumentsHolder args, ViewSettings settings)
 		{
-			Args = args; // used by 130_Selratia
+			Args = args;
 		}
 
-		/// <summary>The task arguments the navigator handed over in Initialize (null before). // used by 130_Selratia</summary>
+		/// <summary>The task arguments the navigator handed over in Initialize (null before).</summary>
 		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public TaskArgumentsHolder Args { get; private set; }
 
@@ -163,7 +163,7 @@ namespace Selratia.Controls.UI
 			}
 		}
 
-		// used by 159_Selratia: Load is raised once per form, as Windows Forms raises it. Mono raises it again on every new
+		// Load is raised once per form, as Windows Forms raises it. Mono raises it again on every new
 		// handle of the form, and the main window's Load (commands, startup connect, scheduler) then ran over and over.
 		private bool loadRaised;
 

@@ -1,4 +1,3 @@
-// used by 159_Selratia
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;

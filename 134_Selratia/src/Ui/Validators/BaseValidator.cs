@@ -128,14 +128,14 @@ namespace Selratia.Ui.Validators
 		private bool validationSuspended;
 
 		/// <summary>Stops checking: the control counts as valid and its error icon is cleared.</summary>
-		public void DisableValidation() // used by 159_Selratia
+		public void DisableValidation()
 		{
 			validationEnabled = false;
 			ClearError();
 		}
 
 		/// <summary>Checks again from now on; with <paramref name="validate"/> the control is checked at once.</summary>
-		public void EnableValidation(bool validate = true) // used by 159_Selratia
+		public void EnableValidation(bool validate = true)
 		{
 			validationEnabled = true;
 			if (validate)
@@ -145,7 +145,7 @@ namespace Selratia.Ui.Validators
 		}
 
 		/// <summary>Set by a container validator's DisableValidation/EnableValidation.</summary>
-		internal bool ValidationSuspended // used by 159_Selratia
+		internal bool ValidationSuspended
 		{
 			get => validationSuspended;
 			set
@@ -158,7 +158,7 @@ namespace Selratia.Ui.Validators
 			}
 		}
 
-		private void ClearError() // used by 159_Selratia
+		private void ClearError()
 		{
 			isValid = true;
 			if (controlToValidate != null)
@@ -177,7 +177,7 @@ namespace Selratia.Ui.Validators
 			base.Dispose(disposing);
 		}
 
-		// The designer brackets a validator's settings with BeginInit/EndInit; nothing waits for them. // used by 159_Selratia
+		// The designer brackets a validator's settings with BeginInit/EndInit; nothing waits for them.
 		public void BeginInit()
 		{
 		}

@@ -108,7 +108,7 @@ namespace Selratia.Ui.Validators
 		}
 
 		/// <summary>Switches off every validator of the container (their own switches stay as they are).</summary>
-		public void DisableValidation() // used by 159_Selratia
+		public void DisableValidation()
 		{
 			foreach (BaseValidator validator in GetValidators())
 			{
@@ -117,7 +117,7 @@ namespace Selratia.Ui.Validators
 		}
 
 		/// <summary>Switches the container's validators on again; with <paramref name="validate"/> they check at once.</summary>
-		public void EnableValidation(bool validate = true) // used by 159_Selratia
+		public void EnableValidation(bool validate = true)
 		{
 			foreach (BaseValidator validator in GetValidators())
 			{

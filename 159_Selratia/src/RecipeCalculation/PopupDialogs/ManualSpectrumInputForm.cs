@@ -63,7 +63,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
 		/// False: spectra typed for a sample that already has spectra keep that sample's conditions
 		/// (unless SpectrumConditions is given).
 		/// </summary>
-		public bool AllowSpecCondChange { get; set; } = true; // used by 130_Selratia
+		public bool AllowSpecCondChange { get; set; } = true;
 
 		private void ManualSpectrumInputForm_Load(object sender, EventArgs e)
 		{
@@ -126,7 +126,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
 			{
 				return ColibriBusinessObjectFactory.CreateSpectrum(values, SpectrumConditions);
 			}
-			if (!AllowSpecCondChange && SampleBO != null && SampleBO.OverWhiteSpectrum.Spectrum.Count > 0) // used by 130_Selratia
+			if (!AllowSpecCondChange && SampleBO != null && SampleBO.OverWhiteSpectrum.Spectrum.Count > 0)
 			{
 				return ColibriBusinessObjectFactory.CreateSpectrum(values, new SpectrumConditionsImpl(BusinessLayerHelper.GetSpectrumConditions(SampleBO)));
 			}

@@ -14,6 +14,5 @@ public enum IngredientType
     Hardener = 7,
     TechBinder = 8,
     InkmatchLeftover = 9,
-    // used by 132_SelratiaServices
     Base, Gloss, Matt, Other, Tint, Water, Wax,
 }

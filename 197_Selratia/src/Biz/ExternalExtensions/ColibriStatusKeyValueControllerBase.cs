@@ -88,7 +88,6 @@ public abstract class ColibriStatusKeyValueControllerBase : BOImpl
     return true;
   }
 
-  // used by 046_SelratiaExternalQC, 218_ExternalRecipe
   /// <summary>
   /// The settings are one store entry, so their state is that of the key/value dataset: modified
   /// while it holds changes (added keys or edited values), unchanged otherwise.

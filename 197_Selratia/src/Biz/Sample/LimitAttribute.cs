@@ -166,273 +166,273 @@ namespace Selratia.Biz.Sample
             BrillianceIndex,
             DeltaBrillianceIndex,
             SurfaceTemperature,
-            Strength_ISO_787_26, // used by 204_SelratiaQCModel
-            L, // used by 204_SelratiaQCModel
-            A, // used by 204_SelratiaQCModel
-            B, // used by 204_SelratiaQCModel
-            C, // used by 204_SelratiaQCModel
-            H, // used by 204_SelratiaQCModel
-            DE, // used by 204_SelratiaQCModel
-            DE_DIN99, // used by 204_SelratiaQCModel
-            CMC_L, // used by 204_SelratiaQCModel
-            CMC_C, // used by 204_SelratiaQCModel
-            SHADE_CMC, // used by 204_SelratiaQCModel
-            KL_2000, // used by 204_SelratiaQCModel
-            KC_2000, // used by 204_SelratiaQCModel
-            KH_2000, // used by 204_SelratiaQCModel
-            KL_94, // used by 204_SelratiaQCModel
-            KC_94, // used by 204_SelratiaQCModel
-            DL_94, // used by 204_SelratiaQCModel
-            DC_94, // used by 204_SelratiaQCModel
-            DH_94, // used by 204_SelratiaQCModel
-            KH_94, // used by 204_SelratiaQCModel
-            GLOSS, // used by 204_SelratiaQCModel
-            GRAININESS_DIFF, // used by 204_SelratiaQCModel
-            GRAININESS, // used by 204_SelratiaQCModel
-            SPARKLE_GRADE, // used by 204_SelratiaQCModel
-            SPARKLE_AREA, // used by 204_SelratiaQCModel
-            SPARKLE_INTENSITY, // used by 204_SelratiaQCModel
-            SPARKLE_DIFF, // used by 204_SelratiaQCModel
-            TRANSPARENCY, // used by 204_SelratiaQCModel
-            CONTRAST_RATIO, // used by 204_SelratiaQCModel
-            COLOR_STRENGTH, // used by 204_SelratiaQCModel
-            METAMERISM, // used by 204_SelratiaQCModel
-            WHITENESS, // used by 204_SelratiaQCModel
-            TINT, // used by 204_SelratiaQCModel
-            YELLOWNESS, // used by 204_SelratiaQCModel
-            DE_DIN99_O, // used by 204_SelratiaQCModel
-            DH_DIN99, // used by 204_SelratiaQCModel
-            DL_DIN99, // used by 204_SelratiaQCModel
-            DC_DIN99, // used by 204_SelratiaQCModel
-            DE_CAM02, // used by 204_SelratiaQCModel
-            DL_CAM02, // used by 204_SelratiaQCModel
-            DC_CAM02, // used by 204_SelratiaQCModel
-            DH_CAM02, // used by 204_SelratiaQCModel
-            DE_CAM16, // used by 204_SelratiaQCModel
-            X, // used by 204_SelratiaQCModel
-            Y, // used by 204_SelratiaQCModel
-            Z, // used by 204_SelratiaQCModel
-            XB, // used by 204_SelratiaQCModel
-            YB, // used by 204_SelratiaQCModel
-            RB, // used by 204_SelratiaQCModel
-            GB, // used by 204_SelratiaQCModel
-            BB, // used by 204_SelratiaQCModel
-            OPACITY, // used by 204_SelratiaQCModel
-            DC_MIN, // used by 204_SelratiaQCModel
-            DC_MAX, // used by 204_SelratiaQCModel
-            DH_MIN, // used by 204_SelratiaQCModel
-            DH_MAX, // used by 204_SelratiaQCModel
-            DE_HUNTER_MIN, // used by 204_SelratiaQCModel
-            DE_HUNTER_MAX, // used by 204_SelratiaQCModel
-            DL_HUNTER_MIN, // used by 204_SelratiaQCModel
-            DL_HUNTER_MAX, // used by 204_SelratiaQCModel
-            DA_HUNTER_MIN, // used by 204_SelratiaQCModel
-            DA_HUNTER_MAX, // used by 204_SelratiaQCModel
-            DB_HUNTER_MIN, // used by 204_SelratiaQCModel
-            DB_HUNTER_MAX, // used by 204_SelratiaQCModel
-            DC_HUNTER, // used by 204_SelratiaQCModel
-            DC_HUNTER_MIN, // used by 204_SelratiaQCModel
-            DC_HUNTER_MAX, // used by 204_SelratiaQCModel
-            DH_HUNTER, // used by 204_SelratiaQCModel
-            DH_HUNTER_MIN, // used by 204_SelratiaQCModel
-            DH_HUNTER_MAX, // used by 204_SelratiaQCModel
-            DS, // used by 204_SelratiaQCModel
-            DS_MIN, // used by 204_SelratiaQCModel
-            DS_MAX, // used by 204_SelratiaQCModel
-            DT, // used by 204_SelratiaQCModel
-            DT_MIN, // used by 204_SelratiaQCModel
-            DT_MAX, // used by 204_SelratiaQCModel
-            DE_ANGLE1, // used by 204_SelratiaQCModel
-            DE_ANGLE1_MIN, // used by 204_SelratiaQCModel
-            DE_ANGLE1_MAX, // used by 204_SelratiaQCModel
-            DE_ANGLE2, // used by 204_SelratiaQCModel
-            DE_ANGLE2_MIN, // used by 204_SelratiaQCModel
-            DE_ANGLE2_MAX, // used by 204_SelratiaQCModel
-            DE_ANGLE3, // used by 204_SelratiaQCModel
-            DE_ANGLE3_MIN, // used by 204_SelratiaQCModel
-            DE_ANGLE3_MAX, // used by 204_SelratiaQCModel
-            DE_ANGLE4, // used by 204_SelratiaQCModel
-            DE_ANGLE4_MIN, // used by 204_SelratiaQCModel
-            DE_ANGLE4_MAX, // used by 204_SelratiaQCModel
-            DE_ANGLE5, // used by 204_SelratiaQCModel
-            DE_ANGLE5_MIN, // used by 204_SelratiaQCModel
-            DE_ANGLE5_MAX, // used by 204_SelratiaQCModel
-            DE_ANGLE6, // used by 204_SelratiaQCModel
-            DE_ANGLE6_MIN, // used by 204_SelratiaQCModel
-            DE_ANGLE6_MAX, // used by 204_SelratiaQCModel
-            DE_ANGLE7, // used by 204_SelratiaQCModel
-            DE_ANGLE7_MIN, // used by 204_SelratiaQCModel
-            DE_ANGLE7_MAX, // used by 204_SelratiaQCModel
-            DE_ANGLE8, // used by 204_SelratiaQCModel
-            DE_ANGLE8_MIN, // used by 204_SelratiaQCModel
-            DE_ANGLE8_MAX, // used by 204_SelratiaQCModel
-            DE_ANGLE9, // used by 204_SelratiaQCModel
-            DE_ANGLE9_MIN, // used by 204_SelratiaQCModel
-            DE_ANGLE9_MAX, // used by 204_SelratiaQCModel
-            DE_ANGLE10, // used by 204_SelratiaQCModel
-            DE_ANGLE10_MIN, // used by 204_SelratiaQCModel
-            DE_ANGLE10_MAX, // used by 204_SelratiaQCModel
-            SHADE_SORT, // used by 204_SelratiaQCModel
-            DELTA_COLOR_STRENGTH, // used by 204_SelratiaQCModel
-            DEFINED_WAVELENGTH, // used by 204_SelratiaQCModel
-            DELTA_E_SMARTMATCH_TIP, // used by 204_SelratiaQCModel
-            DELTA_E_SMARTMATCH_COLOR, // used by 204_SelratiaQCModel
-            DELTA_E_SMARTMATCH_TIP_COLOR, // used by 204_SelratiaQCModel
-            STATUS, // used by 204_SelratiaQCModel
-            WI, // used by 204_SelratiaQCModel
-            DHTP, // used by 204_SelratiaQCModel
-            DET, // used by 204_SelratiaQCModel
-            DLu, // used by 204_SelratiaQCModel
-            DUu, // used by 204_SelratiaQCModel
-            DVu, // used by 204_SelratiaQCModel
-            DCu, // used by 204_SelratiaQCModel
-            DHu, // used by 204_SelratiaQCModel
-            DEab, // used by 204_SelratiaQCModel
-            DECMC_l2_1_c1, // used by 204_SelratiaQCModel
-            DECMC_l1_c2, // used by 204_SelratiaQCModel
-            DEep, // used by 204_SelratiaQCModel
-            DW, // used by 204_SelratiaQCModel
-            DAB, // used by 204_SelratiaQCModel
-            DW10, // used by 204_SelratiaQCModel
-            DT10, // used by 204_SelratiaQCModel
-            DAB10, // used by 204_SelratiaQCModel
-            DHTP10, // used by 204_SelratiaQCModel
-            D941, // used by 204_SelratiaQCModel
-            D942, // used by 204_SelratiaQCModel
-            DIN99, // used by 204_SelratiaQCModel
-            DECMC11, // used by 204_SelratiaQCModel
-            DECMC21, // used by 204_SelratiaQCModel
-            DEab5, // used by 204_SelratiaQCModel
-            DEuv, // used by 204_SelratiaQCModel
-            DEab45DIN6174, // used by 204_SelratiaQCModel
-            DE1, // used by 204_SelratiaQCModel
-            DE2, // used by 204_SelratiaQCModel
-            DE3, // used by 204_SelratiaQCModel
-            DELTA_VISUAL_TRAPPING_0_1, // used by 204_SelratiaQCModel
-            DELTA_COLOR_YELLOWNESS_GALL, // used by 204_SelratiaQCModel
-            DTOTAL, // used by 204_SelratiaQCModel
-            DTOTAL300, // used by 204_SelratiaQCModel
-            DTOTAL30, // used by 204_SelratiaQCModel
-            DRDTOT, // used by 204_SelratiaQCModel
-            DRDTOT300, // used by 204_SelratiaQCModel
-            DRDTOT30, // used by 204_SelratiaQCModel
-            DKSTOT, // used by 204_SelratiaQCModel
-            DKSTOT300, // used by 204_SelratiaQCModel
-            DKSTOT30, // used by 204_SelratiaQCModel
-            DTOTAL10, // used by 204_SelratiaQCModel
-            DTOTAL30010, // used by 204_SelratiaQCModel
-            DTOTAL3010, // used by 204_SelratiaQCModel
-            DRDTOT10, // used by 204_SelratiaQCModel
-            DRDTOT30010, // used by 204_SelratiaQCModel
-            DRDTOT3010, // used by 204_SelratiaQCModel
-            DKSTOT10, // used by 204_SelratiaQCModel
-            DKSTOT30010, // used by 204_SelratiaQCModel
-            DKSTOT3010, // used by 204_SelratiaQCModel
-            DTOTAL45, // used by 204_SelratiaQCModel
-            DTOTAL40045, // used by 204_SelratiaQCModel
-            DTOTAL3045, // used by 204_SelratiaQCModel
-            DRDTOT45, // used by 204_SelratiaQCModel
-            DRDTOT40045, // used by 204_SelratiaQCModel
-            DRDTOT3045, // used by 204_SelratiaQCModel
-            HIDING_POWER, // used by 204_SelratiaQCModel
-            HIDING_POWER_DRY, // used by 204_SelratiaQCModel
-            HIDING_POWER_WET, // used by 204_SelratiaQCModel
-            HIDING_POWER_10, // used by 204_SelratiaQCModel
-            HIDING_POWER_DRY_10, // used by 204_SelratiaQCModel
-            HIDING_POWER_WET_10, // used by 204_SelratiaQCModel
-            DTOTAL_L, // used by 204_SelratiaQCModel
-            DTOTAL_A, // used by 204_SelratiaQCModel
-            DTOTAL_B, // used by 204_SelratiaQCModel
-            DrdLOT, // used by 204_SelratiaQCModel
-            DrdAOT, // used by 204_SelratiaQCModel
-            DrdBOT, // used by 204_SelratiaQCModel
-            DKSLOT, // used by 204_SelratiaQCModel
-            DKSAOT, // used by 204_SelratiaQCModel
-            DKSBOT, // used by 204_SelratiaQCModel
-            DTOTAL10_L, // used by 204_SelratiaQCModel
-            DTOTAL10_A, // used by 204_SelratiaQCModel
-            DTOTAL10_B, // used by 204_SelratiaQCModel
-            DrdLOT10, // used by 204_SelratiaQCModel
-            DrdAOT10, // used by 204_SelratiaQCModel
-            DrdBOT10, // used by 204_SelratiaQCModel
-            DKSLOT10, // used by 204_SelratiaQCModel
-            DKSAOT10, // used by 204_SelratiaQCModel
-            DKSBOT10, // used by 204_SelratiaQCModel
-            DTOTAL45_L, // used by 204_SelratiaQCModel
-            DTOTAL45_A, // used by 204_SelratiaQCModel
-            DTOTAL45_B, // used by 204_SelratiaQCModel
-            DrdLOT45, // used by 204_SelratiaQCModel
-            DrdAOT45, // used by 204_SelratiaQCModel
-            DrdBOT45, // used by 204_SelratiaQCModel
-            HIDING_POWER_L, // used by 204_SelratiaQCModel
-            HIDING_POWER_A, // used by 204_SelratiaQCModel
-            HIDING_POWER_B, // used by 204_SelratiaQCModel
-            HIDING_POWER_L_10, // used by 204_SelratiaQCModel
-            HIDING_POWER_A_10, // used by 204_SelratiaQCModel
-            HIDING_POWER_B_10, // used by 204_SelratiaQCModel
-            gJunger, // used by 204_SelratiaQCModel
-            TrprozentH, // used by 204_SelratiaQCModel
-            ApparentDotSizeJ, // used by 204_SelratiaQCModel
-            gJungerHJ, // used by 204_SelratiaQCModel
-            DELTA_RICHTUNGSFREI, // used by 204_SelratiaQCModel
-            DELTA_HV_RICHTUNGSFREI_JUNGER, // used by 204_SelratiaQCModel
-            DELTA_V_RICHTUNGSFREI, // used by 204_SelratiaQCModel
-            DELTA_H_RICHTUNGSFREI, // used by 204_SelratiaQCModel
-            DELTA_DOT_SCATTERING_COEFFICIENT, // used by 204_SelratiaQCModel
-            DELTA_DOT_ABSORPTION_COEFFICIENT, // used by 204_SelratiaQCModel
-            TRC, // used by 204_SelratiaQCModel
-            DβTP, // used by 204_SelratiaQCModel
-            DαTP, // used by 204_SelratiaQCModel
-            DβTP10, // used by 204_SelratiaQCModel
-            DαTP10, // used by 204_SelratiaQCModel
-            ΔTv, // used by 204_SelratiaQCModel
-            CIE_S_SAT_UL, // used by 046_SelratiaExternalQC
-            CIE_XYZ_LUL, // used by 046_SelratiaExternalQC
-            CIE_XYZ_LLL, // used by 046_SelratiaExternalQC
-            CIE_XYZ_LUC, // used by 046_SelratiaExternalQC
-            CIE_XYZ_LLC, // used by 046_SelratiaExternalQC
-            CIE_XYZ_LUH, // used by 046_SelratiaExternalQC
-            CIE_XYZ_LLH, // used by 046_SelratiaExternalQC
-            CIE_S_OBL_UL, // used by 046_SelratiaExternalQC
-            CIE_S_OBL_LL, // used by 046_SelratiaExternalQC
-            CIE_S_DME_UL, // used by 046_SelratiaExternalQC
-            CIE_S_DME_LL, // used by 046_SelratiaExternalQC
-            CIE_S_DWL_UL, // used by 046_SelratiaExternalQC
-            AeD, // used by 041_SelratiaReporting
-            PassingZeroCrossings, // used by 041_SelratiaReporting
-            Peaks, // used by 041_SelratiaReporting
-            PowerWatt, // used by 041_SelratiaReporting
-            RpmMax, // used by 041_SelratiaReporting
-            RpmMean, // used by 041_SelratiaReporting
-            RpmMin, // used by 041_SelratiaReporting
-            Torque, // used by 041_SelratiaReporting
-            VminRms, // used by 041_SelratiaReporting
-            VmaxPeak, // used by 041_SelratiaReporting
-            Crest, // used by 041_SelratiaReporting
-            Rin, // used by 041_SelratiaReporting
-            Rpolar, // used by 041_SelratiaReporting
-            RmsMax, // used by 041_SelratiaReporting
-            deltaLL4s, // used by 041_SelratiaReporting
-            deltaL1s, // used by 041_SelratiaReporting
-            deltaL2s, // used by 041_SelratiaReporting
-            deltaL3s, // used by 041_SelratiaReporting
-            deltaU1s, // used by 041_SelratiaReporting
-            deltaU2s, // used by 041_SelratiaReporting
-            deltaU3s, // used by 041_SelratiaReporting
-            deltaU4s, // used by 041_SelratiaReporting
-            deltaU5s, // used by 041_SelratiaReporting
-            deltaTBs, // used by 041_SelratiaReporting
-            deltaTBr, // used by 041_SelratiaReporting
-            modelResidual, // used by 041_SelratiaReporting
-            standardErrorOfTheModel, // used by 041_SelratiaReporting
-            ON1, // used by 041_SelratiaReporting
-            ON2, // used by 041_SelratiaReporting
-            ON3, // used by 041_SelratiaReporting
-            FilterStatus, // used by 077_SelratiaQC
-            DensityLambdaMaxRelativeMode, // used by 077_SelratiaQC
-            DensityDinRelativeMode, // used by 077_SelratiaQC
-            DensityIsoERelativeMode, // used by 077_SelratiaQC
-            DensityIsoTRelativeMode // used by 077_SelratiaQC
+            Strength_ISO_787_26,
+            L,
+            A,
+            B,
+            C,
+            H,
+            DE,
+            DE_DIN99,
+            CMC_L,
+            CMC_C,
+            SHADE_CMC,
+            KL_2000,
+            KC_2000,
+            KH_2000,
+            KL_94,
+            KC_94,
+            DL_94,
+            DC_94,
+            DH_94,
+            KH_94,
+            GLOSS,
+            GRAININESS_DIFF,
+            GRAININESS,
+            SPARKLE_GRADE,
+            SPARKLE_AREA,
+            SPARKLE_INTENSITY,
+            SPARKLE_DIFF,
+            TRANSPARENCY,
+            CONTRAST_RATIO,
+            COLOR_STRENGTH,
+            METAMERISM,
+            WHITENESS,
+            TINT,
+            YELLOWNESS,
+            DE_DIN99_O,
+            DH_DIN99,
+            DL_DIN99,
+            DC_DIN99,
+            DE_CAM02,
+            DL_CAM02,
+            DC_CAM02,
+            DH_CAM02,
+            DE_CAM16,
+            X,
+            Y,
+            Z,
+            XB,
+            YB,
+            RB,
+            GB,
+            BB,
+            OPACITY,
+            DC_MIN,
+            DC_MAX,
+            DH_MIN,
+            DH_MAX,
+            DE_HUNTER_MIN,
+            DE_HUNTER_MAX,
+            DL_HUNTER_MIN,
+            DL_HUNTER_MAX,
+            DA_HUNTER_MIN,
+            DA_HUNTER_MAX,
+            DB_HUNTER_MIN,
+            DB_HUNTER_MAX,
+            DC_HUNTER,
+            DC_HUNTER_MIN,
+            DC_HUNTER_MAX,
+            DH_HUNTER,
+            DH_HUNTER_MIN,
+            DH_HUNTER_MAX,
+            DS,
+            DS_MIN,
+            DS_MAX,
+            DT,
+            DT_MIN,
+            DT_MAX,
+            DE_ANGLE1,
+            DE_ANGLE1_MIN,
+            DE_ANGLE1_MAX,
+            DE_ANGLE2,
+            DE_ANGLE2_MIN,
+            DE_ANGLE2_MAX,
+            DE_ANGLE3,
+            DE_ANGLE3_MIN,
+            DE_ANGLE3_MAX,
+            DE_ANGLE4,
+            DE_ANGLE4_MIN,
+            DE_ANGLE4_MAX,
+            DE_ANGLE5,
+            DE_ANGLE5_MIN,
+            DE_ANGLE5_MAX,
+            DE_ANGLE6,
+            DE_ANGLE6_MIN,
+            DE_ANGLE6_MAX,
+            DE_ANGLE7,
+            DE_ANGLE7_MIN,
+            DE_ANGLE7_MAX,
+            DE_ANGLE8,
+            DE_ANGLE8_MIN,
+            DE_ANGLE8_MAX,
+            DE_ANGLE9,
+            DE_ANGLE9_MIN,
+            DE_ANGLE9_MAX,
+            DE_ANGLE10,
+            DE_ANGLE10_MIN,
+            DE_ANGLE10_MAX,
+            SHADE_SORT,
+            DELTA_COLOR_STRENGTH,
+            DEFINED_WAVELENGTH,
+            DELTA_E_SMARTMATCH_TIP,
+            DELTA_E_SMARTMATCH_COLOR,
+            DELTA_E_SMARTMATCH_TIP_COLOR,
+            STATUS,
+            WI,
+            DHTP,
+            DET,
+            DLu,
+            DUu,
+            DVu,
+            DCu,
+            DHu,
+            DEab,
+            DECMC_l2_1_c1,
+            DECMC_l1_c2,
+            DEep,
+            DW,
+            DAB,
+            DW10,
+            DT10,
+            DAB10,
+            DHTP10,
+            D941,
+            D942,
+            DIN99,
+            DECMC11,
+            DECMC21,
+            DEab5,
+            DEuv,
+            DEab45DIN6174,
+            DE1,
+            DE2,
+            DE3,
+            DELTA_VISUAL_TRAPPING_0_1,
+            DELTA_COLOR_YELLOWNESS_GALL,
+            DTOTAL,
+            DTOTAL300,
+            DTOTAL30,
+            DRDTOT,
+            DRDTOT300,
+            DRDTOT30,
+            DKSTOT,
+            DKSTOT300,
+            DKSTOT30,
+            DTOTAL10,
+            DTOTAL30010,
+            DTOTAL3010,
+            DRDTOT10,
+            DRDTOT30010,
+            DRDTOT3010,
+            DKSTOT10,
+            DKSTOT30010,
+            DKSTOT3010,
+            DTOTAL45,
+            DTOTAL40045,
+            DTOTAL3045,
+            DRDTOT45,
+            DRDTOT40045,
+            DRDTOT3045,
+            HIDING_POWER,
+            HIDING_POWER_DRY,
+            HIDING_POWER_WET,
+            HIDING_POWER_10,
+            HIDING_POWER_DRY_10,
+            HIDING_POWER_WET_10,
+            DTOTAL_L,
+            DTOTAL_A,
+            DTOTAL_B,
+            DrdLOT,
+            DrdAOT,
+            DrdBOT,
+            DKSLOT,
+            DKSAOT,
+            DKSBOT,
+            DTOTAL10_L,
+            DTOTAL10_A,
+            DTOTAL10_B,
+            DrdLOT10,
+            DrdAOT10,
+            DrdBOT10,
+            DKSLOT10,
+            DKSAOT10,
+            DKSBOT10,
+            DTOTAL45_L,
+            DTOTAL45_A,
+            DTOTAL45_B,
+            DrdLOT45,
+            DrdAOT45,
+            DrdBOT45,
+            HIDING_POWER_L,
+            HIDING_POWER_A,
+            HIDING_POWER_B,
+            HIDING_POWER_L_10,
+            HIDING_POWER_A_10,
+            HIDING_POWER_B_10,
+            gJunger,
+            TrprozentH,
+            ApparentDotSizeJ,
+            gJungerHJ,
+            DELTA_RICHTUNGSFREI,
+            DELTA_HV_RICHTUNGSFREI_JUNGER,
+            DELTA_V_RICHTUNGSFREI,
+            DELTA_H_RICHTUNGSFREI,
+            DELTA_DOT_SCATTERING_COEFFICIENT,
+            DELTA_DOT_ABSORPTION_COEFFICIENT,
+            TRC,
+            DβTP,
+            DαTP,
+            DβTP10,
+            DαTP10,
+            ΔTv,
+            CIE_S_SAT_UL,
+            CIE_XYZ_LUL,
+            CIE_XYZ_LLL,
+            CIE_XYZ_LUC,
+            CIE_XYZ_LLC,
+            CIE_XYZ_LUH,
+            CIE_XYZ_LLH,
+            CIE_S_OBL_UL,
+            CIE_S_OBL_LL,
+            CIE_S_DME_UL,
+            CIE_S_DME_LL,
+            CIE_S_DWL_UL,
+            AeD,
+            PassingZeroCrossings,
+            Peaks,
+            PowerWatt,
+            RpmMax,
+            RpmMean,
+            RpmMin,
+            Torque,
+            VminRms,
+            VmaxPeak,
+            Crest,
+            Rin,
+            Rpolar,
+            RmsMax,
+            deltaLL4s,
+            deltaL1s,
+            deltaL2s,
+            deltaL3s,
+            deltaU1s,
+            deltaU2s,
+            deltaU3s,
+            deltaU4s,
+            deltaU5s,
+            deltaTBs,
+            deltaTBr,
+            modelResidual,
+            standardErrorOfTheModel,
+            ON1,
+            ON2,
+            ON3,
+            FilterStatus,
+            DensityLambdaMaxRelativeMode,
+            DensityDinRelativeMode,
+            DensityIsoERelativeMode,
+            DensityIsoTRelativeMode
         }
 
         #endregion
@@ -642,365 +642,365 @@ namespace Selratia.Biz.Sample
             CdTable.SurfaceTemperatureColumn.ColumnName,
 
             // AttributeIndex = 135
-            "Strength_ISO_787_26", // used by 204_SelratiaQCModel
-            "L", // used by 204_SelratiaQCModel
-            "A", // used by 204_SelratiaQCModel
-            "B", // used by 204_SelratiaQCModel
-            "C", // used by 204_SelratiaQCModel
+            "Strength_ISO_787_26",
+            "L",
+            "A",
+            "B",
+            "C",
 
             // AttributeIndex = 140
-            "H", // used by 204_SelratiaQCModel
-            "DE", // used by 204_SelratiaQCModel
-            "DE_DIN99", // used by 204_SelratiaQCModel
-            "CMC_L", // used by 204_SelratiaQCModel
-            "CMC_C", // used by 204_SelratiaQCModel
+            "H",
+            "DE",
+            "DE_DIN99",
+            "CMC_L",
+            "CMC_C",
 
             // AttributeIndex = 145
-            "SHADE_CMC", // used by 204_SelratiaQCModel
-            "KL_2000", // used by 204_SelratiaQCModel
-            "KC_2000", // used by 204_SelratiaQCModel
-            "KH_2000", // used by 204_SelratiaQCModel
-            "KL_94", // used by 204_SelratiaQCModel
+            "SHADE_CMC",
+            "KL_2000",
+            "KC_2000",
+            "KH_2000",
+            "KL_94",
 
             // AttributeIndex = 150
-            "KC_94", // used by 204_SelratiaQCModel
-            "DL_94", // used by 204_SelratiaQCModel
-            "DC_94", // used by 204_SelratiaQCModel
-            "DH_94", // used by 204_SelratiaQCModel
-            "KH_94", // used by 204_SelratiaQCModel
+            "KC_94",
+            "DL_94",
+            "DC_94",
+            "DH_94",
+            "KH_94",
 
             // AttributeIndex = 155
-            "GLOSS", // used by 204_SelratiaQCModel
-            "GRAININESS_DIFF", // used by 204_SelratiaQCModel
-            "GRAININESS", // used by 204_SelratiaQCModel
-            "SPARKLE_GRADE", // used by 204_SelratiaQCModel
-            "SPARKLE_AREA", // used by 204_SelratiaQCModel
+            "GLOSS",
+            "GRAININESS_DIFF",
+            "GRAININESS",
+            "SPARKLE_GRADE",
+            "SPARKLE_AREA",
 
             // AttributeIndex = 160
-            "SPARKLE_INTENSITY", // used by 204_SelratiaQCModel
-            "SPARKLE_DIFF", // used by 204_SelratiaQCModel
-            "TRANSPARENCY", // used by 204_SelratiaQCModel
-            "CONTRAST_RATIO", // used by 204_SelratiaQCModel
-            "COLOR_STRENGTH", // used by 204_SelratiaQCModel
+            "SPARKLE_INTENSITY",
+            "SPARKLE_DIFF",
+            "TRANSPARENCY",
+            "CONTRAST_RATIO",
+            "COLOR_STRENGTH",
 
             // AttributeIndex = 165
-            "METAMERISM", // used by 204_SelratiaQCModel
-            "WHITENESS", // used by 204_SelratiaQCModel
-            "TINT", // used by 204_SelratiaQCModel
-            "YELLOWNESS", // used by 204_SelratiaQCModel
-            "DE_DIN99_O", // used by 204_SelratiaQCModel
+            "METAMERISM",
+            "WHITENESS",
+            "TINT",
+            "YELLOWNESS",
+            "DE_DIN99_O",
 
             // AttributeIndex = 170
-            "DH_DIN99", // used by 204_SelratiaQCModel
-            "DL_DIN99", // used by 204_SelratiaQCModel
-            "DC_DIN99", // used by 204_SelratiaQCModel
-            "DE_CAM02", // used by 204_SelratiaQCModel
-            "DL_CAM02", // used by 204_SelratiaQCModel
+            "DH_DIN99",
+            "DL_DIN99",
+            "DC_DIN99",
+            "DE_CAM02",
+            "DL_CAM02",
 
             // AttributeIndex = 175
-            "DC_CAM02", // used by 204_SelratiaQCModel
-            "DH_CAM02", // used by 204_SelratiaQCModel
-            "DE_CAM16", // used by 204_SelratiaQCModel
-            "X", // used by 204_SelratiaQCModel
-            "Y", // used by 204_SelratiaQCModel
+            "DC_CAM02",
+            "DH_CAM02",
+            "DE_CAM16",
+            "X",
+            "Y",
 
             // AttributeIndex = 180
-            "Z", // used by 204_SelratiaQCModel
-            "XB", // used by 204_SelratiaQCModel
-            "YB", // used by 204_SelratiaQCModel
-            "RB", // used by 204_SelratiaQCModel
-            "GB", // used by 204_SelratiaQCModel
+            "Z",
+            "XB",
+            "YB",
+            "RB",
+            "GB",
 
             // AttributeIndex = 185
-            "BB", // used by 204_SelratiaQCModel
-            "OPACITY", // used by 204_SelratiaQCModel
-            "DC_MIN", // used by 204_SelratiaQCModel
-            "DC_MAX", // used by 204_SelratiaQCModel
-            "DH_MIN", // used by 204_SelratiaQCModel
+            "BB",
+            "OPACITY",
+            "DC_MIN",
+            "DC_MAX",
+            "DH_MIN",
 
             // AttributeIndex = 190
-            "DH_MAX", // used by 204_SelratiaQCModel
-            "DE_HUNTER_MIN", // used by 204_SelratiaQCModel
-            "DE_HUNTER_MAX", // used by 204_SelratiaQCModel
-            "DL_HUNTER_MIN", // used by 204_SelratiaQCModel
-            "DL_HUNTER_MAX", // used by 204_SelratiaQCModel
+            "DH_MAX",
+            "DE_HUNTER_MIN",
+            "DE_HUNTER_MAX",
+            "DL_HUNTER_MIN",
+            "DL_HUNTER_MAX",
 
             // AttributeIndex = 195
-            "DA_HUNTER_MIN", // used by 204_SelratiaQCModel
-            "DA_HUNTER_MAX", // used by 204_SelratiaQCModel
-            "DB_HUNTER_MIN", // used by 204_SelratiaQCModel
-            "DB_HUNTER_MAX", // used by 204_SelratiaQCModel
-            "DC_HUNTER", // used by 204_SelratiaQCModel
+            "DA_HUNTER_MIN",
+            "DA_HUNTER_MAX",
+            "DB_HUNTER_MIN",
+            "DB_HUNTER_MAX",
+            "DC_HUNTER",
 
             // AttributeIndex = 200
-            "DC_HUNTER_MIN", // used by 204_SelratiaQCModel
-            "DC_HUNTER_MAX", // used by 204_SelratiaQCModel
-            "DH_HUNTER", // used by 204_SelratiaQCModel
-            "DH_HUNTER_MIN", // used by 204_SelratiaQCModel
-            "DH_HUNTER_MAX", // used by 204_SelratiaQCModel
+            "DC_HUNTER_MIN",
+            "DC_HUNTER_MAX",
+            "DH_HUNTER",
+            "DH_HUNTER_MIN",
+            "DH_HUNTER_MAX",
 
             // AttributeIndex = 205
-            "DS", // used by 204_SelratiaQCModel
-            "DS_MIN", // used by 204_SelratiaQCModel
-            "DS_MAX", // used by 204_SelratiaQCModel
-            "DT", // used by 204_SelratiaQCModel
-            "DT_MIN", // used by 204_SelratiaQCModel
+            "DS",
+            "DS_MIN",
+            "DS_MAX",
+            "DT",
+            "DT_MIN",
 
             // AttributeIndex = 210
-            "DT_MAX", // used by 204_SelratiaQCModel
-            "DE_ANGLE1", // used by 204_SelratiaQCModel
-            "DE_ANGLE1_MIN", // used by 204_SelratiaQCModel
-            "DE_ANGLE1_MAX", // used by 204_SelratiaQCModel
-            "DE_ANGLE2", // used by 204_SelratiaQCModel
+            "DT_MAX",
+            "DE_ANGLE1",
+            "DE_ANGLE1_MIN",
+            "DE_ANGLE1_MAX",
+            "DE_ANGLE2",
 
             // AttributeIndex = 215
-            "DE_ANGLE2_MIN", // used by 204_SelratiaQCModel
-            "DE_ANGLE2_MAX", // used by 204_SelratiaQCModel
-            "DE_ANGLE3", // used by 204_SelratiaQCModel
-            "DE_ANGLE3_MIN", // used by 204_SelratiaQCModel
-            "DE_ANGLE3_MAX", // used by 204_SelratiaQCModel
+            "DE_ANGLE2_MIN",
+            "DE_ANGLE2_MAX",
+            "DE_ANGLE3",
+            "DE_ANGLE3_MIN",
+            "DE_ANGLE3_MAX",
 
             // AttributeIndex = 220
-            "DE_ANGLE4", // used by 204_SelratiaQCModel
-            "DE_ANGLE4_MIN", // used by 204_SelratiaQCModel
-            "DE_ANGLE4_MAX", // used by 204_SelratiaQCModel
-            "DE_ANGLE5", // used by 204_SelratiaQCModel
-            "DE_ANGLE5_MIN", // used by 204_SelratiaQCModel
+            "DE_ANGLE4",
+            "DE_ANGLE4_MIN",
+            "DE_ANGLE4_MAX",
+            "DE_ANGLE5",
+            "DE_ANGLE5_MIN",
 
             // AttributeIndex = 225
-            "DE_ANGLE5_MAX", // used by 204_SelratiaQCModel
-            "DE_ANGLE6", // used by 204_SelratiaQCModel
-            "DE_ANGLE6_MIN", // used by 204_SelratiaQCModel
-            "DE_ANGLE6_MAX", // used by 204_SelratiaQCModel
-            "DE_ANGLE7", // used by 204_SelratiaQCModel
+            "DE_ANGLE5_MAX",
+            "DE_ANGLE6",
+            "DE_ANGLE6_MIN",
+            "DE_ANGLE6_MAX",
+            "DE_ANGLE7",
 
             // AttributeIndex = 230
-            "DE_ANGLE7_MIN", // used by 204_SelratiaQCModel
-            "DE_ANGLE7_MAX", // used by 204_SelratiaQCModel
-            "DE_ANGLE8", // used by 204_SelratiaQCModel
-            "DE_ANGLE8_MIN", // used by 204_SelratiaQCModel
-            "DE_ANGLE8_MAX", // used by 204_SelratiaQCModel
+            "DE_ANGLE7_MIN",
+            "DE_ANGLE7_MAX",
+            "DE_ANGLE8",
+            "DE_ANGLE8_MIN",
+            "DE_ANGLE8_MAX",
 
             // AttributeIndex = 235
-            "DE_ANGLE9", // used by 204_SelratiaQCModel
-            "DE_ANGLE9_MIN", // used by 204_SelratiaQCModel
-            "DE_ANGLE9_MAX", // used by 204_SelratiaQCModel
-            "DE_ANGLE10", // used by 204_SelratiaQCModel
-            "DE_ANGLE10_MIN", // used by 204_SelratiaQCModel
+            "DE_ANGLE9",
+            "DE_ANGLE9_MIN",
+            "DE_ANGLE9_MAX",
+            "DE_ANGLE10",
+            "DE_ANGLE10_MIN",
 
             // AttributeIndex = 240
-            "DE_ANGLE10_MAX", // used by 204_SelratiaQCModel
-            "SHADE_SORT", // used by 204_SelratiaQCModel
-            "DELTA_COLOR_STRENGTH", // used by 204_SelratiaQCModel
-            "DEFINED_WAVELENGTH", // used by 204_SelratiaQCModel
-            "DELTA_E_SMARTMATCH_TIP", // used by 204_SelratiaQCModel
+            "DE_ANGLE10_MAX",
+            "SHADE_SORT",
+            "DELTA_COLOR_STRENGTH",
+            "DEFINED_WAVELENGTH",
+            "DELTA_E_SMARTMATCH_TIP",
 
             // AttributeIndex = 245
-            "DELTA_E_SMARTMATCH_COLOR", // used by 204_SelratiaQCModel
-            "DELTA_E_SMARTMATCH_TIP_COLOR", // used by 204_SelratiaQCModel
-            "STATUS", // used by 204_SelratiaQCModel
-            "WI", // used by 204_SelratiaQCModel
-            "DHTP", // used by 204_SelratiaQCModel
+            "DELTA_E_SMARTMATCH_COLOR",
+            "DELTA_E_SMARTMATCH_TIP_COLOR",
+            "STATUS",
+            "WI",
+            "DHTP",
 
             // AttributeIndex = 250
-            "DET", // used by 204_SelratiaQCModel
-            "DLu", // used by 204_SelratiaQCModel
-            "DUu", // used by 204_SelratiaQCModel
-            "DVu", // used by 204_SelratiaQCModel
-            "DCu", // used by 204_SelratiaQCModel
+            "DET",
+            "DLu",
+            "DUu",
+            "DVu",
+            "DCu",
 
             // AttributeIndex = 255
-            "DHu", // used by 204_SelratiaQCModel
-            "DEab", // used by 204_SelratiaQCModel
-            "DECMC_l2_1_c1", // used by 204_SelratiaQCModel
-            "DECMC_l1_c2", // used by 204_SelratiaQCModel
-            "DEep", // used by 204_SelratiaQCModel
+            "DHu",
+            "DEab",
+            "DECMC_l2_1_c1",
+            "DECMC_l1_c2",
+            "DEep",
 
             // AttributeIndex = 260
-            "DW", // used by 204_SelratiaQCModel
-            "DAB", // used by 204_SelratiaQCModel
-            "DW10", // used by 204_SelratiaQCModel
-            "DT10", // used by 204_SelratiaQCModel
-            "DAB10", // used by 204_SelratiaQCModel
+            "DW",
+            "DAB",
+            "DW10",
+            "DT10",
+            "DAB10",
 
             // AttributeIndex = 265
-            "DHTP10", // used by 204_SelratiaQCModel
-            "D941", // used by 204_SelratiaQCModel
-            "D942", // used by 204_SelratiaQCModel
-            "DIN99", // used by 204_SelratiaQCModel
-            "DECMC11", // used by 204_SelratiaQCModel
+            "DHTP10",
+            "D941",
+            "D942",
+            "DIN99",
+            "DECMC11",
 
             // AttributeIndex = 270
-            "DECMC21", // used by 204_SelratiaQCModel
-            "DEab5", // used by 204_SelratiaQCModel
-            "DEuv", // used by 204_SelratiaQCModel
-            "DEab45DIN6174", // used by 204_SelratiaQCModel
-            "DE1", // used by 204_SelratiaQCModel
+            "DECMC21",
+            "DEab5",
+            "DEuv",
+            "DEab45DIN6174",
+            "DE1",
 
             // AttributeIndex = 275
-            "DE2", // used by 204_SelratiaQCModel
-            "DE3", // used by 204_SelratiaQCModel
-            "DELTA_VISUAL_TRAPPING_0_1", // used by 204_SelratiaQCModel
-            "DELTA_COLOR_YELLOWNESS_GALL", // used by 204_SelratiaQCModel
-            "DTOTAL", // used by 204_SelratiaQCModel
+            "DE2",
+            "DE3",
+            "DELTA_VISUAL_TRAPPING_0_1",
+            "DELTA_COLOR_YELLOWNESS_GALL",
+            "DTOTAL",
 
             // AttributeIndex = 280
-            "DTOTAL300", // used by 204_SelratiaQCModel
-            "DTOTAL30", // used by 204_SelratiaQCModel
-            "DRDTOT", // used by 204_SelratiaQCModel
-            "DRDTOT300", // used by 204_SelratiaQCModel
-            "DRDTOT30", // used by 204_SelratiaQCModel
+            "DTOTAL300",
+            "DTOTAL30",
+            "DRDTOT",
+            "DRDTOT300",
+            "DRDTOT30",
 
             // AttributeIndex = 285
-            "DKSTOT", // used by 204_SelratiaQCModel
-            "DKSTOT300", // used by 204_SelratiaQCModel
-            "DKSTOT30", // used by 204_SelratiaQCModel
-            "DTOTAL10", // used by 204_SelratiaQCModel
-            "DTOTAL30010", // used by 204_SelratiaQCModel
+            "DKSTOT",
+            "DKSTOT300",
+            "DKSTOT30",
+            "DTOTAL10",
+            "DTOTAL30010",
 
             // AttributeIndex = 290
-            "DTOTAL3010", // used by 204_SelratiaQCModel
-            "DRDTOT10", // used by 204_SelratiaQCModel
-            "DRDTOT30010", // used by 204_SelratiaQCModel
-            "DRDTOT3010", // used by 204_SelratiaQCModel
-            "DKSTOT10", // used by 204_SelratiaQCModel
+            "DTOTAL3010",
+            "DRDTOT10",
+            "DRDTOT30010",
+            "DRDTOT3010",
+            "DKSTOT10",
 
             // AttributeIndex = 295
-            "DKSTOT30010", // used by 204_SelratiaQCModel
-            "DKSTOT3010", // used by 204_SelratiaQCModel
-            "DTOTAL45", // used by 204_SelratiaQCModel
-            "DTOTAL40045", // used by 204_SelratiaQCModel
-            "DTOTAL3045", // used by 204_SelratiaQCModel
+            "DKSTOT30010",
+            "DKSTOT3010",
+            "DTOTAL45",
+            "DTOTAL40045",
+            "DTOTAL3045",
 
             // AttributeIndex = 300
-            "DRDTOT45", // used by 204_SelratiaQCModel
-            "DRDTOT40045", // used by 204_SelratiaQCModel
-            "DRDTOT3045", // used by 204_SelratiaQCModel
-            "HIDING_POWER", // used by 204_SelratiaQCModel
-            "HIDING_POWER_DRY", // used by 204_SelratiaQCModel
+            "DRDTOT45",
+            "DRDTOT40045",
+            "DRDTOT3045",
+            "HIDING_POWER",
+            "HIDING_POWER_DRY",
 
             // AttributeIndex = 305
-            "HIDING_POWER_WET", // used by 204_SelratiaQCModel
-            "HIDING_POWER_10", // used by 204_SelratiaQCModel
-            "HIDING_POWER_DRY_10", // used by 204_SelratiaQCModel
-            "HIDING_POWER_WET_10", // used by 204_SelratiaQCModel
-            "DTOTAL_L", // used by 204_SelratiaQCModel
+            "HIDING_POWER_WET",
+            "HIDING_POWER_10",
+            "HIDING_POWER_DRY_10",
+            "HIDING_POWER_WET_10",
+            "DTOTAL_L",
 
             // AttributeIndex = 310
-            "DTOTAL_A", // used by 204_SelratiaQCModel
-            "DTOTAL_B", // used by 204_SelratiaQCModel
-            "DrdLOT", // used by 204_SelratiaQCModel
-            "DrdAOT", // used by 204_SelratiaQCModel
-            "DrdBOT", // used by 204_SelratiaQCModel
+            "DTOTAL_A",
+            "DTOTAL_B",
+            "DrdLOT",
+            "DrdAOT",
+            "DrdBOT",
 
             // AttributeIndex = 315
-            "DKSLOT", // used by 204_SelratiaQCModel
-            "DKSAOT", // used by 204_SelratiaQCModel
-            "DKSBOT", // used by 204_SelratiaQCModel
-            "DTOTAL10_L", // used by 204_SelratiaQCModel
-            "DTOTAL10_A", // used by 204_SelratiaQCModel
+            "DKSLOT",
+            "DKSAOT",
+            "DKSBOT",
+            "DTOTAL10_L",
+            "DTOTAL10_A",
 
             // AttributeIndex = 320
-            "DTOTAL10_B", // used by 204_SelratiaQCModel
-            "DrdLOT10", // used by 204_SelratiaQCModel
-            "DrdAOT10", // used by 204_SelratiaQCModel
-            "DrdBOT10", // used by 204_SelratiaQCModel
-            "DKSLOT10", // used by 204_SelratiaQCModel
+            "DTOTAL10_B",
+            "DrdLOT10",
+            "DrdAOT10",
+            "DrdBOT10",
+            "DKSLOT10",
 
             // AttributeIndex = 325
-            "DKSAOT10", // used by 204_SelratiaQCModel
-            "DKSBOT10", // used by 204_SelratiaQCModel
-            "DTOTAL45_L", // used by 204_SelratiaQCModel
-            "DTOTAL45_A", // used by 204_SelratiaQCModel
-            "DTOTAL45_B", // used by 204_SelratiaQCModel
+            "DKSAOT10",
+            "DKSBOT10",
+            "DTOTAL45_L",
+            "DTOTAL45_A",
+            "DTOTAL45_B",
 
             // AttributeIndex = 330
-            "DrdLOT45", // used by 204_SelratiaQCModel
-            "DrdAOT45", // used by 204_SelratiaQCModel
-            "DrdBOT45", // used by 204_SelratiaQCModel
-            "HIDING_POWER_L", // used by 204_SelratiaQCModel
-            "HIDING_POWER_A", // used by 204_SelratiaQCModel
+            "DrdLOT45",
+            "DrdAOT45",
+            "DrdBOT45",
+            "HIDING_POWER_L",
+            "HIDING_POWER_A",
 
             // AttributeIndex = 335
-            "HIDING_POWER_B", // used by 204_SelratiaQCModel
-            "HIDING_POWER_L_10", // used by 204_SelratiaQCModel
-            "HIDING_POWER_A_10", // used by 204_SelratiaQCModel
-            "HIDING_POWER_B_10", // used by 204_SelratiaQCModel
-            "gJunger", // used by 204_SelratiaQCModel
+            "HIDING_POWER_B",
+            "HIDING_POWER_L_10",
+            "HIDING_POWER_A_10",
+            "HIDING_POWER_B_10",
+            "gJunger",
 
             // AttributeIndex = 340
-            "TrprozentH", // used by 204_SelratiaQCModel
-            "ApparentDotSizeJ", // used by 204_SelratiaQCModel
-            "gJungerHJ", // used by 204_SelratiaQCModel
-            "DELTA_RICHTUNGSFREI", // used by 204_SelratiaQCModel
-            "DELTA_HV_RICHTUNGSFREI_JUNGER", // used by 204_SelratiaQCModel
+            "TrprozentH",
+            "ApparentDotSizeJ",
+            "gJungerHJ",
+            "DELTA_RICHTUNGSFREI",
+            "DELTA_HV_RICHTUNGSFREI_JUNGER",
 
             // AttributeIndex = 345
-            "DELTA_V_RICHTUNGSFREI", // used by 204_SelratiaQCModel
-            "DELTA_H_RICHTUNGSFREI", // used by 204_SelratiaQCModel
-            "DELTA_DOT_SCATTERING_COEFFICIENT", // used by 204_SelratiaQCModel
-            "DELTA_DOT_ABSORPTION_COEFFICIENT", // used by 204_SelratiaQCModel
-            "TRC", // used by 204_SelratiaQCModel
+            "DELTA_V_RICHTUNGSFREI",
+            "DELTA_H_RICHTUNGSFREI",
+            "DELTA_DOT_SCATTERING_COEFFICIENT",
+            "DELTA_DOT_ABSORPTION_COEFFICIENT",
+            "TRC",
 
             // AttributeIndex = 350
-            "DβTP", // used by 204_SelratiaQCModel
-            "DαTP", // used by 204_SelratiaQCModel
-            "DβTP10", // used by 204_SelratiaQCModel
-            "DαTP10", // used by 204_SelratiaQCModel
-            "ΔTv", // used by 204_SelratiaQCModel
+            "DβTP",
+            "DαTP",
+            "DβTP10",
+            "DαTP10",
+            "ΔTv",
 
             // AttributeIndex = 355
-            "CIE_S_SAT_UL", // used by 046_SelratiaExternalQC
-            "CIE_XYZ_LUL", // used by 046_SelratiaExternalQC
-            "CIE_XYZ_LLL", // used by 046_SelratiaExternalQC
-            "CIE_XYZ_LUC", // used by 046_SelratiaExternalQC
-            "CIE_XYZ_LLC", // used by 046_SelratiaExternalQC
-            "CIE_XYZ_LUH", // used by 046_SelratiaExternalQC
-            "CIE_XYZ_LLH", // used by 046_SelratiaExternalQC
-            "CIE_S_OBL_UL", // used by 046_SelratiaExternalQC
-            "CIE_S_OBL_LL", // used by 046_SelratiaExternalQC
-            "CIE_S_DME_UL", // used by 046_SelratiaExternalQC
-            "CIE_S_DME_LL", // used by 046_SelratiaExternalQC
-            "CIE_S_DWL_UL", // used by 046_SelratiaExternalQC
+            "CIE_S_SAT_UL",
+            "CIE_XYZ_LUL",
+            "CIE_XYZ_LLL",
+            "CIE_XYZ_LUC",
+            "CIE_XYZ_LLC",
+            "CIE_XYZ_LUH",
+            "CIE_XYZ_LLH",
+            "CIE_S_OBL_UL",
+            "CIE_S_OBL_LL",
+            "CIE_S_DME_UL",
+            "CIE_S_DME_LL",
+            "CIE_S_DWL_UL",
 
             // AttributeIndex = 367
-            "AeD", // used by 041_SelratiaReporting
-            "PassingZeroCrossings", // used by 041_SelratiaReporting
-            "Peaks", // used by 041_SelratiaReporting
-            "PowerWatt", // used by 041_SelratiaReporting
-            "RpmMax", // used by 041_SelratiaReporting
-            "RpmMean", // used by 041_SelratiaReporting
-            "RpmMin", // used by 041_SelratiaReporting
-            "Torque", // used by 041_SelratiaReporting
-            "VminRms", // used by 041_SelratiaReporting
-            "VmaxPeak", // used by 041_SelratiaReporting
-            "Crest", // used by 041_SelratiaReporting
-            "Rin", // used by 041_SelratiaReporting
-            "Rpolar", // used by 041_SelratiaReporting
-            "RmsMax", // used by 041_SelratiaReporting
-            "deltaLL4s", // used by 041_SelratiaReporting
-            "deltaL1s", // used by 041_SelratiaReporting
-            "deltaL2s", // used by 041_SelratiaReporting
-            "deltaL3s", // used by 041_SelratiaReporting
-            "deltaU1s", // used by 041_SelratiaReporting
-            "deltaU2s", // used by 041_SelratiaReporting
-            "deltaU3s", // used by 041_SelratiaReporting
-            "deltaU4s", // used by 041_SelratiaReporting
-            "deltaU5s", // used by 041_SelratiaReporting
-            "deltaTBs", // used by 041_SelratiaReporting
-            "deltaTBr", // used by 041_SelratiaReporting
-            "modelResidual", // used by 041_SelratiaReporting
-            "standardErrorOfTheModel", // used by 041_SelratiaReporting
-            "ON1", // used by 041_SelratiaReporting
-            "ON2", // used by 041_SelratiaReporting
-            "ON3", // used by 041_SelratiaReporting
+            "AeD",
+            "PassingZeroCrossings",
+            "Peaks",
+            "PowerWatt",
+            "RpmMax",
+            "RpmMean",
+            "RpmMin",
+            "Torque",
+            "VminRms",
+            "VmaxPeak",
+            "Crest",
+            "Rin",
+            "Rpolar",
+            "RmsMax",
+            "deltaLL4s",
+            "deltaL1s",
+            "deltaL2s",
+            "deltaL3s",
+            "deltaU1s",
+            "deltaU2s",
+            "deltaU3s",
+            "deltaU4s",
+            "deltaU5s",
+            "deltaTBs",
+            "deltaTBr",
+            "modelResidual",
+            "standardErrorOfTheModel",
+            "ON1",
+            "ON2",
+            "ON3",
 
             // AttributeIndex = 397
-            "FilterStatus", // used by 077_SelratiaQC
-            "DensityLambdaMaxRelativeMode", // used by 077_SelratiaQC
-            "DensityDinRelativeMode", // used by 077_SelratiaQC
-            "DensityIsoERelativeMode", // used by 077_SelratiaQC
-            "DensityIsoTRelativeMode" // used by 077_SelratiaQC
+            "FilterStatus",
+            "DensityLambdaMaxRelativeMode",
+            "DensityDinRelativeMode",
+            "DensityIsoERelativeMode",
+            "DensityIsoTRelativeMode"
         };
 
         /// <summary>

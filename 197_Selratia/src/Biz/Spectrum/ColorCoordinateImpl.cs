@@ -69,82 +69,82 @@ public class ColorCoordinateImpl : BOImpl, IColorCoordinateLegacy, IColorCoordin
         "SolvotiaColorScaleASTM_D1544",
         "LRV",
         "InverseOpacity",
-        "DL", // used by 204_SelratiaQCModel
-        "DA", // used by 204_SelratiaQCModel
-        "DB", // used by 204_SelratiaQCModel
-        "DC", // used by 204_SelratiaQCModel
-        "DH", // used by 204_SelratiaQCModel
-        "DE", // used by 204_SelratiaQCModel
-        "DE_94", // used by 204_SelratiaQCModel
-        "DL_HUNTER", // used by 204_SelratiaQCModel
-        "DA_HUNTER", // used by 204_SelratiaQCModel
-        "DE_CMC", // used by 204_SelratiaQCModel
-        "DB_HUNTER", // used by 204_SelratiaQCModel
-        "DE_HUNTER", // used by 204_SelratiaQCModel
-        "DE_2000", // used by 204_SelratiaQCModel
-        "DL_CMC", // used by 204_SelratiaQCModel
-        "DC_CMC", // used by 204_SelratiaQCModel
-        "DH_CMC", // used by 204_SelratiaQCModel
-        "DE_DIN99", // used by 204_SelratiaQCModel
-        "DL_2000", // used by 204_SelratiaQCModel
-        "DC_2000", // used by 204_SelratiaQCModel
-        "DH_2000", // used by 204_SelratiaQCModel
-        "DE_CAM02", // used by 204_SelratiaQCModel
-        "L_RD", // used by 204_SelratiaQCModel
-        "L_C", // used by 204_SelratiaQCModel
-        "A_C", // used by 204_SelratiaQCModel
-        "B_C", // used by 204_SelratiaQCModel
-        "C_C", // used by 204_SelratiaQCModel
-        "H_C", // used by 204_SelratiaQCModel
-        "L10_D", // used by 204_SelratiaQCModel
-        "A10_D", // used by 204_SelratiaQCModel
-        "B10_D", // used by 204_SelratiaQCModel
-        "C10_D", // used by 204_SelratiaQCModel
-        "H10_D", // used by 204_SelratiaQCModel
-        "LH_C", // used by 204_SelratiaQCModel
-        "AH_C", // used by 204_SelratiaQCModel
-        "BH_C", // used by 204_SelratiaQCModel
-        "LU10_D", // used by 204_SelratiaQCModel
-        "UU10_D", // used by 204_SelratiaQCModel
-        "VU10_D", // used by 204_SelratiaQCModel
-        "D_LAB_D50", // used by 204_SelratiaQCModel
-        "LW_C", // used by 204_SelratiaQCModel
-        "AW_C", // used by 204_SelratiaQCModel
-        "BW_C", // used by 204_SelratiaQCModel
-        "CW_C", // used by 204_SelratiaQCModel
-        "HW_C", // used by 204_SelratiaQCModel
-        "WB10", // used by 204_SelratiaQCModel
-        "WBU10", // used by 204_SelratiaQCModel
-        "YC_3", // used by 204_SelratiaQCModel
-        "DELTA_YI", // used by 204_SelratiaQCModel
-        "YI10", // used by 204_SelratiaQCModel
-        "WI313C", // used by 204_SelratiaQCModel
-        "D_LAB", // used by 204_SelratiaQCModel
-        "D_LAB_C", // used by 204_SelratiaQCModel
-        "dLab_dSb_Sa_substrate", // used by 204_SelratiaQCModel
-        "WAVELENGTH_MIN", // used by 046_SelratiaExternalQC
-        "WAVELENGTH_MAX", // used by 046_SelratiaExternalQC
-        "WAVELENGTH_OFFSET", // used by 046_SelratiaExternalQC
-        "WAVELENGTH_COUNT", // used by 046_SelratiaExternalQC
-        "WAVELENGTH_STEP", // used by 046_SelratiaExternalQC
-        "WAVELENGTH_INTERVAL", // used by 046_SelratiaExternalQC
-        "INTEGRATION_NUMBER", // used by 046_SelratiaExternalQC
-        "INTEGRATION_TIME", // used by 046_SelratiaExternalQC
-        "INTEGRATION_TYPE", // used by 046_SelratiaExternalQC
-        "INTEGRATION_TIME_EFF", // used by 046_SelratiaExternalQC
-        "Y_MIN", // used by 046_SelratiaExternalQC
-        "Y_MAX", // used by 046_SelratiaExternalQC
-        "Y_OFFSET", // used by 046_SelratiaExternalQC
-        "TRANSPARENCY_OPACITY", // used by 046_SelratiaExternalQC
-        "REFLECTANCE", // used by 046_SelratiaExternalQC
-        "lStar_e", // used by 041_SelratiaReporting
-        "aStar_e", // used by 041_SelratiaReporting
-        "bStar_e", // used by 041_SelratiaReporting
-        "C_e", // used by 041_SelratiaReporting
-        "h_e", // used by 041_SelratiaReporting
-        "X_e", // used by 041_SelratiaReporting
-        "Y_e", // used by 041_SelratiaReporting
-        "Z_e" // used by 041_SelratiaReporting
+        "DL",
+        "DA",
+        "DB",
+        "DC",
+        "DH",
+        "DE",
+        "DE_94",
+        "DL_HUNTER",
+        "DA_HUNTER",
+        "DE_CMC",
+        "DB_HUNTER",
+        "DE_HUNTER",
+        "DE_2000",
+        "DL_CMC",
+        "DC_CMC",
+        "DH_CMC",
+        "DE_DIN99",
+        "DL_2000",
+        "DC_2000",
+        "DH_2000",
+        "DE_CAM02",
+        "L_RD",
+        "L_C",
+        "A_C",
+        "B_C",
+        "C_C",
+        "H_C",
+        "L10_D",
+        "A10_D",
+        "B10_D",
+        "C10_D",
+        "H10_D",
+        "LH_C",
+        "AH_C",
+        "BH_C",
+        "LU10_D",
+        "UU10_D",
+        "VU10_D",
+        "D_LAB_D50",
+        "LW_C",
+        "AW_C",
+        "BW_C",
+        "CW_C",
+        "HW_C",
+        "WB10",
+        "WBU10",
+        "YC_3",
+        "DELTA_YI",
+        "YI10",
+        "WI313C",
+        "D_LAB",
+        "D_LAB_C",
+        "dLab_dSb_Sa_substrate",
+        "WAVELENGTH_MIN",
+        "WAVELENGTH_MAX",
+        "WAVELENGTH_OFFSET",
+        "WAVELENGTH_COUNT",
+        "WAVELENGTH_STEP",
+        "WAVELENGTH_INTERVAL",
+        "INTEGRATION_NUMBER",
+        "INTEGRATION_TIME",
+        "INTEGRATION_TYPE",
+        "INTEGRATION_TIME_EFF",
+        "Y_MIN",
+        "Y_MAX",
+        "Y_OFFSET",
+        "TRANSPARENCY_OPACITY",
+        "REFLECTANCE",
+        "lStar_e",
+        "aStar_e",
+        "bStar_e",
+        "C_e",
+        "h_e",
+        "X_e",
+        "Y_e",
+        "Z_e"
     ];
     public enum ColorCoordinate
     {
@@ -187,82 +187,82 @@ public class ColorCoordinateImpl : BOImpl, IColorCoordinateLegacy, IColorCoordin
         SolvotiaColorScaleASTM_D1544 = 36,
         LRV                 = 37,
         InverseOpacity      = 38,
-        DL = 39, // used by 204_SelratiaQCModel
-        DA = 40, // used by 204_SelratiaQCModel
-        DB = 41, // used by 204_SelratiaQCModel
-        DC = 42, // used by 204_SelratiaQCModel
-        DH = 43, // used by 204_SelratiaQCModel
-        DE = 44, // used by 204_SelratiaQCModel
-        DE_94 = 45, // used by 204_SelratiaQCModel
-        DL_HUNTER = 46, // used by 204_SelratiaQCModel
-        DA_HUNTER = 47, // used by 204_SelratiaQCModel
-        DE_CMC = 48, // used by 204_SelratiaQCModel
-        DB_HUNTER = 49, // used by 204_SelratiaQCModel
-        DE_HUNTER = 50, // used by 204_SelratiaQCModel
-        DE_2000 = 51, // used by 204_SelratiaQCModel
-        DL_CMC = 52, // used by 204_SelratiaQCModel
-        DC_CMC = 53, // used by 204_SelratiaQCModel
-        DH_CMC = 54, // used by 204_SelratiaQCModel
-        DE_DIN99 = 55, // used by 204_SelratiaQCModel
-        DL_2000 = 56, // used by 204_SelratiaQCModel
-        DC_2000 = 57, // used by 204_SelratiaQCModel
-        DH_2000 = 58, // used by 204_SelratiaQCModel
-        DE_CAM02 = 59, // used by 204_SelratiaQCModel
-        L_RD = 60, // used by 204_SelratiaQCModel
-        L_C = 61, // used by 204_SelratiaQCModel
-        A_C = 62, // used by 204_SelratiaQCModel
-        B_C = 63, // used by 204_SelratiaQCModel
-        C_C = 64, // used by 204_SelratiaQCModel
-        H_C = 65, // used by 204_SelratiaQCModel
-        L10_D = 66, // used by 204_SelratiaQCModel
-        A10_D = 67, // used by 204_SelratiaQCModel
-        B10_D = 68, // used by 204_SelratiaQCModel
-        C10_D = 69, // used by 204_SelratiaQCModel
-        H10_D = 70, // used by 204_SelratiaQCModel
-        LH_C = 71, // used by 204_SelratiaQCModel
-        AH_C = 72, // used by 204_SelratiaQCModel
-        BH_C = 73, // used by 204_SelratiaQCModel
-        LU10_D = 74, // used by 204_SelratiaQCModel
-        UU10_D = 75, // used by 204_SelratiaQCModel
-        VU10_D = 76, // used by 204_SelratiaQCModel
-        D_LAB_D50 = 77, // used by 204_SelratiaQCModel
-        LW_C = 78, // used by 204_SelratiaQCModel
-        AW_C = 79, // used by 204_SelratiaQCModel
-        BW_C = 80, // used by 204_SelratiaQCModel
-        CW_C = 81, // used by 204_SelratiaQCModel
-        HW_C = 82, // used by 204_SelratiaQCModel
-        WB10 = 83, // used by 204_SelratiaQCModel
-        WBU10 = 84, // used by 204_SelratiaQCModel
-        YC_3 = 85, // used by 204_SelratiaQCModel
-        DELTA_YI = 86, // used by 204_SelratiaQCModel
-        YI10 = 87, // used by 204_SelratiaQCModel
-        WI313C = 88, // used by 204_SelratiaQCModel
-        D_LAB = 89, // used by 204_SelratiaQCModel
-        D_LAB_C = 90, // used by 204_SelratiaQCModel
-        dLab_dSb_Sa_substrate = 91, // used by 204_SelratiaQCModel
-        WAVELENGTH_MIN = 92, // used by 046_SelratiaExternalQC
-        WAVELENGTH_MAX = 93, // used by 046_SelratiaExternalQC
-        WAVELENGTH_OFFSET = 94, // used by 046_SelratiaExternalQC
-        WAVELENGTH_COUNT = 95, // used by 046_SelratiaExternalQC
-        WAVELENGTH_STEP = 96, // used by 046_SelratiaExternalQC
-        WAVELENGTH_INTERVAL = 97, // used by 046_SelratiaExternalQC
-        INTEGRATION_NUMBER = 98, // used by 046_SelratiaExternalQC
-        INTEGRATION_TIME = 99, // used by 046_SelratiaExternalQC
-        INTEGRATION_TYPE = 100, // used by 046_SelratiaExternalQC
-        INTEGRATION_TIME_EFF = 101, // used by 046_SelratiaExternalQC
-        Y_MIN = 102, // used by 046_SelratiaExternalQC
-        Y_MAX = 103, // used by 046_SelratiaExternalQC
-        Y_OFFSET = 104, // used by 046_SelratiaExternalQC
-        TRANSPARENCY_OPACITY = 105, // used by 046_SelratiaExternalQC
-        REFLECTANCE = 106, // used by 046_SelratiaExternalQC
-        lStar_e = 107, // used by 041_SelratiaReporting
-        aStar_e = 108, // used by 041_SelratiaReporting
-        bStar_e = 109, // used by 041_SelratiaReporting
-        C_e = 110, // used by 041_SelratiaReporting
-        h_e = 111, // used by 041_SelratiaReporting
-        X_e = 112, // used by 041_SelratiaReporting
-        Y_e = 113, // used by 041_SelratiaReporting
-        Z_e = 114, // used by 041_SelratiaReporting
+        DL = 39,
+        DA = 40,
+        DB = 41,
+        DC = 42,
+        DH = 43,
+        DE = 44,
+        DE_94 = 45,
+        DL_HUNTER = 46,
+        DA_HUNTER = 47,
+        DE_CMC = 48,
+        DB_HUNTER = 49,
+        DE_HUNTER = 50,
+        DE_2000 = 51,
+        DL_CMC = 52,
+        DC_CMC = 53,
+        DH_CMC = 54,
+        DE_DIN99 = 55,
+        DL_2000 = 56,
+        DC_2000 = 57,
+        DH_2000 = 58,
+        DE_CAM02 = 59,
+        L_RD = 60,
+        L_C = 61,
+        A_C = 62,
+        B_C = 63,
+        C_C = 64,
+        H_C = 65,
+        L10_D = 66,
+        A10_D = 67,
+        B10_D = 68,
+        C10_D = 69,
+        H10_D = 70,
+        LH_C = 71,
+        AH_C = 72,
+        BH_C = 73,
+        LU10_D = 74,
+        UU10_D = 75,
+        VU10_D = 76,
+        D_LAB_D50 = 77,
+        LW_C = 78,
+        AW_C = 79,
+        BW_C = 80,
+        CW_C = 81,
+        HW_C = 82,
+        WB10 = 83,
+        WBU10 = 84,
+        YC_3 = 85,
+        DELTA_YI = 86,
+        YI10 = 87,
+        WI313C = 88,
+        D_LAB = 89,
+        D_LAB_C = 90,
+        dLab_dSb_Sa_substrate = 91,
+        WAVELENGTH_MIN = 92,
+        WAVELENGTH_MAX = 93,
+        WAVELENGTH_OFFSET = 94,
+        WAVELENGTH_COUNT = 95,
+        WAVELENGTH_STEP = 96,
+        WAVELENGTH_INTERVAL = 97,
+        INTEGRATION_NUMBER = 98,
+        INTEGRATION_TIME = 99,
+        INTEGRATION_TYPE = 100,
+        INTEGRATION_TIME_EFF = 101,
+        Y_MIN = 102,
+        Y_MAX = 103,
+        Y_OFFSET = 104,
+        TRANSPARENCY_OPACITY = 105,
+        REFLECTANCE = 106,
+        lStar_e = 107,
+        aStar_e = 108,
+        bStar_e = 109,
+        C_e = 110,
+        h_e = 111,
+        X_e = 112,
+        Y_e = 113,
+        Z_e = 114,
     }
 
 

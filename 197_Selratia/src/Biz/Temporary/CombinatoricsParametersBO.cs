@@ -626,7 +626,6 @@ public class CombinatoricsParametersBO : CombinatoricsParametersDS
 		recipe.SolidRecipe.AddSolidRecipeRow(row);
 	}
 
-	// used by 159_Selratia
 	/// <summary>
 	/// Takes over the constraints the other parameters hold for the ingredients both have: the
 	/// concentration limits, the mandatory and fix flags and the fixed concentration; the
@@ -659,7 +658,6 @@ public class CombinatoricsParametersBO : CombinatoricsParametersDS
 		}
 	}
 
-	// used by 159_Selratia
 	/// <summary>
 	/// Takes over the pigment load limits (the sum limits row) of the other parameters; without
 	/// sum limits there nothing changes.
@@ -681,7 +679,6 @@ public class CombinatoricsParametersBO : CombinatoricsParametersDS
 		}
 	}
 
-	// used by 159_Selratia
 	/// <summary>
 	/// True when the pigment load optimisation (the sum limits: modes and bounds) differs from
 	/// the other parameters', i.e. a recalculation is needed.
@@ -711,7 +708,6 @@ public class CombinatoricsParametersBO : CombinatoricsParametersDS
 		return false;
 	}
 
-	// used by 159_Selratia
 	/// <summary>
 	/// Copies the fix flags (fixed and fixed formulation concentration) of the recipe of the first
 	/// sample onto the ingredients here; when the recipe names an ingredient twice its last row

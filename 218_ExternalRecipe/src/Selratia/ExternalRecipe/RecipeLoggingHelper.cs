@@ -7,7 +7,6 @@ using Selratia.Framework.Interfaces;
 
 namespace Selratia.ExternalRecipe
 {
-    // used by 159_Selratia
     /// <summary>
     /// Writes recipes to the debug log, so that what the recipe wizard hands on (e.g. the predicted
     /// recipe built from a physical sample) can be followed in the log file.

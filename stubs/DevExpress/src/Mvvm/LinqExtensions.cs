@@ -8,7 +8,6 @@ namespace DevExpress.Mvvm.Native;
 public static class LinqExtensions
 {
     /// <summary>Whether the sequence holds no item or exactly one (a string: at most one character).</summary>
-    // used by 224_MireMex
     public static bool IsEmptyOrSingle<T>(this IEnumerable<T> source)
     {
         return !source.Skip(1).Any();

@@ -8,7 +8,6 @@ namespace DevExpress.Utils.Extensions;
 public static class EnumerableExtensions
 {
     /// <summary>Runs the action on each item, in order.</summary>
-    // used by 134_Selratia
     public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
     {
         foreach (var item in source)

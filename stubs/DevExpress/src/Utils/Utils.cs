@@ -82,7 +82,7 @@ public class ImageCollection : Component, ISupportInitialize // ISupportInitiali
 
     public static implicit operator ImageList(ImageCollection c) => c?.ImageList;
 
-    /// <summary>The designer brackets its settings with these; the images need no deferred work. // used by 158_SelratiaDispenserDriver</summary>
+    /// <summary>The designer brackets its settings with these; the images need no deferred work.</summary>
     public void BeginInit() { }
 
     public void EndInit() { }
@@ -107,7 +107,7 @@ public class KeyShortcut
 
     public KeyShortcut(Keys key) { Key = key; }
 
-    public KeyShortcut() : this(Keys.None) { } // used by 159_Selratia
+    public KeyShortcut() : this(Keys.None) { }
 
     public Keys Key { get; }
 

@@ -531,13 +531,11 @@ public class ItemClickEventArgs : EventArgs
 
     public BarItemLink Link { get; }
 
-    // used by 159_Selratia
     public ItemClickEventArgs(BarItem item, BarItemLink link, System.Windows.Forms.MouseButtons button) : this(item, link)
     {
         Button = button;
     }
 
-    // used by 159_Selratia
     public System.Windows.Forms.MouseButtons Button { get; }
 }
 

@@ -66,7 +66,7 @@ public class LabelControl : Label
 
     /// <summary>
     /// The label's border as DevExpress names it; Default and NoBorder draw none, as a label has
-    /// by default. // used by 159_Selratia
+    /// by default.
     /// </summary>
     public new BorderStyles BorderStyle
     {
@@ -353,7 +353,7 @@ public class SplitGroupPanel : Panel, ISupportInitialize
 
     private BorderStyles borderStyle = BorderStyles.Default;
 
-    /// <summary>As PanelControl's: NoBorder draws none, Style3D a sunken one, the rest a single line. // used by 159_Selratia</summary>
+    /// <summary>As PanelControl's: NoBorder draws none, Style3D a sunken one, the rest a single line.</summary>
     public new BorderStyles BorderStyle
     {
         get => borderStyle;
@@ -485,7 +485,7 @@ public class ListBoxControl : ListBox, ISupportInitialize
 
     private BorderStyles borderStyle;
 
-    // used by 153_SelratiaDispenserDriver: the list kept in ascending order of its items' texts
+    // The list kept in ascending order of its items' texts
     // (ListBox sorts ascending only; None leaves the order as added).
     public System.Windows.Forms.SortOrder SortOrder
     {
@@ -497,7 +497,7 @@ public class ListBoxControl : ListBox, ISupportInitialize
         }
     }
 
-    private System.Windows.Forms.SortOrder sortOrder; // used by 153_SelratiaDispenserDriver
+    private System.Windows.Forms.SortOrder sortOrder;
 
     public AppearanceObject Appearance { get; } = new AppearanceObject();
 
@@ -616,7 +616,7 @@ public class StyleController : Component, ISupportInitialize // ISupportInitiali
 
     public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
 
-    // used by 134_Selratia: the designer brackets its settings with BeginInit/EndInit; the settings
+    // The designer brackets its settings with BeginInit/EndInit; the settings
     // here take effect as they are set, so there is nothing to defer.
     public void BeginInit() { }
 

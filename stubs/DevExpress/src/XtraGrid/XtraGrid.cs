@@ -62,19 +62,19 @@ public class GridControl : XtraEditors.Container.EditorContainer, INavigatableCo
     public GridLevelNode LevelTree { get; } = new GridLevelNode();
 
     /// <summary>Set while the default main view is made, so that its constructor, which asks the grid for
-    /// its main view, does not make another one. // used by 063_SelratiaUIGamutViewer3D</summary>
-    private bool creatingDefaultView; // used by 063_SelratiaUIGamutViewer3D
+    /// its main view, does not make another one.</summary>
+    private bool creatingDefaultView;
 
     public BaseView MainView
     {
         get
         {
-            if (creatingDefaultView) return null; // used by 063_SelratiaUIGamutViewer3D: the default view's constructor asks whether it is the main view
+            if (creatingDefaultView) return null; // The default view's constructor asks whether it is the main view
             if (mainView == null && !DesignMode)
             {
-                creatingDefaultView = true; // used by 063_SelratiaUIGamutViewer3D
+                creatingDefaultView = true;
                 mainView = CreateDefaultView();
-                creatingDefaultView = false; // used by 063_SelratiaUIGamutViewer3D
+                creatingDefaultView = false;
                 mainView.GridControl = this;
             }
             return mainView;

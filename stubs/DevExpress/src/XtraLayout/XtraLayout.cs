@@ -57,11 +57,9 @@ public class LayoutControlItem : BaseLayoutItem
 
     public Control Control { get => control; set { control = value; Owner?.Arrange(); } }
 
-    // used by 159_Selratia
     public LayoutControlItem() { }
 
     /// <summary>A new item for the control, added to the layout control's root group.</summary>
-    // used by 159_Selratia
     public LayoutControlItem(LayoutControl layoutControl, Control control)
     {
         Control = control;

@@ -137,7 +137,6 @@ public class XtraTabPageCollection : TabControl.TabPageCollection, IEnumerable<X
     public void Add(XtraTabPage page) => base.Add(page);
 
     /// <summary>Adds a new empty page and returns it.</summary>
-    // used by 134_Selratia
     public XtraTabPage Add()
     {
         var page = new XtraTabPage();

@@ -30,7 +30,7 @@ public class ControllerBase
     }
 
     /// <summary>Ends the task: its navigator closes the task's windows.</summary>
-    public void CompleteTask() // used by 130_Selratia
+    public void CompleteTask()
     {
         Navigator?.CompleteTask();
     }

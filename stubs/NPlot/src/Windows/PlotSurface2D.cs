@@ -260,7 +260,6 @@ namespace NPlot.Windows
         }
 
         /// <summary>The same space left on all four sides between the drawing and the control border.</summary>
-        // used by 134_Selratia
         public new int Padding
         {
             get => surface.PaddingLeft;
@@ -268,7 +267,6 @@ namespace NPlot.Windows
         }
 
         /// <summary>The plot surface this control draws.</summary>
-        // used by 134_Selratia
         public NPlot.PlotSurface2D Inner => surface;
 
         /// <summary>Shows the world coordinates under the mouse in a tool tip.</summary>

@@ -119,7 +119,7 @@ namespace Selratia.UI.Charts
 			return boundingBox;
 		}
 
-		// used by 202_SelratiaSpectrometerLegacyUI: the axis settings its designer sets. The band
+		// The axis settings its designer sets. The band
 		// is drawn without ticks, tick text or label offset, so they are held for the designer only.
 		public bool AutoScaleText { get; set; }
 

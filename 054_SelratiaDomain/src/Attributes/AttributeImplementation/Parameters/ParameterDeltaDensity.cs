@@ -17,7 +17,6 @@ public class ParameterDeltaDensity : IAttributeParameters
     {
         Target,
         Manual,
-        // used by the factories of 198_SelratiaBiz
         D65,
     }
 

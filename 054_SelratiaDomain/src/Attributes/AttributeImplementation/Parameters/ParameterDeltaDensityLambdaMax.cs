@@ -19,7 +19,6 @@ public class ParameterDeltaDensityLambdaMax : IAttributeParameters
     {
         Target,
         Manual,
-        // used by the factories of 198_SelratiaBiz
         D65,
     }
 

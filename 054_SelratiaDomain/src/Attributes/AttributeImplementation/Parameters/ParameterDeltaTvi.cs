@@ -21,7 +21,6 @@ public class ParameterDeltaTvi : IAttributeParameters
         ManualNominal,
 
         Nominal_ISO12647_2,
-        // used by the factories of 198_SelratiaBiz
         Cie,
     }
 

@@ -21,7 +21,6 @@ public class ParameterDensity : IAttributeParameters
         StatusE,
         StatusT,
         DIN,
-        // used by the factories of 198_SelratiaBiz
         StatusTAbsolute,
     }
 

@@ -24,7 +24,7 @@ public class ColorQualitySpectrumOriginType
     /// Wildcard is also the fallback in FromEnum, so it must stay registered.
     /// </summary>
     public static readonly ColorQualitySpectrumOriginType Wildcard = new(ColorQualitySpectrumOriginTypeEnum.Wildcard);
-    public static readonly ColorQualitySpectrumOriginType MetamerismSpectrum = new(ColorQualitySpectrumOriginTypeEnum.MetamerismSpectrum); // used by 149_SelratiaUI
+    public static readonly ColorQualitySpectrumOriginType MetamerismSpectrum = new(ColorQualitySpectrumOriginTypeEnum.MetamerismSpectrum);
 
 
     private ColorQualitySpectrumOriginType(ColorQualitySpectrumOriginTypeEnum typeEnum)
@@ -55,7 +55,6 @@ public class ColorQualitySpectrumOriginType
         Predicted = 7,
         Xrga = 8,
         Wildcard = 9,
-        // used by 149_SelratiaUI
         MetamerismSpectrum = 10,
     }
 }

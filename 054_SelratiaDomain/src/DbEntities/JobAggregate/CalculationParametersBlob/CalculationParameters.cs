@@ -722,7 +722,6 @@ public class CalculationParameters : ModelBase, IReadOnlyCalculationParameters, 
     /// </summary>
     public int GetNoDigitsColorimetry() => NoDigitsColorimetry;
 
-    // used by 188_SelratiaPersistence
     /// <summary>The FilterStandardStatus initial value, for blobs that carry none.</summary>
     public const string DEFAULT_STATUS_FILTER = "StatusT";
 

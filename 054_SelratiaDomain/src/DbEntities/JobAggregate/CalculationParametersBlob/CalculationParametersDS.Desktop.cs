@@ -4,7 +4,7 @@ using Selratia.Specify.Infrastructure.Persistence.Entities.Enums;
 
 namespace Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 
-// used by 159_Selratia: the recipe wizard's formulation, result and standard steps read and write
+// The recipe wizard's formulation, result and standard steps read and write
 // the parameters through these members.
 /// <summary>
 /// Ranking weights and substrate absorbency of the parameter set as the desktop's recipe wizard
@@ -19,7 +19,7 @@ public partial class CalculationParametersDS
     /// Replaces the ranking settings with the given mode and weights; the one metamerism weight
     /// is the one of the first metamerism index.
     /// </summary>
-    public void AddSortingWeight(int mode, decimal deltaE, decimal contrast, decimal metamerism, decimal cost) // used by 159_Selratia
+    public void AddSortingWeight(int mode, decimal deltaE, decimal contrast, decimal metamerism, decimal cost)
     {
         SortWeight.Clear();
         var row = SortWeight.NewSortWeightRow();
@@ -32,22 +32,22 @@ public partial class CalculationParametersDS
     }
 
     /// <summary>The delta E weight of the ranking; 0 when not set.</summary>
-    public decimal DeltaEWeight => (decimal)(FirstSortWeightRow?.GetDeltaE() ?? 0); // used by 159_Selratia
+    public decimal DeltaEWeight => (decimal)(FirstSortWeightRow?.GetDeltaE() ?? 0);
 
     /// <summary>The contrast weight of the ranking; 0 when not set.</summary>
-    public decimal ContrastWeight => (decimal)(FirstSortWeightRow?.GetContrast() ?? 0); // used by 159_Selratia
+    public decimal ContrastWeight => (decimal)(FirstSortWeightRow?.GetContrast() ?? 0);
 
     /// <summary>The metamerism weight of the ranking (first metamerism index); 0 when not set.</summary>
-    public decimal MetamerismWeight => (decimal)(FirstSortWeightRow?.GetMetamerismIndex1() ?? 0); // used by 159_Selratia
+    public decimal MetamerismWeight => (decimal)(FirstSortWeightRow?.GetMetamerismIndex1() ?? 0);
 
     /// <summary>The cost weight of the ranking; 0 when not set.</summary>
-    public decimal CostWeight => (decimal)(FirstSortWeightRow?.GetCost() ?? 0); // used by 159_Selratia
+    public decimal CostWeight => (decimal)(FirstSortWeightRow?.GetCost() ?? 0);
 
     /// <summary>
     /// The substrate absorbency row; a missing one is added first (absorbency off, no definition,
     /// no factor).
     /// </summary>
-    public SubstrateAbsorbencyParametersRow GetOrCreateSubstrateAbsorbencyParametersRow() // used by 159_Selratia
+    public SubstrateAbsorbencyParametersRow GetOrCreateSubstrateAbsorbencyParametersRow()
     {
         if (SubstrateAbsorbencyParameters.Count > 0)
         {
@@ -65,15 +65,15 @@ public partial class CalculationParametersDS
     public partial class CalculationParametersRow
     {
         /// <summary>The colour difference formula; the enum's default when not set.</summary>
-        public DELTA_TYPE GetDeltaType() => IsDeltaTypeNull() ? default : (DELTA_TYPE)DeltaType; // used by 159_Selratia
+        public DELTA_TYPE GetDeltaType() => IsDeltaTypeNull() ? default : (DELTA_TYPE)DeltaType;
 
         /// <summary>Digits shown for formulation amounts; 2 when not set.</summary>
-        public int GetNumDigitsFormulation() => IsNoDigitsFormulationNull() ? 2 : NoDigitsFormulation; // used by 159_Selratia
+        public int GetNumDigitsFormulation() => IsNoDigitsFormulationNull() ? 2 : NoDigitsFormulation;
 
         /// <summary>
         /// Keeps the engine model and rewrites only the volumetric flag of the Model bit vector.
         /// </summary>
-        public void SetVolumetric(bool volumetric) => // used by 159_Selratia
+        public void SetVolumetric(bool volumetric) =>
             Model = VolumetricCalculation.GetNewBitVector(ScientificEngineModel, volumetric);
     }
 }

@@ -6,7 +6,7 @@ using Selratia.Spectrometer.Abstractions.Constants;
 
 namespace Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 
-// used by 197_Selratia: the calculation code hands the parameter set itself on as
+// The calculation code hands the parameter set itself on as
 // IReadOnlyCalculationParameters.
 /// <summary>
 /// The parameter set read as the domain CalculationParameters reads it when it is loaded from

@@ -27,13 +27,11 @@ public class Light : ModelBase, IReadOnlyLight
         return StdIlluminantObserver.TryFromIllAndObs(StdIlluminant.FromString(Illuminant), StdObserver.TryGetFromInt(Observer));
     }
 
-    // used by 044_SelratiaComputationMatching
     public StdIlluminant GetStdIlluminant()
     {
         return StdIlluminant.FromString(Illuminant);
     }
 
-    // used by 125_SelratiaDORROROColibri
     public StdObserver GetStdObserver()
     {
         return StdObserver.TryGetFromInt(Observer);

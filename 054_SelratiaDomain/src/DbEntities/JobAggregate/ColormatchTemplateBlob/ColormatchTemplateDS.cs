@@ -92,7 +92,6 @@ public partial class ColormatchTemplateDS
         }
     }
 
-    // used by 188_SelratiaPersistence
     /// <summary>
     /// Gives every control-state table its one row (the wizard screens read row 0) and fills each
     /// column the blob left empty with the control-state classes' defaults: enabled flags true,

@@ -13,7 +13,6 @@ public partial class CombinatoricsParametersDS
 {
     public partial class IngredientRow
     {
-        // used by 159_Selratia
         /// <summary>
         /// Mirror of GetAmount: Concentration writes the fixed concentration; an unknown amount
         /// type throws before anything changes.
@@ -45,7 +44,6 @@ public partial class CombinatoricsParametersDS
 
     public partial class AttachedIngredientDataTable
     {
-        // used by 159_Selratia
         /// <summary>
         /// The attached ingredient row of the pair (parent ingredient, ingredient), null when the
         /// pair is not attached. Each pair is attached at most once.

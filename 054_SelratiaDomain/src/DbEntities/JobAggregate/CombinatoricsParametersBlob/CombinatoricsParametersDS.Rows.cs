@@ -52,7 +52,6 @@ public partial class CombinatoricsParametersDS
 
         public bool IsIngredientFixed() => !IsFixFormulationConcentrationNull() && FixFormulationConcentration;
 
-        // used by 044_SelratiaComputationMatching
         bool IReadonlyCombiParamIngredient.Pot1 => !IsPot1Null() && Pot1;
 
         bool IReadonlyCombiParamIngredient.Pot2 => !IsPot2Null() && Pot2;

@@ -39,7 +39,6 @@ public interface IReadonlyCombiParamIngredient
     /// <summary>True when the ingredient's amount in the formulation is fixed.</summary>
     bool IsIngredientFixed();
 
-    // used by 044_SelratiaComputationMatching
     bool Pot1 { get; }
     bool Pot2 { get; }
     bool Pot3 { get; }

@@ -130,7 +130,7 @@ public partial class ExpertSystemParametersDS : IReadOnlyExpertSystemParameters
     /// <summary>
     /// The id of the default application, Guid.Empty without one.
     /// </summary>
-    public Guid GetDefaultApplicationOid() // used by 159_Selratia
+    public Guid GetDefaultApplicationOid()
     {
         return GetDefaultApplication()?.ApplicationOid ?? Guid.Empty;
     }
@@ -252,7 +252,6 @@ public partial class ExpertSystemParametersDS : IReadOnlyExpertSystemParameters
         public string GetColorantSetAlias2() => IsColorantSetAlias2Null() ? null : ColorantSetAlias2;
     }
 
-    // used by 188_SelratiaPersistence
     /// <summary>
     /// Brings a blob written by an older schema up to the current one: each column the loaders
     /// read that the blob left empty gets the domain class's default (Exposed and

@@ -18,7 +18,7 @@ namespace Selratia.Domain.DbEntities.JobAggregate.IngredientCombiLists
     /// and ingredient combinations that are tracked separately for saving.
     /// </summary>
     public class IngredientCombiList : ModelBase, IRoot, INameable, IPreviewElement, IDeletableRootEntity, IModificationDate,
-        Selratia.Domain.Abstractions.Interfaces.ICloneableDetailEntity // used by 149_SelratiaUI
+        Selratia.Domain.Abstractions.Interfaces.ICloneableDetailEntity
     {
         private string name;
         private Guid colorantSetOid;

@@ -14,14 +14,13 @@ public partial class BlobSampleDS
 
         public int GetObserver() => IsObserverNull() ? 10 : Observer;
 
-        // used by 041_SelratiaReporting
         /// <summary>
         /// The blob's illuminant and observer as one pair (D65 and ten degrees when none is stored).
         /// </summary>
         public StdIlluminantObserver GetStdIlluminantObserver() =>
             StdIlluminantObserver.TryFromIllAndObs(StdIlluminant.FromString(GetIlluminant()), StdObserver.TryGetFromInt(GetObserver()));
 
-        // used by 197_Selratia: the blob row read as BlobSample (IReadOnlyBlobSample) reads itself.
+        // The blob row read as BlobSample (IReadOnlyBlobSample) reads itself.
 
         /// <summary>
         /// The stored print type, or null when none is stored.

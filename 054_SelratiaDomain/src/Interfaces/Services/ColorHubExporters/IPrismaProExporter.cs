@@ -68,7 +68,7 @@ namespace Selratia.Domain.Interfaces.Services.ColorHubExporters
         [StringValue("OTHER")]
         OTHER,
 
-        // used by 086_SelratiaServicesLegacy (PRISMAPRO export targets)
+        // PRISMAPRO export targets
         PrismaPro, PrismaPro1Gallon, PrismaPro2_5Liter, Selvera, SelveraFormulaMixingMachine,
     }
 

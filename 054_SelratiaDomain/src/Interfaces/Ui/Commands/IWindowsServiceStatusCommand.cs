@@ -3,7 +3,6 @@ using Selratia.Domain.Tuples;
 
 namespace Selratia.Domain.Interfaces.Ui.Commands;
 
-// used by 149_SelratiaUI
 /// <summary>
 /// Queries the status of a Windows service.
 /// </summary>

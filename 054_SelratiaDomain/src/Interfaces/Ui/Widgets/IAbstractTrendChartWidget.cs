@@ -2,7 +2,6 @@ using Selratia.Domain.DataContext.DataSource.Interface;
 
 namespace Selratia.Domain.Interfaces.Ui.Widgets;
 
-// used by 149_SelratiaUI
 /// <summary>
 /// Dashboard widget showing the trend chart of non-numeric (abstract) trend curves; registered with its data source.
 /// </summary>

@@ -35,18 +35,16 @@ public enum DELTA_TYPE
     DeltaBrillianceIndex,
     SurfaceTemperature,
     K1_K2_K3, D1STAR, DSCE, DSCG, DSDWO, DSDWG, DSIB, DSIW, DSTM, DSE, D2_WO, XLAB_2, XLCH_2, CMC11, CMC21, DScWG, DIN99, // values the Cq exchange mappers convert
-    // used by 044_SelratiaComputationMatching
     EUCLIDEAN, DEAB, DEFZ, DEFR, DEDIN99D, DEDIN99E, DEDIN99BCMNG, DEDIN99BCM, DEDIN99NG, DECIE2000OFFSET, DEAPPARENCE, SHADE,
-    // used by 132_SelratiaServices
     CMETRIC, CsInCoordCalcCondition, LsInCoordCalcCondition,
-    BreakdownLevelLimits, DotGainBreakdown, SpotColorToneValueIncreaseBreakdown, ToneSpreadBreakdown, DeltaSpotColorToneValueBreakdown, OPTIONAL_5, OPTIONAL_6, OPTIONAL_7, TOLERANCE, DIN6175_1_GRAY_LEVEL_DIFFERENCE, // used by 197_Selratia
-    dE_cieLCH, // used by 134_Selratia
-    CIELAB, CMC_1_2_1, CMC_2_1, DE_2000, DE_94, DE_BFD, HUNTER, // used by 128_QuaveNor
-    CIE2000, CIE76, CIE94, CMC_1_1, // used by 181_GalreNo
-    CIE_de, CMM, // used by 133_ZalleNia
-    DE_SELREREL, // used by 223_FennoVan
-    REF, DE_CIELuv, SE, YL, // used by 074_MinoltaCM2600
-    DELTAE_CIE2000_125_1, // used by 159_Selratia
-    DELTAE_CIEDE2000, // used by 159_Selratia
-    SPOT_COLOR_DENSITY, DELTA_L_STAR, DELTA_L_CHANNEL, DELTA_E, COLOR_RATIO, FOGGING, HUE, // used by 159_Selratia (LimitSubControl layouts of another version; no counterpart here)
+    BreakdownLevelLimits, DotGainBreakdown, SpotColorToneValueIncreaseBreakdown, ToneSpreadBreakdown, DeltaSpotColorToneValueBreakdown, OPTIONAL_5, OPTIONAL_6, OPTIONAL_7, TOLERANCE, DIN6175_1_GRAY_LEVEL_DIFFERENCE,
+    dE_cieLCH,
+    CIELAB, CMC_1_2_1, CMC_2_1, DE_2000, DE_94, DE_BFD, HUNTER,
+    CIE2000, CIE76, CIE94, CMC_1_1,
+    CIE_de, CMM,
+    DE_SELREREL,
+    REF, DE_CIELuv, SE, YL,
+    DELTAE_CIE2000_125_1,
+    DELTAE_CIEDE2000,
+    SPOT_COLOR_DENSITY, DELTA_L_STAR, DELTA_L_CHANNEL, DELTA_E, COLOR_RATIO, FOGGING, HUE, // LimitSubControl layouts of another version; no counterpart here
 }

@@ -2,7 +2,6 @@ using System;
 
 namespace Selratia.Computation.Numerics.SimplexNumUtils.NelderMeadSimplex;
 
-// used by 044_SelratiaComputationMatching
 /// <summary>
 /// Downhill simplex (Nelder–Mead) minimiser over the constants' values. The starting simplex is the
 /// start point plus one vertex per constant moved by its InitialPerturbation; each step reflects the

@@ -29,7 +29,6 @@ namespace Selratia.Services.Hub.Util.Abstractions.Enum
         M2_400 = 4,
         M2_420 = 5,
         M2_460 = 6,
-        // used by 132_SelratiaServices
         None, SixteenHz, ThirtyHz, TwentyHz, _490Blank, _540Blank, _590Blank,
     }
 
@@ -55,7 +54,6 @@ namespace Selratia.Services.Hub.Util.Abstractions.Enum
         /// </summary>
         Calculated = 0,
         Engineered = 1,
-        // used by 132_SelratiaServices
         Commit, Reference,
     }
 
@@ -64,7 +62,6 @@ namespace Selratia.Services.Hub.Util.Abstractions.Enum
         Kg = 1,
         Gramm = 2,
         Liter = 3,
-        // used by 132_SelratiaServices
         Percent, Volume, Weight,
     }
 }

@@ -22,8 +22,7 @@ namespace Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF
         FullTone,
         /// <remarks/>
         Tint,
-        // used by 132_SelratiaServices
         White,
-        Unspecified, // used by 051_SelratiaDataImport
+        Unspecified,
     }
 }

@@ -1,4 +1,3 @@
-// used by 132_SelratiaServices
 using System;
 using System.CodeDom.Compiler;
 using System.ComponentModel;

@@ -36,7 +36,6 @@ namespace Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF
         UL50,
         Custom,
         DE5000,
-        // used by 132_SelratiaServices
         CWF,
     }
 }

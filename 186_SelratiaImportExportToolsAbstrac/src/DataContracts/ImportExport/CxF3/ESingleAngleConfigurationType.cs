@@ -12,6 +12,6 @@ namespace Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF
     public enum ESingleAngleConfigurationType {
         Annular,
         Uniplanar,
-        diffuse_illumination_8_degree_viewing, // used by 051_SelratiaDataImport
+        diffuse_illumination_8_degree_viewing,
     }
 }

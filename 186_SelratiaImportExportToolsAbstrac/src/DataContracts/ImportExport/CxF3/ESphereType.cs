@@ -12,8 +12,7 @@ namespace Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF
         Specular_Included,
         Specular_Excluded,
         Diffuse,
-        // used by 132_SelratiaServices
         Undefined,
-        Item0, // used by 051_SelratiaDataImport
+        Item0,
     }
 }

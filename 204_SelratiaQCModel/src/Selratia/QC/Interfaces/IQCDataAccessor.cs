@@ -5,7 +5,6 @@ namespace Selratia.QC.Interfaces
     /// <summary>
     /// A QC view that shows one <see cref="QcData"/>: it is handed the data and reloads itself from it.
     /// </summary>
-    // used by 077_SelratiaQC
     public interface IQCDataAccessor
     {
         /// <summary>The QC data the view shows; all functionality is routed through it.</summary>

@@ -35,7 +35,6 @@ public class GraphicsCache : IDisposable
 
     public void DrawString(string text, Font font, Brush brush, Rectangle rect, StringFormat format) => Graphics.DrawString(text, font, brush, rect, format);
 
-    // used by 229_SelratiaDispenserDriver
     public void DrawString(string text, Font font, Color foreColor, Rectangle rect, StringFormat format)
     {
         using var b = new SolidBrush(foreColor);

@@ -333,7 +333,7 @@ public class ImageComboBoxItem
 
     public ImageComboBoxItem(string description, int imageIndex) : this(description, null, imageIndex) { }
 
-    public ImageComboBoxItem(object value, int imageIndex) : this(string.Empty, value, imageIndex) { } // used by 159_Selratia
+    public ImageComboBoxItem(object value, int imageIndex) : this(string.Empty, value, imageIndex) { }
 
     public ImageComboBoxItem(string description, object value, int imageIndex)
     {
@@ -422,14 +422,14 @@ public class RadioGroupItem
         Description = description;
     }
 
-    public RadioGroupItem(object value, string description, bool enabled) // used by 234_SelratiaDispenserDriver
+    public RadioGroupItem(object value, string description, bool enabled)
     {
         Value = value;
         Description = description;
         Enabled = enabled;
     }
 
-    public RadioGroupItem(object value, string description, bool enabled, object tag, string accessibleName) // used by 240_NixSpectro2
+    public RadioGroupItem(object value, string description, bool enabled, object tag, string accessibleName)
     {
         Value = value;
         Description = description;
@@ -438,7 +438,7 @@ public class RadioGroupItem
         AccessibleName = accessibleName;
     }
 
-    public string AccessibleName { get; set; } // used by 240_NixSpectro2
+    public string AccessibleName { get; set; }
 
     public object Value { get; set; }
 
@@ -528,7 +528,7 @@ public class LookUpColumnInfo
 /// <summary>The columns of a lookup's drop-down list.</summary>
 public class LookUpColumnInfoCollection : ListItemCollection<LookUpColumnInfo>, IEnumerable<LookUpColumnInfo> // IEnumerable<T> used by 159_Selratia (LINQ over Columns)
 {
-    // used by 159_Selratia: the columns in order, for LINQ (BreakdownLevelForm Columns.FirstOrDefault)
+    // The columns in order, for LINQ (BreakdownLevelForm Columns.FirstOrDefault)
     IEnumerator<LookUpColumnInfo> IEnumerable<LookUpColumnInfo>.GetEnumerator()
     {
         foreach (LookUpColumnInfo c in List) yield return c;

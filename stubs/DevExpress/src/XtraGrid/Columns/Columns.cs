@@ -303,7 +303,7 @@ public class ColumnFilterInfo
 
     public ColumnFilterInfo(string filterString) : this(ColumnFilterType.Custom, null, filterString, filterString) { }
 
-    public ColumnFilterInfo(string filterString, string displayText) : this(ColumnFilterType.Custom, null, filterString, displayText) { } // used by 016_Selratia
+    public ColumnFilterInfo(string filterString, string displayText) : this(ColumnFilterType.Custom, null, filterString, displayText) { }
 
     public ColumnFilterInfo(ColumnFilterType type, object value, string filterString, string displayText)
     {

@@ -37,7 +37,6 @@ public class ParameterCollection : CollectionBase, System.Collections.Generic.IE
         foreach (var p in parameters) List.Add(p);
     }
 
-    // used by 041_SelratiaReporting
     /// <summary>The parameters in the order they were added.</summary>
     public new System.Collections.Generic.IEnumerator<Parameter> GetEnumerator() => InnerList.Cast<Parameter>().GetEnumerator();
 }

@@ -43,7 +43,7 @@ public class XRControl : Component
     public Rectangle Bounds { get => bounds; set => bounds = value; }
 
     /// <summary>Bounds take effect as they are set, so no layout is ever pending.</summary>
-    public void PerformLayout() { } // used by 041_SelratiaReporting
+    public void PerformLayout() { }
 
     public RectangleF BoundsF { get => bounds; set => bounds = Rectangle.Round(value); }
 

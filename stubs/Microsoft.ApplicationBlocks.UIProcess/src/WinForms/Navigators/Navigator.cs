@@ -26,7 +26,7 @@ public abstract class Navigator
     public abstract void Navigate(string nextNode);
 
     /// <summary>Ends the task; a navigator that shows windows closes them.</summary>
-    public virtual void CompleteTask() // used by 130_Selratia
+    public virtual void CompleteTask()
     {
     }
 }
@@ -177,7 +177,6 @@ internal sealed class UserControlsNavigator : Navigator
         host.Activate();
     }
 
-    // used by 130_Selratia
     public override void CompleteTask()
     {
         foreach (var view in views.Values)

@@ -79,14 +79,12 @@ public class BaseView : Component, ISupportInitialize
 
     public void LayoutChanged() => OnEndUpdate();
 
-    // used by 159_Selratia: a batch of selection changes is one update of the view
+    // A batch of selection changes is one update of the view
     public void BeginSelection() => BeginUpdate();
 
-    // used by 159_Selratia
     public void EndSelection() => EndUpdate();
 
     /// <summary>The data row object of the row handle (column views hold rows; other views none).</summary>
-    // used by 159_Selratia
     public object GetRow(int rowHandle) => this is ColumnView columnView ? columnView.GetRow(rowHandle) : null;
 
     public virtual void CloseEditor() => gridControl?.EndEdit();

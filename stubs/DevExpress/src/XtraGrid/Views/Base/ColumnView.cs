@@ -85,11 +85,11 @@ public class ColumnView : BaseView
     public event Data.SelectionChangedEventHandler SelectionChanged;
     public event EventHandler ColumnFilterChanged;
     public event EventHandler DataSourceChanged;
-    /// <summary>After the rows were sorted anew because a column's sort order changed. // used by 159_Selratia</summary>
+    /// <summary>After the rows were sorted anew because a column's sort order changed.</summary>
     public event EventHandler EndSorting;
-    /// <summary>Before the focus leaves a row; Allow = false keeps it there. // used by 159_Selratia</summary>
+    /// <summary>Before the focus leaves a row; Allow = false keeps it there.</summary>
     public event RowAllowEventHandler BeforeLeaveRow;
-    /// <summary>When a column's sort order changed, before the rows are sorted anew. // used by 077_SelratiaQC</summary>
+    /// <summary>When a column's sort order changed, before the rows are sorted anew.</summary>
     public event EventHandler StartSorting;
 
     /// <summary>The columns shown, in their visible order.</summary>
@@ -239,7 +239,7 @@ public class ColumnView : BaseView
     }
 
     /// <summary>The older name of GetDataSourceRowIndex.</summary>
-    public int ViewRowHandleToDataSourceIndex(int rowHandle) => GetDataSourceRowIndex(rowHandle); // used by 229_SelratiaDispenserDriver
+    public int ViewRowHandleToDataSourceIndex(int rowHandle) => GetDataSourceRowIndex(rowHandle);
 
     public int GetRowHandle(int dataSourceIndex)
     {
@@ -440,11 +440,10 @@ public class ColumnView : BaseView
 
     public void MakeRowVisible(int rowHandle) { if (IsValidRowHandle(rowHandle)) GridControl.FirstDisplayedScrollingRowIndex = rowHandle; }
 
-    // used by 159_Selratia: the stand-in redraws on its own, so invalidate changes nothing
+    // The stand-in redraws on its own, so invalidate changes nothing
     public void MakeRowVisible(int rowHandle, bool invalidate) => MakeRowVisible(rowHandle);
 
     /// <summary>The sorted columns, in sort order.</summary>
-    // used by 159_Selratia
     public GridColumnReadOnlyCollection SortedColumns =>
         new GridColumnReadOnlyCollection(Columns.Cast<GridColumn>().Where(c => c.SortOrder != DevExpress.Data.ColumnSortOrder.None).OrderBy(c => c.SortIndex).ToList());
 
@@ -536,8 +535,8 @@ public class ColumnView : BaseView
         var infos = Columns.Where(c => c.SortOrder != ColumnSortOrder.None).OrderBy(c => c.SortIndex < 0 ? int.MaxValue : c.SortIndex)
             .Select(c => new GridColumnSortInfo(c, c.SortOrder)).ToArray();
         SortInfo.ClearAndAddRange(infos);
-        StartSorting?.Invoke(this, EventArgs.Empty); // used by 077_SelratiaQC
-        EndSorting?.Invoke(this, EventArgs.Empty); // used by 159_Selratia
+        StartSorting?.Invoke(this, EventArgs.Empty);
+        EndSorting?.Invoke(this, EventArgs.Empty);
     }
 
     /// <summary>Sorts the data source by the sort infos, when it can sort.</summary>
@@ -648,7 +647,7 @@ public class ColumnView : BaseView
 
     internal void OnRowValidating(DataGridViewCellCancelEventArgs e)
     {
-        if (BeforeLeaveRow != null && e.RowIndex >= 0) // used by 159_Selratia
+        if (BeforeLeaveRow != null && e.RowIndex >= 0)
         {
             var leave = new RowAllowEventArgs(e.RowIndex, true);
             BeforeLeaveRow(this, leave);

@@ -195,22 +195,22 @@ public class GridView : ColumnView
         if (e.Allow && expand) MasterRowExpanded?.Invoke(this, new CustomMasterRowEventArgs(rowHandle));
     }
 
-    /// <summary>Works out the summaries again and redraws the grid. // used by 130_Selratia</summary>
+    /// <summary>Works out the summaries again and redraws the grid.</summary>
     public void UpdateSummary()
     {
         UpdateTotalSummary();
         GridControl?.Invalidate();
     }
 
-    /// <summary>Group rows are not shown, so this only redraws the grid. // used by 130_Selratia</summary>
+    /// <summary>Group rows are not shown, so this only redraws the grid.</summary>
     public void UpdateGroupSummary() => GridControl?.Invalidate();
 
-    /// <summary>Redraws every row. // used by 130_Selratia</summary>
+    /// <summary>Redraws every row.</summary>
     public void InvalidateRows() => GridControl?.Invalidate();
 
     /// <summary>
     /// Raised in DevExpress when an in-place editor refuses a value; the stand-in's cells validate
-    /// through ValidatingEditor and report there, so it is declared for handlers to attach. // used by 130_Selratia
+    /// through ValidatingEditor and report there, so it is declared for handlers to attach.
     /// </summary>
     public event DevExpress.XtraEditors.Controls.InvalidValueExceptionEventHandler InvalidValueException;
 
@@ -268,14 +268,14 @@ public class GridView : ColumnView
         if (RowHeight > 0) grid.RowTemplate.Height = RowHeight;
         if (ColumnPanelRowHeight > 0) grid.ColumnHeadersHeight = ColumnPanelRowHeight;
         grid.AutoSizeRowsMode = OptionsView.RowAutoHeight ? DataGridViewAutoSizeRowsMode.AllCells : DataGridViewAutoSizeRowsMode.None;
-        ApplyAutoFillColumn(); // used by 229_SelratiaDispenserDriver
+        ApplyAutoFillColumn();
     }
 
     private GridColumn autoFillColumn;
 
     /// <summary>
     /// The column that takes up the width the other columns leave free while ColumnAutoWidth is
-    /// off. // used by 229_SelratiaDispenserDriver
+    /// off.
     /// </summary>
     public GridColumn AutoFillColumn
     {
