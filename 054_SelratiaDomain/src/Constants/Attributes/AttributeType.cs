@@ -17,7 +17,7 @@ public partial class AttributeType : IAttributeType
 
     /// <summary>
     /// Every instance registers itself in the static lookups, so instances can only come from the
-    /// catalogue fields in AttributeType.2.cs, and the lookups are complete only after type initialization.
+    /// catalogue fields in AttributeType.Catalogue.cs, and the lookups are complete only after type initialization.
     /// </summary>
     private AttributeType(AttributeTypeCore attribTypeCore, Type attributeType, bool isTargetSelectable = false,
         AttributeType parameterParent = null, Type parameterType = null,
