@@ -198,7 +198,7 @@ public static class IngredientUiModelExtension
 		return ingredientUiModels.Where(d => d?.PhysicalSampleIngredient != null).Select(d => d.PhysicalSampleIngredient).ToList();
 	}
     
-	// Extension form (this): used by 149_SelratiaUI, which calls it on the physical ingredients.
+	// Extension form (this): used by the web UI, which calls it on the physical ingredients.
 	[return: NotNull]
 	public static List<IngredientUiModel<TIngredient>> Create<TIngredient>(this IList<TIngredient> physicalRecipes, IList<TIngredient> predictedIngredients, AmountType amountType, int numDigits, BatchCorrectionModeTypeSafe batchCorrectionMode, IList<TIngredient>? lastPhysicalIngredients = null, JobMeasurementRecipe? jobMeasurementRecipe = null) where TIngredient : class, IRecipeIngredient
 	{

@@ -6,10 +6,10 @@ using Selratia.Licensing.Ui.MessageBox;
 
 namespace Selratia.Licensing.Ui
 {
-    // used by 159_Selratia (AboutBox) and 242_SelratiaStartupMain (registered for ILicenseUiManager).
+    // used by AboutBox and the desktop start (registered for ILicenseUiManager).
     /// <summary>
-    /// The licence dialogs of the desktop. Installing hands the picked file to 139's LicenseInstaller,
-    /// which copies it only when it loads and validates; the failure reason is 139's localized text
+    /// The licence dialogs of the desktop. Installing hands the picked file to LicenseInstaller,
+    /// which copies it only when it loads and validates; the failure reason is the licensing's localized text
     /// for the status.
     /// </summary>
     public class LicenseUiManager : ILicenseUiManager

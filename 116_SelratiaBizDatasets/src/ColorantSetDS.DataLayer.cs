@@ -18,7 +18,7 @@ namespace Selratia.Biz.Datasets
             }
         }
 
-        // As the Ingredient entity (054) answers them, for 012's ingredient visibility.
+        // As the domain's Ingredient entity answers them, for the data layer's ingredient visibility.
         public partial class IngredientRow
         {
             public System.Guid Oid => Ingredient_OID;

@@ -1,5 +1,5 @@
-// The TableAdapters of ColorantSetDS. 130's EditIngredientExpertSystemForm and
-// EditCalibrationSamplesForm and 159's InkPhysicalSampleEditor import this namespace but call no
+// The TableAdapters of ColorantSetDS. EditIngredientExpertSystemForm and
+// EditCalibrationSamplesForm and InkPhysicalSampleEditor import this namespace but call no
 // adapter member, so the adapter holds none.
 namespace Selratia.Biz.Datasets.ColorantSetDSTableAdapters
 {

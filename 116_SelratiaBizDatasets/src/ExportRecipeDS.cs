@@ -10,7 +10,7 @@ namespace Selratia.Biz.Datasets {
 
             private static System.DateTime columnModificationDate_defaultValue = System.DateTime.MinValue;
 
-            // used by 159_Selratia (ImporterExporter recipe export): AddRecipeRow with the opacities optional;
+            // used by ImporterExporter's recipe export: AddRecipeRow with the opacities optional;
             // a missing opacity is stored as null, not as 0.
             public RecipeRow AddRecipeRowWithSampleIdOpacity(
                     string RecipeID,

@@ -1,8 +1,8 @@
 using Selratia.Domain.Constants;
 
 namespace Selratia.Biz.Datasets {
-    // Hand-kept: the colour values an export row carries, read by the import (203's
-    // ArtificialSpectrumForImport and CieLabFromExportSampleDsExtractor).
+    // Hand-kept: the colour values an export row carries, read by the import
+    // (ArtificialSpectrumForImport and CieLabFromExportSampleDsExtractor).
     public partial class ExportSampleDS {
         public partial class SampleRow {
             /// <summary>

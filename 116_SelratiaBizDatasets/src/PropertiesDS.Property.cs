@@ -1,7 +1,7 @@
 namespace Selratia.Biz.Datasets
 {
     // Hand-kept: a property row's type id and value as the domain's properties give them; a null
-    // value gives null. Used by 016_Selratia (the classic QC job converter).
+    // value gives null. Used by the classic QC job converter.
     public partial class PropertiesDS
     {
         public partial class PropertyRow

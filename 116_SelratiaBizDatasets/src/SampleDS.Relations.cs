@@ -5,7 +5,7 @@ using Selratia.Spectrometer.Abstractions.Constants;
 
 namespace Selratia.Biz.Datasets {
     // Hand-kept: the mends applied to sample data read back from the clipboard, a file or an older
-    // export (197's SampleBO and ExportSamples, 203's paste commands).
+    // export (SampleBO and ExportSamples, the paste commands).
     public partial class SampleDS {
         /// <summary>
         /// Conditions whose bandpass correction was never recorded get the state their instrument

@@ -10,7 +10,7 @@ namespace Selratia.Biz.Datasets {
                 return row;
             }
 
-            // used by 003_KonicaMinoltaCm36xxBase (also 051, 184): a measurement's gloss alone.
+            // used by the Konica Minolta CM-36xx drivers (also the data import and the CM-25cG driver): a measurement's gloss alone.
             public Sample_Spectrum_ExtRow AddSample_Spectrum_ExtRow(Sample_SpectrumRow parentSample_SpectrumRowByFK_Sample_Spectrum_Sample_Spectrum_Ext, double Gloss) {
                 Sample_Spectrum_ExtRow row = ((Sample_Spectrum_ExtRow)(this.NewRow()));
                 row.Sample_SpectrumRow = parentSample_SpectrumRowByFK_Sample_Spectrum_Sample_Spectrum_Ext;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 namespace Selratia.Biz.Datasets {
-    // Hand-kept (used by 159_Selratia: StandardSearchForm hands the saved custom property criteria
+    // Hand-kept (used by the classic client: StandardSearchForm hands the saved custom property criteria
     // to PropertiesBO.SetValues): the rows as property type ID -> value, the form
     // StandardSearchForm.CopyToTable writes them in (PropertyType_ID, Value). Rows without a
     // property type ID are left out; a repeated ID keeps its last value.

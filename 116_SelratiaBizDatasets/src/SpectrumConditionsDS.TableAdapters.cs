@@ -1,4 +1,4 @@
-// The TableAdapter of SpectrumConditionsDS. 051's FileConversionForm imports this namespace but calls
+// The TableAdapter of SpectrumConditionsDS. FileConversionForm imports this namespace but calls
 // no adapter member, so the adapter holds none.
 namespace Selratia.Biz.Datasets.SpectrumConditionsDSTableAdapters
 {

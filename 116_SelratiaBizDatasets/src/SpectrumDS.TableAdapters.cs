@@ -1,4 +1,4 @@
-// The TableAdapter of SpectrumDS. 051's FileConversionForm imports this namespace but calls no
+// The TableAdapter of SpectrumDS. FileConversionForm imports this namespace but calls no
 // adapter member, so the adapter holds none.
 namespace Selratia.Biz.Datasets.SpectrumDSTableAdapters
 {

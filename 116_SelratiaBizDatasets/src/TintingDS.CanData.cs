@@ -58,7 +58,7 @@ namespace Selratia.Biz.Datasets {
                 set => this.ShowDispensePercentage = (int)value;
             }
 
-            // used by 153_SelratiaDispenserDriver (and 024, 247): DosageUnit as DOSAGE_UNIT.
+            // used by the dispenser drivers: DosageUnit as DOSAGE_UNIT.
             public DOSAGE_UNIT DosageUnitEnum {
                 get => (DOSAGE_UNIT)this.DosageUnit;
                 set => this.DosageUnit = (int)value;

@@ -1,6 +1,6 @@
 namespace Selratia.Biz.Datasets {
-    // Hand-kept: the AddProductionDataRow form every caller uses (197, 097), over the columns in the
-    // order the callers pass them; NumberPrintedLabels (used by 097_SelratiaDispenser) stays null.
+    // Hand-kept: the AddProductionDataRow form every caller uses (the business objects, the dispenser), over the columns in the
+    // order the callers pass them; NumberPrintedLabels (used by the dispenser) stays null.
     public partial class TintingDS {
         public partial class ProductionDataDataTable {
             public ProductionDataRow AddProductionDataRow(

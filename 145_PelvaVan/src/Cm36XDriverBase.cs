@@ -117,7 +117,7 @@ public abstract class Cm36XDriverBase : DriverBase
 
     /// <summary>
     /// The instrument type a deriving driver sets in its static constructor and hands to this base's
-    /// constructor (used by 065_MinoltaCM3600).
+    /// constructor (used by the Minolta CM-3600 driver).
     /// </summary>
     protected static InstrumentType MasterInstrumentType = null!;
 

@@ -41,8 +41,8 @@ internal class CalculationWorkerMain
     {
         var container = SimpleInjectorContainerFactory.Create(args);
         this.factory = container.ObjectFactory;
-        // One scope for the worker's whole life (as 242 opens one for its main thread): the server's
-        // and node's singletons hold 188's scoped repositories. It flows into StartAsync's tasks.
+        // One scope for the worker's whole life (as the desktop opens one for its main thread): the server's
+        // and node's singletons hold the persistence's scoped repositories. It flows into StartAsync's tasks.
         AsyncScopedLifestyle.BeginScope(container.Container);
         // Paths and log file names are set right after the container is built and before any
         // service below is resolved.

@@ -46,7 +46,7 @@ namespace Selvera.Evaluation.API
         }
 
         /// <summary>
-        /// Services for what Configure and the controllers use: 170's and 199's registrations, the
+        /// Services for what Configure and the controllers use: the evaluation application's and infrastructure's registrations, the
         /// settings-server client, auth, controllers with the validation filter, API versioning and
         /// swagger, the "CorsPolicy" for the evaluation front end, health checks and the exception
         /// handler.

@@ -96,7 +96,7 @@ namespace GarleVia
             return false;
         }
 
-        // used by 006_SelveraP200, 026_Selvera100, 140_Selvera700 (ISpectroDriverV2 sample transfer)
+        // used by the Selvera P200, 100 and 700 drivers (ISpectroDriverV2 sample transfer)
         // The 8xx/10xx device commands for sample data are not in this tree: the Ethernet base
         // only has the production standard and batch commands (XLS/XGS/XSS/XDS/XLB/XGB), which
         // serve ISpectroDriverUploadDownload, not samples. The three members therefore answer as

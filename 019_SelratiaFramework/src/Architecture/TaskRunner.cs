@@ -1,4 +1,4 @@
-// used by 132_SelratiaServices (also called by 130_Selratia and 149_SelratiaUI)
+// used by IfsxColorantSetImporter (also called by the colorant set editor and the web UI)
 using System;
 using System.Linq;
 

@@ -4,7 +4,7 @@ using System.Net.NetworkInformation;
 
 namespace Selratia.Framework.WindowsProcess
 {
-    // used by 217_SelratiaUiForms (and 242_SelratiaStartupMain)
+    // used by PdfCreationRunner (and the desktop's PortProvider)
     /// <summary>
     /// Finds local TCP ports that no listener or open connection on this machine uses, so a child
     /// process can be started on one of them.

@@ -16,7 +16,7 @@ namespace Selratia.Domain.Attributes;
 /// of linked contexts.
 /// </summary>
 [JsonConverter(typeof(AttributeContextConverter))]
-public abstract class AttributeContext : DynamicObject, IAttributeContext, Abstractions.Interfaces.IEntity<Guid> // IEntity: used by 149_SelratiaUI
+public abstract class AttributeContext : DynamicObject, IAttributeContext, Abstractions.Interfaces.IEntity<Guid> // IEntity: used by the web UI
 {
   private readonly Framework.DependencyInjection.IObjectFactory factory;
 

@@ -10,7 +10,7 @@ namespace Selratia.Domain.Computation;
 /// <summary>
 /// Read-only view of spectral values plus flags saying how the spectrum was measured and corrected.
 /// </summary>
-public class ReadOnlyColibriSpectrum : IReadOnlyCollection<double>, IReadOnlyList<double> // IReadOnlyList used by 066_SelratiaComputation
+public class ReadOnlyColibriSpectrum : IReadOnlyCollection<double>, IReadOnlyList<double> // IReadOnlyList used by the computation
 {
     /// <summary>
     /// Shares the array passed in, so later writes by the owner of that array show through this

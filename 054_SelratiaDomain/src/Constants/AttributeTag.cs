@@ -241,7 +241,7 @@ namespace Selratia.Domain.Constants
             AttributeTagEnum.TargetPosition,
             () => LiteralsResx.TargetPosition);
 
-        // used by 149_SelratiaUI (attribute selection tree); like Extended, the spectral standard
+        // Attribute selection tree; like Extended, the spectral standard
         // tag has no resource and shows a literal name.
         public static readonly AttributeTag SpectralStandard = new(
             AttributeTagEnum.SpectralStandard,

@@ -70,7 +70,7 @@ public class ColibriModule
     UiWidgets,
     WebApp,
     Widgets,
-    WpfFramework, // used by 149_SelratiaUI,
+    WpfFramework, // used by the web UI
     ColibriEngine,
     PluginUi,
     DomainUi,

@@ -26,10 +26,10 @@ namespace Selratia.Domain.Constants
         BINDER_SOLUTION, COLOR_PASTE, BATCH_ADDITION, UNDEFINED, DEFAULT, VOLUME_TO_SURFACE, TONE_AND_MODIFICATION,
         SOLIDS_ONLY, Manual,
         SOLVENT, POWDER, ASSISTANCE, BASE, LIQUID_CONTAINER,
-        NORMAL, TINTOLINE, // used by 214_SelratiaDispenserDriver (PrismaPro: TINTOLINE is its amount unit id 1)
+        NORMAL, TINTOLINE, // used by the PrismaPro dispenser driver (TINTOLINE is its amount unit id 1)
         FACTOR, PARTS, // Universal Batching System: recipes as factors / parts
         PRECISION, // The DRADETEC window's default formulation type
         Additive, BASE_INK_TYPE, COATING_FORMULATION_TYPE, FORMULATION_TYPE_QUANTITY, FT_CIEATB_CONCENTRATE, FT_CIEATB_MASTERBATCH, FT_PERCENT, HEAVY_FORMULATION_TYPE, LATEX_HEAVY_FORMULATION_TYPE, MASTER, MASTERBATCH6L, NO_CALCULATE, ORTHO, PASTE, PLAIN, WEIGHT_VOLUME, XRAY_FORMULATION_TYPE,
-        SINGLE, FT_REFLECTANCE, // used by 130_Selratia (calibration samples of another version's sets: binder derived / binder fixed at 100)
+        SINGLE, FT_REFLECTANCE, // used by the colorant set administration (calibration samples of another version's sets: binder derived / binder fixed at 100)
     }
 }

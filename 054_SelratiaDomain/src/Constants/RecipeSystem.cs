@@ -1,4 +1,4 @@
-// used by 122_SelratiaServicesLegacy (SelveraRecipeWriter.BaseOtherInserts: the recipe system reported in progress)
+// used by SelveraRecipeWriter.BaseOtherInserts (the recipe system reported in progress)
 namespace Selratia.Domain.Constants;
 
 /// <summary>

@@ -85,7 +85,7 @@ public enum DeviceCapability
     Corrupted = 401, CreateGroup = 402, DeleteGroup = 403,
     StandardDevPositions = 411, MaxNumberOfStandardDev = 412, IsOpenSphere = 413, SpectrumsPerSample = 414,
     HAS_TEMPERATURE = 421,
-    // used by 026_Selvera100 (SCI measurement), 140_Selvera700 (small aperture)
+    // used by the Selvera 100 (SCI measurement) and Selvera 700 (small aperture) drivers
     ScIMeasurement = 431, ApertureSmall = 432,
     CanConnect = 441, SupportsFactoryReset = 442,
     // Data browser spectrometer nodes

@@ -14,7 +14,7 @@ namespace Selratia.ChangeLog
     /// Page that lists the change log of a sample or job: one row per entry with date, user, event
     /// type and message, read only. Shown by the editors' NavigationBarManager.
     /// </summary>
-    // used by 159_Selratia (StandardDefForm), 077_SelratiaQC (QCMainForm)
+    // used by StandardDefForm, QCMainForm
     public class ChangeLogControl : XtraUserControl, INavigationBarControl, IReadOnly
     {
         private readonly GridControl gridControlChangeLog;

@@ -9,7 +9,7 @@ namespace Selratia.Factory
     /// </summary>
     public static class SelratiaInstanceFactory
     {
-        /// <summary>Assembly and type of the QC editor (part 077).</summary>
+        /// <summary>Assembly and type of the QC editor.</summary>
         private const string QcAssemblyName = "077_SelratiaQC";
         private const string QcMainFormTypeName = "Selratia.QC.QCMainForm";
 
@@ -28,38 +28,38 @@ namespace Selratia.Factory
             return (IBOEditor)CreateSelratiaInstance(QcAssemblyName, QcMainFormTypeName);
         }
 
-        /// <summary>Creates the QC job explorer window (part 077); the caller shows it.</summary>
+        /// <summary>Creates the QC job explorer window; the caller shows it.</summary>
         public static System.Windows.Forms.Form CreateInstanceQCJobExplorer()
         {
             return (System.Windows.Forms.Form)CreateSelratiaInstance(QcAssemblyName, "Selratia.QC.Dialog.QCJobExplorer");
         }
 
-        /// <summary>Creates the QC report window (part 077); the caller shows it.</summary>
+        /// <summary>Creates the QC report window; the caller shows it.</summary>
         public static System.Windows.Forms.Form CreateInstanceQCReportMainForm()
         {
             return (System.Windows.Forms.Form)CreateSelratiaInstance(QcAssemblyName, "Selratia.QC.QCReport.QCReportMainForm");
         }
 
-        /// <summary>Creates the external QC job window (part 077); the caller shows it.</summary>
+        /// <summary>Creates the external QC job window; the caller shows it.</summary>
         public static System.Windows.Forms.Form CreateInstanceExternalQCJobForm()
         {
             return (System.Windows.Forms.Form)CreateSelratiaInstance(QcAssemblyName, "Selratia.QC.Dialog.ExternalQCJobForm");
         }
 
-        /// <summary>Creates the 3D gamut viewer window (part 063); the caller shows it.</summary>
+        /// <summary>Creates the 3D gamut viewer window; the caller shows it.</summary>
         public static System.Windows.Forms.Form CreateInstanceGamutViewer()
         {
             return (System.Windows.Forms.Form)CreateSelratiaInstance("063_SelratiaUIGamutViewer3D", "Selratia.UI.GamutViewer3D.GamutViewerForm");
         }
 
-        /// <summary>Creates the 3D object viewer window (part 078); the caller shows it.</summary>
+        /// <summary>Creates the 3D object viewer window; the caller shows it.</summary>
         public static System.Windows.Forms.Form CreateInstanceObjectViewer()
         {
             return (System.Windows.Forms.Form)CreateSelratiaInstance("078_SelratiaUIObjectViewer3D", "Selratia.UI.ObjectViewer3D.ObjectViewerForm");
         }
 
         /// <summary>
-        /// Creates the QC result view (part 077, Selratia.QC.QCControl) that the recipe wizard's
+        /// Creates the QC result view (Selratia.QC.QCControl) that the recipe wizard's
         /// quality control step hosts; the caller sets its QCData by name.
         /// </summary>
         public static System.Windows.Forms.UserControl CreateInstanceQCControl()

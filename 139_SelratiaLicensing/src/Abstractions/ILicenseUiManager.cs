@@ -1,7 +1,7 @@
 namespace Selratia.Licensing.Abstractions;
 
-// used by 159_Selratia (AboutBox) and 242_SelratiaStartupMain (MainApplication); implemented by
-// 104's Selratia.Licensing.Ui.LicenseUiManager.
+// used by AboutBox and MainApplication; implemented by
+// Selratia.Licensing.Ui.LicenseUiManager.
 /// <summary>
 /// The dialogs around the licence check: installing a new licence file and telling why a licence
 /// was refused.

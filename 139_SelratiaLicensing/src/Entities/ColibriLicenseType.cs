@@ -4,7 +4,7 @@ using Selratia.Permissions;
 namespace Selratia.Licensing.Entities;
 
 /// <summary>
-/// A licence type the rich client can switch to (086's LicenseTypeSwitch): its display name and the
+/// A licence type the rich client can switch to (LicenseTypeSwitch): its display name and the
 /// permission groups (modules) whose permissions it grants. Which groups each licence type holds is
 /// not in the sources, so every type starts with none.
 /// </summary>

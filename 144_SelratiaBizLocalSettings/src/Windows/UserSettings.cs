@@ -7,7 +7,7 @@ namespace Selratia.Biz.LocalSettings.Windows;
 ///   The classic desktop's settings of the signed-in user (chart ranges, panel states, viewer
 ///   options), held in a <see cref="UserSettingsDS"/>. One instance serves the whole process.
 /// </summary>
-public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings // IClassicUserSettings: used by 242_SelratiaStartupMain
+public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings // IClassicUserSettings: used by the desktop start
 {
   private static readonly object instanceLock = new object();
   private static UserSettings instance;
@@ -455,7 +455,7 @@ public class UserSettings : Selratia.Domain.Interfaces.Biz.IClassicUserSettings 
   ///   The print settings of one kind of print for the database of <paramref name="connectionString"/>;
   ///   made with the defaults on first use and then kept, so changes made to it stay for the process.
   /// </summary>
-  public PrintSettings GetPrintSettings(string connectionString, PrintSettingsType printSettingsType) // Public: used by 159_Selratia
+  public PrintSettings GetPrintSettings(string connectionString, PrintSettingsType printSettingsType) // Public: used by the classic client
   {
     var key = (int)printSettingsType + "|" + connectionString;
     if (!printSettings.TryGetValue(key, out var settings))

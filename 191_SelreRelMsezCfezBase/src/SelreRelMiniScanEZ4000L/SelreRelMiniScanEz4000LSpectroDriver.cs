@@ -12,7 +12,7 @@ using Selratia.Framework.DependencyInjection;
 namespace SelreRelMiniScanEZ4000L;
 
 /// <summary>
-/// Driver for the MiniScan EZ 4000L, used by 242_SelratiaStartupMain. It is the 4000S driver's
+/// Driver for the MiniScan EZ 4000L. It is the 4000S driver's
 /// twin: the same MiniScan EZ USB device, spectrum format and configuration, with the large area
 /// view (LAV) flavor in place of the small one.
 /// </summary>

@@ -202,7 +202,7 @@ public static class ColibriDatabase
     }
 
     /// <summary>
-    /// Writes a backup of the connected database as a .cbak file (used by 159_Selratia; the
+    /// Writes a backup of the connected database as a .cbak file (used by the classic client; the
     /// command line backup). See the overload.
     /// </summary>
     public static bool Backup(string fileName)
@@ -345,7 +345,7 @@ public static class ColibriDatabase
     }
 
     /// <summary>
-    /// The "Fix spectrum conditions" maintenance of the database administration (used by 159_Selratia),
+    /// The "Fix spectrum conditions" maintenance of the database administration (used by the classic client),
     /// handed to the database's stored procedure by the naming of its sibling fix
     /// (usp_Colibri_FixUserGroup_Folder), as ExecuteStoredProcedure runs it.
     /// </summary>
@@ -355,7 +355,7 @@ public static class ColibriDatabase
     }
 
     /// <summary>
-    /// Prepares the connected database to become a merge replication subscriber (used by 159_Selratia
+    /// Prepares the connected database to become a merge replication subscriber (used by the classic client
     /// before CreateSubscription). What the legacy client did here is not known in this version
     /// (no script or helper of that meaning exists), so it refuses rather than guess.
     /// </summary>
@@ -366,7 +366,7 @@ public static class ColibriDatabase
 
     /// <summary>
     /// Adds the pull subscription of the connected database to the merge publication
-    /// <paramref name="publication"/> of <paramref name="publisher"/> (used by 159_Selratia): the
+    /// <paramref name="publication"/> of <paramref name="publisher"/> (used by the classic client): the
     /// subscription the replication agent (WindowsColibriDatabase.Synchronize: pull subscription,
     /// publisher database named as the publication) then synchronizes.
     /// </summary>

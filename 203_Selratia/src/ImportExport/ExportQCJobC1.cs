@@ -12,7 +12,7 @@ using Selratia.QC.Model;
 namespace Selratia.ImportExport;
 
 /// <summary>
-/// Enterprise export of QC jobs (used by 159_Selratia's data browser command and 077's QC window):
+/// Enterprise export of QC jobs (used by the data browser command and the QC window):
 /// the jobs' QC data flattened by ExportQCJobEnterprise into an ExportQCJobDS and written to the
 /// user's QC job export file (UserSettings.ExportQCJobFile) - through the user's QC job export
 /// style sheet (UserSettings.ExportQCJobStyleSheet) when one is set, else as the data set's own

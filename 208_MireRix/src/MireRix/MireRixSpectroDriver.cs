@@ -25,7 +25,7 @@ using Selratia.Spectrometer.Windows.OnTheWayOut.UI;
 namespace MireRix
 {
     /// <summary>
-    /// Driver for the Konica Minolta CM-2500c over its serial port, used by 242_SelratiaStartupMain.
+    /// Driver for the Konica Minolta CM-2500c over its serial port.
     /// Its settings (port, trigger, wavelengths, timeout factor) and panel are this part's
     /// MireRixConfigDS and ConfigurationControl. The instrument speaks the command set of the
     /// CM-2600d/2500d family that MinoltaCM2600 drives (IDR, UZC, CAL, MES, SWE/SWD; answers

@@ -4,7 +4,7 @@ using Selratia.Spectrometer.Abstractions.Constants;
 namespace Selvera1000;
 
 /// <summary>
-/// Driver for the Selvera 1000, used by 242_SelratiaStartupMain (the family's model driver: RenviRix.SelveRaEthernetModelDriver).
+/// Driver for the Selvera 1000 (the family's model driver: RenviRix.SelveRaEthernetModelDriver).
 /// </summary>
 public class Selvera1000SpectroDriver(IObjectFactory objectFactory)
     : RenviRix.SelveRaEthernetModelDriver(objectFactory, MasterInstrumentType)

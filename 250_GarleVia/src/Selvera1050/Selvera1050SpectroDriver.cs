@@ -4,7 +4,7 @@ using Selratia.Spectrometer.Abstractions.Constants;
 namespace Selvera1050;
 
 /// <summary>
-/// Driver for the Selvera 1050, used by 242_SelratiaStartupMain (the family's model driver: RenviRix.SelveRaEthernetModelDriver).
+/// Driver for the Selvera 1050 (the family's model driver: RenviRix.SelveRaEthernetModelDriver).
 /// </summary>
 public class Selvera1050SpectroDriver(IObjectFactory objectFactory)
     : RenviRix.SelveRaEthernetModelDriver(objectFactory, MasterInstrumentType)

@@ -4,7 +4,7 @@ using Selratia.Spectrometer.Abstractions.Constants;
 namespace Selvera300;
 
 /// <summary>
-/// Driver for the Selvera Spectro 300, used by 242_SelratiaStartupMain (the family's model driver: RenviRix.SelveRaEthernetModelDriver).
+/// Driver for the Selvera Spectro 300 (the family's model driver: RenviRix.SelveRaEthernetModelDriver).
 /// </summary>
 public class Selvera300SpectroDriver(IObjectFactory objectFactory)
     : RenviRix.SelveRaEthernetModelDriver(objectFactory, MasterInstrumentType)

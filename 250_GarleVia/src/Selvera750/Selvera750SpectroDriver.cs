@@ -4,7 +4,7 @@ using Selratia.Spectrometer.Abstractions.Constants;
 namespace Selvera750;
 
 /// <summary>
-/// Driver for the Selvera 750, used by 242_SelratiaStartupMain (the family's model driver: RenviRix.SelveRaEthernetModelDriver).
+/// Driver for the Selvera 750 (the family's model driver: RenviRix.SelveRaEthernetModelDriver).
 /// </summary>
 public class Selvera750SpectroDriver(IObjectFactory objectFactory)
     : RenviRix.SelveRaEthernetModelDriver(objectFactory, MasterInstrumentType)

@@ -33,7 +33,7 @@ namespace Selratia.Domain.DbEntities.ColorQualityAggregate;
 ///     Main class of a JobMeasurement.
 /// </summary>
 public class JobMeasurement : ModelBase, ICloneableDetailEntity, IPreviewJobMeasurement,
-    IEntityWithCustomPropertyRelation, IHasColorPreviewReadonly, INameable, IHasNameReadonly, ICanGetDefaultSpectrum // INameable: used by 132_SelratiaServices; the last two: used by 149_SelratiaUI
+    IEntityWithCustomPropertyRelation, IHasColorPreviewReadonly, INameable, IHasNameReadonly, ICanGetDefaultSpectrum // INameable: used by the services; the last two: used by the web UI
 {
     private static readonly IJobMeasurementEvaluationFactory JobMeasurementEvaluationFactory
         = ServiceLocator.ObjectFactory.Create<IJobMeasurementEvaluationFactory>();

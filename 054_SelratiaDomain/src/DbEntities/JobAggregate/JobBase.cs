@@ -19,7 +19,7 @@ namespace Selratia.Domain.DbEntities.JobAggregate
 /// <para>Source table name: JobBases </para>
 /// <para>Primary key(s): Oid (Type: Guid) </para>
 // GENERATOR-CLASS-HELPER-POINT
-    public class JobBase : AbstractFolder, IRoot, IDeletable, IHasReportSettingsRelation, IPreviewJobBase, INameable, IEntityWithParentFolderOid // the last two used by 188_SelratiaPersistence
+    public class JobBase : AbstractFolder, IRoot, IDeletable, IHasReportSettingsRelation, IPreviewJobBase, INameable, IEntityWithParentFolderOid // the last two used by the persistence
     {
         /// <summary>
         /// Persisted and exposed to the UI; null is kept distinct from zero.

@@ -6,7 +6,7 @@ namespace Selratia.Domain.Interfaces.Services;
 /// The set-level parts of a formulation that stay fixed across samples: industry, solvent,
 /// technical binder and coating type.
 /// </summary>
-public interface IPartialFormulation : IHasSolventName, IHasTechnicalBinderName, IHasIndustryOid // base interfaces used by 066_SelratiaComputation; IHasIndustryOid used by 044_SelratiaComputationMatching
+public interface IPartialFormulation : IHasSolventName, IHasTechnicalBinderName, IHasIndustryOid // base interfaces used by the computation; IHasIndustryOid used by the computation matching
 {
     Guid IndustryOid { get; }
     string SolventName { get; }

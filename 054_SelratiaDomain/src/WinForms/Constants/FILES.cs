@@ -1,4 +1,4 @@
-// used by 138 (DbConnectionFileService); 134 (ImageLoader) and 159 (AboutBox, standard search) use further FILES members.
+// used by DbConnectionFileService; ImageLoader and the classic client (AboutBox, standard search) use further FILES members.
 namespace Selratia.Domain.WinForms.Constants;
 
 /// <summary>

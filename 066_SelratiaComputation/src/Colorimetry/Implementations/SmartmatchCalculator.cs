@@ -9,7 +9,7 @@ using DELTA_TYPE = Selratia.Specify.Infrastructure.Persistence.Entities.Enums.DE
 namespace Selratia.Computation.Colorimetry.Implementations;
 
 /// <summary>
-/// Smartmatch for the domain interface (used by 197_Selratia's colour difference through 091's
+/// Smartmatch for the domain interface (used by the business objects' colour difference through the desktop colorimetry's
 /// Smartmatch): the spectra go to the compute layer's calculator as 43-value spectra (360-780 nm),
 /// and its results come back as they are.
 /// </summary>

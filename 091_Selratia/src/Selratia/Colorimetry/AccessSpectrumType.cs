@@ -5,6 +5,6 @@ namespace Selratia.Colorimetry;
 /// </summary>
 public enum AccessSpectrumType
 {
-    // The sample's main spectrum is sequence 1, as 197's CVizSampleBO numbers it.
+    // The sample's main spectrum is sequence 1, as CVizSampleBO numbers it.
     Sample = 1,
 }

@@ -147,7 +147,7 @@ public class ColorimetricCalculator(
 
     /// <summary>
     /// The colour depth level nearest to the standard, under the condition's illuminant and
-    /// observer (066's colorimetry engine).
+    /// observer (the computation's colorimetry engine).
     /// </summary>
     public IColorDepthLevel GetNearestColorDepthStandard(double[] standard, ISpectrumDescriptor spectrumDescriptorStd, ICoordCalcCondition coordCalcCondition, BandpassCorrectedState bandpassCorrected)
     {
@@ -207,7 +207,7 @@ public class ColorimetricCalculator(
             {
                 if (column.DataType == typeof(double)) row[column] = double.NaN;
             }
-            // No density channel either (197's density attributes read it without a null check).
+            // No density channel either (the business objects' density attributes read it without a null check).
             row.CMYK = "";
 
             row.Light = lightName;
@@ -284,7 +284,7 @@ public class ColorimetricCalculator(
 
     /// <summary>
     /// The sample's colour strength against the standard over the white base, one column group per
-    /// method of 066's stateless colour strength calculator.
+    /// method of the computation's stateless colour strength calculator.
     /// </summary>
     private void FillColorStrength(ColorDifferenceDS.ColorDifferenceRow row, double[] standard, double[] sample, double[] whitebase, ISpectrumDescriptor spectrumDescriptorSample,
         ColorDepthLevel colorDepthLevel, int userWavelength, string lightName, int observer, BandpassCorrectedState bandpassCorrected)

@@ -1,4 +1,4 @@
-// used by 159_Selratia (FolderSelectionForm, FolderSelectionFormFactory, C1WindowsBindings)
+// used by FolderSelectionForm, FolderSelectionFormFactory, C1WindowsBindings
 using System.Windows.Forms;
 
 namespace Selratia.Biz.Interfaces

@@ -1,4 +1,4 @@
-// used by 159_Selratia (RecipeSelectionForm, RecipeSelectionFormFactory, C1WindowsBindings)
+// used by RecipeSelectionForm, RecipeSelectionFormFactory, C1WindowsBindings
 using System.Windows.Forms;
 
 namespace Selratia.Biz.Interfaces

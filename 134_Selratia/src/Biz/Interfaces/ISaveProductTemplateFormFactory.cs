@@ -1,4 +1,4 @@
-// used by 159_Selratia (C1WindowsBindings registers SaveProductTemplateFormFactory.Instance under it)
+// C1WindowsBindings registers SaveProductTemplateFormFactory.Instance under it
 namespace Selratia.Biz.Interfaces
 {
     /// <summary>

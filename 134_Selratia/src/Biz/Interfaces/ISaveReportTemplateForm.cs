@@ -1,4 +1,4 @@
-// used by 041_SelratiaReporting (SaveCommandHandler, AdvancedReportExtensions) and 159_Selratia (SaveReportTemplateForm)
+// used by SaveCommandHandler, AdvancedReportExtensions and SaveReportTemplateForm
 using System;
 using System.Windows.Forms;
 

@@ -1,4 +1,4 @@
-// used by 009_SelratiaUiImportExport (ExportToolsForm) and 159_Selratia (StandardSelectionForm, StandardSelectionFormFactory)
+// used by ExportToolsForm, StandardSelectionForm and StandardSelectionFormFactory
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

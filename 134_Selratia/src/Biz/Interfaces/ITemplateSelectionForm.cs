@@ -1,4 +1,4 @@
-// used by 159_Selratia (TemplateSelectionForm, TemplateSelectionFormFactory, C1WindowsBindings)
+// used by TemplateSelectionForm, TemplateSelectionFormFactory, C1WindowsBindings
 using System.Windows.Forms;
 
 namespace Selratia.Biz.Interfaces

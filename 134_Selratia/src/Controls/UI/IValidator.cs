@@ -1,4 +1,4 @@
-// used by 159_Selratia (FolderExplorerForm validates its detail control) and 077_SelratiaQC (JobAttributesControl)
+// used by FolderExplorerForm (which validates its detail control) and JobAttributesControl
 namespace Selratia.Controls.UI
 {
     /// <summary>A control whose input can be checked before its dialog is confirmed.</summary>

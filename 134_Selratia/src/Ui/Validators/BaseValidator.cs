@@ -76,7 +76,7 @@ namespace Selratia.Ui.Validators
 		/// <summary>Checks the control now and shows or clears the error icon.</summary>
 		public void Validate()
 		{
-			if (controlToValidate == null || !validationEnabled || validationSuspended) // switches: used by 159_Selratia
+			if (controlToValidate == null || !validationEnabled || validationSuspended) // switches: used by LoginForm
 			{
 				isValid = true;
 				return;
@@ -122,7 +122,7 @@ namespace Selratia.Ui.Validators
 			Validate();
 		}
 
-		// used by 159_Selratia (LoginForm): switching a validator off and on, and a container
+		// used by LoginForm: switching a validator off and on, and a container
 		// switching all of its validators off for a while without touching their own switches.
 		private bool validationEnabled = true;
 		private bool validationSuspended;

@@ -12,7 +12,7 @@ namespace Selratia.Client.MenuCommands
 {
     /// <summary>
     /// The licence registration dialog RegistrationCommand opens. The text the user enters is handed
-    /// as it is to 139's LicenseInstaller, which installs it only when it loads as a signed licence and
+    /// as it is to LicenseInstaller, which installs it only when it loads as a signed licence and
     /// validates for <see cref="LicenseType"/> (machine, black lists, version, type, expiry); anything
     /// else is refused and nothing is installed.
     /// </summary>

@@ -11,7 +11,7 @@ namespace Selratia.Biz.AppState.Application
     /// Desktop client form. Ports, the API key, service flags and tasks live in
     /// ApplicationRichClientKeeper, so every instance sharing that keeper sees the same values.
     /// </summary>
-    public class ApplicationRichClient : ApplicationBase, IApplicationRichClient, IApplicationLiveEdit, IApplicationCustomBranding // IApplicationLiveEdit, IApplicationCustomBranding: used by 242_SelratiaStartupMain
+    public class ApplicationRichClient : ApplicationBase, IApplicationRichClient, IApplicationLiveEdit, IApplicationCustomBranding // IApplicationLiveEdit, IApplicationCustomBranding: used by the desktop start
     {
         #region Members
 

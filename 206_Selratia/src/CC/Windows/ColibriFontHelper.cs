@@ -11,8 +11,8 @@ using Selratia.Biz.LocalSettings;
 public class ColibriFontHelper : IFontHelper
 {
 	/// <summary>
-	/// The standard print font, the one the print grid uses when no settings give another (082's
-	/// PrintGridAttributes: Arial, 8 points).
+	/// The standard print font, the one the print grid uses when no settings give another
+	/// (PrintGridAttributes: Arial, 8 points).
 	/// </summary>
 	private const string DefaultFontName = "Arial";
 	private const float DefaultFontSize = 8;

@@ -16,7 +16,7 @@ namespace Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 /// </summary>
 public class CalculationParameters : ModelBase, IReadOnlyCalculationParameters, IReadOnlySubCalculationParameters, IWeightingInfluence
 {
-    // Defaults a blob column missing from an older blob loads as (used by 188_SelratiaPersistence).
+    // Defaults a blob column missing from an older blob loads as (used by the persistence).
     public const int DEFAULT_NUMBER_OF_RECIPES = Constants.Constants.DefaultNumberOfRecipes;
     public const int DEFAULT_NO_DIGITS_COLORIMETRY = Constants.Constants.DefaultNumDigitsColorimetry;
     public const int DEFAULT_NO_DIGITS_CONC = Constants.Constants.DefaultNumDigitsConcentration;

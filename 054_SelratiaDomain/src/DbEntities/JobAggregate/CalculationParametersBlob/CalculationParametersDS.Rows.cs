@@ -3,7 +3,7 @@ using Selratia.Domain.Constants;
 namespace Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 
 /// <summary>
-/// Hand-kept row members used by 197_Selratia, read the way the domain CalculationParameters and
+/// Hand-kept row members used by the business objects, read the way the domain CalculationParameters and
 /// Light read them: Model is the bit vector of VolumetricCalculation (engine model plus the
 /// volumetric flag), a light's illuminant and observer are the stored code and number.
 /// </summary>

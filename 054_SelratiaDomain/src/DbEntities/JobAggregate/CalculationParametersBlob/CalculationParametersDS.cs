@@ -15,7 +15,7 @@ namespace Selratia.Domain.DbEntities.JobAggregate.CalculationParametersBlob;
 /// </summary>
 public partial class CalculationParametersDS
 {
-    // used by 197_Selratia (CalculationParametersBO): the compressor reads and writes the blob
+    // used by CalculationParametersBO: the compressor reads and writes the blob
     // form, the light factory is handed on with the parameters; state and key are set only by the
     // state-backed constructor, and FireChangedEvent does nothing without them.
     private readonly IStreamCompressor streamCompressor;

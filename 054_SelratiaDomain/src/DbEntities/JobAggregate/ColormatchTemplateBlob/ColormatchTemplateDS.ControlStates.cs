@@ -4,7 +4,7 @@ using Selratia.Domain.Constants;
 namespace Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateBlob;
 
 /// <summary>
-/// The template's control states as values (used by 159_Selratia): the states of the recipe step's
+/// The template's control states as values (used by the classic client): the states of the recipe step's
 /// buttons and views (ENABLED when the template has no recipe state or leaves one unset) and the
 /// enabled flags of the custom properties and quality control steps (off when unset).
 /// </summary>

@@ -13,7 +13,7 @@ namespace Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateBlob;
 /// </summary>
 public partial class ColormatchTemplateDS
 {
-    // used by 197_Selratia (ColormatchTemplateBO): the compressor reads and writes the blob form;
+    // used by ColormatchTemplateBO: the compressor reads and writes the blob form;
     // state and key are set only by the state-backed constructor, and FireChangedEvent does
     // nothing without them.
     private readonly IStreamCompressor streamCompressor;

@@ -16,7 +16,7 @@ namespace Selratia.Domain.DbEntities.JobAggregate.ColormatchTemplateV2;
 /// Aggregate root for a reusable batch colour-recipe template; owns its collection links and
 /// sequential groups and cascades new ids and tracking states to them.
 /// </summary>
-public class ProductTemplate : ModelBase, IPreviewProductTemplate, IRoot, IEntityWithColorPreview, INameable, IEntityWithParentFolderOid // the last two used by 188_SelratiaPersistence
+public class ProductTemplate : ModelBase, IPreviewProductTemplate, IRoot, IEntityWithColorPreview, INameable, IEntityWithParentFolderOid // the last two used by the persistence
 {
     private string name;
     private string id;

@@ -6,7 +6,7 @@ using Selratia.Domain.Constants;
 namespace Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
 
 /// <summary>
-/// Hand-kept, used by 159_Selratia: writing an ingredient amount by amount type (the mirror of
+/// Hand-kept, used by the classic client: writing an ingredient amount by amount type (the mirror of
 /// IngredientRow.GetAmount) and finding an attached ingredient by its (parent, ingredient) pair.
 /// </summary>
 public partial class CombinatoricsParametersDS

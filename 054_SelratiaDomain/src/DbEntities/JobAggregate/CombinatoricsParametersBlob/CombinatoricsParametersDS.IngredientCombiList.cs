@@ -3,7 +3,7 @@ using System;
 namespace Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
 
 /// <summary>
-/// Hand-kept, used by 197_Selratia: the single-row IngredientCombiList table read and written as
+/// Hand-kept, used by the business objects: the single-row IngredientCombiList table read and written as
 /// the entity's IngredientCombiListData.ExcludeListOid.
 /// </summary>
 public partial class CombinatoricsParametersDS

@@ -3,7 +3,7 @@ using System;
 namespace Selratia.Domain.DbEntities.JobAggregate.CombinatoricsParametersBlob;
 
 /// <summary>
-/// Hand-kept, used by 197_Selratia: the ingredient OIDs under the names the read-only views
+/// Hand-kept, used by the business objects: the ingredient OIDs under the names the read-only views
 /// (CombinatoricsParametersDS.Rows.cs) give them.
 /// </summary>
 public partial class CombinatoricsParametersDS

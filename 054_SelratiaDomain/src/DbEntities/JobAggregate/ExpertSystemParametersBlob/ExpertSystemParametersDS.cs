@@ -15,7 +15,7 @@ namespace Selratia.Domain.DbEntities.JobAggregate.ExpertSystemParametersBlob;
 /// </summary>
 public partial class ExpertSystemParametersDS : IReadOnlyExpertSystemParameters
 {
-    // used by 197_Selratia (ExpertSystemParametersBO): the compressor reads and writes the blob
+    // used by ExpertSystemParametersBO: the compressor reads and writes the blob
     // form; state and key are set only by the state-backed constructor, and FireChangedEvent does
     // nothing without them.
     private readonly IStreamCompressor streamCompressor;

@@ -8,6 +8,6 @@ namespace Selratia.Domain.Interfaces.Ui.LibraryPreviewElements;
 /// An element shown in the library or data browser, identified by its Oid; the full entity is
 /// loaded from it when it is opened.
 /// </summary>
-public interface IPreviewElement : INotifyPropertyChanged, IEntity<Guid> // bases used by 149_SelratiaUI (grids of preview elements)
+public interface IPreviewElement : INotifyPropertyChanged, IEntity<Guid> // bases used by the web UI (grids of preview elements)
 {
 }

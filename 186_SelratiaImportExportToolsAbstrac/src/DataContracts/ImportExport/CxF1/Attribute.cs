@@ -5,7 +5,7 @@ using System.CodeDom.Compiler;
 using System.ComponentModel;
 namespace Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF1
 {
-    // used by 051_SelratiaDataImport (CxFWriter); Conditions.Attribute holds these.
+    // used by CxFWriter; Conditions.Attribute holds these.
     [GeneratedCode("xsd", "4.8.3928.0")]
     [Serializable()]
     [DebuggerStepThrough()]
