@@ -155,7 +155,7 @@ public class SkinImage
         var images = new Utils.ImageCollection();
         if (Image != null) images.AddImage(Image);
         // No skin image here, so the frames callers index (a
-        // form button's glyph, as 134's FoldablePanel takes its maximize/minimize pair) are blank placeholders.
+        // form button's glyph, as FoldablePanel takes its maximize/minimize pair) are blank placeholders.
         if (Image == null) { images.AddImage(new Bitmap(16, 16)); images.AddImage(new Bitmap(16, 16)); }
         return images;
     }

@@ -36,7 +36,7 @@ public class FormatInfo
         if (FormatType != FormatType.None && !string.IsNullOrEmpty(FormatString) && value is IFormattable f)
         {
             var fmt = FormatString.Contains("{") ? null : FormatString;
-            // An integral spin value (decimal) under an integer format such as "d0". // used by 229_SelratiaDispenserDriver
+            // An integral spin value (decimal) under an integer format such as "d0".
             if (fmt != null && (fmt[0] == 'd' || fmt[0] == 'D') && value is decimal m && decimal.Truncate(m) == m) f = (long)m;
             return fmt != null ? f.ToString(fmt, Format ?? CultureInfo.CurrentCulture) : string.Format(Format ?? CultureInfo.CurrentCulture, FormatString, value);
         }
@@ -57,7 +57,7 @@ public class DXMouseEventArgs : MouseEventArgs
 }
 
 /// <summary>A list of images, kept in an ImageList so Windows Forms controls can show them.</summary>
-public class ImageCollection : Component, ISupportInitialize // ISupportInitialize: used by 158_SelratiaDispenserDriver
+public class ImageCollection : Component, ISupportInitialize // ISupportInitialize: used by a dispenser driver
 {
     public ImageCollection() { }
 

@@ -327,7 +327,7 @@ public class StandaloneBarDockControl : BarDockControl
 }
 
 /// <summary>The look of bars and dock panels.</summary>
-public class BarAndDockingController : Component, ISupportInitialize // ISupportInitialize used by 159_Selratia (main window designer code)
+public class BarAndDockingController : Component, ISupportInitialize // ISupportInitialize used by the main window's designer code
 {
     public BarAndDockingController() { }
 

@@ -489,7 +489,7 @@ public class LinkPersistInfo
 
     public BarItemPaintStyle PaintStyle { get; }
 
-    // used by 159_Selratia (ColibriMainForm's status bar): the designer form without glyph and paint style.
+    // used by ColibriMainForm's status bar: the designer form without glyph and paint style.
     public LinkPersistInfo(BarLinkUserDefines userDefines, BarItem item, string caption, bool beginGroup, bool mostRecentlyUsed, bool visible, int width)
         : this(item, beginGroup)
     {

@@ -604,7 +604,7 @@ public class ListBoxDrawItemEventArgs : EventArgs
 public delegate void ListBoxDrawItemEventHandler(object sender, ListBoxDrawItemEventArgs e);
 
 /// <summary>Shared look settings for editors.</summary>
-public class StyleController : Component, ISupportInitialize // ISupportInitialize used by 134_Selratia (RootForm2 designer code; 103's forms open through it)
+public class StyleController : Component, ISupportInitialize // ISupportInitialize used by RootForm2's designer code (the balance screens open through it)
 {
     public StyleController() { }
 

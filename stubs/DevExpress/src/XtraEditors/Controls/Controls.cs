@@ -450,7 +450,7 @@ public class RadioGroupItem
 }
 
 /// <summary>Items of a radio group.</summary>
-public class RadioGroupItemCollection : ListItemCollection<RadioGroupItem>, System.Collections.Generic.IEnumerable<RadioGroupItem> // IEnumerable<T> used by 128_QuaveNor
+public class RadioGroupItemCollection : ListItemCollection<RadioGroupItem>, System.Collections.Generic.IEnumerable<RadioGroupItem> // IEnumerable<T> used by the QuaveNor driver
 {
     System.Collections.Generic.IEnumerator<RadioGroupItem> System.Collections.Generic.IEnumerable<RadioGroupItem>.GetEnumerator()
     {
@@ -526,7 +526,7 @@ public class LookUpColumnInfo
 }
 
 /// <summary>The columns of a lookup's drop-down list.</summary>
-public class LookUpColumnInfoCollection : ListItemCollection<LookUpColumnInfo>, IEnumerable<LookUpColumnInfo> // IEnumerable<T> used by 159_Selratia (LINQ over Columns)
+public class LookUpColumnInfoCollection : ListItemCollection<LookUpColumnInfo>, IEnumerable<LookUpColumnInfo> // IEnumerable<T> for LINQ over Columns
 {
     // The columns in order, for LINQ (BreakdownLevelForm Columns.FirstOrDefault)
     IEnumerator<LookUpColumnInfo> IEnumerable<LookUpColumnInfo>.GetEnumerator()

@@ -81,7 +81,7 @@ public class RepositoryItem : Component, ISupportInitialize
     public EditValueChangedFiringMode EditValueChangedFiringMode { get; set; }
 
     /// <summary>The default delay (ms) of buffered EditValueChanged for all editors, as in DevExpress (static, 500).</summary>
-    public static int EditValueChangedFiringDelay { get; set; } = 500; // static: used by 159_Selratia (ColibriMainForm)
+    public static int EditValueChangedFiringDelay { get; set; } = 500; // static: used by ColibriMainForm
 
     /// <summary>This editor's delay (ms); 0 means the static EditValueChangedFiringDelay applies.</summary>
     public int EditValueChangedDelay { get; set; }

@@ -24,7 +24,7 @@ public class Parameter : Component
 }
 
 /// <summary>The parameters of a report.</summary>
-public class ParameterCollection : CollectionBase, System.Collections.Generic.IEnumerable<Parameter> // IEnumerable<Parameter> used by 041_SelratiaReporting
+public class ParameterCollection : CollectionBase, System.Collections.Generic.IEnumerable<Parameter> // IEnumerable<Parameter> used by the reporting
 {
     public Parameter this[int index] => (Parameter)List[index];
 

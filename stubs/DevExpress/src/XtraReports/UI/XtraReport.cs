@@ -333,7 +333,7 @@ public class XtraReport : Band, ISupportInitialize
         if (!string.IsNullOrEmpty(text) && !(c is Band)) yield return text;
         foreach (XRControl child in c.Controls)
             foreach (var line in ControlLines(child, context)) yield return line;
-        // A subreport prints its own report in its place (used by 041_SelratiaReporting).
+        // A subreport prints its own report in its place (used by the reporting).
         if (c is XRSubreport sub && sub.ReportSource != null)
         {
             sub.ReportSource.CreateDocument();

@@ -238,7 +238,7 @@ public class RowCellCustomDrawEventArgs : CustomDrawEventArgs
 
     public GridColumn Column { get; }
 
-    public object CellValue { get; set; } // set: used by 046_SelratiaExternalQC (custom-drawn unbound cells)
+    public object CellValue { get; set; } // set: used by the external QC (custom-drawn unbound cells)
 
     public string DisplayText { get; set; }
 }
