@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Enterprise.Server.Tests
 {
-    /// <summary>022's AspNetColibriLogger, registered as 166's SubProcessesStartupDiBindings registers it,
+    /// <summary>AspNetColibriLogger, registered as SubProcessesStartupDiBindings registers it,
     /// writes through ASP.NET Core's logging.</summary>
     public class AspNetLoggerTests
     {

@@ -47,7 +47,7 @@ public class CalculationWorkerTests
         try
         {
             // One job of one standard, handed over by the server's message creator; its template has
-            // no calculation group, so 044's calculator answers without a recipe.
+            // no calculation group, so the matching calculator answers without a recipe.
             var taskOid = Guid.NewGuid();
             var job = new RecipeCalcRequest { Name = "job", Id = "job-1", Issuer = "worker", ColibriTaskOid = taskOid, UserGroup = "Default", ProductTemplate = new ProductTemplate() };
             job.Standards.Add(new Standard { Name = "Red 17" });

@@ -16,7 +16,7 @@ using Xunit;
 namespace Enterprise.Server.Tests;
 
 /// <summary>
-/// 215's rules that the ColorHub controllers (045, 143) rely on and that need no database: the
+/// The ColorHub's rules that its controllers (REST and external API) rely on and that need no database: the
 /// checks of the colours a shade push carries and the mapping of colours and recipes to and from
 /// their DTOs; and its colour repository through PosDbContext on EF Core's InMemory provider.
 /// </summary>

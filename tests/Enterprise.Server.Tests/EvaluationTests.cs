@@ -26,8 +26,8 @@ using Xunit;
 namespace Enterprise.Server.Tests;
 
 /// <summary>
-/// 170's evaluation rules through its own services, wired as 182's Startup wires them, on 199's
-/// EvaluationDbContext in memory.
+/// The evaluation application's rules through its own services, wired as the evaluation API's
+/// Startup wires them, on EvaluationDbContext in memory.
 /// </summary>
 public class EvaluationTests
 {
@@ -116,7 +116,7 @@ public class EvaluationTests
     }
 
     /// <summary>
-    /// 170's and 199's registrations as Startup.ConfigureServices makes them, with the store's
+    /// The evaluation application's and infrastructure's registrations as Startup.ConfigureServices makes them, with the store's
     /// context provider swapped for one on an in-memory database, as SQL Server is not at hand.
     /// </summary>
     private sealed class EvaluationStore : IDisposable
@@ -198,7 +198,7 @@ public class EvaluationTests
         }
     }
 
-    /// <summary>199's context on an in-memory database, one context per scope as DbContextProvider gives.</summary>
+    /// <summary>The evaluation infrastructure's context on an in-memory database, one context per scope as DbContextProvider gives.</summary>
     private sealed class InMemoryEvaluationDatabase(string database, IUserGroupScope userGroupScope)
         : IDbContextProvider<EvaluationDbContext>, IDisposable
     {

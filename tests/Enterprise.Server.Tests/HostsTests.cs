@@ -168,7 +168,7 @@ public class HostsTests : IClassFixture<HostsTests.SettingsServer>
     [Fact]
     public async Task PdfCreatorTurnsAPostedDomIntoAPdfOfTheTemplatesPageSize()
     {
-        // As 217's PdfCreationRunner starts Colibri.Startup.PdfCreator: a shared secret, a loopback port.
+        // As PdfCreationRunner starts Colibri.Startup.PdfCreator: a shared secret, a loopback port.
         using var creator = HostProcess.Start("129_SelratiaStartupPdfCreator", "Colibri.Startup.PdfCreator",
             "--Secret=pdf-tests-secret", "--urls", "http://127.0.0.1:0");
 

@@ -16,7 +16,7 @@ namespace Enterprise.Tests
     using Xunit;
 
     /// <summary>
-    /// The desktop's colour difference (091's ColorimetricCalculator over 066's colorimetry),
+    /// The desktop's colour difference (ColorimetricCalculator over the computation's colorimetry),
     /// resolved from the program's bindings.
     /// </summary>
     [Collection("ServiceLocator")]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Enterprise.Tests
 {
-    /// <summary>The rules of 116's own DataSet code (merging, duplicates, copying, defaults).</summary>
+    /// <summary>The rules of the business datasets' own DataSet code (merging, duplicates, copying, defaults).</summary>
     public class BizDatasetsTests
     {
         private static readonly Guid Admin = Guid.NewGuid(), Viewer = Guid.NewGuid(), Editor = Guid.NewGuid();

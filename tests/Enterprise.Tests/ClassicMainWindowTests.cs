@@ -22,10 +22,10 @@ using Xunit;
 namespace Enterprise.Tests;
 
 /// <summary>
-/// The jobs that run through 242's UIP task configuration, in an application domain based on 242's
+/// The jobs that run through the desktop's UIP task configuration, in an application domain based on its
 /// output folder with its Selratia.Startup.Main.exe.config (in the classic mode), so the UIP stand-in
-/// reads the program's own tasks. The container is the one 242's SimpleInjectorContainerFactory builds.
-/// The licence check is not passed: these jobs start after it, from the container, as BUILD.md asks.
+/// reads the program's own tasks. The container is the one the desktop's SimpleInjectorContainerFactory builds.
+/// The licence check is not passed: these jobs start after it, from the container.
 /// </summary>
 [Collection("ServiceLocator")]
 public class ClassicMainWindowTests : IClassFixture<ClassicMainWindowTests.DesktopDomain>
@@ -75,8 +75,8 @@ public class ClassicMainWindowTests : IClassFixture<ClassicMainWindowTests.Deskt
     private DesktopJobResult InDesktopDomain(string job) => desktop.Jobs.Run(AppDomain.CurrentDomain.BaseDirectory, job);
 
     /// <summary>
-    /// The classic main window: 122's LegacyLoginService starts the SelratiaMainTask, whose state
-    /// (159's MainStatePersistence) holds the menu commands; the window opens with its main menu.
+    /// The classic main window: LegacyLoginService starts the SelratiaMainTask, whose state
+    /// (MainStatePersistence) holds the menu commands; the window opens with its main menu.
     /// </summary>
     [Fact]
     public void MainTaskOpensTheClassicMainWindowWithItsMenus()
@@ -91,7 +91,7 @@ public class ClassicMainWindowTests : IClassFixture<ClassicMainWindowTests.Deskt
 
     /// <summary>
     /// Colorant set editing: the main window's command starts the ColibriDataAdministrationTask, which opens
-    /// 130's colorant set editor.
+    /// the colorant set editor.
     /// </summary>
     [Fact]
     public void EditColorantSetCommandOpensTheColorantSetEditor()
@@ -132,7 +132,7 @@ public class ClassicMainWindowTests : IClassFixture<ClassicMainWindowTests.Deskt
     }
 
     /// <summary>
-    /// The web UI's mode (242's shipped configuration: no UseClassicMode): before login 122's LegacyLoginService
+    /// The web UI's mode (the desktop's shipped configuration: no UseClassicMode): before login LegacyLoginService
     /// starts the SelratiaStartupMainTask ("StartClassicHidden"). The main window is made, hidden: no window shows,
     /// its Load (commands, startup connect) waits (after login InitializeAfterLogin calls ToStartupConnect itself),
     /// the container's main controller is the hidden window's, and outside the classic mode its memory timer stops.
@@ -250,7 +250,7 @@ public sealed class DesktopDomainClassicJobs : MarshalByRefObject
     }
 
     /// <summary>
-    /// What 242's MainApplication.RealMain sets up before the classic start: the container from its own
+    /// What MainApplication.RealMain sets up before the classic start: the container from its own
     /// factory (in the program's exe), the scope it runs in, the paths and the UI thread's dispatchers.
     /// </summary>
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -391,7 +391,7 @@ public sealed class DesktopDomainClassicJobs : MarshalByRefObject
 
     /// <summary>
     /// Signs in a user with the given permissions and has the main task's window open: the first time,
-    /// 122's LegacyLoginService starts the SelratiaMainTask as the classic start does.
+    /// LegacyLoginService starts the SelratiaMainTask as the classic start does.
     /// </summary>
     private static ColibriMainForm OpenMainWindow(params Permission[] permissions)
     {

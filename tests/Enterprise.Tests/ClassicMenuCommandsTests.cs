@@ -19,12 +19,12 @@ using Xunit;
 
 namespace Enterprise.Tests;
 
-/// <summary>159's menu commands, run under Xvfb with the signed-in user's state.</summary>
+/// <summary>The classic client's menu commands, run under Xvfb with the signed-in user's state.</summary>
 [Collection("ServiceLocator")]
 public class ClassicMenuCommandsTests
 {
     /// <summary>
-    /// The desktop (242's MainApplication) handles exceptions from window procedures itself. Without a
+    /// The desktop (MainApplication) handles exceptions from window procedures itself. Without a
     /// handler, Mono prints such an exception and calls Application.Exit, which closes every open form
     /// of whatever test runs then. Such exceptions come here: a screen shown without a parent, whose
     /// RootForm2 Load turns ShowInTaskbar on, gets its handle recreated, and Mono leaves the first
@@ -37,7 +37,7 @@ public class ClassicMenuCommandsTests
     }
 
     /// <summary>
-    /// The file conversion command opens 051's conversion screen as a click does, and only for a user
+    /// The file conversion command opens the data import's conversion screen as a click does, and only for a user
     /// who holds the file conversion permission.
     /// </summary>
     [Fact]
@@ -128,7 +128,7 @@ public class ClassicMenuCommandsTests
     private static IEnumerable<Control> AllControls(Control control) =>
         new[] { control }.Concat(control.Controls.Cast<Control>().SelectMany(AllControls));
 
-    /// <summary>Import: the QTX import command opens 051's QTX import screen.</summary>
+    /// <summary>Import: the QTX import command opens the data import's QTX import screen.</summary>
     [Fact]
     public void QtxImportCommandOpensTheQtxImportScreen()
     {

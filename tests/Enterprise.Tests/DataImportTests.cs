@@ -35,7 +35,7 @@ using Xunit;
 
 namespace Enterprise.Tests;
 
-/// <summary>051's file conversion screen, run under Xvfb.</summary>
+/// <summary>The data import's file conversion screen, run under Xvfb.</summary>
 [Collection("ServiceLocator")]
 public class DataImportTests
 {
@@ -58,7 +58,7 @@ public class DataImportTests
             services.AddSingleton<IColibriLoggerSingleton>(new SingletonLogger());
             services.AddSingleton(typeof(Microsoft.Extensions.Logging.ILogger<>), typeof(Microsoft.Extensions.Logging.Abstractions.NullLogger<>));
             services.AddSingleton(typeof(Selratia.Domain.Interfaces.Biz.IColibriStatusPoco), _ => null!);
-            // 197's colour difference takes the colorimetric calculator from the container.
+            // The business objects' colour difference takes the colorimetric calculator from the container.
             services.AddTransient<ColorimetricCalculator>();
             services.AddSingleton<Selratia.Startup.Common.Abstractions.IAppType>(Selratia.Startup.Common.AppType.Colibri);
             services.AddTransient<Selratia.Domain.Interfaces.Services.ISettingsFileAccessor, Selratia.Services.Legacy.Windows.Filesystem.SettingsFileAccessor>();
@@ -74,7 +74,7 @@ public class DataImportTests
 
     /// <summary>
     /// A one-sample QTX file is converted to a HELIOS .smp file by the file conversion form as
-    /// 159's FileConversionCommand opens it (QTX to HELIOS, task id T1, first sample id 1); the
+    /// FileConversionCommand opens it (QTX to HELIOS, task id T1, first sample id 1); the
     /// .smp read back with HeliosReader holds the sample's name and reflectance.
     /// </summary>
     [Fact]

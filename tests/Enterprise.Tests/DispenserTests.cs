@@ -24,7 +24,7 @@ namespace Enterprise.Tests
 
         /// <summary>
         /// The program's bindings DispenserUI resolves through the service locator (its report
-        /// maker); the desktop's own report bindings (041) are not built yet, so 061's serve.
+        /// maker); the desktop's own report bindings are not built yet, so C13Bindings serve.
         /// </summary>
         internal static void UseProgramBindings()
         {
@@ -180,7 +180,7 @@ namespace Enterprise.Tests
             Assert.True(driver.DriverSettings(machine));
             Assert.True(driverBase.DriverRecipe(machine, can, null, sample, mapping, production));
             int cans;
-            // Dispensing a recipe typed in by hand runs under the manual tinting context, as 159's
+            // Dispensing a recipe typed in by hand runs under the manual tinting context, as the classic client's
             // manual tinting command runs it: no database behind the sample.
             using (new Selratia.Domain.ExecutionContexts.ManualTintingContext())
             {

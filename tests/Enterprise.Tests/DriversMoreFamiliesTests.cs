@@ -27,11 +27,11 @@ namespace Enterprise.Tests
     using Xunit;
 
     /// <summary>
-    /// Rules the remaining spectrometer driver families of issue "Spectrometer drivers II" compute
-    /// without a device: SelreRel (191 base, 101), ZaltaZo (048), CYLARIA (169 over 250), the
-    /// Zalterix pair VeldeVan/VelleVik (064/171), TordeTro (147), TordeNo (071), SolvoNia (114)
-    /// TortaVia (211) and ZalleNia (133); and the settings panels of the drivers written for the
-    /// desktop's list (126, 052, 249).
+    /// Rules the spectrometer driver families below compute without a device: SelreRel (the
+    /// MSEZ/CFEZ base and the MiniScan EZ 4000S), ZaltaZo, CYLARIA (over GarleVia), the Zalterix
+    /// pair VeldeVan/VelleVik, TordeTro, TordeNo, SolvoNia, TortaVia and ZalleNia; and the settings
+    /// panels of the drivers written for the desktop's list (AlraLio Ci6x and Ci7xxx, Konica
+    /// Minolta CM-26xx).
     /// </summary>
     [Collection("ServiceLocator")]
     public class DriversMoreFamiliesTests
@@ -284,7 +284,7 @@ namespace Enterprise.Tests
 
         /// <summary>
         /// Creates a driver as the desktop's driver loader does (with the object factory), with
-        /// what 242's main bindings register for drivers; message boxes are taken silently.
+        /// what the desktop's main bindings register for drivers; message boxes are taken silently.
         /// </summary>
         /// <summary>
         /// The ZalleNia (Color-Eye) driver reads its four reflectance blocks (two leading fields,
@@ -321,7 +321,7 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
-        /// 168's instrument settings show the chosen driver's panel (and throw "wrong driver type" for a
+        /// The instrument settings show the chosen driver's panel (and throw "wrong driver type" for a
         /// driver without one). The AlraLio Ci6x and Ci7xxx and the Konica Minolta CM-23d and CM-26d drivers,
         /// created as the driver loader creates them, each give a panel over their own configuration set.
         /// Nobody is signed in, so the AlraLio panels are disabled; a switch in the CM-26d's lands in its row.

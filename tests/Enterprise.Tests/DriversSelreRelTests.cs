@@ -5,7 +5,7 @@ namespace Enterprise.Tests
     using Xunit;
 
     /// <summary>
-    /// Rules the spectrometer drivers of issue "Spectrometer drivers II" compute without a device.
+    /// Rules the spectrometer drivers compute without a device.
     /// </summary>
     public class DriversSelreRelTests
     {

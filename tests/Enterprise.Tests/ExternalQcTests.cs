@@ -24,7 +24,7 @@ using Xunit;
 namespace Enterprise.Tests
 {
     /// <summary>
-    /// 046's Talmevia external QC window, run under Xvfb. The order fetch itself cannot be run
+    /// The Talmevia external QC window, run under Xvfb. The order fetch itself cannot be run
     /// here: Talmevia's LabsQ client sets WCF's SSL certificate authentication, which Mono does not
     /// implement (NotImplementedException), and Dravavo's dispatcher is reached over a named pipe,
     /// a channel Mono's WCF does not support.

@@ -22,7 +22,7 @@ using Xunit;
 
 namespace Enterprise.Tests;
 
-/// <summary>218's Talmevia batch split editor, run under Xvfb.</summary>
+/// <summary>The Talmevia batch split editor, run under Xvfb.</summary>
 [Collection("ServiceLocator")]
 public class ExternalRecipeTests
 {

@@ -8,12 +8,12 @@ using Xunit;
 
 namespace Enterprise.Tests;
 
-/// <summary>063's 3D gamut viewer window, run under Xvfb.</summary>
+/// <summary>The 3D gamut viewer window, run under Xvfb.</summary>
 [Collection("ServiceLocator")]
 public class GamutViewerScreenTests
 {
     /// <summary>
-    /// The viewer is opened as 159's GamutViewerCommand opens it: built by name through
+    /// The viewer is opened as GamutViewerCommand opens it: built by name through
     /// SelratiaInstanceFactory.CreateInstanceGamutViewer and shown. It starts with one collection tab,
     /// "Set1", whose delete button is off. The user presses "new collection" on that tab: a second
     /// tab "Set2" is added and selected, and the first tab may now be deleted.

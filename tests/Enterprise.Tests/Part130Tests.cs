@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Enterprise.Tests;
 
-/// <summary>130's colorant set administration screens, run under Xvfb on a colorant set held in memory.</summary>
+/// <summary>The colorant set administration screens, run under Xvfb on a colorant set held in memory.</summary>
 [Collection("ServiceLocator")]
 public class Part130Tests
 {

@@ -8,7 +8,7 @@ namespace Enterprise.Tests
     using Xunit;
 
     /// <summary>
-    /// 203's user administration (the screens of user and group administration rest on it): a
+    /// The user administration (the screens of user and group administration rest on it): a
     /// user's permissions resolved through its groups and their roles, over typed DataSets filled here.
     /// </summary>
     [Collection("ServiceLocator")]

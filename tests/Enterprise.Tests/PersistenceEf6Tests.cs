@@ -16,7 +16,7 @@ using Xunit;
 namespace Enterprise.Tests
 {
     /// <summary>
-    /// 188's EF6 model of ColibriDbContext, built without SQL Server: DbContextInfo hands EF the
+    /// The EF6 model of ColibriDbContext, built without SQL Server: DbContextInfo hands EF the
     /// provider and manifest token (SQL Server 2008) it would otherwise ask the server for, so the
     /// connection is never opened.
     /// </summary>
@@ -53,7 +53,7 @@ namespace Enterprise.Tests
                     .Select(f => f.StoreEntitySet.Schema + "." + f.StoreEntitySet.Table)
                     .First();
 
-                // The tables 188's backup list (ColibriDatabaseHelper.BackupTableOrder) names.
+                // The tables the backup list (ColibriDatabaseHelper.BackupTableOrder) names.
                 Assert.Equal("dbo.Sample_Limits", TableOf<Limit>());
                 Assert.Equal("dbo.Folder_Sample", TableOf<FolderSample>());
                 Assert.Equal("dbo.JobMeasurementEvaluation", TableOf<JobMeasurementEvaluation>());

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Enterprise.Tests;
 
-/// <summary>073's screen opening and 082's printing, run under Xvfb.</summary>
+/// <summary>A screen's opening inside the main window and a grid's printing, run under Xvfb.</summary>
 public class PrintAndBalancesTests
 {
     [Fact]

@@ -14,7 +14,7 @@ namespace Enterprise.Tests
     {
         private sealed class SingletonLogger : DummyLogger, IColibriLoggerSingleton { }
 
-        // 025's tolerance merge rule: request tolerances come first and win; a job tolerance with
+        // The production assessment's tolerance merge rule: request tolerances come first and win; a job tolerance with
         // the same attribute, spectrum evaluation and illuminant/observer pair is dropped, others are kept.
         [Fact]
         public void MergeTolerances_request_wins_over_job_tolerance_with_same_key()

@@ -52,7 +52,7 @@ namespace Enterprise.Tests
             services.AddSingleton<IColibriLoggerSingleton>(new SingletonLogger());
             services.AddSingleton(typeof(Microsoft.Extensions.Logging.ILogger<>), typeof(Microsoft.Extensions.Logging.Abstractions.NullLogger<>));
             services.AddSingleton(typeof(Selratia.Domain.Interfaces.Biz.IColibriStatusPoco), _ => null!);
-            // 197's colour difference takes the colorimetric calculator from the container.
+            // The business objects' colour difference takes the colorimetric calculator from the container.
             services.AddTransient<ColorimetricCalculator>();
             // The signed-in user's state. 242 binds UserStateLocale, whose extra services (settings
             // server, tokens, platform) this job never reaches; its base UserStateBase is bound here with
@@ -134,7 +134,7 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
-        /// 159's limit editor takes a limit's attributes by their AttributeIndex
+        /// The classic client's limit editor takes a limit's attributes by their AttributeIndex
         /// (attrs[(int)attrIndex]), so each attribute must sit at its own index.
         /// </summary>
         [Fact]

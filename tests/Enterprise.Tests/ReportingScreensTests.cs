@@ -26,7 +26,7 @@ using Xunit;
 
 namespace Enterprise.Tests
 {
-    /// <summary>041's classic reports (the desktop's print of a standard), built from data held in memory.</summary>
+    /// <summary>The classic reports (the desktop's print of a standard), built from data held in memory.</summary>
     [Collection("ServiceLocator")]
     public class ReportingScreensTests
     {

@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Enterprise.Tests;
 
-/// <summary>103's balance configuration screen, run under Xvfb.</summary>
+/// <summary>The balance configuration screen, run under Xvfb.</summary>
 [Collection("ServiceLocator")]
 public class SelratiaBalancesTests
 {

@@ -17,7 +17,7 @@ using Xunit;
 namespace Enterprise.Tests
 {
     /// <summary>
-    /// The service parts' bindings in a container built as 242's SimpleInjectorContainerFactory builds it.
+    /// The service parts' bindings in a container built as the desktop's SimpleInjectorContainerFactory builds it.
     /// </summary>
     [Collection("ServiceLocator")]
     public class ServicesContainerTests
@@ -72,7 +72,7 @@ namespace Enterprise.Tests
         [Fact]
         public void MainServicesOfEachServicePartResolveFromTheDesktopContainer()
         {
-            // The modules 242 binds that are built are bound; what only 242's own bindings register
+            // The modules the desktop binds that are built are bound; what only its own bindings register
             // (IAppType, IUserState, IColibriClaimsPrincipalProvider ...) is not, so services that
             // need those are left out here.
             var (_, container) = Build();
@@ -88,7 +88,7 @@ namespace Enterprise.Tests
                 // persistence module's repositories or hit the logger mismatch).
                 Assert.IsType<Selratia.Services.Legacy.CalcNode.ColibriCalcNodeSettingsProvider>(
                     container.GetInstance<Selratia.Domain.Interfaces.Services.ICalcNodeSettingsProvider>());
-                // 122 overrides 086's stand-in for the config reader.
+                // ServiceLegacyWindowsBindings override ServiceLegacyBindings' stand-in for the config reader.
                 Assert.IsType<Selratia.Services.Legacy.Database.ConfigReader>(container.GetInstance<Selratia.Domain.Interfaces.Persistence.IConfigReader>());
                 // 155
                 Assert.IsType<DummySessionTypeProvider>(container.GetInstance<Selratia.Licensing.Abstractions.ISessionTypeProvider>());
@@ -103,7 +103,7 @@ namespace Enterprise.Tests
         [Fact]
         public void PersistenceBindingsHandTheDesktopTheEf6RepositoriesForALocalDatabase()
         {
-            // 242's ColibriMainBindings register the desktop's app type and connection state this way.
+            // ColibriMainBindings register the desktop's app type and connection state this way.
             var (_, container) = Build();
             container.Register<Selratia.Startup.Common.Abstractions.IAppType>(() => Selratia.Startup.Common.AppType.Colibri);
             container.Register<Selratia.Domain.Interfaces.Biz.AppState.IApplication, Selratia.Biz.AppState.Application.ApplicationRichClient>(Lifestyle.Singleton);
@@ -119,7 +119,7 @@ namespace Enterprise.Tests
             }
         }
     
-        /// <summary>Stands for 242's private RichClientDbConnectionProvider (the user's readonly connection).</summary>
+        /// <summary>Stands for the desktop's private RichClientDbConnectionProvider (the user's readonly connection).</summary>
         private sealed class GivenConnection : Selratia.Auth.Abstractions.ExternalApiV1.Interfaces.IDbConnectionProvider
         {
             public System.Threading.Tasks.Task<string> GetConnectionStringAsync(System.Threading.CancellationToken ct = default) =>

@@ -27,8 +27,8 @@ namespace Enterprise.Tests
     public class SimulatorTests
     {
         /// <summary>
-        /// The driver is created as 242's driver loader creates a driver type (with the desktop's
-        /// object factory), handed the state's spectrum as 168's spectro state does, and measured
+        /// The driver is created as the driver loader creates a driver type (with the desktop's
+        /// object factory), handed the state's spectrum as the spectro state does, and measured
         /// through the ISpectroDriver contract as the measure control calls it. The sample is a
         /// flat 50 % reflectance picked in the trigger window, measured without randomness: the
         /// spectrum comes back unchanged under the simulator's conditions, with its colour

@@ -29,7 +29,7 @@ using Xunit;
 
 namespace Enterprise.Tests
 {
-    /// <summary>202's measurement window (EMeas), run under Xvfb with the simulator (152) as the instrument.</summary>
+    /// <summary>The measurement window (EMeas), run under Xvfb with the simulator as the instrument.</summary>
     [Collection("ServiceLocator")]
     public class SpectrometerLegacyUiTests
     {
@@ -38,7 +38,7 @@ namespace Enterprise.Tests
         /// <summary>
         /// The program's bindings the window and its measure control take from the container, the
         /// signed-in user's state (as DataImportTests binds it) and the measurement API of the
-        /// programs without a browser (155's).
+        /// programs without a browser (the local app's).
         /// </summary>
         private static IObjectFactory UseDesktopBindings()
         {

@@ -33,8 +33,8 @@ using Xunit;
 namespace Enterprise.Tests
 {
     /// <summary>
-    /// 217's Windows Forms windows, run under Xvfb over the container the desktop builds (242's
-    /// bindings with 217's ColibriUiFormsBindings after 149's UiBindings). The browser inside the
+    /// The UI forms' Windows Forms windows, run under Xvfb over the container the desktop builds (its
+    /// bindings with ColibriUiFormsBindings after the web UI's UiBindings). The browser inside the
     /// window is the CefGlue stand-in and stays empty; the window model behind it is driven as the
     /// browser drives it, by a RamphastosController.
     /// </summary>
@@ -54,8 +54,8 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
-        /// The service parts' bindings as 242's SimpleInjectorContainerFactory binds them (as
-        /// WebUiTests builds them), with 217's ColibriUiFormsBindings after 149's UiBindings.
+        /// The service parts' bindings as the desktop's SimpleInjectorContainerFactory binds them (as
+        /// WebUiTests builds them), with ColibriUiFormsBindings after the web UI's UiBindings.
         /// </summary>
         private static Container Build()
         {
@@ -114,7 +114,7 @@ namespace Enterprise.Tests
                 .Bind<ConfigurationBindings>()
                 .Complete();
             RootServiceBindingsStatic.DoServiceBindingsLogger(container, ConfigurationBindings.Configuration, Lifestyle.Scoped);
-            // What 242's ColibriMainBindings register for the desktop's app type and user state.
+            // What the desktop's ColibriMainBindings register for the desktop's app type and user state.
             container.Register<Selratia.Startup.Common.Abstractions.IAppType>(() => Selratia.Startup.Common.AppType.Colibri);
             container.Register<Selratia.Domain.Interfaces.Biz.AppState.IApplication, Selratia.Biz.AppState.Application.ApplicationRichClient>(Lifestyle.Singleton);
             container.Register<Selratia.Domain.Interfaces.Biz.AppState.IUserState, Selratia.Biz.AppState.UserStateLocale>(Lifestyle.Singleton);
@@ -128,7 +128,7 @@ namespace Enterprise.Tests
             return container;
         }
 
-        /// <summary>242's private RichClientDbConnectionProvider, line for line: the read-only connection's string.</summary>
+        /// <summary>The desktop's private RichClientDbConnectionProvider, line for line: the read-only connection's string.</summary>
         private sealed class RichClientDbConnectionProvider : Selratia.Auth.Abstractions.ExternalApiV1.Interfaces.IDbConnectionProvider
         {
             private readonly IObjectFactory objectFactory;
@@ -138,7 +138,7 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
-        /// The calculation server/node control window, opened as 159's main form opens it from its
+        /// The calculation server/node control window, opened as the classic main form opens it from its
         /// menu (ColibriMainForm.TestCalcNodeServer: the registered factory's CefGlue form as an MDI
         /// child of the main window, 800 x 600, shown). The window's Close command, run as the
         /// browser runs it, closes the Windows Forms window.
@@ -197,7 +197,7 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
-        /// 159's breakdown levels are stored as invariant text and read back the same under a
+        /// The classic client's breakdown levels are stored as invariant text and read back the same under a
         /// decimal-comma culture.
         /// </summary>
         [Fact]

@@ -9,7 +9,7 @@ using Xunit;
 namespace Enterprise.Tests
 {
     /// <summary>
-    /// 009's export tools, run under Xvfb. The export window itself (ExportToolsForm) reads the
+    /// The export tools, run under Xvfb. The export window itself (ExportToolsForm) reads the
     /// cans, recipes and folders from the SQL Server repositories as it opens, so its PrismaPro
     /// configuration panel is opened here as the window fills it: with the cans it read (held in
     /// memory), ordered by their amount.

@@ -33,8 +33,8 @@ using Xunit;
 namespace Enterprise.Tests
 {
     /// <summary>
-    /// 149's view models driven as the browser drives them: built from 149's UiBindings over 163's
-    /// container (242 is not built yet), run by a RamphastosController and a view client.
+    /// The web UI's view models driven as the browser drives them: built from its UiBindings over the
+    /// SimpleInjector container (the desktop start is not built yet), run by a RamphastosController and a view client.
     /// </summary>
     [Collection("ServiceLocator")]
     public class WebUiTests
@@ -64,7 +64,7 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
-        /// The service parts' bindings as 242's SimpleInjectorContainerFactory binds them, and 149's
+        /// The service parts' bindings as the desktop's SimpleInjectorContainerFactory binds them, and the web UI's
         /// UiBindings on top.
         /// </summary>
         private static Container Build()
@@ -123,7 +123,7 @@ namespace Enterprise.Tests
                 .Bind<UiBindings>()
                 .Complete();
             RootServiceBindingsStatic.DoServiceBindingsLogger(container, ConfigurationBindings.Configuration, Lifestyle.Scoped);
-            // What 242's ColibriMainBindings register for the desktop's app type and user state.
+            // What the desktop's ColibriMainBindings register for the desktop's app type and user state.
             container.Register<Selratia.Startup.Common.Abstractions.IAppType>(() => Selratia.Startup.Common.AppType.Colibri);
             container.Register<Selratia.Domain.Interfaces.Biz.AppState.IApplication, Selratia.Biz.AppState.Application.ApplicationRichClient>(Lifestyle.Singleton);
             container.Register<Selratia.Domain.Interfaces.Biz.AppState.IUserState, Selratia.Biz.AppState.UserStateLocale>(Lifestyle.Singleton);
@@ -133,13 +133,13 @@ namespace Enterprise.Tests
             container.Register<Selratia.Domain.Interfaces.Persistence.IUserDbConnection, Selratia.Biz.AppState.Connection.UserDbConnectionRichClient>(Lifestyle.Singleton);
             container.Register<Selratia.Auth.Abstractions.ExternalApiV1.Interfaces.IColibriPlatformProvider, Selratia.Services.Legacy.Auth.RichClientColibriPlatformProvider>(Lifestyle.Singleton);
             container.Register<Selratia.Auth.Abstractions.ExternalApiV1.Interfaces.IDbConnectionProvider, RichClientDbConnectionProvider>(Lifestyle.Singleton);
-            // 159's C1WindowsBindings hand out the WinForms main form's controller (159 is not built);
-            // 149's own DummyMainController takes its place where no navigation call is made.
+            // The classic client's C1WindowsBindings hand out the WinForms main form's controller (it is not
+            // built); the web UI's own DummyMainController takes its place where no navigation call is made.
             container.Register<Selratia.Domain.Interfaces.Ui.IMainControllerPoco, Selratia.Ui.Main.DummyMainController>();
             return container;
         }
 
-        /// <summary>242's private RichClientDbConnectionProvider, line for line: the read-only connection's string.</summary>
+        /// <summary>The desktop's private RichClientDbConnectionProvider, line for line: the read-only connection's string.</summary>
         private sealed class RichClientDbConnectionProvider : Selratia.Auth.Abstractions.ExternalApiV1.Interfaces.IDbConnectionProvider
         {
             private readonly IObjectFactory objectFactory;
@@ -154,9 +154,9 @@ namespace Enterprise.Tests
                 arguments.Select(a => JsonConvert.SerializeObject(a)).ToArray());
 
         /// <summary>
-        /// The desktop's main application model as MainApplicationModelFactory builds it. 242's
-        /// LocalMeasurementApiV1 (the spectrometer bridge) is not built; 155's measurement API
-        /// without a device takes its place, as 180's calculation worker binds it.
+        /// The desktop's main application model as MainApplicationModelFactory builds it. The desktop's
+        /// LocalMeasurementApiV1 (the spectrometer bridge) is not built; the local app's measurement API
+        /// without a device takes its place, as the calculation worker binds it.
         /// </summary>
         private static Selratia.Ui.Main.App.MainApplicationModel OpenMainApplication(Container container)
         {
