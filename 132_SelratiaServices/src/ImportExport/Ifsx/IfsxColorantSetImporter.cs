@@ -195,19 +195,19 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 					{
 						continue;
 					}
-					double val;
+					double objectThickness;
 					foreach (InkFormulationAssortmentAssortmentDataThicknessThicknessObject inkFormulationAssortmentAssortmentDataThicknessThicknessObject in inkFormulationAssortmentAssortmentDataThickness.ThicknessObject)
 					{
-						ThicknessUnit unit2 = InkFormulationThicknessType.FromInkFormulationUnitStringOrDefault(inkFormulationAssortmentAssortmentDataThicknessThicknessObject.Unit).Unit;
-						if (FloatingPointExtensions.TryParseInvariant(inkFormulationAssortmentAssortmentDataThicknessThicknessObject.Thickness, out val))
+						ThicknessUnit objectUnit = InkFormulationThicknessType.FromInkFormulationUnitStringOrDefault(inkFormulationAssortmentAssortmentDataThicknessThicknessObject.Unit).Unit;
+						if (FloatingPointExtensions.TryParseInvariant(inkFormulationAssortmentAssortmentDataThicknessThicknessObject.Thickness, out objectThickness))
 						{
-							return new Tuple<double, ThicknessUnit>(val, unit2);
+							return new Tuple<double, ThicknessUnit>(objectThickness, objectUnit);
 						}
 					}
 				}
-				if (FloatingPointExtensions.TryParseInvariant(inkFormulationAssortmentAssortmentData.Thickness.FirstOrDefault()?.Default, out double val2))
+				if (FloatingPointExtensions.TryParseInvariant(inkFormulationAssortmentAssortmentData.Thickness.FirstOrDefault()?.Default, out double defaultThickness))
 				{
-					return new Tuple<double, ThicknessUnit>(val2, unit);
+					return new Tuple<double, ThicknessUnit>(defaultThickness, unit);
 				}
 			}
 		}
@@ -249,8 +249,8 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 		{
 			return null;
 		}
-		ConcurrentDictionary<Guid, SpectrumCondition> cache = new ConcurrentDictionary<Guid, SpectrumCondition>();
-		ConcurrentDictionary<string, InstrumentType> instrumentCache = new ConcurrentDictionary<string, InstrumentType>();
+		ConcurrentDictionary<Guid, SpectrumCondition> spectrumConditionCache = new ConcurrentDictionary<Guid, SpectrumCondition>();
+		ConcurrentDictionary<string, InstrumentType> ifsxInstrumentTypeCache = new ConcurrentDictionary<string, InstrumentType>();
 		InkFormulationAssortment[] assortment = ifsx.Assortment;
 		for (int i = 0; i < assortment.Length; i++)
 		{
@@ -258,34 +258,34 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 			{
 				continue;
 			}
-			foreach (InkFormulationAssortmentAssortmentData item in assortment[i].AssortmentData)
+			foreach (InkFormulationAssortmentAssortmentData inkFormulationAssortmentAssortmentData in assortment[i].AssortmentData)
 			{
-				if (item?.Samples == null)
+				if (inkFormulationAssortmentAssortmentData?.Samples == null)
 				{
 					continue;
 				}
-				foreach (InkFormulationAssortmentAssortmentDataSamples item2 in item.Samples)
+				foreach (InkFormulationAssortmentAssortmentDataSamples inkFormulationAssortmentAssortmentDataSamples in inkFormulationAssortmentAssortmentData.Samples)
 				{
-					if (item2?.CalibSamples == null)
+					if (inkFormulationAssortmentAssortmentDataSamples?.CalibSamples == null)
 					{
 						continue;
 					}
-					InkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSample[] calibSamples = item2.CalibSamples;
+					InkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSample[] calibSamples = inkFormulationAssortmentAssortmentDataSamples.CalibSamples;
 					foreach (InkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSample inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSample in calibSamples)
 					{
 						if (inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSample.SampleColor == null)
 						{
 							continue;
 						}
-						foreach (InkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSampleSampleColor item3 in inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSample.SampleColor)
+						foreach (InkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSampleSampleColor sampleColor in inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSample.SampleColor)
 						{
-							MeasurementValue inkFormMeasurementValueOverWhite = item3?.Measurement1?.FirstOrDefault()?.MeasurementValue?.FirstOrDefault();
+							MeasurementValue inkFormMeasurementValueOverWhite = sampleColor?.Measurement1?.FirstOrDefault()?.MeasurementValue?.FirstOrDefault();
 							if (inkFormMeasurementValueOverWhite != null)
 							{
-								double[] array = TryTransformInkFormulationMeasurementValue(inkFormMeasurementValueOverWhite);
-								if (array != null)
+								double[] overWhiteSpectrum = TryTransformInkFormulationMeasurementValue(inkFormMeasurementValueOverWhite);
+								if (overWhiteSpectrum != null)
 								{
-									SpectrumCondition spectrumConditionFromCacheOrCreateNew = GetSpectrumConditionFromCacheOrCreateNew(fallbackSpectrumCondition, cache, instrumentCache, null, inkFormMeasurementValueOverWhite, array);
+									SpectrumCondition spectrumConditionFromCacheOrCreateNew = GetSpectrumConditionFromCacheOrCreateNew(fallbackSpectrumCondition, spectrumConditionCache, ifsxInstrumentTypeCache, null, inkFormMeasurementValueOverWhite, overWhiteSpectrum);
 									if (spectrumConditionFromCacheOrCreateNew != null)
 									{
 										return spectrumConditionFromCacheOrCreateNew;
@@ -310,7 +310,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 		{
 			return false;
 		}
-		double num = 0.0;
+		double viscositySum = 0.0;
 		InkFormulationAssortment[] assortment = ifsx.Assortment;
 		foreach (InkFormulationAssortment inkFormulationAssortment in assortment)
 		{
@@ -335,15 +335,15 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 					ColorantViscosityParametersViscosityParameter[] viscosityParameters = colorant.ViscosityParameters;
 					foreach (ColorantViscosityParametersViscosityParameter colorantViscosityParametersViscosityParameter in viscosityParameters)
 					{
-						if (!string.IsNullOrWhiteSpace(colorantViscosityParametersViscosityParameter?.Viscosity) && FloatingPointExtensions.TryParseInvariant(colorantViscosityParametersViscosityParameter.Viscosity, out double val))
+						if (!string.IsNullOrWhiteSpace(colorantViscosityParametersViscosityParameter?.Viscosity) && FloatingPointExtensions.TryParseInvariant(colorantViscosityParametersViscosityParameter.Viscosity, out double viscosity))
 						{
-							num += val;
+							viscositySum += viscosity;
 						}
 					}
 				}
 			}
 		}
-		return num > 0.1;
+		return viscositySum > 0.1;
 	}
 
 	/// <summary>
@@ -396,9 +396,9 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 			InkFormulationAssortmentAssortmentData[] assortmentData = inkFormulationAssortment.AssortmentData;
 			foreach (InkFormulationAssortmentAssortmentData inkFormulationAssortmentAssortmentData in assortmentData)
 			{
-				if (FloatingPointExtensions.TryParseInvariant(inkFormulationAssortmentAssortmentData.Viscosity, out double val))
+				if (FloatingPointExtensions.TryParseInvariant(inkFormulationAssortmentAssortmentData.Viscosity, out double viscosity))
 				{
-					result = val;
+					result = viscosity;
 					break;
 				}
 			}
@@ -416,22 +416,22 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 		try
 		{
 			Check.ArgumentNullCheck(colorantSetImportSettingsTuple, "colorantSetImportSettingsTuple", "ImportColorantSetFromIfsxFileAsync");
-			int num = 0;
-			progress?.Report(GetProgress(3, ++num, Environment.NewLine + LiteralsResx.TransformingColorantSets));
-			var (list, list2) = TransformInkFormulationToColorantSets(ifsx, substrateFolder, fallbackSpectrumCondition, onlyImportColorantSetWithIndex, colorantSetImportSettingsTuple, progress, cancellationToken);
-			progress?.Report(GetProgress(3, ++num, ""));
-			foreach (ColorantSet colorantSet in list)
+			int currentProgress = 0;
+			progress?.Report(GetProgress(3, ++currentProgress, Environment.NewLine + LiteralsResx.TransformingColorantSets));
+			var (colorantSets, thicknessDefinitions) = TransformInkFormulationToColorantSets(ifsx, substrateFolder, fallbackSpectrumCondition, onlyImportColorantSetWithIndex, colorantSetImportSettingsTuple, progress, cancellationToken);
+			progress?.Report(GetProgress(3, ++currentProgress, ""));
+			foreach (ColorantSet colorantSet in colorantSets)
 			{
 				IPartialFormulation pf = formulationService.CreatePartialFormulation(colorantSet, CoatingTypeEnum.Wet);
 				FormulationParameters formulationParameters = CreateFormulationParameters(colorantSetImportSettingsTuple.InkDisplayType.EnumType, colorantSetImportSettingsTuple.ViscosityUnit?.Unit, colorantSetImportSettingsTuple.DefaultViscosityInUserUnits);
 				// Every calibration sample of every ingredient gets its solids calculated in
 				// parallel. All of them share the same partial formulation and formulation
 				// parameters.
-				Sample[] array = (from i in colorantSet.ColorantSetIngredient.SelectMany((ColorantSet_Ingredient i) => i.Ingredient.IngredientCalibrations)
-					select i.Sample).ToArray();
+				Sample[] calibrationSamples = (from calibration in colorantSet.ColorantSetIngredient.SelectMany(setIngredient => setIngredient.Ingredient.IngredientCalibrations)
+					select calibration.Sample).ToArray();
 				ParallelOptions parallelOptions = new ParallelOptions();
 				parallelOptions.MaxDegreeOfParallelism = parallelOptionsProvider.GetMaxDegreeOfParallelism();
-				Parallel.ForEach((IEnumerable<Sample>)array, parallelOptions, delegate(Sample sample)
+				Parallel.ForEach(calibrationSamples, parallelOptions, delegate(Sample sample)
 				{
 					try
 					{
@@ -472,19 +472,19 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 			}
 			// Thickness definitions are saved once, after all colorant sets, and only when
 			// persisting.
-			if (persistDataInDb && list2.Count > 0)
+			if (persistDataInDb && thicknessDefinitions.Count > 0)
 			{
 				progress?.Report(GetProgress(LiteralsResx.SavingThicknessDefinitions));
-				await thicknessDefinitionRepository.SaveAsync(list2, cancellationToken).ConfigureAwait(continueOnCapturedContext: false);
+				await thicknessDefinitionRepository.SaveAsync(thicknessDefinitions, cancellationToken).ConfigureAwait(continueOnCapturedContext: false);
 				progress?.Report(GetProgress(LiteralsResx.SuccessfullySaved));
 			}
 			progress?.Report(GetProgress(3, 3, string.Empty));
-			return list;
+			return colorantSets;
 		}
-		catch (Exception value)
+		catch (Exception ex)
 		{
 			progress?.Report(GetProgress(1, 0, LiteralsResx.ERROR));
-			log.Error(value);
+			log.Error(ex);
 			throw;
 		}
 	}
@@ -527,9 +527,9 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 		{
 			await Task.Run(delegate
 			{
-				foreach (ColibriWarning item in opticalDataCalculator.CalculateAllOpticalData(colorantSet, volumetric: false, progress))
+				foreach (ColibriWarning warning in opticalDataCalculator.CalculateAllOpticalData(colorantSet, volumetric: false, progress))
 				{
-					warningsBag.Add(item);
+					warningsBag.Add(warning);
 				}
 			}, cancellationToken).ConfigureAwait(continueOnCapturedContext: false);
 			// The volumetric pass runs only after the gravimetric one, only with the permission,
@@ -541,9 +541,9 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 				{
 					if (colorantSet.GravimetricVolumetricModeEnum.GetValueOrDefault() != OptDatGraVolMode.OptDatGraVolModeEnum.GravimetricOnly)
 					{
-						foreach (ColibriWarning item2 in opticalDataCalculator.CalculateAllOpticalData(colorantSet, volumetric: true, progress))
+						foreach (ColibriWarning warning in opticalDataCalculator.CalculateAllOpticalData(colorantSet, volumetric: true, progress))
 						{
-							warningsBag.Add(item2);
+							warningsBag.Add(warning);
 						}
 					}
 				}
@@ -554,11 +554,11 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 		{
 			throw TaskRunner.GetSingleInnerExceptionIfPossible(ex);
 		}
-		foreach (ColibriWarning item3 in warningsBag.ToList())
+		foreach (ColibriWarning warning in warningsBag.ToList())
 		{
-			if (item3 != null)
+			if (warning != null)
 			{
-				progress?.Report(GetProgress($"'{item3.Name}' : '{item3.Description}'"));
+				progress?.Report(GetProgress($"'{warning.Name}' : '{warning.Description}'"));
 			}
 		}
 	}
@@ -581,26 +581,26 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 			}
 			// All returned standards are transformed, whether or not they are saved.
 			progress?.Report(GetProgress(progressMax, ++currentProgress, Environment.NewLine + string.Format(LiteralsResx.Step1Transforming0, CustomizedLiterals.Standards)));
-			IList<Standard> list = TransformInkFormulationToStandards(ifsx, targetFolder, thicknessInMm, opticalContact, fallbackSpectrumCondition, progress, cancellationToken);
-			allTransformedStandardsList.AddRange(list);
+			IList<Standard> transformedStandards = TransformInkFormulationToStandards(ifsx, targetFolder, thicknessInMm, opticalContact, fallbackSpectrumCondition, progress, cancellationToken);
+			allTransformedStandardsList.AddRange(transformedStandards);
 			if (persistDataInDb)
 			{
 				progress?.Report(GetProgress(progressMax, ++currentProgress, Environment.NewLine + string.Format(LiteralsResx.Step2Saving0, CustomizedLiterals.Standards)));
-				int result = await standardRepository.SaveAsync(list, cancellationToken).ConfigureAwait(continueOnCapturedContext: false);
-				log.DebugFormat("Successfully saved standards - '{0}' rows affected.", result);
+				int rowsAffected = await standardRepository.SaveAsync(transformedStandards, cancellationToken).ConfigureAwait(continueOnCapturedContext: false);
+				log.DebugFormat("Successfully saved standards - '{0}' rows affected.", rowsAffected);
 				progress?.Report(GetProgress(LiteralsResx.SuccessfullySaved));
 			}
 			if (substrateFolder != null)
 			{
 				progress?.Report(GetProgress(progressMax, ++currentProgress, Environment.NewLine + LiteralsResx.TransformingSubstrates));
-				IList<Substrate> list2 = TransformInkFormulationSubstrates(ifsx, substrateFolder, fallbackSpectrumCondition, spectrumConditionCache, ifsxInstrumentTypeCache, substrateCache, progress, cancellationToken);
+				IList<Substrate> transformedSubstrates = TransformInkFormulationSubstrates(ifsx, substrateFolder, fallbackSpectrumCondition, spectrumConditionCache, ifsxInstrumentTypeCache, substrateCache, progress, cancellationToken);
 				progress?.Report(GetProgress(progressMax, ++currentProgress, Environment.NewLine + LiteralsResx.SavingSubstrates));
-				foreach (Substrate item in list2)
+				foreach (Substrate substrate in transformedSubstrates)
 				{
 					if (persistDataInDb)
 					{
-						progress?.Report(GetProgress(string.Format(LiteralsResx.SavingSubstrate, item.Name)));
-						await substrateRepository.SaveAsync(item, cancellationToken).ConfigureAwait(continueOnCapturedContext: false);
+						progress?.Report(GetProgress(string.Format(LiteralsResx.SavingSubstrate, substrate.Name)));
+						await substrateRepository.SaveAsync(substrate, cancellationToken).ConfigureAwait(continueOnCapturedContext: false);
 						progress?.Report(GetProgress(LiteralsResx.SuccessfullySaved));
 					}
 					cancellationToken.ThrowIfCancellationRequested();
@@ -610,19 +610,19 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 			progress?.Report(GetProgress(LiteralsResx.Finished));
 			return allTransformedStandardsList;
 		}
-		catch (Exception value)
+		catch (Exception ex)
 		{
-			log.Error(value);
+			log.Error(ex);
 			throw;
 		}
 	}
 
 	private Tuple<List<ColorantSet>, List<ThicknessDefinition>> TransformInkFormulationToColorantSets(InkFormulation inkFormulation, Folder substrateFolder, SpectrumCondition fallbackSpectrumCondition, int? onlyImportColorantSetWithIndex, ColorantSetImportSettingsTuple colorantSetImportSettingsTuple, IProgress<ProgressInformation> progress, CancellationToken cancellationToken)
 	{
-		List<ColorantSet> list = new List<ColorantSet>();
-		List<ThicknessDefinition> list2 = new List<ThicknessDefinition>();
+		List<ColorantSet> colorantSets = new List<ColorantSet>();
+		List<ThicknessDefinition> thicknessDefinitions = new List<ThicknessDefinition>();
 		progress?.Report(GetProgress(string.Format(LiteralsResx.ZColorantSetsFound, inkFormulation.Assortment.Length)));
-		int num = -1;
+		int assortmentIndex = -1;
 		InkFormulationAssortment[] assortment = inkFormulation.Assortment;
 		foreach (InkFormulationAssortment inkFormulationAssortment in assortment)
 		{
@@ -630,10 +630,8 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 			// unnamed assortments too, so the index matches GetIndexAndNameOfColorantSets.
 			if (onlyImportColorantSetWithIndex.HasValue)
 			{
-				num++;
-				int? num2 = onlyImportColorantSetWithIndex;
-				int num3 = num;
-				if (!(num2.GetValueOrDefault() == num3 && num2.HasValue))
+				assortmentIndex++;
+				if (onlyImportColorantSetWithIndex != assortmentIndex)
 				{
 					continue;
 				}
@@ -650,47 +648,47 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 			progress?.Report(GetProgress(name));
 			// A set has viscosity only when a default viscosity is configured.
 			// TransformSolventInformation depends on this flag.
-			bool flag = colorantSetImportSettingsTuple.DefaultViscosityInUserUnits.HasValue;
-			ColorantSet colorantSet = colorantSetFactory.CreateEmpty(name, FormulationTypeSafe.Weight, colorantSetImportSettingsTuple.SubIndustryType, Guid.Empty, colorantSetImportSettingsTuple.DefaultThicknessInMm, colorantSetImportSettingsTuple.ThicknessUnit.UnitEnum, colorantSetImportSettingsTuple.WorkWithDefaultBlack, colorantSetImportSettingsTuple.WorkWithDefaultWhite, hasSolvent: false, hasTechnicalBinder: false, hasViscosity: flag, colorantSetImportSettingsTuple.InkDisplayType.EnumType, null, "", 0.0, 0.0, colorantSetImportSettingsTuple.ViscosityUnit?.Unit, header.Info, null, colorantSetImportSettingsTuple.OpaqueBinder, !colorantSetImportSettingsTuple.Scattering, null, null, null, null, null, null, OptDatGraVolMode.GravimetricOnly, null, colorantSetImportSettingsTuple.DefaultViscosityInUserUnits, colorantSetImportSettingsTuple.InkInputType.TypeEnum);
+			bool hasViscosity = colorantSetImportSettingsTuple.DefaultViscosityInUserUnits.HasValue;
+			ColorantSet colorantSet = colorantSetFactory.CreateEmpty(name, FormulationTypeSafe.Weight, colorantSetImportSettingsTuple.SubIndustryType, Guid.Empty, colorantSetImportSettingsTuple.DefaultThicknessInMm, colorantSetImportSettingsTuple.ThicknessUnit.UnitEnum, colorantSetImportSettingsTuple.WorkWithDefaultBlack, colorantSetImportSettingsTuple.WorkWithDefaultWhite, hasSolvent: false, hasTechnicalBinder: false, hasViscosity: hasViscosity, colorantSetImportSettingsTuple.InkDisplayType.EnumType, null, "", 0.0, 0.0, colorantSetImportSettingsTuple.ViscosityUnit?.Unit, header.Info, null, colorantSetImportSettingsTuple.OpaqueBinder, !colorantSetImportSettingsTuple.Scattering, null, null, null, null, null, null, OptDatGraVolMode.GravimetricOnly, null, colorantSetImportSettingsTuple.DefaultViscosityInUserUnits, colorantSetImportSettingsTuple.InkInputType.TypeEnum);
 			InkFormulationAssortmentAssortmentData[] assortmentData = inkFormulationAssortment.AssortmentData;
 			foreach (InkFormulationAssortmentAssortmentData inkFormulationAssortmentAssortmentData in assortmentData)
 			{
 				// Ingredient and substrate caches are per assortment data block. Ingredient names
 				// must be unique within a block, and calibrations only resolve against that
 				// block's ingredients.
-				ConcurrentDictionary<string, Ingredient> concurrentDictionary = new ConcurrentDictionary<string, Ingredient>();
-				ConcurrentDictionary<string, Substrate> concurrentDictionary2 = new ConcurrentDictionary<string, Substrate>();
-				list2.AddRange(ConvertThicknessDefinitions(inkFormulationAssortmentAssortmentData, colorantSet));
+				ConcurrentDictionary<string, Ingredient> ingredientCache = new ConcurrentDictionary<string, Ingredient>();
+				ConcurrentDictionary<string, Substrate> substrateCache = new ConcurrentDictionary<string, Substrate>();
+				thicknessDefinitions.AddRange(ConvertThicknessDefinitions(inkFormulationAssortmentAssortmentData, colorantSet));
 				TransformSolventInformation(inkFormulationAssortmentAssortmentData, colorantSet);
-				TransformInkFormulationColorants(inkFormulationAssortmentAssortmentData.Colorants, colorantSet, colorantSetImportSettingsTuple.ConcCorrForWhite, colorantSetImportSettingsTuple.ConcCorrForBlack, colorantSetImportSettingsTuple.ConcCorrForColorants, concurrentDictionary, colorantSetImportSettingsTuple.DefaultBinderNames, colorantSetImportSettingsTuple.DefaultWhiteNames, colorantSetImportSettingsTuple.DefaultBlackNames, colorantSetImportSettingsTuple.OptionalBinderNames, colorantSetImportSettingsTuple.OptionalWhiteNames, colorantSetImportSettingsTuple.OptionalBlackNames, colorantSetImportSettingsTuple.OptionalColorantNames, colorantSetImportSettingsTuple.OptionalAdditiveNames, progress, cancellationToken);
+				TransformInkFormulationColorants(inkFormulationAssortmentAssortmentData.Colorants, colorantSet, colorantSetImportSettingsTuple.ConcCorrForWhite, colorantSetImportSettingsTuple.ConcCorrForBlack, colorantSetImportSettingsTuple.ConcCorrForColorants, ingredientCache, colorantSetImportSettingsTuple.DefaultBinderNames, colorantSetImportSettingsTuple.DefaultWhiteNames, colorantSetImportSettingsTuple.DefaultBlackNames, colorantSetImportSettingsTuple.OptionalBinderNames, colorantSetImportSettingsTuple.OptionalWhiteNames, colorantSetImportSettingsTuple.OptionalBlackNames, colorantSetImportSettingsTuple.OptionalColorantNames, colorantSetImportSettingsTuple.OptionalAdditiveNames, progress, cancellationToken);
 				InkFormulationAssortmentType inkFormulationAssortmentType = InkFormulationAssortmentType.FromIfsxCodeOrDefault(inkFormulationAssortmentAssortmentData.AssortmentType);
 				bool useIndividualWeightPerArea = "WeightPerUnitArea".Equals(inkFormulationAssortmentAssortmentData.ThicknessType, StringComparison.OrdinalIgnoreCase);
-				TransformInkFormulationCalibrationSamples(inkFormulationAssortmentAssortmentData.Samples, inkFormulationAssortmentType, colorantSet, substrateFolder, fallbackSpectrumCondition, colorantSetImportSettingsTuple, concurrentDictionary, concurrentDictionary2, progress, cancellationToken, useIndividualWeightPerArea);
+				TransformInkFormulationCalibrationSamples(inkFormulationAssortmentAssortmentData.Samples, inkFormulationAssortmentType, colorantSet, substrateFolder, fallbackSpectrumCondition, colorantSetImportSettingsTuple, ingredientCache, substrateCache, progress, cancellationToken, useIndividualWeightPerArea);
 				// In real imports, default-neutral mode without configured names must not leave
 				// more than one white or black ingredient. Pre-import skips this check so the user
 				// can still pick defaults.
 				if (!IfsxPreImportContext.IsPreImport)
 				{
-					Ingredient[] array = concurrentDictionary.Values.Where((Ingredient i) => i.ColorGroup == ColorGroup.White).ToArray();
+					Ingredient[] whiteIngredients = ingredientCache.Values.Where(ingredient => ingredient.ColorGroup == ColorGroup.White).ToArray();
 					if (colorantSet.IsWorkingWithDefaultWhite())
 					{
-						if ((colorantSetImportSettingsTuple.DefaultWhiteNames == null || colorantSetImportSettingsTuple.DefaultWhiteNames.Count == 0) && array.Length > 1)
+						if ((colorantSetImportSettingsTuple.DefaultWhiteNames == null || colorantSetImportSettingsTuple.DefaultWhiteNames.Count == 0) && whiteIngredients.Length > 1)
 						{
-							throw new TooManyUndefinedBlackIngredientsException(string.Concat(array.Select((Ingredient i) => "'" + i.Name + "' | ")).TrimEnd(' ', '|'));
+							throw new TooManyUndefinedBlackIngredientsException(string.Concat(whiteIngredients.Select(ingredient => "'" + ingredient.Name + "' | ")).TrimEnd(' ', '|'));
 						}
 					}
-					Ingredient[] array2 = concurrentDictionary.Values.Where((Ingredient i) => i.ColorGroup == ColorGroup.Black).ToArray();
-					if (colorantSet.IsWorkingWithDefaultBlack() && (colorantSetImportSettingsTuple.DefaultBlackNames == null || colorantSetImportSettingsTuple.DefaultBlackNames.Count == 0) && array2.Length > 1)
+					Ingredient[] blackIngredients = ingredientCache.Values.Where(ingredient => ingredient.ColorGroup == ColorGroup.Black).ToArray();
+					if (colorantSet.IsWorkingWithDefaultBlack() && (colorantSetImportSettingsTuple.DefaultBlackNames == null || colorantSetImportSettingsTuple.DefaultBlackNames.Count == 0) && blackIngredients.Length > 1)
 					{
-						throw new TooManyUndefinedBlackIngredientsException(string.Concat(array2.Select((Ingredient i) => "'" + i.Name + "' | ")).TrimEnd(' ', '|'));
+						throw new TooManyUndefinedBlackIngredientsException(string.Concat(blackIngredients.Select(ingredient => "'" + ingredient.Name + "' | ")).TrimEnd(' ', '|'));
 					}
 				}
 				cancellationToken.ThrowIfCancellationRequested();
 			}
-			list.Add(colorantSet);
+			colorantSets.Add(colorantSet);
 			cancellationToken.ThrowIfCancellationRequested();
 		}
-		return new Tuple<List<ColorantSet>, List<ThicknessDefinition>>(list, list2);
+		return new Tuple<List<ColorantSet>, List<ThicknessDefinition>>(colorantSets, thicknessDefinitions);
 	}
 
 	/// <summary>
@@ -721,10 +719,10 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 
 	private List<ThicknessDefinition> ConvertThicknessDefinitions(InkFormulationAssortmentAssortmentData inkFormulationAssortmentAssortmentData, ColorantSet colorantSet)
 	{
-		List<ThicknessDefinition> list = new List<ThicknessDefinition>();
+		List<ThicknessDefinition> thicknessDefinitions = new List<ThicknessDefinition>();
 		if (inkFormulationAssortmentAssortmentData.Thickness == null)
 		{
-			return list;
+			return thicknessDefinitions;
 		}
 		InkFormulationAssortmentAssortmentDataThickness[] thickness = inkFormulationAssortmentAssortmentData.Thickness;
 		foreach (InkFormulationAssortmentAssortmentDataThickness inkFormulationAssortmentAssortmentDataThickness in thickness)
@@ -734,27 +732,27 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 				InkFormulationAssortmentAssortmentDataThicknessThicknessObject[] thicknessObject = inkFormulationAssortmentAssortmentDataThickness.ThicknessObject;
 				foreach (InkFormulationAssortmentAssortmentDataThicknessThicknessObject inkFormulationAssortmentAssortmentDataThicknessThicknessObject in thicknessObject)
 				{
-					ThicknessDefinition item = TransformThicknessDefinition(colorantSet, inkFormulationAssortmentAssortmentDataThicknessThicknessObject);
-					list.Add(item);
+					ThicknessDefinition thicknessDefinition = TransformThicknessDefinition(colorantSet, inkFormulationAssortmentAssortmentDataThicknessThicknessObject);
+					thicknessDefinitions.Add(thicknessDefinition);
 				}
 			}
 		}
-		return list;
+		return thicknessDefinitions;
 	}
 
 	private ThicknessDefinition TransformThicknessDefinition(ColorantSet colorantSet, InkFormulationAssortmentAssortmentDataThicknessThicknessObject thicknessObject)
 	{
 		string name = thicknessObject.Header?.FirstOrDefault()?.Name ?? "";
-		string text = thicknessObject.Header?.FirstOrDefault()?.Info ?? "";
+		string info = thicknessObject.Header?.FirstOrDefault()?.Info ?? "";
 		string printProcessIfsxString = thicknessObject.PrintProcess;
 		string thickness = thicknessObject.Thickness;
 		string unit = thicknessObject.Unit;
 		ThicknessDefinition thicknessDefinition = thicknessDefinitionFactory.Create(name, colorantSet);
-		thicknessDefinition.Info = text;
+		thicknessDefinition.Info = info;
 		thicknessDefinition.Unit = InkFormulationThicknessType.FromInkFormulationUnitStringOrDefault(unit).Unit;
 		thicknessDefinition.PrintProcess = GetPrintProcessFromIfsxString(printProcessIfsxString);
 		// A missing or unparsable relative thickness becomes 1.0.
-		thicknessDefinition.RelativeThickness = (FloatingPointExtensions.TryParseInvariant(thickness, out double val) ? val : 1.0);
+		thicknessDefinition.RelativeThickness = (FloatingPointExtensions.TryParseInvariant(thickness, out double relativeThickness) ? relativeThickness : 1.0);
 		return thicknessDefinition;
 	}
 
@@ -765,10 +763,10 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 	/// </summary>
 	private void TransformInkFormulationColorants(Colorant[] inkFormColorants, ColorantSet colorantSet, bool useConcCorrForWhite, bool useConcCorrForBlack, bool useConcCorrForColorants, ConcurrentDictionary<string, Ingredient> ingredientCache, IReadOnlyCollection<string> defaultBinderNames, IReadOnlyCollection<string> defaultWhiteNames, IReadOnlyCollection<string> defaultBlackNames, IReadOnlyCollection<string> optionalBinderNames, IReadOnlyCollection<string> optionalWhiteNames, IReadOnlyCollection<string> optionalBlackNames, IReadOnlyCollection<string> optionalColorantNames, IReadOnlyCollection<string> optionalAdditiveNames, IProgress<ProgressInformation> progress, CancellationToken cancellationToken)
 	{
-		int num = inkFormColorants.Length;
+		int colorantCount = inkFormColorants.Length;
 		if (progress != null)
 		{
-			progress.Report(new ProgressInformation(string.Format(LiteralsResx.ZIngredientsFound, num)));
+			progress.Report(new ProgressInformation(string.Format(LiteralsResx.ZIngredientsFound, colorantCount)));
 		}
 		decimal price = default(decimal);
 		foreach (Colorant colorant in inkFormColorants)
@@ -785,42 +783,42 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 				progress.Report(GetProgress(string.Format(LiteralsResx.TransformingIngredient, header.Name)));
 			}
 			// A missing or unparsable specific weight becomes 1.0.
-			if (!FloatingPointExtensions.TryParseInvariant(colorant.SpecificWeight, out double val))
+			if (!FloatingPointExtensions.TryParseInvariant(colorant.SpecificWeight, out double specificWeight))
 			{
-				val = 1.0;
+				specificWeight = 1.0;
 			}
 			string info = header.Info;
 			DateTime dt = TryParseDateTime(header);
-			decimal? num2 = null;
+			decimal? parsedPrice = null;
 			if (FloatingPointExtensions.TryParseInvariant(colorant.Price, out price))
 			{
-				num2 = price;
+				parsedPrice = price;
 			}
-			double? num3 = null;
+			double? relativeDyeStrengthInPercent = null;
 			// Relative dye strength is a fraction. Example: 0.95 becomes 95 %.
-			if (FloatingPointExtensions.TryParseInvariant(colorant.RelativeDyeStrength, out double val3))
+			if (FloatingPointExtensions.TryParseInvariant(colorant.RelativeDyeStrength, out double relativeDyeStrength))
 			{
-				num3 = val3 * 100.0;
+				relativeDyeStrengthInPercent = relativeDyeStrength * 100.0;
 			}
 			// The type and colour group are placeholders here and are replaced by one of the
 			// SetIngredientAs… methods below.
-			Ingredient ingredient = ingredientFactory.CreateIngredient(IngredientType.None, header.Name, colorant.IDNumber, header.Name, val, null, null, 100.0, num2, "", "", ColorGroup.None, null, null, info, "", null, null, 0, special: false, null, dt, dt, isTransparent: false, approved: true, null, num3, null, null, null, null);
+			Ingredient ingredient = ingredientFactory.CreateIngredient(IngredientType.None, header.Name, colorant.IDNumber, header.Name, specificWeight, null, null, 100.0, parsedPrice, "", "", ColorGroup.None, null, null, info, "", null, null, 0, special: false, null, dt, dt, isTransparent: false, approved: true, null, relativeDyeStrengthInPercent, null, null, null, null);
 			if (colorant.ViscosityParameters != null && colorant.ViscosityParameters.Length != 0)
 			{
 				// Sequence numbers count only the accepted entries, so they stay 0, 1, 2, … even
 				// when entries are skipped.
-				int num4 = 0;
+				int viscositySequence = 0;
 				ColorantViscosityParametersViscosityParameter[] viscosityParameters = colorant.ViscosityParameters;
 				foreach (ColorantViscosityParametersViscosityParameter viscosityParameter in viscosityParameters)
 				{
-					Viscosity viscosity = CreateViscosityCalibrationEntry(colorantSet, viscosityParameter, ingredient, ref num4);
+					Viscosity viscosity = CreateViscosityCalibrationEntry(colorantSet, viscosityParameter, ingredient, ref viscositySequence);
 					if (viscosity != null)
 					{
 						ingredient.Viscosities.Add(viscosity);
 					}
 				}
 			}
-			if (bool.TryParse(colorant.IsLeftover, out var result) && result)
+			if (bool.TryParse(colorant.IsLeftover, out var isLeftover) && isLeftover)
 			{
 				SetIngredientAsLeftover(ingredient);
 			}
@@ -860,11 +858,11 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 			{
 				SetIngredientAsNormalColorant(ingredient, useConcCorrForColorants);
 			}
-			ColorantSet_Ingredient item = new ColorantSet_Ingredient();
-			item.SetColorantSet(colorantSet);
-			item.SetIngredient(ingredient);
-			ingredient.ColorantSet_Ingredient.Add(item);
-			colorantSet.ColorantSetIngredient.Add(item);
+			ColorantSet_Ingredient colorantSetIngredient = new ColorantSet_Ingredient();
+			colorantSetIngredient.SetColorantSet(colorantSet);
+			colorantSetIngredient.SetIngredient(ingredient);
+			ingredient.ColorantSet_Ingredient.Add(colorantSetIngredient);
+			colorantSet.ColorantSetIngredient.Add(colorantSetIngredient);
 			// A duplicate ingredient name in one data block stops the import. The ingredient has
 			// already been linked to the set by then.
 			if (!ingredientCache.TryAdd(ingredient.Name, ingredient))
@@ -881,21 +879,21 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 	/// </summary>
 	private static Viscosity CreateViscosityCalibrationEntry(ColorantSet colorantSet, ColorantViscosityParametersViscosityParameter viscosityParameter, Ingredient ingredient, ref int sequence)
 	{
-		FloatingPointExtensions.TryParseInvariant(viscosityParameter.Viscosity, out double val);
-		if (!(val > 0.0))
+		FloatingPointExtensions.TryParseInvariant(viscosityParameter.Viscosity, out double viscosityValue);
+		if (!(viscosityValue > 0.0))
 		{
 			return null;
 		}
-		FloatingPointExtensions.TryParseInvariant(viscosityParameter.SolventPercentage, out double val2);
-		FloatingPointExtensions.TryParseInvariant(viscosityParameter.ViscoParameter, out double val3);
+		FloatingPointExtensions.TryParseInvariant(viscosityParameter.SolventPercentage, out double solventFraction);
+		FloatingPointExtensions.TryParseInvariant(viscosityParameter.ViscoParameter, out double viscoParameter);
 		Viscosity viscosity = new Viscosity();
 		viscosity.SetIngredient(ingredient);
 		viscosity.Sequence = sequence;
 		viscosity.Unit = colorantSet.DefaultViscosityUnit;
-		viscosity.Viscosity1 = val;
+		viscosity.Viscosity1 = viscosityValue;
 		// The solvent share is a fraction. Example: 0.2 gives 20 % solvent and 80 % ink.
-		viscosity.SolvConc = val2 * 100.0;
-		viscosity.InkConc = 100.0 - val2 * 100.0;
+		viscosity.SolvConc = solventFraction * 100.0;
+		viscosity.InkConc = 100.0 - solventFraction * 100.0;
 		sequence++;
 		return viscosity;
 	}
@@ -969,7 +967,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 
 	private void TransformInkFormulationCalibrationSamples(InkFormulationAssortmentAssortmentDataSamples[] inkFormSamples, InkFormulationAssortmentType assortmentType, ColorantSet colorantSet, Folder substrateFolder, SpectrumCondition fallbackSpectrumCondition, ColorantSetImportSettingsTuple colorantSetImportSettingsTuple, ConcurrentDictionary<string, Ingredient> ingredientCache, ConcurrentDictionary<string, Substrate> substrateCache, IProgress<ProgressInformation> progress, CancellationToken cancellationToken, bool useIndividualWeightPerArea)
 	{
-		int num = 0;
+		int calibrationCount = 0;
 		double defaultThicknessInMm = colorantSetImportSettingsTuple.DefaultThicknessInMm;
 		double? defaultViscosityInUserUnits = colorantSetImportSettingsTuple.DefaultViscosityInUserUnits;
 		bool opticalContact = colorantSetImportSettingsTuple.OpticalContact;
@@ -981,68 +979,68 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 		// ingredientCache must already hold every ingredient of this assortment data block.
 		// Calibration recipes resolve ingredient names only through it.
 		List<IngredientCalibration> allIngredientCalibrations = GetAllIngredientCalibrations(inkFormSamples, assortmentType, substrateFolder, defaultThicknessInMm, colorantSetImportSettingsTuple.ThicknessUnit, defaultViscosityInUserUnits, opticalContact, formulationParameters, fallbackSpectrumCondition, substrateCache, ingredientCache, colorantSetImportSettingsTuple.IgnoreInvalidData, progress, cancellationToken, useIndividualWeightPerArea);
-		List<Ingredient> list = new List<Ingredient>();
-		foreach (Ingredient item in ingredientCache.Values.Where((Ingredient ingredient) => ingredient.IsBinder()))
+		List<Ingredient> binders = new List<Ingredient>();
+		foreach (Ingredient binder in ingredientCache.Values.Where(ingredient => ingredient.IsBinder()))
 		{
-			list.Add(item);
+			binders.Add(binder);
 		}
-		Guid guid = Guid.Empty;
-		Guid guid2 = Guid.Empty;
-		List<IngredientCalibration> list2 = new List<IngredientCalibration>();
-		List<IngredientCalibration> list3 = new List<IngredientCalibration>();
-		foreach (IngredientCalibration item2 in allIngredientCalibrations)
+		Guid defaultBlackOid = Guid.Empty;
+		Guid defaultWhiteOid = Guid.Empty;
+		List<IngredientCalibration> deferredCalibrations = new List<IngredientCalibration>();
+		List<IngredientCalibration> calibrationsNeedingBinder = new List<IngredientCalibration>();
+		foreach (IngredientCalibration calibration in allIngredientCalibrations)
 		{
 			cancellationToken.ThrowIfCancellationRequested();
-			if (item2.Sample == null)
+			if (calibration.Sample == null)
 			{
-				log.ErrorFormat("No sample for ingredient calibration '{0}' of ingredient '{1}'.", item2.Oid, item2.IngredientOid);
+				log.ErrorFormat("No sample for ingredient calibration '{0}' of ingredient '{1}'.", calibration.Oid, calibration.IngredientOid);
 				continue;
 			}
 			if (progress != null)
 			{
-				progress.Report(GetProgress(string.Format(LiteralsResx.MappingIngredientWithCalibrationSamples, item2.Sample.Name)));
+				progress.Report(GetProgress(string.Format(LiteralsResx.MappingIngredientWithCalibrationSamples, calibration.Sample.Name)));
 			}
 			// A single-recipe sample is a pure print of one ingredient and is attached to that
 			// ingredient directly. Defaults-mode neutrals without configured names are deferred to
-			// list2 instead. Their Oid is remembered as the candidate default black or white, and
+			// deferredCalibrations instead. Their Oid is remembered as the candidate default black or white, and
 			// the first one seen wins.
-			if (item2.Sample.SolidRecipes.Count == 1)
+			if (calibration.Sample.SolidRecipes.Count == 1)
 			{
-				Guid ingOid = item2.Sample.SolidRecipes[0].IngredientOid;
-				Ingredient ingredient = colorantSet.ColorantSetIngredient.FirstOrDefault((ColorantSet_Ingredient i) => i.IngredientOid == ingOid)?.Ingredient;
+				Guid ingOid = calibration.Sample.SolidRecipes[0].IngredientOid;
+				Ingredient ingredient = colorantSet.ColorantSetIngredient.FirstOrDefault(setIngredient => setIngredient.IngredientOid == ingOid)?.Ingredient;
 				if (ingredient == null)
 				{
 					throw new InvalidOperationException($"Could not find ingredient '{ingOid}' in ColorantSet!");
 				}
 				if (colorantSet.IsWorkingWithDefaultBlack() && ingredient.ColorGroup == ColorGroup.Black && (defaultBlackNames == null || defaultBlackNames.Count == 0))
 				{
-					list2.Add(item2);
-					if (guid == Guid.Empty)
+					deferredCalibrations.Add(calibration);
+					if (defaultBlackOid == Guid.Empty)
 					{
-						guid = ingredient.Oid;
+						defaultBlackOid = ingredient.Oid;
 					}
 				}
 				else if (colorantSet.IsWorkingWithDefaultWhite() && ingredient.ColorGroup == ColorGroup.White && (defaultWhiteNames == null || defaultWhiteNames.Count == 0))
 				{
-					list2.Add(item2);
-					if (guid2 == Guid.Empty)
+					deferredCalibrations.Add(calibration);
+					if (defaultWhiteOid == Guid.Empty)
 					{
-						guid2 = ingredient.Oid;
+						defaultWhiteOid = ingredient.Oid;
 					}
 				}
 				else
 				{
-					item2.SetIngredient(ingredient);
-					ingredient.IngredientCalibrations.Add(item2);
-					num++;
+					calibration.SetIngredient(ingredient);
+					ingredient.IngredientCalibrations.Add(calibration);
+					calibrationCount++;
 				}
 				// PrInkAmount must be set on the single recipe, otherwise the import fails. A
 				// value of exactly 100 on a non-binder marks the sample for binder injection
 				// later.
-				double value = item2.Sample.SolidRecipes[0].PrInkAmount ?? throw new InvalidOperationException("Missing amount for '" + item2.Sample.SolidRecipes[0].IngredientName + "'.");
-				if (!ingredient.IsBinder() && FloatingPointExtensions.Equal(value, 100.0))
+				double inkAmount = calibration.Sample.SolidRecipes[0].PrInkAmount ?? throw new InvalidOperationException("Missing amount for '" + calibration.Sample.SolidRecipes[0].IngredientName + "'.");
+				if (!ingredient.IsBinder() && FloatingPointExtensions.Equal(inkAmount, 100.0))
 				{
-					list3.Add(item2);
+					calibrationsNeedingBinder.Add(calibration);
 				}
 			}
 			else
@@ -1050,86 +1048,86 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 				// In a multi-recipe sample, the calibration belongs to the first non-binder by
 				// Sequence that is not the remembered default black or white. Binders are only
 				// counted.
-				List<Ingredient> list4 = new List<Ingredient>();
-				int num2 = 0;
-				foreach (SolidRecipe solidRecipe in item2.Sample.SolidRecipes.OrderBy((SolidRecipe i) => i.Sequence))
+				List<Ingredient> candidateIngredients = new List<Ingredient>();
+				int binderCount = 0;
+				foreach (SolidRecipe solidRecipe in calibration.Sample.SolidRecipes.OrderBy(recipe => recipe.Sequence))
 				{
-					Ingredient ingredient2 = ingredientCache.Values.FirstOrDefault((Ingredient i) => i.Oid == solidRecipe.IngredientOid);
-					if (ingredient2 == null)
+					Ingredient cachedIngredient = ingredientCache.Values.FirstOrDefault(ingredient => ingredient.Oid == solidRecipe.IngredientOid);
+					if (cachedIngredient == null)
 					{
 						throw new InvalidOperationException($"cachedIngredient '{solidRecipe.IngredientOid}' not found!");
 					}
-					if (ingredient2.IngredientType == IngredientType.Binder)
+					if (cachedIngredient.IngredientType == IngredientType.Binder)
 					{
-						num2++;
+						binderCount++;
 					}
-					else if ((ingredient2.ColorGroup != ColorGroup.Black || guid != ingredient2.Oid) && (ingredient2.ColorGroup != ColorGroup.White || guid2 != ingredient2.Oid))
+					else if ((cachedIngredient.ColorGroup != ColorGroup.Black || defaultBlackOid != cachedIngredient.Oid) && (cachedIngredient.ColorGroup != ColorGroup.White || defaultWhiteOid != cachedIngredient.Oid))
 					{
-						list4.Add(ingredient2);
+						candidateIngredients.Add(cachedIngredient);
 					}
-					else if (colorantSet.IsWorkingWithDefaultBlack() && ingredient2.ColorGroup == ColorGroup.Black)
+					else if (colorantSet.IsWorkingWithDefaultBlack() && cachedIngredient.ColorGroup == ColorGroup.Black)
 					{
-						if (guid == Guid.Empty)
+						if (defaultBlackOid == Guid.Empty)
 						{
-							guid = ingredient2.Oid;
+							defaultBlackOid = cachedIngredient.Oid;
 						}
 					}
-					else if (colorantSet.IsWorkingWithDefaultWhite() && ingredient2.ColorGroup == ColorGroup.White)
+					else if (colorantSet.IsWorkingWithDefaultWhite() && cachedIngredient.ColorGroup == ColorGroup.White)
 					{
-						if (guid2 == Guid.Empty)
+						if (defaultWhiteOid == Guid.Empty)
 						{
-							guid2 = ingredient2.Oid;
+							defaultWhiteOid = cachedIngredient.Oid;
 						}
 					}
 					else
 					{
-						throw new InvalidOperationException(string.Format("Not supported ingredient/color-group! '{0}/'{1}'", ingredient2.IngredientType, ingredient2.ColorGroup));
+						throw new InvalidOperationException(string.Format("Not supported ingredient/color-group! '{0}/'{1}'", cachedIngredient.IngredientType, cachedIngredient.ColorGroup));
 					}
 					cancellationToken.ThrowIfCancellationRequested();
 				}
 				// More than one binder in a sample is treated as an invalid composition. The
 				// sample is reported and skipped, and it is not attached to any ingredient.
-				if (num2 > 1)
+				if (binderCount > 1)
 				{
-					string text = string.Format(LiteralsResx.InvalidCompositionDetected, item2.Sample.Name, item2.Sample.CreationDate);
-					log.Error(text);
-					progress?.Report(GetProgress(text));
+					string message = string.Format(LiteralsResx.InvalidCompositionDetected, calibration.Sample.Name, calibration.Sample.CreationDate);
+					log.Error(message);
+					progress?.Report(GetProgress(message));
 				}
 				else
 				{
 					// A sample without a binder gets the first binder of the set appended at 0 %,
 					// one sequence after the last recipe. If the set has no binder, the sample is
 					// logged and dropped.
-					if (num2 == 0)
+					if (binderCount == 0)
 					{
-						Ingredient ingredient3 = list.FirstOrDefault();
-						if (ingredient3 == null)
+						Ingredient firstBinder = binders.FirstOrDefault();
+						if (firstBinder == null)
 						{
-							log.ErrorFormat("Cannot add default binder for ingredient '{0}'.", item2.Sample.Name);
+							log.ErrorFormat("Cannot add default binder for ingredient '{0}'.", calibration.Sample.Name);
 							continue;
 						}
 						// Example: with recipes at sequences 2 and 3, the binder is added with
 						// sequence 4. Rearrange then reorders the recipes.
-						int num3 = (item2.Sample.SolidRecipes.LastOrDefault()?.Sequence ?? 0) + 1;
-						SolidRecipe solidRecipe2 = solidRecipeFactory.Create(num3, ingredient3, formulationParameters, 0.0, 0.0, 0.0, null, "", null);
-						item2.Sample.AddSolidRecipe(solidRecipe2);
-						item2.Sample.Rearrange();
+						int binderSequence = (calibration.Sample.SolidRecipes.LastOrDefault()?.Sequence ?? 0) + 1;
+						SolidRecipe binderRecipe = solidRecipeFactory.Create(binderSequence, firstBinder, formulationParameters, 0.0, 0.0, 0.0, null, "", null);
+						calibration.Sample.AddSolidRecipe(binderRecipe);
+						calibration.Sample.Rearrange();
 					}
-					if (list4.Count > 0)
+					if (candidateIngredients.Count > 0)
 					{
-						Guid ingOid2 = list4[0].Oid;
-						Ingredient ingredient4 = colorantSet.ColorantSetIngredient.FirstOrDefault((ColorantSet_Ingredient i) => i.IngredientOid == ingOid2)?.Ingredient;
-						if (ingredient4 == null)
+						Guid ingOid = candidateIngredients[0].Oid;
+						Ingredient targetIngredient = colorantSet.ColorantSetIngredient.FirstOrDefault(setIngredient => setIngredient.IngredientOid == ingOid)?.Ingredient;
+						if (targetIngredient == null)
 						{
-							throw new InvalidOperationException($"No ingredient found for '{ingOid2}'.");
+							throw new InvalidOperationException($"No ingredient found for '{ingOid}'.");
 						}
-						item2.SetIngredient(ingredient4);
-						ingredient4.IngredientCalibrations.Add(item2);
-						num++;
+						calibration.SetIngredient(targetIngredient);
+						targetIngredient.IngredientCalibrations.Add(calibration);
+						calibrationCount++;
 					}
 					else
 					{
-						list2.Add(item2);
+						deferredCalibrations.Add(calibration);
 					}
 				}
 			}
@@ -1138,12 +1136,12 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 		// names are given, every binder with a listed name is recommended, and the last match wins
 		// defaultBinderOid.
 		Guid defaultBinderOid = Guid.Empty;
-		foreach (ColorantSet_Ingredient item3 in colorantSet.ColorantSetIngredient)
+		foreach (ColorantSet_Ingredient colorantSetIngredient in colorantSet.ColorantSetIngredient)
 		{
-			if (item3.Ingredient.ColorGroup == ColorGroup.None && item3.Ingredient.IngredientType != IngredientType.Binder)
+			if (colorantSetIngredient.Ingredient.ColorGroup == ColorGroup.None && colorantSetIngredient.Ingredient.IngredientType != IngredientType.Binder)
 			{
-				List<Spectrum> list5 = new List<Spectrum>();
-				foreach (IngredientCalibration ingredientCalibration in item3.Ingredient.IngredientCalibrations)
+				List<Spectrum> overWhiteSpectra = new List<Spectrum>();
+				foreach (IngredientCalibration ingredientCalibration in colorantSetIngredient.Ingredient.IngredientCalibrations)
 				{
 					// Calibrations whose first recipe is at least 50 % are preferred for
 					// colour-group guessing. Those prints are dominated by the ingredient itself,
@@ -1154,7 +1152,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 						{
 							foreach (OverwhiteSpectrum spectraOverWhite in measurement.SpectraOverWhite)
 							{
-								list5.Add(spectraOverWhite);
+								overWhiteSpectra.Add(spectraOverWhite);
 								cancellationToken.ThrowIfCancellationRequested();
 							}
 							cancellationToken.ThrowIfCancellationRequested();
@@ -1165,19 +1163,19 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 				// If no calibration with a first recipe of at least 50 % has over-white spectra,
 				// spectra from all of the ingredient's calibrations are used. The guess then still
 				// gets data from diluted prints.
-				if (list5.Count < 1)
+				if (overWhiteSpectra.Count < 1)
 				{
-					foreach (IngredientCalibration ingredientCalibration2 in item3.Ingredient.IngredientCalibrations)
+					foreach (IngredientCalibration ingredientCalibration in colorantSetIngredient.Ingredient.IngredientCalibrations)
 					{
-						if (ingredientCalibration2.Sample == null)
+						if (ingredientCalibration.Sample == null)
 						{
 							continue;
 						}
-						foreach (Measurement measurement2 in ingredientCalibration2.Sample.Measurements)
+						foreach (Measurement measurement in ingredientCalibration.Sample.Measurements)
 						{
-							foreach (OverwhiteSpectrum spectraOverWhite2 in measurement2.SpectraOverWhite)
+							foreach (OverwhiteSpectrum spectraOverWhite in measurement.SpectraOverWhite)
 							{
-								list5.Add(spectraOverWhite2);
+								overWhiteSpectra.Add(spectraOverWhite);
 							}
 						}
 						cancellationToken.ThrowIfCancellationRequested();
@@ -1186,140 +1184,137 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 				// This re-check is always true here, because the enclosing condition already
 				// required INVALID_COLOR_GROUP. It keeps the guess block self-contained if the
 				// outer condition changes.
-				if (item3.Ingredient.ColorGroup == ColorGroup.None)
+				if (colorantSetIngredient.Ingredient.ColorGroup == ColorGroup.None)
 				{
 					log.Debug("The color group is not set, we have to guess it via spectral data.");
-					var (colorGroup, list6) = colorGroupService.GuessIngredientColorGroupFromCalibrationSampleSpectra(list5);
+					var (colorGroup, rankedColorGroups) = colorGroupService.GuessIngredientColorGroupFromCalibrationSampleSpectra(overWhiteSpectra);
 					// The name check wins over the spectral statistics. A colorant measured as
 					// white-like but named with "black" (any case) is forced to NEGATIVE_NEUTRAL.
-					if (colorGroup == ColorGroup.White && item3.Ingredient.Name.Contains("black", StringComparison.OrdinalIgnoreCase))
+					if (colorGroup == ColorGroup.White && colorantSetIngredient.Ingredient.Name.Contains("black", StringComparison.OrdinalIgnoreCase))
 					{
-						log.DebugFormat("From statistics, ingredient '{0}' looks like color group white, but in the name we have the word black.", item3.Ingredient.Name);
+						log.DebugFormat("From statistics, ingredient '{0}' looks like color group white, but in the name we have the word black.", colorantSetIngredient.Ingredient.Name);
 						colorGroup = ColorGroup.Black;
 					}
-					else if ((colorGroup == ColorGroup.White || colorGroup == ColorGroup.Black) && optionalColorantNames != null && optionalColorantNames.Contains(item3.Ingredient.Name))
+					else if ((colorGroup == ColorGroup.White || colorGroup == ColorGroup.Black) && optionalColorantNames != null && optionalColorantNames.Contains(colorantSetIngredient.Ingredient.Name))
 					{
-						log.DebugFormat("From statistics, ingredient '{0}' looks like {1}, but it is in the list of colorants.", item3.Ingredient.Name, colorGroup);
+						log.DebugFormat("From statistics, ingredient '{0}' looks like {1}, but it is in the list of colorants.", colorantSetIngredient.Ingredient.Name, colorGroup);
 						// When the spectral guess says neutral but the name is on the user's
 						// colorant list, the second-ranked guess is used instead. If the guesser
 						// returned one candidate or none, the group stays INVALID_COLOR_GROUP.
-						colorGroup = ((list6.Count <= 1) ? ColorGroup.None : list6[1].Key);
+						colorGroup = ((rankedColorGroups.Count <= 1) ? ColorGroup.None : rankedColorGroups[1].Key);
 					}
-					else if (colorGroup == ColorGroup.White && item3.Ingredient.IngredientType == IngredientType.Colorant && !item3.Ingredient.Name.Contains("white", StringComparison.OrdinalIgnoreCase))
+					else if (colorGroup == ColorGroup.White && colorantSetIngredient.Ingredient.IngredientType == IngredientType.Colorant && !colorantSetIngredient.Ingredient.Name.Contains("white", StringComparison.OrdinalIgnoreCase))
 					{
 						// This rule applies only when neither of the name rules above matched. A
 						// "white" guess on a colorant whose name lacks "white" falls back to the
 						// second-ranked group, the same way as for listed colorants.
-						log.DebugFormat("From statistics, ingredient '{0}' looks like {1}, but we know it is a colorant, and colorants for ink are not white if they are not explicitly called like this.", item3.Ingredient.Name, colorGroup);
-						colorGroup = ((list6.Count <= 1) ? ColorGroup.None : list6[1].Key);
+						log.DebugFormat("From statistics, ingredient '{0}' looks like {1}, but we know it is a colorant, and colorants for ink are not white if they are not explicitly called like this.", colorantSetIngredient.Ingredient.Name, colorGroup);
+						colorGroup = ((rankedColorGroups.Count <= 1) ? ColorGroup.None : rankedColorGroups[1].Key);
 					}
-					item3.Ingredient.ColorGroup = colorGroup;
+					colorantSetIngredient.Ingredient.ColorGroup = colorGroup;
 				}
 			}
-			Ingredient ingredient5 = item3.Ingredient ?? throw new InvalidOperationException("Case not supported!");
+			Ingredient ingredient = colorantSetIngredient.Ingredient ?? throw new InvalidOperationException("Case not supported!");
 			// Recommended is reset to false first, so an ingredient no branch below handles ends
 			// up not recommended. Such ingredients are those neither binder nor neutral, or
 			// neutral without the matching default mode.
-			item3.Recommended = false;
-			if (ingredient5.IngredientType == IngredientType.Binder)
+			colorantSetIngredient.Recommended = false;
+			if (ingredient.IngredientType == IngredientType.Binder)
 			{
 				if (defaultBinderNames == null || defaultBinderNames.Count == 0)
 				{
 					if (defaultBinderOid == Guid.Empty)
 					{
-						item3.Recommended = true;
-						defaultBinderOid = item3.IngredientOid;
+						colorantSetIngredient.Recommended = true;
+						defaultBinderOid = colorantSetIngredient.IngredientOid;
 					}
 					else
 					{
-						item3.Recommended = false;
+						colorantSetIngredient.Recommended = false;
 					}
 				}
-				else if (defaultBinderNames.Contains(item3.Ingredient.Name))
+				else if (defaultBinderNames.Contains(colorantSetIngredient.Ingredient.Name))
 				{
-					item3.Recommended = true;
-					defaultBinderOid = item3.IngredientOid;
+					colorantSetIngredient.Recommended = true;
+					defaultBinderOid = colorantSetIngredient.IngredientOid;
 				}
 				else
 				{
-					item3.Recommended = false;
+					colorantSetIngredient.Recommended = false;
 				}
 			}
-			if (ingredient5.IngredientType != IngredientType.Binder)
+			if (ingredient.IngredientType != IngredientType.Binder)
 			{
-				Ingredient ingredient6 = ingredient5;
-				if (ingredient6.ColorGroup == ColorGroup.Black)
+				if (ingredient.ColorGroup == ColorGroup.Black)
 				{
 					if (defaultBlackNames != null && defaultBlackNames.Count != 0)
 					{
-						if (colorantSet.IsWorkingWithDefaultBlack() && defaultBlackNames.Contains(item3.Ingredient.Name))
+						if (colorantSet.IsWorkingWithDefaultBlack() && defaultBlackNames.Contains(colorantSetIngredient.Ingredient.Name))
 						{
-							item3.Recommended = true;
-							guid = item3.IngredientOid;
+							colorantSetIngredient.Recommended = true;
+							defaultBlackOid = colorantSetIngredient.IngredientOid;
 						}
 						else
 						{
-							item3.Recommended = false;
+							colorantSetIngredient.Recommended = false;
 						}
 					}
 					else if (colorantSet.IsWorkingWithDefaultBlack())
 					{
 						// With default-black mode and no configured names, the first black
 						// ingredient reached becomes the default black. Any other black seen later
-						// is not recommended. guid may already hold an Oid chosen during
+						// is not recommended. defaultBlackOid may already hold an Oid chosen during
 						// calibration mapping, and then that one wins.
-						if (!(item3.IngredientOid == guid) && !(guid == Guid.Empty))
+						if (!(colorantSetIngredient.IngredientOid == defaultBlackOid) && !(defaultBlackOid == Guid.Empty))
 						{
-							item3.Recommended = false;
+							colorantSetIngredient.Recommended = false;
 						}
 						else
 						{
-							item3.Recommended = true;
-							guid = item3.IngredientOid;
+							colorantSetIngredient.Recommended = true;
+							defaultBlackOid = colorantSetIngredient.IngredientOid;
 						}
 					}
 					else
 					{
-						item3.Recommended = false;
+						colorantSetIngredient.Recommended = false;
 					}
 				}
 			}
 			if (defaultWhiteNames == null || defaultWhiteNames.Count == 0)
 			{
-				if (ingredient5.IngredientType != IngredientType.Binder)
+				if (ingredient.IngredientType != IngredientType.Binder)
 				{
-					Ingredient ingredient6 = ingredient5;
-					if (ingredient6.ColorGroup == ColorGroup.White)
+					if (ingredient.ColorGroup == ColorGroup.White)
 					{
 						if (!colorantSet.IsWorkingWithDefaultWhite())
 						{
-							item3.Recommended = false;
+							colorantSetIngredient.Recommended = false;
 						}
-						else if (item3.IngredientOid == guid2 || guid2 == Guid.Empty)
+						else if (colorantSetIngredient.IngredientOid == defaultWhiteOid || defaultWhiteOid == Guid.Empty)
 						{
-							item3.Recommended = true;
-							guid2 = item3.IngredientOid;
+							colorantSetIngredient.Recommended = true;
+							defaultWhiteOid = colorantSetIngredient.IngredientOid;
 						}
 						else
 						{
-							item3.Recommended = false;
+							colorantSetIngredient.Recommended = false;
 						}
 					}
 				}
 			}
-			else if (ingredient5 != null && ingredient5.IngredientType != IngredientType.Binder)
+			else if (ingredient != null && ingredient.IngredientType != IngredientType.Binder)
 			{
-				Ingredient ingredient6 = ingredient5;
-				if (ingredient6.ColorGroup == ColorGroup.White)
+				if (ingredient.ColorGroup == ColorGroup.White)
 				{
-					if (colorantSet.IsWorkingWithDefaultWhite() && defaultWhiteNames.Contains(item3.Ingredient.Name))
+					if (colorantSet.IsWorkingWithDefaultWhite() && defaultWhiteNames.Contains(colorantSetIngredient.Ingredient.Name))
 					{
-						item3.Recommended = true;
-						guid2 = item3.IngredientOid;
+						colorantSetIngredient.Recommended = true;
+						defaultWhiteOid = colorantSetIngredient.IngredientOid;
 					}
 					else
 					{
-						item3.Recommended = false;
+						colorantSetIngredient.Recommended = false;
 					}
 				}
 			}
@@ -1328,168 +1323,168 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 		foreach (ColorantSet_Ingredient colorantSetIngredient in colorantSet.ColorantSetIngredient)
 		{
 			// Only the chosen default black or default white with calibrations continues here.
-			// Their calibrations that contain any binder recipe are moved to list2, so they are
+			// Their calibrations that contain any binder recipe are moved to deferredCalibrations, so they are
 			// reassigned to a binder below.
-			if (colorantSetIngredient.Ingredient == null || colorantSetIngredient.Ingredient.IngredientType == IngredientType.Binder || ((colorantSetIngredient.Ingredient.ColorGroup != ColorGroup.Black || guid != colorantSetIngredient.IngredientOid) && (colorantSetIngredient.Ingredient.ColorGroup != ColorGroup.White || guid2 != colorantSetIngredient.IngredientOid)) || colorantSetIngredient.Ingredient.IngredientCalibrations == null || colorantSetIngredient.Ingredient.IngredientCalibrations.Count <= 0)
+			if (colorantSetIngredient.Ingredient == null || colorantSetIngredient.Ingredient.IngredientType == IngredientType.Binder || ((colorantSetIngredient.Ingredient.ColorGroup != ColorGroup.Black || defaultBlackOid != colorantSetIngredient.IngredientOid) && (colorantSetIngredient.Ingredient.ColorGroup != ColorGroup.White || defaultWhiteOid != colorantSetIngredient.IngredientOid)) || colorantSetIngredient.Ingredient.IngredientCalibrations == null || colorantSetIngredient.Ingredient.IngredientCalibrations.Count <= 0)
 			{
 				continue;
 			}
 			cancellationToken.ThrowIfCancellationRequested();
-			List<IngredientCalibration> list7 = new List<IngredientCalibration>();
-			int num4 = 0;
-			foreach (IngredientCalibration ingredientCalibration3 in colorantSetIngredient.Ingredient.IngredientCalibrations)
+			List<IngredientCalibration> calibrationsWithBinder = new List<IngredientCalibration>();
+			int movedCount = 0;
+			foreach (IngredientCalibration ingredientCalibration in colorantSetIngredient.Ingredient.IngredientCalibrations)
 			{
-				if (ingredientCalibration3.Sample == null)
+				if (ingredientCalibration.Sample == null)
 				{
 					continue;
 				}
-				bool flag = false;
-				SolidRecipe[] array = ingredientCalibration3.Sample.SolidRecipes.OrderBy((SolidRecipe i) => i.Sequence).ToArray();
-				foreach (SolidRecipe solidRecipe3 in array)
+				bool containsBinder = false;
+				SolidRecipe[] orderedRecipes = ingredientCalibration.Sample.SolidRecipes.OrderBy(recipe => recipe.Sequence).ToArray();
+				foreach (SolidRecipe solidRecipe in orderedRecipes)
 				{
-					foreach (Ingredient item4 in list)
+					foreach (Ingredient binder in binders)
 					{
-						if (item4.Oid == solidRecipe3.IngredientOid)
+						if (binder.Oid == solidRecipe.IngredientOid)
 						{
-							flag = true;
+							containsBinder = true;
 							break;
 						}
 					}
 					cancellationToken.ThrowIfCancellationRequested();
 				}
-				if (flag)
+				if (containsBinder)
 				{
-					num4++;
-					list7.Add(ingredientCalibration3);
+					movedCount++;
+					calibrationsWithBinder.Add(ingredientCalibration);
 				}
 			}
 			// The moved calibrations were counted when first attached to the neutral. They are
 			// subtracted now because the binder pass below counts them again.
-			num -= num4;
-			list2.AddRange(list7);
-			foreach (IngredientCalibration item5 in list7)
+			calibrationCount -= movedCount;
+			deferredCalibrations.AddRange(calibrationsWithBinder);
+			foreach (IngredientCalibration calibrationWithBinder in calibrationsWithBinder)
 			{
-				colorantSetIngredient.Ingredient.IngredientCalibrations.Remove(item5);
+				colorantSetIngredient.Ingredient.IngredientCalibrations.Remove(calibrationWithBinder);
 				cancellationToken.ThrowIfCancellationRequested();
 			}
 		}
-		foreach (IngredientCalibration item6 in list2)
+		foreach (IngredientCalibration deferredCalibration in deferredCalibrations)
 		{
-			if (item6.Sample == null)
+			if (deferredCalibration.Sample == null)
 			{
 				throw new InvalidOperationException("No sample attached to the calibration!");
 			}
-			bool flag2 = false;
-			bool flag3 = false;
-			// A calibration in list2 goes to the first binder it contains, but only if every other
+			bool hasNonRecommendedIngredient = false;
+			bool isAssignedToBinder = false;
+			// A calibration in deferredCalibrations goes to the first binder it contains, but only if every other
 			// ingredient in it is recommended. One non-recommended ingredient stops the binder
 			// loop for this sample.
-			foreach (ColorantSet_Ingredient colorantSetIngredientWithBinder in colorantSet.ColorantSetIngredient.Where((ColorantSet_Ingredient i) => i.Ingredient?.IngredientType == IngredientType.Binder))
+			foreach (ColorantSet_Ingredient colorantSetIngredientWithBinder in colorantSet.ColorantSetIngredient.Where(setIngredient => setIngredient.Ingredient?.IngredientType == IngredientType.Binder))
 			{
-				if (item6.Sample.SolidRecipes.FirstOrDefault((SolidRecipe i) => i.IngredientOid == colorantSetIngredientWithBinder.Ingredient.Oid) == null)
+				if (deferredCalibration.Sample.SolidRecipes.FirstOrDefault(recipe => recipe.IngredientOid == colorantSetIngredientWithBinder.Ingredient.Oid) == null)
 				{
 					continue;
 				}
-				foreach (SolidRecipe sampleSolidRecipe in item6.Sample.SolidRecipes)
+				foreach (SolidRecipe sampleSolidRecipe in deferredCalibration.Sample.SolidRecipes)
 				{
 					if (sampleSolidRecipe.IngredientOid == colorantSetIngredientWithBinder.Ingredient.Oid)
 					{
 						continue;
 					}
-					ColorantSet_Ingredient colorantSet_Ingredient = colorantSet.ColorantSetIngredient.FirstOrDefault((ColorantSet_Ingredient i) => i.IngredientOid == sampleSolidRecipe.IngredientOid);
-					if (colorantSet_Ingredient == null)
+					ColorantSet_Ingredient recipeSetIngredient = colorantSet.ColorantSetIngredient.FirstOrDefault(setIngredient => setIngredient.IngredientOid == sampleSolidRecipe.IngredientOid);
+					if (recipeSetIngredient == null)
 					{
 						log.ErrorFormat("Could not find ingredient for '{0}' ({1}) in ColorantSet.", sampleSolidRecipe.IngredientName, sampleSolidRecipe.IngredientOid);
 					}
-					else if (!colorantSet_Ingredient.Recommended.GetValueOrDefault())
+					else if (!recipeSetIngredient.Recommended.GetValueOrDefault())
 					{
-						flag2 = true;
+						hasNonRecommendedIngredient = true;
 						break;
 					}
 				}
-				if (flag2)
+				if (hasNonRecommendedIngredient)
 				{
-					log.DebugFormat("CalibrationSample '{0}' ({1}) cannot be added to binder ingredient '{2}' ({3}) because it is not a default ingredient.", item6.Sample.Name, item6.SampleOid, colorantSetIngredientWithBinder.Ingredient.Name, colorantSetIngredientWithBinder.IngredientOid);
+					log.DebugFormat("CalibrationSample '{0}' ({1}) cannot be added to binder ingredient '{2}' ({3}) because it is not a default ingredient.", deferredCalibration.Sample.Name, deferredCalibration.SampleOid, colorantSetIngredientWithBinder.Ingredient.Name, colorantSetIngredientWithBinder.IngredientOid);
 					break;
 				}
-				item6.SetIngredient(colorantSetIngredientWithBinder.Ingredient);
-				colorantSetIngredientWithBinder.Ingredient.IngredientCalibrations.Add(item6);
-				num++;
-				flag3 = true;
+				deferredCalibration.SetIngredient(colorantSetIngredientWithBinder.Ingredient);
+				colorantSetIngredientWithBinder.Ingredient.IngredientCalibrations.Add(deferredCalibration);
+				calibrationCount++;
+				isAssignedToBinder = true;
 			}
 			// If the sample contains no binder, it goes to the first binder of the set. An
 			// exception is thrown when the set has no binder at all.
-			if (!flag3)
+			if (!isAssignedToBinder)
 			{
-				if (!flag2)
+				if (!hasNonRecommendedIngredient)
 				{
-					Ingredient ingredient7 = colorantSet.ColorantSetIngredient.FirstOrDefault((ColorantSet_Ingredient i) => i.Ingredient.IngredientType == IngredientType.Binder)?.Ingredient;
-					if (ingredient7 == null)
+					Ingredient firstBinder = colorantSet.ColorantSetIngredient.FirstOrDefault(setIngredient => setIngredient.Ingredient.IngredientType == IngredientType.Binder)?.Ingredient;
+					if (firstBinder == null)
 					{
 						throw new InvalidOperationException("No binder found!");
 					}
-					item6.SetIngredient(ingredient7);
-					ingredient7.IngredientCalibrations.Add(item6);
-					num++;
+					deferredCalibration.SetIngredient(firstBinder);
+					firstBinder.IngredientCalibrations.Add(deferredCalibration);
+					calibrationCount++;
 				}
 				else
 				{
 					// nonBinderOids also contains the binder's Oid. The IngredientType filter in
 					// the query is what keeps binders out.
-					HashSet<Guid> nonBinderOids = new HashSet<Guid>(item6.Sample.SolidRecipes.Select((SolidRecipe sr) => sr.IngredientOid));
-					Ingredient ingredient8 = (from i in colorantSet.ColorantSetIngredient
-						where i.Ingredient.IngredientType != IngredientType.Binder
-						where nonBinderOids.Contains(i.IngredientOid)
-						select i).FirstOrDefault()?.Ingredient;
-					if (ingredient8 != null)
+					HashSet<Guid> nonBinderOids = new HashSet<Guid>(deferredCalibration.Sample.SolidRecipes.Select(recipe => recipe.IngredientOid));
+					Ingredient firstNonBinder = (from setIngredient in colorantSet.ColorantSetIngredient
+						where setIngredient.Ingredient.IngredientType != IngredientType.Binder
+						where nonBinderOids.Contains(setIngredient.IngredientOid)
+						select setIngredient).FirstOrDefault()?.Ingredient;
+					if (firstNonBinder != null)
 					{
-						item6.SetIngredient(ingredient8);
-						ingredient8.IngredientCalibrations.Add(item6);
-						num++;
+						deferredCalibration.SetIngredient(firstNonBinder);
+						firstNonBinder.IngredientCalibrations.Add(deferredCalibration);
+						calibrationCount++;
 					}
 				}
 			}
 			cancellationToken.ThrowIfCancellationRequested();
 		}
-		log.DebugFormat("'{0}' ingredient calibration samples counted.", num);
-		// list3 holds single-recipe calibrations of non-binders at 100 %, such as a pure colorant
+		log.DebugFormat("'{0}' ingredient calibration samples counted.", calibrationCount);
+		// calibrationsNeedingBinder holds single-recipe calibrations of non-binders at 100 %, such as a pure colorant
 		// print. They get an explicit 0 % binder line so every calibration sample lists a binder.
-		if (list3.Count > 0)
+		if (calibrationsNeedingBinder.Count > 0)
 		{
-			foreach (ColorantSet_Ingredient colorantSetIngredient2 in colorantSet.ColorantSetIngredient)
+			foreach (ColorantSet_Ingredient colorantSetIngredient in colorantSet.ColorantSetIngredient)
 			{
-				if (colorantSetIngredient2.Ingredient == null)
+				if (colorantSetIngredient.Ingredient == null)
 				{
 					continue;
 				}
-				foreach (IngredientCalibration ingredientCalibration4 in colorantSetIngredient2.Ingredient.IngredientCalibrations)
+				foreach (IngredientCalibration ingredientCalibration in colorantSetIngredient.Ingredient.IngredientCalibrations)
 				{
-					if (!list3.Contains(ingredientCalibration4))
+					if (!calibrationsNeedingBinder.Contains(ingredientCalibration))
 					{
 						continue;
 					}
 					// The binder picked as recommended in the loop above is the one injected into
 					// pure-colorant samples. If no binder was recommended, the sample is left
 					// without a binder and only a warning is logged.
-					Ingredient ingredient9 = ingredientCache.Values.SingleOrDefault((Ingredient ic) => ic.Oid == defaultBinderOid);
-					if (ingredient9 == null)
+					Ingredient defaultBinder = ingredientCache.Values.SingleOrDefault(ingredient => ingredient.Oid == defaultBinderOid);
+					if (defaultBinder == null)
 					{
 						log.Warn("No default binder found!");
 						continue;
 					}
-					SolidRecipe item = solidRecipeFactory.Create(1, ingredient9, formulationParameters, 0.0, 0.0, null, false, null, null);
-					item.PrInkAmount = 0.0;
-					item.InkPasteConc = 100.0;
-					ingredientCalibration4.Sample.AddSolidRecipe(item);
+					SolidRecipe binderRecipe = solidRecipeFactory.Create(1, defaultBinder, formulationParameters, 0.0, 0.0, null, false, null, null);
+					binderRecipe.PrInkAmount = 0.0;
+					binderRecipe.InkPasteConc = 100.0;
+					ingredientCalibration.Sample.AddSolidRecipe(binderRecipe);
 					// The new binder recipe was appended at the end, so the first two slots are
 					// swapped by hand. The binder moves to index 0, and the former first recipe
-					// moves to index 1 with sequence binder+1. This relies on each sample in list3
+					// moves to index 1 with sequence binder+1. This relies on each sample in calibrationsNeedingBinder
 					// holding exactly one recipe before the add. With more recipes, only the first
 					// two positions would be reordered.
-					SolidRecipe solidRecipe4 = ingredientCalibration4.Sample.SolidRecipes[0];
-					solidRecipe4.Sequence = item.Sequence + 1;
-					ingredientCalibration4.Sample.SolidRecipes[0] = item;
-					ingredientCalibration4.Sample.SolidRecipes[1] = solidRecipe4;
+					SolidRecipe formerFirstRecipe = ingredientCalibration.Sample.SolidRecipes[0];
+					formerFirstRecipe.Sequence = binderRecipe.Sequence + 1;
+					ingredientCalibration.Sample.SolidRecipes[0] = binderRecipe;
+					ingredientCalibration.Sample.SolidRecipes[1] = formerFirstRecipe;
 				}
 			}
 		}
@@ -1497,12 +1492,12 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 		// The expected count includes source calib samples that were skipped for a missing name,
 		// measurement or ingredient. Any skip therefore reports ERROR here without stopping the
 		// import.
-		int num5 = inkFormSamples.SelectMany((InkFormulationAssortmentAssortmentDataSamples i) => i.CalibSamples).Count();
-		int num6 = colorantSet.ColorantSetIngredient.SelectMany((ColorantSet_Ingredient i) => i.Ingredient.IngredientCalibrations).Count();
-		log.DebugFormat("Imported '{0}' of '{1}' calibration samples.", num6, num5);
-		if (num6 != num5)
+		int expectedCalibrationCount = inkFormSamples.SelectMany(samples => samples.CalibSamples).Count();
+		int importedCalibrationCount = colorantSet.ColorantSetIngredient.SelectMany(setIngredient => setIngredient.Ingredient.IngredientCalibrations).Count();
+		log.DebugFormat("Imported '{0}' of '{1}' calibration samples.", importedCalibrationCount, expectedCalibrationCount);
+		if (importedCalibrationCount != expectedCalibrationCount)
 		{
-			log.ErrorFormat("Missing calibration samples. In IFSX we have '{0}', but in the ColorantSet we have only '{1}'.", num5, num6);
+			log.ErrorFormat("Missing calibration samples. In IFSX we have '{0}', but in the ColorantSet we have only '{1}'.", expectedCalibrationCount, importedCalibrationCount);
 			progress?.Report(GetProgress(LiteralsResx.ERROR));
 		}
 	}
@@ -1541,11 +1536,10 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 
 	private List<IngredientCalibration> GetAllIngredientCalibrations(InkFormulationAssortmentAssortmentDataSamples[] inkFormSamples, InkFormulationAssortmentType assortmentType, Folder substrateFolder, double thickness, ThicknessUnit thicknessUnit, double? viscosity, bool opticalContact, FormulationParameters formulationParameters, SpectrumCondition fallbackSpectrumCondition, ConcurrentDictionary<string, Substrate> substrateCache, ConcurrentDictionary<string, Ingredient> ingredientCache, bool ignoresInvalidData, IProgress<ProgressInformation> progress, CancellationToken cancellationToken, bool useIndividualWeightPerArea)
 	{
-		List<IngredientCalibration> list = new List<IngredientCalibration>();
-		ConcurrentDictionary<Guid, SpectrumCondition> cache = new ConcurrentDictionary<Guid, SpectrumCondition>();
-		ConcurrentDictionary<string, InstrumentType> instrumentCache = new ConcurrentDictionary<string, InstrumentType>();
-		InkFormulationAssortmentAssortmentDataSamples[] array = inkFormSamples;
-		foreach (InkFormulationAssortmentAssortmentDataSamples inkFormulationAssortmentAssortmentDataSamples in array)
+		List<IngredientCalibration> ingredientCalibrations = new List<IngredientCalibration>();
+		ConcurrentDictionary<Guid, SpectrumCondition> spectrumConditionCache = new ConcurrentDictionary<Guid, SpectrumCondition>();
+		ConcurrentDictionary<string, InstrumentType> ifsxInstrumentTypeCache = new ConcurrentDictionary<string, InstrumentType>();
+		foreach (InkFormulationAssortmentAssortmentDataSamples inkFormulationAssortmentAssortmentDataSamples in inkFormSamples)
 		{
 			foreach (InkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSample inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSample in inkFormulationAssortmentAssortmentDataSamples.CalibSamples)
 			{
@@ -1558,29 +1552,29 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 				Header header = inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSample.Header[0];
 				// A missing over-white measurement skips the whole sample, since a calibration
 				// needs at least one over-white spectrum.
-				Measurement transformInkFormulationMeasurements = GetTransformInkFormulationMeasurements(inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSample, assortmentType, fallbackSpectrumCondition, cache, instrumentCache, progress);
-				string text = header.Name;
+				Measurement transformInkFormulationMeasurements = GetTransformInkFormulationMeasurements(inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSample, assortmentType, fallbackSpectrumCondition, spectrumConditionCache, ifsxInstrumentTypeCache, progress);
+				string sampleName = header.Name;
 				if (transformInkFormulationMeasurements == null)
 				{
-					progress?.Report(GetProgress(string.Format(LiteralsResx.ERRORIn0MissingOverWhiteSpectrumInRecipe, text)));
-					log.WarnFormat("Missing measurement for ingredient '{0}'.", text);
+					progress?.Report(GetProgress(string.Format(LiteralsResx.ERRORIn0MissingOverWhiteSpectrumInRecipe, sampleName)));
+					log.WarnFormat("Missing measurement for ingredient '{0}'.", sampleName);
 					continue;
 				}
 				string info = header.Info;
 				DateTime dateTime = TryParseDateTime(header);
-				IList<SolidRecipe> list2 = new List<SolidRecipe>();
+				IList<SolidRecipe> solidRecipes = new List<SolidRecipe>();
 				// Non-binder recipes are numbered 2, 3, … in source order, and the binder always
 				// gets 1. Example: binder, red, yellow becomes 1, 2, 3 whatever order the file
 				// lists them in.
-				int num = 2;
-				bool flag = false;
+				int nextSequence = 2;
+				bool hasUnknownIngredient = false;
 				InkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSampleColorantComponent[] colorantComponent = inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSample.ColorantComponent;
 				foreach (InkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSampleColorantComponent inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSampleColorantComponent in colorantComponent)
 				{
-					string text2 = inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSampleColorantComponent.Header[0].Name;
+					string ingredientName = inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSampleColorantComponent.Header[0].Name;
 					// A concentration that cannot be parsed only drops that one recipe line. The
 					// sample is still imported without it.
-					if (!FloatingPointExtensions.TryParseInvariant(inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSampleColorantComponent.Concentration, out double val))
+					if (!FloatingPointExtensions.TryParseInvariant(inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSampleColorantComponent.Concentration, out double concentration))
 					{
 						progress?.Report(GetProgress(LiteralsResx.INPUT_ERROR + ":" + inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSampleColorantComponent.Concentration));
 						continue;
@@ -1588,12 +1582,12 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 					// An unknown ingredient name marks the sample invalid. With ignoresInvalidData
 					// the rest of the sample is abandoned and the sample is skipped. Without it,
 					// only the unknown line is dropped and the sample is kept.
-					if (!ingredientCache.TryGetValue(text2, out var value))
+					if (!ingredientCache.TryGetValue(ingredientName, out var ingredient))
 					{
-						string text3 = string.Format(LiteralsResx.CouldNotFindIngredient, text2, text);
-						log.Error(text3);
-						progress?.Report(GetProgress(text3));
-						flag = true;
+						string message = string.Format(LiteralsResx.CouldNotFindIngredient, ingredientName, sampleName);
+						log.Error(message);
+						progress?.Report(GetProgress(message));
+						hasUnknownIngredient = true;
 						if (!ignoresInvalidData)
 						{
 							continue;
@@ -1601,61 +1595,61 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 						break;
 					}
 					// -1 is a placeholder sequence, overwritten just below.
-					SolidRecipe item = solidRecipeFactory.Create(-1, value, formulationParameters, null, null, null, null, null, null);
+					SolidRecipe solidRecipe = solidRecipeFactory.Create(-1, ingredient, formulationParameters, null, null, null, null, null, null);
 					// Source concentrations are fractions. Example: 0.25 becomes 25 % for both the
 					// ink amount and the formulation concentration.
-					item.PrInkAmount = val * 100.0;
-					item.FormulationConcentration = val * 100.0;
-					item.IngredientColorGroup = ColorGroup.None;
+					solidRecipe.PrInkAmount = concentration * 100.0;
+					solidRecipe.FormulationConcentration = concentration * 100.0;
+					solidRecipe.IngredientColorGroup = ColorGroup.None;
 					if (inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSampleColorantComponent.Header.Length != 0)
 					{
-						item.Comment = inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSampleColorantComponent.Header[0].Info;
-						item.IngredientName = text2;
+						solidRecipe.Comment = inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSampleColorantComponent.Header[0].Info;
+						solidRecipe.IngredientName = ingredientName;
 					}
-					item.InkPasteConc = 100.0;
-					item.FixFormulationConcentration = false;
-					if (value.IngredientType == IngredientType.Binder)
+					solidRecipe.InkPasteConc = 100.0;
+					solidRecipe.FixFormulationConcentration = false;
+					if (ingredient.IngredientType == IngredientType.Binder)
 					{
-						item.Sequence = 1;
+						solidRecipe.Sequence = 1;
 					}
 					else
 					{
-						item.Sequence = num;
-						num++;
+						solidRecipe.Sequence = nextSequence;
+						nextSequence++;
 					}
-					list2.Add(item);
+					solidRecipes.Add(solidRecipe);
 					cancellationToken.ThrowIfCancellationRequested();
 				}
-				if (ignoresInvalidData & flag)
+				if (ignoresInvalidData & hasUnknownIngredient)
 				{
 					continue;
 				}
-				Substrate inkFormulationSubstrate = GetInkFormulationSubstrate(inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSample, assortmentType, substrateFolder, fallbackSpectrumCondition, cache, instrumentCache, substrateCache, progress);
-				double num2 = thickness;
+				Substrate inkFormulationSubstrate = GetInkFormulationSubstrate(inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSample, assortmentType, substrateFolder, fallbackSpectrumCondition, spectrumConditionCache, ifsxInstrumentTypeCache, substrateCache, progress);
+				double sampleThicknessInMm = thickness;
 				// With weight-per-area thickness, a positive parsable per-sample value replaces
 				// the default thickness. It is converted to millimetres using the import's
 				// thickness unit, and a NaN conversion keeps the default.
-				if (useIndividualWeightPerArea && !string.IsNullOrEmpty(inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSample.WeightPerArea) && FloatingPointExtensions.TryParseInvariant(inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSample.WeightPerArea, out double val2) && val2 > 0.0)
+				if (useIndividualWeightPerArea && !string.IsNullOrEmpty(inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSample.WeightPerArea) && FloatingPointExtensions.TryParseInvariant(inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSample.WeightPerArea, out double weightPerArea) && weightPerArea > 0.0)
 				{
-					double num3 = ThicknessUnit.ThicknessToMillimeter(val2, thicknessUnit.UnitEnum);
-					if (!double.IsNaN(num3))
+					double individualThicknessInMm = ThicknessUnit.ThicknessToMillimeter(weightPerArea, thicknessUnit.UnitEnum);
+					if (!double.IsNaN(individualThicknessInMm))
 					{
-						num2 = num3;
+						sampleThicknessInMm = individualThicknessInMm;
 					}
 				}
 				// The same measurement object is passed to the factory and then added again
 				// through AddMeasurement.
-				Sample sample = sampleFactory.Create(SAMPLE_TYPE.Calibration, "", text, info, dateTime, dateTime, SampleLifeCycleStatus.Undefined, new List<Measurement>(1) { transformInkFormulationMeasurements }, inkFormulationSubstrate, COLORIMETRY_SAMPLE_TYPE.ILLUMINANT_D50_10, list2, null, num2, viscosity, null, null, opticalContact ? 1 : 0, selectedCalibration: true, 100.0, null, null, null, FORMULATION_TYPE.Weight, null, null, null, new BlobSample(), null);
+				Sample sample = sampleFactory.Create(SAMPLE_TYPE.Calibration, "", sampleName, info, dateTime, dateTime, SampleLifeCycleStatus.Undefined, new List<Measurement>(1) { transformInkFormulationMeasurements }, inkFormulationSubstrate, COLORIMETRY_SAMPLE_TYPE.ILLUMINANT_D50_10, solidRecipes, null, sampleThicknessInMm, viscosity, null, null, opticalContact ? 1 : 0, selectedCalibration: true, 100.0, null, null, null, FORMULATION_TYPE.Weight, null, null, null, new BlobSample(), null);
 				sample.Rearrange();
 				sample.AddMeasurement(transformInkFormulationMeasurements);
-				IngredientCalibration item2 = new IngredientCalibration();
-				item2.SetSample(sample);
-				list.Add(item2);
+				IngredientCalibration ingredientCalibration = new IngredientCalibration();
+				ingredientCalibration.SetSample(sample);
+				ingredientCalibrations.Add(ingredientCalibration);
 				cancellationToken.ThrowIfCancellationRequested();
 			}
 			cancellationToken.ThrowIfCancellationRequested();
 		}
-		return list;
+		return ingredientCalibrations;
 	}
 
 	private Measurement GetTransformInkFormulationMeasurements(InkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSample inkFormCalibrationSample, InkFormulationAssortmentType assortmentType, SpectrumCondition fallbackSpectrumCondition, ConcurrentDictionary<Guid, SpectrumCondition> spectrumConditionCache, ConcurrentDictionary<string, InstrumentType> ifsxInstrumentTypeCache, IProgress<ProgressInformation> progress)
@@ -1669,25 +1663,25 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 		MeasurementValue inkFormMeasurementValueOverWhite = sampleColor.Measurement1?.FirstOrDefault()?.MeasurementValue?.FirstOrDefault();
 		if (inkFormMeasurementValueOverWhite == null)
 		{
-			string text = inkFormCalibrationSample.Header?.FirstOrDefault()?.Name;
-			log.WarnFormat("No MeasurementValue for measurement 1 in sample '{0}'.", text);
-			progress?.Report(GetProgress(string.Format(LiteralsResx.ERRORIn0MissingOverWhiteSpectrumInRecipe, text)));
+			string sampleName = inkFormCalibrationSample.Header?.FirstOrDefault()?.Name;
+			log.WarnFormat("No MeasurementValue for measurement 1 in sample '{0}'.", sampleName);
+			progress?.Report(GetProgress(string.Format(LiteralsResx.ERRORIn0MissingOverWhiteSpectrumInRecipe, sampleName)));
 			return null;
 		}
-		double[] array = TryTransformInkFormulationMeasurementValue(inkFormMeasurementValueOverWhite);
-		if (array == null)
+		double[] overWhiteSpectrum = TryTransformInkFormulationMeasurementValue(inkFormMeasurementValueOverWhite);
+		if (overWhiteSpectrum == null)
 		{
-			string text2 = inkFormCalibrationSample.Header?.FirstOrDefault()?.Name;
-			log.WarnFormat("No spectral data for measurement 1 in sample '{0}'.", text2);
-			progress?.Report(GetProgress(string.Format(LiteralsResx.ERRORIn0MissingOverWhiteSpectrumInRecipe, text2)));
+			string sampleName = inkFormCalibrationSample.Header?.FirstOrDefault()?.Name;
+			log.WarnFormat("No spectral data for measurement 1 in sample '{0}'.", sampleName);
+			progress?.Report(GetProgress(string.Format(LiteralsResx.ERRORIn0MissingOverWhiteSpectrumInRecipe, sampleName)));
 			return null;
 		}
 		// The second measurement is optional. Without it, or when the assortment is OnlyOverWhite,
 		// the measurement gets an empty second-spectrum array instead of null.
 		MeasurementValue inkFormSecondMeasurementValue = sampleColor.Measurement2?.FirstOrDefault()?.MeasurementValue?.FirstOrDefault();
-		double[] array2 = TryTransformInkFormulationMeasurementValue(inkFormSecondMeasurementValue);
+		double[] secondSpectrum = TryTransformInkFormulationMeasurementValue(inkFormSecondMeasurementValue);
 		DateTime dt = TryParseDateTime(inkFormMeasurementValueOverWhite.Header?.FirstOrDefault());
-		SpectrumCondition spectrumConditionFromCacheOrCreateNew = GetSpectrumConditionFromCacheOrCreateNew(fallbackSpectrumCondition, spectrumConditionCache, ifsxInstrumentTypeCache, progress, inkFormMeasurementValueOverWhite, array);
+		SpectrumCondition spectrumConditionFromCacheOrCreateNew = GetSpectrumConditionFromCacheOrCreateNew(fallbackSpectrumCondition, spectrumConditionCache, ifsxInstrumentTypeCache, progress, inkFormMeasurementValueOverWhite, overWhiteSpectrum);
 		if (spectrumConditionFromCacheOrCreateNew == null)
 		{
 			log.Error("Could not retrieve spectrum conditions from IFSX!");
@@ -1697,18 +1691,18 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 		// Spectra are first normalised to NewDefaultMaxRange by TryTransform… and then converted
 		// to the format of the shared spectrum condition. Calibration samples therefore match
 		// their condition's value count.
-		double[][] spectraOverWhiteData = new double[1][] { spectrumHelper.ConvertSpectrumFormat(array, spectrumConditionFromCacheOrCreateNew.GetSpectrumFormat()) };
-		double[][] spectralData = ((array2 == null) ? new double[0][] : new double[1][] { spectrumHelper.ConvertSpectrumFormat(array2, spectrumConditionFromCacheOrCreateNew.GetSpectrumFormat()) });
+		double[][] spectraOverWhiteData = new double[1][] { spectrumHelper.ConvertSpectrumFormat(overWhiteSpectrum, spectrumConditionFromCacheOrCreateNew.GetSpectrumFormat()) };
+		double[][] spectralData = ((secondSpectrum == null) ? new double[0][] : new double[1][] { spectrumHelper.ConvertSpectrumFormat(secondSpectrum, spectrumConditionFromCacheOrCreateNew.GetSpectrumFormat()) });
 		if (assortmentType == InkFormulationAssortmentType.OnlyOverWhite)
 		{
 			spectralData = new double[0][];
 		}
-		Measurement measurement2 = measurementFactory.Create(spectrumConditionFromCacheOrCreateNew, spectraOverWhiteData, spectralData, dt);
+		Measurement measurement = measurementFactory.Create(spectrumConditionFromCacheOrCreateNew, spectraOverWhiteData, spectralData, dt);
 		// The source carries no temperature or humidity, so these are set to 0.
-		measurement2.SurfaceTemperature = 0.0;
-		measurement2.UnitTemperature = 0.0;
-		measurement2.Humidity = 0.0;
-		return measurement2;
+		measurement.SurfaceTemperature = 0.0;
+		measurement.UnitTemperature = 0.0;
+		measurement.Humidity = 0.0;
+		return measurement;
 	}
 
 	private SpectrumCondition GetSpectrumConditionFromCacheOrCreateNew(SpectrumCondition fallbackSpectrumCondition, ConcurrentDictionary<Guid, SpectrumCondition> spectrumConditionCache, ConcurrentDictionary<string, InstrumentType> ifsxInstrumentTypeCache, IProgress<ProgressInformation> progress, MeasurementValue inkFormMeasurementValueOverWhite, double[] spectralData)
@@ -1747,7 +1741,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 		// Conditions that are equal by value are shared. A new condition is only used and cached
 		// when no value-equal one exists, so many samples from one instrument end up with a single
 		// condition object.
-		SpectrumCondition spectrumCondition = spectrumConditionCache.Values.FirstOrDefault((SpectrumCondition i) => SpectrumConditionExtensions.ValueObjectEquals(i, newSpectrumCondition)) ?? newSpectrumCondition;
+		SpectrumCondition spectrumCondition = spectrumConditionCache.Values.FirstOrDefault(cachedCondition => SpectrumConditionExtensions.ValueObjectEquals(cachedCondition, newSpectrumCondition)) ?? newSpectrumCondition;
 		if (!spectrumConditionCache.ContainsKey(spectrumCondition.Oid))
 		{
 			spectrumConditionCache.TryAdd(spectrumCondition.Oid, spectrumCondition);
@@ -1766,12 +1760,11 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 		// Unparsable spectral values are dropped, not replaced. A source spectrum with one bad
 		// value therefore shrinks by one, and its detected format can change.
 		List<double> list = new List<double>(SpectrumFormat.NewDefaultMaxRange.ValuesCount);
-		Value[] value = spectrum.Value;
-		foreach (Value value2 in value)
+		foreach (Value spectralValue in spectrum.Value)
 		{
-			if (FloatingPointExtensions.TryParseInvariant(value2.Value1, out double val))
+			if (FloatingPointExtensions.TryParseInvariant(spectralValue.Value1, out double parsedValue))
 			{
-				list.Add(val);
+				list.Add(parsedValue);
 			}
 		}
 		double[] array = list.ToArray();
@@ -1780,50 +1773,49 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 
 	private InstrumentType GetInstrumentType(MeasurementValue inkFormMeasurementValue, SpectrumCondition fallbackSpectrumCondition, ConcurrentDictionary<string, InstrumentType> ifsxInstrumentTypeCache)
 	{
-		string text = inkFormMeasurementValue.InstrumentType;
-		if (string.IsNullOrWhiteSpace(text))
+		string instrumentId = inkFormMeasurementValue.InstrumentType;
+		if (string.IsNullOrWhiteSpace(instrumentId))
 		{
 			// An empty instrument type falls back to the fallback condition's instrument, or to
 			// Wildcard.
 			return fallbackSpectrumCondition?.GetInstrumentType() ?? InstrumentType.Wildcard;
 		}
-		if (ifsxInstrumentTypeCache.TryGetValue(text, out var value))
+		if (ifsxInstrumentTypeCache.TryGetValue(instrumentId, out var cachedInstrumentType))
 		{
-			return value;
+			return cachedInstrumentType;
 		}
 		// Names containing these two substrings always map to the fallback instrument. They are
 		// not cached, so the check runs again each time.
-		if (text.Contains("Gretag") || text.Contains("Macbeth"))
+		if (instrumentId.Contains("Gretag") || instrumentId.Contains("Macbeth"))
 		{
 			return fallbackSpectrumCondition?.GetInstrumentType() ?? InstrumentType.Wildcard;
 		}
-		InstrumentType instrumentType = InstrumentType.FromId(text);
+		InstrumentType instrumentType = InstrumentType.FromId(instrumentId);
 		if (instrumentType != null)
 		{
-			ifsxInstrumentTypeCache.TryAdd(text, instrumentType);
+			ifsxInstrumentTypeCache.TryAdd(instrumentId, instrumentType);
 			return instrumentType;
 		}
 		// An unknown identifier is matched to the known instrument with the smallest edit
 		// distance. Ties keep the earlier entry in GetAll. The matched result is cached under the
 		// raw text.
-		Tuple<int, InstrumentType> tuple = new Tuple<int, InstrumentType>(int.MaxValue, InstrumentType.Wildcard);
-		ICollection<InstrumentType> getAll = InstrumentType.GetAll;
-		foreach (InstrumentType instrumentType2 in getAll)
+		Tuple<int, InstrumentType> closestMatch = new Tuple<int, InstrumentType>(int.MaxValue, InstrumentType.Wildcard);
+		foreach (InstrumentType knownInstrumentType in InstrumentType.GetAll)
 		{
-			int item = LevenshteinDistance.Distance(text, instrumentType2.InstrumentId);
-			if (item < tuple.Item1)
+			int distance = LevenshteinDistance.Distance(instrumentId, knownInstrumentType.InstrumentId);
+			if (distance < closestMatch.Item1)
 			{
-				tuple = new Tuple<int, InstrumentType>(item, instrumentType2);
+				closestMatch = new Tuple<int, InstrumentType>(distance, knownInstrumentType);
 			}
 		}
 		// This holds only when GetAll is empty or the closest match is Wildcard itself. The
 		// fallback condition's instrument id is used then, and the result is not cached.
-		if (tuple.Item2 == InstrumentType.Wildcard)
+		if (closestMatch.Item2 == InstrumentType.Wildcard)
 		{
 			return InstrumentType.FromIdOrDefault(fallbackSpectrumCondition?.InstrumentType ?? "");
 		}
-		ifsxInstrumentTypeCache.TryAdd(text, tuple.Item2);
-		return tuple.Item2;
+		ifsxInstrumentTypeCache.TryAdd(instrumentId, closestMatch.Item2);
+		return closestMatch.Item2;
 	}
 
 	private Substrate GetInkFormulationSubstrate(InkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSample inkFormCalibrationSample, InkFormulationAssortmentType assortmentType, Folder substrateFolder, SpectrumCondition fallbackSpectrumCondition, ConcurrentDictionary<Guid, SpectrumCondition> spectrumConditionCache, ConcurrentDictionary<string, InstrumentType> ifsxInstrumentTypeCache, ConcurrentDictionary<string, Substrate> substrateCache, IProgress<ProgressInformation> progress)
@@ -1843,9 +1835,9 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 			// Substrates are shared by name within one assortment data block, since substrateCache
 			// is created per block by the caller. Unnamed substrates use "" as the cache key, so
 			// they are shared too.
-			if (substrateCache.TryGetValue(name, out var value))
+			if (substrateCache.TryGetValue(name, out var cachedSubstrate))
 			{
-				return value;
+				return cachedSubstrate;
 			}
 			info = inkFormSubstrate.Header[0].Info;
 			substrateCreationDate = TryParseDateTime(inkFormSubstrate.Header[0]);
@@ -1881,7 +1873,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 
 	private List<Substrate> TransformInkFormulationSubstrates(InkFormulation inkFormulation, Folder substrateFolder, SpectrumCondition fallbackSpectrumCondition, ConcurrentDictionary<Guid, SpectrumCondition> spectrumConditionCache, ConcurrentDictionary<string, InstrumentType> ifsxInstrumentTypeCache, ConcurrentDictionary<string, Substrate> substrateCache, IProgress<ProgressInformation> progress, CancellationToken cancellationToken)
 	{
-		List<Substrate> list = new List<Substrate>();
+		List<Substrate> substrates = new List<Substrate>();
 		InkFormulationAssortment[] assortment = inkFormulation.Assortment;
 		foreach (InkFormulationAssortment inkFormulationAssortment in assortment)
 		{
@@ -1911,8 +1903,8 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 							// Substrates are deduplicated by exact, case-sensitive name across the
 							// whole file for the standards import. Unnamed ones are never
 							// deduplicated here.
-							Substrate substrate2 = list.SingleOrDefault((Substrate s) => s.Name.Equals(inkFormSubstrate.Header[0].Name));
-							if (substrate2 != null)
+							Substrate existingSubstrate = substrates.SingleOrDefault(s => s.Name.Equals(inkFormSubstrate.Header[0].Name));
+							if (existingSubstrate != null)
 							{
 								continue;
 							}
@@ -1926,17 +1918,17 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 							info = "";
 							substrateCreationDate = null;
 						}
-						InkFormulationAssortmentType assortmentType2 = GetAssortmentType(inkFormulationAssortmentAssortmentData);
+						InkFormulationAssortmentType assortmentType = GetAssortmentType(inkFormulationAssortmentAssortmentData);
 						SampleTechnologyType technologyType = GetSubstrateType(inkFormSubstrate).TechnologyType;
-						Measurement measurementFromSubstrate = GetMeasurementFromSubstrate(inkFormSubstrate, assortmentType2, fallbackSpectrumCondition, spectrumConditionCache, ifsxInstrumentTypeCache, progress);
-						Substrate substrate3 = substrateFactory.CreateSubstrate("", name, info, SampleLifeCycleStatus.Undefined, new List<Measurement> { measurementFromSubstrate }, technologyType.EnumType, null, substrateCreationDate, null, null, new BlobSample(), null);
+						Measurement measurementFromSubstrate = GetMeasurementFromSubstrate(inkFormSubstrate, assortmentType, fallbackSpectrumCondition, spectrumConditionCache, ifsxInstrumentTypeCache, progress);
+						Substrate substrate = substrateFactory.CreateSubstrate("", name, info, SampleLifeCycleStatus.Undefined, new List<Measurement> { measurementFromSubstrate }, technologyType.EnumType, null, substrateCreationDate, null, null, new BlobSample(), null);
 						if (substrateFolder != null)
 						{
-							substrate3.FolderOid = substrateFolder.Oid;
+							substrate.FolderOid = substrateFolder.Oid;
 						}
-						substrateCache.TryAdd(substrate3.Name, substrate3);
-						list.Add(substrate3);
-						progress?.Report(GetProgress(string.Format(LiteralsResx.TransformingSubstrate, substrate3.Name)));
+						substrateCache.TryAdd(substrate.Name, substrate);
+						substrates.Add(substrate);
+						progress?.Report(GetProgress(string.Format(LiteralsResx.TransformingSubstrate, substrate.Name)));
 						cancellationToken.ThrowIfCancellationRequested();
 					}
 					cancellationToken.ThrowIfCancellationRequested();
@@ -1945,7 +1937,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 			}
 			cancellationToken.ThrowIfCancellationRequested();
 		}
-		return list;
+		return substrates;
 	}
 
 	private static InkFormulationAssortmentType GetAssortmentType(InkFormulationAssortmentAssortmentData inkFormulationAssortmentAssortmentData)
@@ -1964,13 +1956,13 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 			log.Warn("No substrate overwhite found.");
 			return null;
 		}
-		double[] array = TryTransformInkFormulationMeasurementValue(inkFormMeasurementValueOverWhite);
+		double[] overWhiteSpectrum = TryTransformInkFormulationMeasurementValue(inkFormMeasurementValueOverWhite);
 		MeasurementValue inkFormSecondMeasurementValue = inkFormSubstrate.PlainPaper?.FirstOrDefault()?.Second?.FirstOrDefault()?.MeasValuePaper?.FirstOrDefault()?.MeasurementValue?.FirstOrDefault();
-		double[] array2 = TryTransformInkFormulationMeasurementValue(inkFormSecondMeasurementValue);
+		double[] secondSpectrum = TryTransformInkFormulationMeasurementValue(inkFormSecondMeasurementValue);
 		DateTime dt = TryParseDateTime(inkFormMeasurementValueOverWhite.Header?.FirstOrDefault());
-		SpectrumCondition spectrumConditionFromCacheOrCreateNew = GetSpectrumConditionFromCacheOrCreateNew(fallbackSpectrumCondition, spectrumConditionCache, ifsxInstrumentTypeCache, progress, inkFormMeasurementValueOverWhite, array);
-		double[][] spectraOverWhiteData = new double[1][] { array };
-		double[][] spectralData = ((array2 == null) ? new double[0][] : new double[1][] { array2 });
+		SpectrumCondition spectrumConditionFromCacheOrCreateNew = GetSpectrumConditionFromCacheOrCreateNew(fallbackSpectrumCondition, spectrumConditionCache, ifsxInstrumentTypeCache, progress, inkFormMeasurementValueOverWhite, overWhiteSpectrum);
+		double[][] spectraOverWhiteData = new double[1][] { overWhiteSpectrum };
+		double[][] spectralData = ((secondSpectrum == null) ? new double[0][] : new double[1][] { secondSpectrum });
 		if (assortmentType == InkFormulationAssortmentType.OnlyOverWhite)
 		{
 			spectralData = new double[0][];
@@ -1980,7 +1972,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 
 	private List<Standard> TransformInkFormulationToStandards(InkFormulation inkFormulation, Folder targetFolder, double thicknessInMm, bool opticalContact, SpectrumCondition fallbackSpectrumCondition, IProgress<ProgressInformation> progress, CancellationToken cancellationToken)
 	{
-		List<Standard> list = new List<Standard>();
+		List<Standard> standards = new List<Standard>();
 		ConcurrentDictionary<Guid, SpectrumCondition> spectrumConditionCache = new ConcurrentDictionary<Guid, SpectrumCondition>();
 		ConcurrentDictionary<string, InstrumentType> ifsxInstrumentTypeCache = new ConcurrentDictionary<string, InstrumentType>();
 		InkFormulationAssortment[] assortment = inkFormulation.Assortment;
@@ -1988,8 +1980,8 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 		{
 			// Standards are named "assortment | sample". Example: "Set A | Red 50". The same calib
 			// sample can therefore yield differently named standards in different assortments.
-			string text = inkFormulationAssortment.Header?.FirstOrDefault()?.Name;
-			if (string.IsNullOrEmpty(text))
+			string assortmentName = inkFormulationAssortment.Header?.FirstOrDefault()?.Name;
+			if (string.IsNullOrEmpty(assortmentName))
 			{
 				continue;
 			}
@@ -2007,26 +1999,26 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 							continue;
 						}
 						Header header = inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSample.Header[0];
-						InkFormulationAssortmentType assortmentType2 = GetAssortmentType(inkFormulationAssortmentAssortmentData);
+						InkFormulationAssortmentType assortmentType = GetAssortmentType(inkFormulationAssortmentAssortmentData);
 						DateTime dt = TryParseDateTime(header);
-						Measurement transformInkFormulationMeasurements = GetTransformInkFormulationMeasurements(inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSample, assortmentType2, fallbackSpectrumCondition, spectrumConditionCache, ifsxInstrumentTypeCache, progress);
+						Measurement transformInkFormulationMeasurements = GetTransformInkFormulationMeasurements(inkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSample, assortmentType, fallbackSpectrumCondition, spectrumConditionCache, ifsxInstrumentTypeCache, progress);
 						// A standard without a usable measurement is still created, with a null
 						// measurement list, and Lab and the preview are not calculated for it.
-						List<Measurement> list2 = null;
+						List<Measurement> measurements = null;
 						if (transformInkFormulationMeasurements != null)
 						{
-							list2 = new List<Measurement> { transformInkFormulationMeasurements };
+							measurements = new List<Measurement> { transformInkFormulationMeasurements };
 						}
-						string name = text + " | " + header.Name;
+						string name = assortmentName + " | " + header.Name;
 						// The standard's thickness and optical contact come from the import
 						// arguments, not from the file.
-						Standard transformedStandard = standardFactory.Create("", name, header.Info, dt, dt, SampleLifeCycleStatus.Undefined, list2, null, null, null, null, COLORIMETRY_SAMPLE_TYPE.Unknown, thicknessInMm, null, null, null, opticalContact ? 1 : 0, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
+						Standard transformedStandard = standardFactory.Create("", name, header.Info, dt, dt, SampleLifeCycleStatus.Undefined, measurements, null, null, null, null, COLORIMETRY_SAMPLE_TYPE.Unknown, thicknessInMm, null, null, null, opticalContact ? 1 : 0, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
 						transformedStandard.FolderOid = targetFolder?.Oid;
 						if (transformedStandard.Measurements != null && transformedStandard.Measurements.Count > 0)
 						{
 							transformedStandard.CalculateLabAndColorPreview(colorCoordinateCalculator, log);
 						}
-						list.Add(transformedStandard);
+						standards.Add(transformedStandard);
 						progress?.Report(GetProgress(string.Format(LiteralsResx.Transforming01, CustomizedLiterals.Standard, transformedStandard.Name)));
 						cancellationToken.ThrowIfCancellationRequested();
 					}
@@ -2036,7 +2028,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 			}
 			cancellationToken.ThrowIfCancellationRequested();
 		}
-		return list;
+		return standards;
 	}
 
 	private static PrintProcess GetPrintProcessFromIfsxString(string printProcessIfsxString)
@@ -2053,7 +2045,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 
 	private static ProgressInformation GetProgress(int progressMax, int currentProgress, string logEntry)
 	{
-		return new ProgressInformation(logEntry, null, 0, currentProgress, progressMax);
+		return new ProgressInformation(logEntry, null, ProgressMin, currentProgress, progressMax);
 	}
 
 	private static SubIndustryTypeSafe TransformSubIndustry(InkFormulationAssortmentAssortmentData inkFormulationAssortmentAssortmentData)
