@@ -77,8 +77,8 @@ namespace ObriLin.Core.Sync.JsonDiffPatch
             this.delta = JToken.Parse(delta);
             if (this.delta.Type == JTokenType.Object)
             {
-                JObject obj = this.delta as JObject;
-                this.topLevelPropertyName = obj.Properties().First().Name;
+                JObject deltaObject = this.delta as JObject;
+                this.topLevelPropertyName = deltaObject.Properties().First().Name;
             }
         }
 
@@ -163,9 +163,9 @@ namespace ObriLin.Core.Sync.JsonDiffPatch
             return minimumAddIndex;
         }
 
-        private void ProcessObject(JObject obj, string propertyName, object currentObject, object parent)
+        private void ProcessObject(JObject deltaObject, string propertyName, object currentObject, object parent)
         {
-            List<JProperty> properties = obj.Properties().ToList();
+            List<JProperty> properties = deltaObject.Properties().ToList();
             IList list = currentObject as IList;
             IDictionary dictionary = currentObject as IDictionary;
             if (list != null)
@@ -242,7 +242,7 @@ namespace ObriLin.Core.Sync.JsonDiffPatch
         {
             if (collection is IList)
             {
-                propertiesWithoutUnderscore.Sort((JProperty p1, JProperty p2) => int.Parse(p1.Name).CompareTo(int.Parse(p2.Name)));
+                propertiesWithoutUnderscore.Sort((p1, p2) => int.Parse(p1.Name).CompareTo(int.Parse(p2.Name)));
             }
             foreach (var property in propertiesWithoutUnderscore)
             {
@@ -257,7 +257,7 @@ namespace ObriLin.Core.Sync.JsonDiffPatch
 
         private void ProcessListDeltasWithUnderscore<T>(List<JProperty> propertiesWithUnderscore, List<int> indices, T collection, Type elementType, Type keyType)
         {
-            propertiesWithUnderscore.Sort((JProperty p1, JProperty p2) => (-1) * int.Parse(p1.Name.Substring(1)).CompareTo(int.Parse(p2.Name.Substring(1))));
+            propertiesWithUnderscore.Sort((p1, p2) => (-1) * int.Parse(p1.Name.Substring(1)).CompareTo(int.Parse(p2.Name.Substring(1))));
             foreach (var property in propertiesWithUnderscore)
             {
                 int index = int.Parse(property.Name.Substring(1));
