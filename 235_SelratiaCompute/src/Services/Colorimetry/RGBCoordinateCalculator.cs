@@ -84,30 +84,30 @@ public class RGBCoordinateCalculator : IRgbCoordinateCalculator
             0.01 * y,
             0.01 * z
         };
-        var array = Times(sRGBMatrix, mXyzd65);
-        var array2 = new double[3];
+        var linearRgb = Times(sRGBMatrix, mXyzd65);
+        var gammaRgb = new double[3];
         for (int i = 0; i < 3; i++)
         {
             // Linear segment below 0.0031308, then the 1/2.4 power curve. Negative linear values
             // stay negative and are flagged.
-            if (array[i] <= 0.0031308)
+            if (linearRgb[i] <= 0.0031308)
             {
-                array2[i] = 12.92 * array[i];
+                gammaRgb[i] = 12.92 * linearRgb[i];
             }
             else
             {
-                array2[i] = 1.055 * Math.Pow(array[i], 0.4166666666666667) - 0.055;
+                gammaRgb[i] = 1.055 * Math.Pow(linearRgb[i], 0.4166666666666667) - 0.055;
             }
 
             // The flag records a colour outside the gamut before clamping hides it.
-            if (array2[i] < 0.0 || array2[i] > 1.0 || double.IsNaN(array2[i]))
+            if (gammaRgb[i] < 0.0 || gammaRgb[i] > 1.0 || double.IsNaN(gammaRgb[i]))
             {
                 outOfRange = true;
             }
         }
 
         // Channels are clamped to 0..1. NaN passes through Max and Min as NaN.
-        return new RGBCoordinatesDto(Math.Max(0.0, Math.Min(1.0, array2[0])), Math.Max(0.0, Math.Min(1.0, array2[1])), Math.Max(0.0, Math.Min(1.0, array2[2])), outOfRange);
+        return new RGBCoordinatesDto(Math.Max(0.0, Math.Min(1.0, gammaRgb[0])), Math.Max(0.0, Math.Min(1.0, gammaRgb[1])), Math.Max(0.0, Math.Min(1.0, gammaRgb[2])), outOfRange);
     }
 
     public RGBCoordinatesDto AdobeRgbFromXyz(CieCoordinatesDto cieCoordinates)
@@ -136,38 +136,38 @@ public class RGBCoordinateCalculator : IRgbCoordinateCalculator
             z
         };
 
-        var array = Times(AdobeRgbMatrix, mXyzd65);
+        var linearRgb = Times(AdobeRgbMatrix, mXyzd65);
         // Here the scaling to 0..1 happens after the matrix instead of before. Since the map is
         // linear, the result is the same.
-        array[0] /= 100.0;
-        array[1] /= 100.0;
-        array[2] /= 100.0;
-        var array2 = new double[3];
+        linearRgb[0] /= 100.0;
+        linearRgb[1] /= 100.0;
+        linearRgb[2] /= 100.0;
+        var gammaRgb = new double[3];
         for (int i = 0; i < 3; i++)
         {
             // A plain power curve with no linear segment. A negative channel stays negative and is
             // flagged.
-            array2[i] = array[i] < 0.0 ? array[i] : Math.Pow(array[i], 0.4547069271758437);
-            if (array2[i] < 0.0 || array2[i] > 1.0 || double.IsNaN(array2[i]))
+            gammaRgb[i] = linearRgb[i] < 0.0 ? linearRgb[i] : Math.Pow(linearRgb[i], 0.4547069271758437);
+            if (gammaRgb[i] < 0.0 || gammaRgb[i] > 1.0 || double.IsNaN(gammaRgb[i]))
             {
                 outOfRange = true;
             }
         }
 
-        return new RGBCoordinatesDto(Math.Max(0.0, Math.Min(1.0, array2[0])), Math.Max(0.0, Math.Min(1.0, array2[1])), Math.Max(0.0, Math.Min(1.0, array2[2])), outOfRange);
+        return new RGBCoordinatesDto(Math.Max(0.0, Math.Min(1.0, gammaRgb[0])), Math.Max(0.0, Math.Min(1.0, gammaRgb[1])), Math.Max(0.0, Math.Min(1.0, gammaRgb[2])), outOfRange);
     }
 
     private static double[] Times(double[][] matrix, double[] vector)
     {
         // Fixed at 3, so the matrix and vector must have at least three entries.
-        int num = 3;
-        var array = new double[num];
-        for (int i = 0; i < num; i++)
+        int size = 3;
+        var product = new double[size];
+        for (int i = 0; i < size; i++)
         {
-            array[i] = Times(matrix[i], vector);
+            product[i] = Times(matrix[i], vector);
         }
 
-        return array;
+        return product;
     }
 
     /// <summary>
@@ -175,57 +175,57 @@ public class RGBCoordinateCalculator : IRgbCoordinateCalculator
     /// </summary>
     private static double Times(double[] vector1, double[] vector2)
     {
-        double num = 0.0;
-        int num2 = 3;
-        for (int i = 0; i < num2; i++)
+        double sum = 0.0;
+        int size = 3;
+        for (int i = 0; i < size; i++)
         {
-            num += vector1[i] * vector2[i];
+            sum += vector1[i] * vector2[i];
         }
 
-        return num;
+        return sum;
     }
 
     private string CalculateColorPreview(ICollection<RGBCoordinatesDto> colorCoordinates, ICollection<RGBCoordinatesDto>? colorCoordinatesOverBlack, string overBlackDelimiter, string multiAngleDelimiter)
     {
-        var list = new List<string>();
+        var previewParts = new List<string>();
         // The countdown places a delimiter only between items. A null item is skipped without
         // decrementing, so a trailing null leaves a dangling delimiter.
-        int num = colorCoordinates.Count - 1;
-        foreach (var item in colorCoordinates)
+        int itemsLeft = colorCoordinates.Count - 1;
+        foreach (var rgb in colorCoordinates)
         {
-            if (item != null)
+            if (rgb != null)
             {
-                list.Add(item.intRGB.ToString());
-                if (num != 0)
+                previewParts.Add(rgb.intRGB.ToString());
+                if (itemsLeft != 0)
                 {
-                    list.Add(multiAngleDelimiter);
+                    previewParts.Add(multiAngleDelimiter);
                 }
 
-                num--;
+                itemsLeft--;
             }
         }
 
         if (colorCoordinatesOverBlack is not null)
         {
-            num = colorCoordinatesOverBlack.Count - 1;
+            itemsLeft = colorCoordinatesOverBlack.Count - 1;
             // The white/black delimiter is added whenever an over-black list is given, even an
             // empty one.
-            list.Add(overBlackDelimiter);
-            foreach (var item2 in colorCoordinatesOverBlack)
+            previewParts.Add(overBlackDelimiter);
+            foreach (var rgbOverBlack in colorCoordinatesOverBlack)
             {
-                if (item2 != null)
+                if (rgbOverBlack != null)
                 {
-                    list.Add(item2.intRGB.ToString());
-                    if (num != 0)
+                    previewParts.Add(rgbOverBlack.intRGB.ToString());
+                    if (itemsLeft != 0)
                     {
-                        list.Add(multiAngleDelimiter);
+                        previewParts.Add(multiAngleDelimiter);
                     }
 
-                    num--;
+                    itemsLeft--;
                 }
             }
         }
 
-        return string.Concat(list);
+        return string.Concat(previewParts);
     }
 }
