@@ -71,15 +71,15 @@ public sealed class KonicaMinoltaCm25cGSpectroDriver : DriverBase, ISpectroDrive
     private List<CmSdk.CmToleranceId>? GetSupportedToleranceIds(string version)
     {
         var split = version.Split('.');
-        List<CmSdk.CmToleranceId>? list = null;
+        List<CmSdk.CmToleranceId>? toleranceIds = null;
 
         if (split.Length >= 1 && int.Parse(split[0]) >= 1) // See Version Info aktualisiert Sep 2021.PDF
         {
             // All tolerance ids from LStar (-1) to DEHunter (-26)
-            list = Enumerable.Range(1, 26).Select(number => (CmSdk.CmToleranceId)(-number)).ToList();
+            toleranceIds = Enumerable.Range(1, 26).Select(number => (CmSdk.CmToleranceId)(-number)).ToList();
             if (split.Length > 1 && int.Parse(split[1]) >= 10)
             {
-                list.Add(CmSdk.CmToleranceId.Plaque);
+                toleranceIds.Add(CmSdk.CmToleranceId.Plaque);
             }
         }
         else
@@ -87,7 +87,7 @@ public sealed class KonicaMinoltaCm25cGSpectroDriver : DriverBase, ISpectroDrive
             logger.LogDebug("Unsupported Firmware version {0}", version);
         }
 
-        return list;
+        return toleranceIds;
     }
 
     private Cm25cGConfig.ConfigurationRow ConfigurationRow => configurationDs.Configuration[0];
@@ -788,9 +788,9 @@ public sealed class KonicaMinoltaCm25cGSpectroDriver : DriverBase, ISpectroDrive
     /// Folder names carry the device number as a prefix. For example, 12 and "Red" give "12: Red".
     /// The two helpers below parse this format back.
     /// </summary>
-    private static string GetNameWithNumIndex(int num, string name)
+    private static string GetNameWithNumIndex(int numIndex, string name)
     {
-        return $"{num}: {name}";
+        return $"{numIndex}: {name}";
     }
 
     /// <summary>
@@ -1041,7 +1041,7 @@ public sealed class KonicaMinoltaCm25cGSpectroDriver : DriverBase, ISpectroDrive
 
     /// <summary>
     /// Samples are downloaded in device order, from 1 up to count. Entries that fail to read or
-    /// have no data are skipped, and num counts only the samples that were added.
+    /// have no data are skipped, and sampleIndex counts only the samples that were added.
     /// </summary>
     private SampleBO? DownloadSamples(string? name, CancellationToken cancellationToken)
     {
@@ -1075,7 +1075,7 @@ public sealed class KonicaMinoltaCm25cGSpectroDriver : DriverBase, ISpectroDrive
 
             var selectedFolderIndex = GetNumIndexByName(name!);
 
-            var num = 0;
+            var sampleIndex = 0;
             for (int i = 1; i <= count; i++)
             {
                 if (cancellationToken.IsCancellationRequested)
@@ -1110,9 +1110,9 @@ public sealed class KonicaMinoltaCm25cGSpectroDriver : DriverBase, ISpectroDrive
 
                     // The name starts with the four-digit target number. For example, target 7
                     // with no name at position 3 gives "00070003".
-                    var name2 = sampleData.relation_target.ToString("D4") + (string.IsNullOrEmpty(sampleData.Name) ? i.ToString("D4") : sampleData.Name);
-                    SetSampleWithSpectrum(sampleBo, sampleData.Area, GetSpectrum(sampleData.Data), num, name2, sampleData.Date, sampleData.Data.Gloss);
-                    num++;
+                    var sampleName = sampleData.relation_target.ToString("D4") + (string.IsNullOrEmpty(sampleData.Name) ? i.ToString("D4") : sampleData.Name);
+                    SetSampleWithSpectrum(sampleBo, sampleData.Area, GetSpectrum(sampleData.Data), sampleIndex, sampleName, sampleData.Date, sampleData.Data.Gloss);
+                    sampleIndex++;
                 }
             }
 
@@ -1228,7 +1228,7 @@ public sealed class KonicaMinoltaCm25cGSpectroDriver : DriverBase, ISpectroDrive
     /// Target 0 is skipped. Only targets with exactly one data direction are kept, and they are
     /// numbered in the order they are accepted.
     /// </summary>
-    private SampleBO? FillSampleBoWithTargets(CancellationToken cancellationToken, List<int> list, bool onlyLoadGroup)
+    private SampleBO? FillSampleBoWithTargets(CancellationToken cancellationToken, List<int> targetNumbers, bool onlyLoadGroup)
     {
         if (cancellationToken.IsCancellationRequested)
         {
@@ -1255,15 +1255,15 @@ public sealed class KonicaMinoltaCm25cGSpectroDriver : DriverBase, ISpectroDrive
         }
 
         var validTargetCount = 0;
-        foreach (var num in list)
+        foreach (var targetNumber in targetNumbers)
         {
-            if (num == 0)
+            if (targetNumber == 0)
             {
                 continue;
             }
 
             var tData = new TargetData();
-            if (cmSdk.GetTargetData(num, tData, ComPort()))
+            if (cmSdk.GetTargetData(targetNumber, tData, ComPort()))
             {
                 if (cancellationToken.IsCancellationRequested)
                 {
@@ -1297,22 +1297,22 @@ public sealed class KonicaMinoltaCm25cGSpectroDriver : DriverBase, ISpectroDrive
                 // can list it later.
                 if (lastDownloadedStandardsNumName.TryGetValue(numCurrentSelectedFolder, out var dict))
                 {
-                    dict.Add(num, tData.Name);
+                    dict.Add(targetNumber, tData.Name);
                 }
 
-                foreach (var x in tData.Data[IrradiationDirection.d255])
+                foreach (var spectrumValues in tData.Data[IrradiationDirection.d255])
                 {
                     if (cancellationToken.IsCancellationRequested)
                     {
                         return new SampleBO();
                     }
 
-                    var name = string.IsNullOrEmpty(tData.Name) ? num.ToString("D4") : tData.Name;
-                    var sample = SetSampleWithSpectrum(sampleBo, tData.Area, ConvertSpectrum(x.ToArray()), validTargetCount, name, tData.Date, tData.Gloss);
+                    var name = string.IsNullOrEmpty(tData.Name) ? targetNumber.ToString("D4") : tData.Name;
+                    var sample = SetSampleWithSpectrum(sampleBo, tData.Area, ConvertSpectrum(spectrumValues.ToArray()), validTargetCount, name, tData.Date, tData.Gloss);
 
                     if (ConfigurationRow.DownloadLimitsEnabled)
                     {
-                        AddDownloadLimits(num, sample, illuminantObserver1, illuminantObserver2, supportedToleranceIds, cancellationToken);
+                        AddDownloadLimits(targetNumber, sample, illuminantObserver1, illuminantObserver2, supportedToleranceIds, cancellationToken);
                     }
                 }
 
@@ -1511,7 +1511,7 @@ public sealed class KonicaMinoltaCm25cGSpectroDriver : DriverBase, ISpectroDrive
                         // value at the end, in percent. This matches the download, which drops the
                         // first two entries and everything after the 38th.
                         var oldValues = SpectrumHelper.ConvertSpectrumFormat(spectrumMeas.DefaultOverWhiteSpectrum.YData, spectrumMeas.DefaultOverWhiteSpectrum.SpectrumConditions.SpectrumFormat, SpectrumFormat.R3801036);
-                        var val0 = oldValues[0] * 100.0;
+                        var firstValue = oldValues[0] * 100.0;
                         var last = oldValues[oldValues.Length - 1] * 100.0;
 
                         if (cancellationToken.IsCancellationRequested)
@@ -1519,15 +1519,15 @@ public sealed class KonicaMinoltaCm25cGSpectroDriver : DriverBase, ISpectroDrive
                             return numUploaded;
                         }
 
-                        var list = new List<double> { val0, val0 };
-                        foreach (var val in oldValues)
+                        var paddedSpectrum = new List<double> { firstValue, firstValue };
+                        foreach (var oldValue in oldValues)
                         {
                             // Multiplied by 100 to get a value between 0.0 and 100.0
-                            list.Add(val * 100.0);
+                            paddedSpectrum.Add(oldValue * 100.0);
                         }
 
-                        list.Add(last);
-                        spectrumLists.Add(list);
+                        paddedSpectrum.Add(last);
+                        spectrumLists.Add(paddedSpectrum);
                         targetData.Data.Add(IrradiationDirection.d255, spectrumLists);
                         // Only supply Gloss if supplied.
                         if (Math.Abs(spectrumMeas.Gloss) > 1e-7)
@@ -1630,7 +1630,7 @@ public sealed class KonicaMinoltaCm25cGSpectroDriver : DriverBase, ISpectroDrive
                     int toleranceNumber = GetToleranceNumberForAttribute(attribute);
                     // Attributes without a device tolerance id are skipped.
                     if (toleranceNumber == 0) continue;
-                    var val = (double)limit.Sample_LimitsRow[attribute];
+                    var limitValue = (double)limit.Sample_LimitsRow[attribute];
                     var toleranceDict = toleranceDictDict[observerIlluminantNumber];
                     if (!toleranceDict.ContainsKey(toleranceNumber))
                     {
@@ -1638,20 +1638,20 @@ public sealed class KonicaMinoltaCm25cGSpectroDriver : DriverBase, ISpectroDrive
                     }
 
                     var toleranceParam = toleranceDict[toleranceNumber];
-                    if (LimitImpl.IsUpperLimit(attribute) && val > 0.0)
+                    if (LimitImpl.IsUpperLimit(attribute) && limitValue > 0.0)
                     {
                         if (toleranceParam.Upper_enable != 1)
                         {
                             toleranceParam.Upper_enable = 1;
-                            toleranceParam.Upper_value = val;
+                            toleranceParam.Upper_value = limitValue;
                         }
                     }
-                    else if (LimitImpl.IsLowerLimit(attribute) && val > 0.0)
+                    else if (LimitImpl.IsLowerLimit(attribute) && limitValue > 0.0)
                     {
                         if (toleranceParam.Lower_enable != 1)
                         {
                             toleranceParam.Lower_enable = 1;
-                            toleranceParam.Lower_value = -val;
+                            toleranceParam.Lower_value = -limitValue;
                         }
                     }
                     else if (toleranceParam.Upper_enable != 1
@@ -1659,7 +1659,7 @@ public sealed class KonicaMinoltaCm25cGSpectroDriver : DriverBase, ISpectroDrive
                     {
                         // Single limit (Gloss)
                         toleranceParam.Upper_enable = 1;
-                        toleranceParam.Upper_value = val;
+                        toleranceParam.Upper_value = limitValue;
                         toleranceParam.Lower_enable = 0;
                     }
                 }
@@ -1702,27 +1702,27 @@ public sealed class KonicaMinoltaCm25cGSpectroDriver : DriverBase, ISpectroDrive
         }
     }   
 
-    private void AddDownloadLimits(int num, SampleImpl sampleImpl, IIlluminantObserver? illuminantObserver1, IIlluminantObserver? illuminantObserver2, List<CmSdk.CmToleranceId>? supportedToleranceIds, CancellationToken cancellationToken)
+    private void AddDownloadLimits(int targetNumber, SampleImpl sampleImpl, IIlluminantObserver? illuminantObserver1, IIlluminantObserver? illuminantObserver2, List<CmSdk.CmToleranceId>? supportedToleranceIds, CancellationToken cancellationToken)
     {
         if (cancellationToken.IsCancellationRequested)
         {
             return;
         }
 
-        AddDownloadLimits(num, 0, sampleImpl, illuminantObserver1, supportedToleranceIds, cancellationToken);
+        AddDownloadLimits(targetNumber, 0, sampleImpl, illuminantObserver1, supportedToleranceIds, cancellationToken);
 
         if (cancellationToken.IsCancellationRequested)
         {
             return;
         }
-        AddDownloadLimits(num, 1, sampleImpl, illuminantObserver2, supportedToleranceIds, cancellationToken);
+        AddDownloadLimits(targetNumber, 1, sampleImpl, illuminantObserver2, supportedToleranceIds, cancellationToken);
     }
 
     /// <summary>
     /// A slot whose illuminant the driver cannot map is skipped. A limit is created only when at
     /// least one tolerance is enabled.
     /// </summary>
-    private void AddDownloadLimits(int num, int numObsIll, SampleImpl sampleImpl, IIlluminantObserver? illuminantObserver, List<CmSdk.CmToleranceId>? supportedToleranceIds, CancellationToken cancellationToken)
+    private void AddDownloadLimits(int targetNumber, int numObsIll, SampleImpl sampleImpl, IIlluminantObserver? illuminantObserver, List<CmSdk.CmToleranceId>? supportedToleranceIds, CancellationToken cancellationToken)
     {
         if (illuminantObserver is null)
             return;
@@ -1734,7 +1734,7 @@ public sealed class KonicaMinoltaCm25cGSpectroDriver : DriverBase, ISpectroDrive
             return;
         }
 
-        if (cmSdk.GetToleranceForTarget(num, numObsIll, DefaultDataForm, toleranceData, supportedToleranceIds, ComPort()))
+        if (cmSdk.GetToleranceForTarget(targetNumber, numObsIll, DefaultDataForm, toleranceData, supportedToleranceIds, ComPort()))
         {
             foreach (var kvp in toleranceData.Tolerance.Where(x => x.Value.Upper_enable == 1 || x.Value.Lower_enable == 1))
             {
@@ -1932,11 +1932,11 @@ public sealed class KonicaMinoltaCm25cGSpectroDriver : DriverBase, ISpectroDrive
     /// Only the illuminants listed below, combined with a 2 or 10 degree observer, produce a
     /// result. Any other combination returns null, and limits for that slot are then left out.
     /// </summary>
-    private IIlluminantObserver? GetIlluminantObserver(int num)
+    private IIlluminantObserver? GetIlluminantObserver(int numObsIll)
     {
         Konicaminolta.Observer observer = default;
         Konicaminolta.Illuminant illuminant = default;
-        if (cmSdk.GetObserverAndIlluminant(num, ref observer, ref illuminant, ComPort()))
+        if (cmSdk.GetObserverAndIlluminant(numObsIll, ref observer, ref illuminant, ComPort()))
         {
             var observerK = 0;
             StdIlluminant? stdIlluminant = null;
