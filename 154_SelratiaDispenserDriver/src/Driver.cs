@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
@@ -69,7 +68,7 @@ namespace Selratia.Dispenser.Driver
       resManager = new ResourceManager("Selratia.Dispenser.Driver.TextRes", Assembly.GetExecutingAssembly());
       SUPPLIER_NAME = "Cyvavo";
       DISPENSER_MODEL = "UDCP-DispenserDriver dispenser";
-      configuration = (DispenserUDCPDriverDS) null;
+      configuration = null;
     }
 
     public bool DriverRecipe(
@@ -91,53 +90,52 @@ namespace Selratia.Dispenser.Driver
 
     public void StartDispense()
     {
-      Driver.Log.Info((object) "UDCP-Dispenser driver: DriverDispense()");
-      StringBuilder stringBuilder1 = new StringBuilder(200);
-      bool flag1 = false;
-      string str1 = "";
-      IList<string> stringList = (IList<string>) new List<string>();
-      IList<double> doubleList = (IList<double>) new List<double>();
+      Driver.Log.Info("UDCP-Dispenser driver: DriverDispense()");
+      StringBuilder dispenseInfo = new StringBuilder(200);
+      bool hasMissingIngredient = false;
+      string missingIngredientNames = "";
+      IList<string> codes = new List<string>();
+      IList<double> amounts = new List<double>();
       using (IEnumerator<SampleDS.SolidRecipeRow> enumerator = ((IEnumerable<SampleDS.SolidRecipeRow>) sample.SolidRecipe).GetEnumerator())
       {
-        while (((IEnumerator) enumerator).MoveNext())
+        while (enumerator.MoveNext())
         {
-          SampleDS.SolidRecipeRow current = enumerator.Current;
+          SampleDS.SolidRecipeRow recipeRow = enumerator.Current;
           // Concentrations at or below 1E-05 are treated as zero and are only logged. They are
           // never sent or listed as manual additions.
-          if ((double) current.FormulationConcentration > 1E-05)
+          if (recipeRow.FormulationConcentration > 1E-05)
           {
             // Colorants without a dispenser mapping are collected into a warning and left out of
             // the recipe; the other colorants are still dispensed.
-            if (!ingredientMapping.GetOldDictionaryMapping().ContainsKey(current.Ingredient_OID))
+            if (!ingredientMapping.GetOldDictionaryMapping().ContainsKey(recipeRow.Ingredient_OID))
             {
-              Driver.Log.Warn((object) ("UDCP-Dispenser driver: Trouble with finding ingredient: " + current.IngredientName));
-              flag1 = true;
-              str1 = str1 + "\n" + current.IngredientName;
+              Driver.Log.Warn("UDCP-Dispenser driver: Trouble with finding ingredient: " + recipeRow.IngredientName);
+              hasMissingIngredient = true;
+              missingIngredientNames = missingIngredientNames + "\n" + recipeRow.IngredientName;
             }
             else
             {
-              DispenserDS.DispenserIngredientRow ingredientRow = ingredientMapping.GetOldDictionaryMapping()[current.Ingredient_OID];
+              DispenserDS.DispenserIngredientRow ingredientRow = ingredientMapping.GetOldDictionaryMapping()[recipeRow.Ingredient_OID];
               // Dispense type 0 goes to the machine, falling back to the ingredient name when the
               // code is empty. Type 2 is listed for manual addition, and any other type is skipped
               // silently.
               switch (ingredientRow.IngredientDispenseType)
               {
                 case 0:
-                  stringList.Add(ingredientRow.Code.Length > 0 ? ingredientRow.Code : current.IngredientName);
-                  double num = current.FormulationConcentration;
-                  doubleList.Add(num);
+                  codes.Add(ingredientRow.Code.Length > 0 ? ingredientRow.Code : recipeRow.IngredientName);
+                  amounts.Add(recipeRow.FormulationConcentration);
                   continue;
                 case 2:
-                  if (stringBuilder1.Length != 0)
+                  if (dispenseInfo.Length != 0)
                   {
-                    stringBuilder1.Append("\n");
+                    dispenseInfo.Append("\n");
                   }
-                  stringBuilder1.Append(current.IngredientName);
+                  dispenseInfo.Append(recipeRow.IngredientName);
                   if (ingredientRow.Code.Length > 0)
                   {
-                    stringBuilder1.Append(" (").Append(ingredientRow.Code).Append(")");
+                    dispenseInfo.Append(" (").Append(ingredientRow.Code).Append(")");
                   }
-                  stringBuilder1.Append(" : ").Append(this.DriverFormatAmount(current.FormulationConcentration));
+                  dispenseInfo.Append(" : ").Append(this.DriverFormatAmount(recipeRow.FormulationConcentration));
                   continue;
                 default:
                   continue;
@@ -145,22 +143,22 @@ namespace Selratia.Dispenser.Driver
             }
           }
           else
-            Driver.Log.Warn((object) ("UDCP-Dispenser driver: ingredient amount too small: " + current.FormulationConcentration.ToString() + " " + current.IngredientName));
+            Driver.Log.Warn("UDCP-Dispenser driver: ingredient amount too small: " + recipeRow.FormulationConcentration.ToString() + " " + recipeRow.IngredientName);
         }
       }
       // The headers are inserted at position 0. The manual-add header goes in first so that the
       // missing-ingredient warning ends up above it.
-      if (stringBuilder1.Length > 0)
-        stringBuilder1.Insert(0, this.literals.GetLiteral("INGREDIENT_TO_ADD_MANUALLY") + this.DriverFormatUnit() + ") :\n");
-      if (flag1)
-        stringBuilder1.Insert(0, this.literals.GetLiteral("ONE_INGREDIENT_IS_MISSING") + ":" + str1);
-      bool flag2 = false;
-      string str2 = string.Empty;
+      if (dispenseInfo.Length > 0)
+        dispenseInfo.Insert(0, this.literals.GetLiteral("INGREDIENT_TO_ADD_MANUALLY") + this.DriverFormatUnit() + ") :\n");
+      if (hasMissingIngredient)
+        dispenseInfo.Insert(0, this.literals.GetLiteral("ONE_INGREDIENT_IS_MISSING") + ":" + missingIngredientNames);
+      bool dispenseStarted = false;
+      string errorMessage = string.Empty;
       // When only manual or unmapped colorants remain there is nothing to send, so no worker or
       // form is started.
-      if (stringList.Count == 0)
+      if (codes.Count == 0)
       {
-        str2 = this.literals.GetLiteral("NOTHING_TO_DISPENSE");
+        errorMessage = this.literals.GetLiteral("NOTHING_TO_DISPENSE");
       }
       else
       {
@@ -184,43 +182,38 @@ namespace Selratia.Dispenser.Driver
         // new worker, so the old job can stop polling and dispose itself.
         if (this.dispenseWorker != null && this.dispenseWorker.IsBusy && !this.dispenseWorker.CancellationPending)
           this.dispenseWorker.CancelAsync();
-        DispenseJob dispenseJob = new DispenseJob(stringList, doubleList);
+        DispenseJob dispenseJob = new DispenseJob(codes, amounts);
         this.RegisterEventHandlers(dispenseJob);
         DispenserForm instance = DispenserForm.Instance;
         instance.DispenseJob = dispenseJob;
-        ((Control) instance).Show();
+        instance.Show();
         // DoEvents lets the form paint and restore before the polling work begins.
         Application.DoEvents();
-        if (((Form) instance).WindowState == FormWindowState.Minimized)
-          ((Form) instance).WindowState = FormWindowState.Normal;
-        ((Control) instance).Visible = true;
-        ((Form) instance).Activate();
+        if (instance.WindowState == FormWindowState.Minimized)
+          instance.WindowState = FormWindowState.Normal;
+        instance.Visible = true;
+        instance.Activate();
         this.dispenseWorker = new BackgroundWorker();
         this.dispenseWorker.WorkerSupportsCancellation = true;
         this.dispenseWorker.DoWork += new DoWorkEventHandler(this.CheckDispensingPreconditions);
         this.dispenseWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.CheckDispensingPreconditionsCompleted);
-        this.dispenseWorker.RunWorkerAsync((object) dispenseJob);
+        this.dispenseWorker.RunWorkerAsync(dispenseJob);
         // The status is set after RunWorkerAsync, so the worker may already have set
         // "UdcpDriverBusy" and this would overwrite it.
         dispenseJob.Status = "ContactingDispenser";
-        flag2 = true;
+        dispenseStarted = true;
       }
-      if (!flag2)
+      if (!dispenseStarted)
       {
-        Driver.Log.Warn((object) ("UDCP-Dispenser driver: StartDispense() -> errMsg: " + str2));
-        MessageBox.Show(str2);
+        Driver.Log.Warn("UDCP-Dispenser driver: StartDispense() -> errMsg: " + errorMessage);
+        MessageBox.Show(errorMessage);
       }
-      else if (stringBuilder1.Length > 0)
+      else if (dispenseInfo.Length > 0)
       {
-        ILog log = Driver.Log;
-        string str3 = "UDCP-Dispenser driver: StartDispense() -> infoDispense: ";
-        StringBuilder stringBuilder2 = stringBuilder1;
-        string str4 = stringBuilder2 != null ? stringBuilder2.ToString() : (string) null;
-        string message = str3 + str4;
-        log.Info((object) message);
-        MessageBox.Show(stringBuilder1.ToString(), this.literals.GetLiteral("INFO_ABOUT_DISPENSING"));
+        Driver.Log.Info("UDCP-Dispenser driver: StartDispense() -> infoDispense: " + dispenseInfo.ToString());
+        MessageBox.Show(dispenseInfo.ToString(), this.literals.GetLiteral("INFO_ABOUT_DISPENSING"));
       }
-      Driver.Log.Info((object) ("UDCP-Dispenser driver: StartDispense() -> done: " + flag2.ToString()));
+      Driver.Log.Info("UDCP-Dispenser driver: StartDispense() -> done: " + dispenseStarted.ToString());
     }
 
     private void RegisterEventHandlers(DispenseJob job)
@@ -254,17 +247,17 @@ namespace Selratia.Dispenser.Driver
     private void MessageReply(object sender, EventArgs e)
     {
       // The reply event sends the pressed button number as the sender instead of the job.
-      int num1 = (int) sender;
+      int buttonNumber = (int) sender;
       // The reply is swapped in through a temporary file and its signal is written last, as with
       // the command file.
-      string str = this.ReplyFile + ".tmp";
-      using (StreamWriter streamWriter = File.CreateText(str))
+      string tempReplyFile = this.ReplyFile + ".tmp";
+      using (StreamWriter streamWriter = File.CreateText(tempReplyFile))
       {
         streamWriter.WriteLine("[Reply]");
-        streamWriter.WriteLine("Button = " + num1.ToString());
+        streamWriter.WriteLine("Button = " + buttonNumber.ToString());
       }
       File.Delete(this.ReplyFile);
-      File.Move(str, this.ReplyFile);
+      File.Move(tempReplyFile, this.ReplyFile);
       this.WriteEmptyFile(this.ReplySigFile);
     }
 
@@ -322,14 +315,14 @@ namespace Selratia.Dispenser.Driver
     {
       StreamWriter streamWriter = File.CreateText(pathAndName);
       streamWriter.Close();
-      ((TextWriter) streamWriter).Dispose();
+      streamWriter.Dispose();
     }
 
     private void CheckDispensingPreconditions(object sender, DoWorkEventArgs doWorkEventArgs)
     {
       DispenseJob job = doWorkEventArgs.Argument as DispenseJob;
       BackgroundWorker backgroundWorker = sender as BackgroundWorker;
-      doWorkEventArgs.Result = (object) job;
+      doWorkEventArgs.Result = job;
       // A leftover command signal or busy flag means the dispenser is still working on an earlier
       // job, so a new recipe must not overwrite the command file yet. The flag is polled every 100
       // ms until it clears or the worker is cancelled.
@@ -347,7 +340,7 @@ namespace Selratia.Dispenser.Driver
         }
         Thread.Sleep(100);
       }
-      doWorkEventArgs.Result = (object) job;
+      doWorkEventArgs.Result = job;
     }
 
     private void CheckDispensingPreconditionsCompleted(
@@ -361,7 +354,7 @@ namespace Selratia.Dispenser.Driver
       this.dispenseWorker.WorkerSupportsCancellation = true;
       this.dispenseWorker.DoWork += new DoWorkEventHandler(this.CreateFormulaFile);
       this.dispenseWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.CreateFormulaFileCompleted);
-      this.dispenseWorker.RunWorkerAsync((object) dispenseJob);
+      this.dispenseWorker.RunWorkerAsync(dispenseJob);
       dispenseJob.Status = "SendingRecipeToDispenser";
     }
 
@@ -382,14 +375,14 @@ namespace Selratia.Dispenser.Driver
       streamWriter.WriteLine("@BAS \"" + this.baseCode + "\"");
       streamWriter.WriteLine(dispenserRow.FormulationType == 1 ? "@WGH 1" : "@WGH 0");
       if (dispenserRow.FormulationType == 6)
-        streamWriter.WriteLine("@UNT " + dispenserRow.ShotVolume.ToString("N2", (IFormatProvider) CultureInfo.InvariantCulture) + " " + dispenserRow.ShotFraction.ToString());
+        streamWriter.WriteLine("@UNT " + dispenserRow.ShotVolume.ToString("N2", CultureInfo.InvariantCulture) + " " + dispenserRow.ShotFraction.ToString());
       else
         streamWriter.WriteLine(configurationRow.MultiplyByThousand ? "@UNT 1 1" : "@UNT 1000 1");
       // Only the cans still to be made are requested, and never fewer than one: 5 ordered with 2
       // produced gives "@LQT 3", and 5 with 5 produced still gives "@LQT 1". Because of the Max,
-      // num is never zero or negative here.
-      int num = Math.Max(1, productionDataRow.NumberOfCans - productionDataRow.NumberProducedCans);
-      streamWriter.WriteLine("@LQT " + num.ToString());
+      // numberOfCans is never zero or negative here.
+      int numberOfCans = Math.Max(1, productionDataRow.NumberOfCans - productionDataRow.NumberProducedCans);
+      streamWriter.WriteLine("@LQT " + numberOfCans.ToString());
       streamWriter.WriteLine("@CAN \"" + this.canName + "\" 1000");
       streamWriter.WriteLine("@FRM 1000");
       streamWriter.Write("@CNT");
@@ -411,35 +404,35 @@ namespace Selratia.Dispenser.Driver
         // the same quantity. An amount of 0.0125 is written as "12.500000" in the first case and
         // "0.012500" in the second.
         if (configurationRow.MultiplyByThousand)
-          streamWriter.Write(" " + (1000.0 * job.Amounts[index++]).ToString("F6", (IFormatProvider) CultureInfo.InvariantCulture));
+          streamWriter.Write(" " + (1000.0 * job.Amounts[index++]).ToString("F6", CultureInfo.InvariantCulture));
         else
-          streamWriter.Write(" " + job.Amounts[index++].ToString("F6", (IFormatProvider) CultureInfo.InvariantCulture));
+          streamWriter.Write(" " + job.Amounts[index++].ToString("F6", CultureInfo.InvariantCulture));
       }
       streamWriter.WriteLine();
       streamWriter.WriteLine("@END");
       streamWriter.Close();
-      ((TextWriter) streamWriter).Dispose();
+      streamWriter.Dispose();
       File.Delete(cmdFile);
       File.Move(path, cmdFile);
       if (configurationRow.StartDriverExecutable && configurationRow.DriverExePath.Length > 0)
       {
-        string str1 = configurationRow.DriverExePath.Trim();
-        string str2 = (string) null;
+        string driverExePath = configurationRow.DriverExePath.Trim();
+        string driverArguments = null;
         // A configured path ending in " %1" means the dispenser program takes the formula
         // directory as its argument; the three characters are cut off and the directory is passed
         // instead.
-        if (str1.EndsWith(" %1"))
+        if (driverExePath.EndsWith(" %1"))
         {
-          str1 = str1.Substring(0, str1.Length - 3);
-          str2 = configurationRow.DriverFormulaDirectoryPath;
+          driverExePath = driverExePath.Substring(0, driverExePath.Length - 3);
+          driverArguments = configurationRow.DriverFormulaDirectoryPath;
         }
-        System.Diagnostics.Process.Start(str1, str2);
+        System.Diagnostics.Process.Start(driverExePath, driverArguments);
       }
       this.WriteEmptyFile(this.CmdSigFile);
-      if (num <= 0)
+      if (numberOfCans <= 0)
         job.Error = this.literals.GetLiteral("CANNOT_CREATE_FILE_FOR_UDCP");
-      job.NumberOfCans = num;
-      e.Result = (object) job;
+      job.NumberOfCans = numberOfCans;
+      e.Result = job;
       // The dispenser acknowledges the recipe by creating its busy flag; the job only moves on to
       // the dispensing phase once that flag appears or the worker is cancelled.
       while (!File.Exists(this.BusyFile))
@@ -463,7 +456,7 @@ namespace Selratia.Dispenser.Driver
       this.dispenseWorker.WorkerSupportsCancellation = true;
       this.dispenseWorker.DoWork += new DoWorkEventHandler(this.Wait);
       this.dispenseWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.WaitCompleted);
-      this.dispenseWorker.RunWorkerAsync((object) dispenseJob);
+      this.dispenseWorker.RunWorkerAsync(dispenseJob);
       dispenseJob.Status = "DispensingRecipe";
     }
 
@@ -484,7 +477,7 @@ namespace Selratia.Dispenser.Driver
         }
         Thread.Sleep(100);
       }
-      e.Result = (object) job;
+      e.Result = job;
     }
 
     private void WaitCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -498,9 +491,9 @@ namespace Selratia.Dispenser.Driver
       {
         if (File.Exists(this.MsgFile))
         {
-          string[] strArray = File.ReadAllLines(this.MsgFile);
-          Driver.Log.Debug((object) strArray);
-          dispenseJob.MessageLines = strArray;
+          string[] messageLines = File.ReadAllLines(this.MsgFile);
+          Driver.Log.Debug(messageLines);
+          dispenseJob.MessageLines = messageLines;
           // The message signal is deleted only after the file has been read. If the signal exists
           // but its message file is missing, the signal stays and the restarted wait ends again at
           // once.
@@ -510,7 +503,7 @@ namespace Selratia.Dispenser.Driver
         this.dispenseWorker.WorkerSupportsCancellation = true;
         this.dispenseWorker.DoWork += new DoWorkEventHandler(this.Wait);
         this.dispenseWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.WaitCompleted);
-        this.dispenseWorker.RunWorkerAsync((object) dispenseJob);
+        this.dispenseWorker.RunWorkerAsync(dispenseJob);
       }
       else
       {
@@ -518,9 +511,9 @@ namespace Selratia.Dispenser.Driver
         // reporting completion.
         if (!File.Exists(this.ResultSigFile) || !File.Exists(this.ResultFile))
           return;
-        string[] strArray = File.ReadAllLines(this.ResultFile);
-        Driver.Log.Debug((object) strArray);
-        dispenseJob.ResultLines = strArray;
+        string[] resultLines = File.ReadAllLines(this.ResultFile);
+        Driver.Log.Debug(resultLines);
+        dispenseJob.ResultLines = resultLines;
         File.Delete(this.ResultSigFile);
       }
     }
@@ -535,7 +528,7 @@ namespace Selratia.Dispenser.Driver
       if (e.Cancelled || e.Error != null)
       {
         this.FireOnDispenseDone(new OnDispenseDoneEventArgs(false, 0));
-        return (DispenseJob) null;
+        return null;
       }
       DispenseJob result = e.Result as DispenseJob;
       if (result == null)
@@ -544,7 +537,7 @@ namespace Selratia.Dispenser.Driver
       {
         MessageBoxHelper.Instance.Error(result.Error);
         this.FireOnDispenseDone(new OnDispenseDoneEventArgs(false, 0));
-        return (DispenseJob) null;
+        return null;
       }
       return result;
     }
@@ -560,7 +553,7 @@ namespace Selratia.Dispenser.Driver
       if (this.configuration != null)
       {
         this.configuration.Dispose();
-        this.configuration = (DispenserUDCPDriverDS) null;
+        this.configuration = null;
       }
       // A null or empty configString selects the defaults; anything else goes to ReadXml.
       if (string.IsNullOrEmpty(this.configString))
@@ -573,7 +566,7 @@ namespace Selratia.Dispenser.Driver
         this.configuration = new DispenserUDCPDriverDS();
         try
         {
-          this.configuration.ReadXml((TextReader) stringReader);
+          this.configuration.ReadXml(stringReader);
         }
         catch
         {
@@ -600,7 +593,7 @@ namespace Selratia.Dispenser.Driver
       if (configurationForm.ShowDialog() == DialogResult.OK)
       {
         StringWriter stringWriter = new StringWriter();
-        this.configuration.WriteXml((TextWriter) stringWriter);
+        this.configuration.WriteXml(stringWriter);
         this.configString = stringWriter.ToString();
       }
       else
@@ -611,7 +604,7 @@ namespace Selratia.Dispenser.Driver
     {
       if (this.configuration == null)
         this.CreateDefaultConfiguration();
-      return (DataSet) this.configuration;
+      return this.configuration;
     }
 
     public void Dispose()
@@ -640,21 +633,21 @@ namespace Selratia.Dispenser.Driver
     {
       get
       {
-        IList<Selratia.Dispenser.UI.Canister> canisterList = (IList<Selratia.Dispenser.UI.Canister>) new List<Selratia.Dispenser.UI.Canister>();
+        IList<Selratia.Dispenser.UI.Canister> canisterList = new List<Selratia.Dispenser.UI.Canister>();
         if (this.ingredientMapping != null)
         {
-          IList<string> stringList = (IList<string>) new List<string>();
+          IList<string> addedCodes = new List<string>();
           foreach (DispenserDS.DispenserIngredientRow ingredientRow in this.ingredientMapping.GetOldDictionaryMapping().Values)
           {
             string code = ingredientRow.Code;
-            if (!stringList.Contains(code))
+            if (!addedCodes.Contains(code))
             {
-              stringList.Add(code);
+              addedCodes.Add(code);
               Selratia.Dispenser.UI.Canister canister = new Selratia.Dispenser.UI.Canister(code, code);
               // A full canister is modelled as 1000 divided by density. For example, a density of
               // 1.25 gives 800. A density of zero gives infinity.
-              canister.MaximumLevel = 1000.0 / (double) ingredientRow.Density;
-              canister.CurrentLevel = 1000.0 / (double) ingredientRow.Density;
+              canister.MaximumLevel = 1000.0 / ingredientRow.Density;
+              canister.CurrentLevel = 1000.0 / ingredientRow.Density;
               canister.Density = ingredientRow.Density;
               canisterList.Add(canister);
             }
@@ -703,7 +696,7 @@ namespace Selratia.Dispenser.Driver
       // The number of decimals comes from the invariant text of ShotRoundOff after its zeros are
       // trimmed: 0.01 gives ".01", so "F2"; 0.5 gives ".5", so "F1". The amount itself is
       // formatted with the current culture.
-      string format = "F" + (dispenserRow.ShotRoundOff.ToString((IFormatProvider) CultureInfo.InvariantCulture).Trim('0').Length - 1).ToString();
+      string format = "F" + (dispenserRow.ShotRoundOff.ToString(CultureInfo.InvariantCulture).Trim('0').Length - 1).ToString();
       return amount.ToString(format);
     }
 
