@@ -659,9 +659,9 @@ public abstract class KonicaMinoltaCm26xxBase : DriverBase
 	private const string NoGroupName = "No group";
 	private int numCurrentSelectedFolder;
 
-	private static string GetNameWithNumIndex(int num, string name)
+	private static string GetNameWithNumIndex(int numIndex, string name)
 	{
-		return $"{num}: {name}";
+		return $"{numIndex}: {name}";
 	}
 
 	/// <summary>
@@ -1015,9 +1015,9 @@ public abstract class KonicaMinoltaCm26xxBase : DriverBase
 			var currentFilterList = new List<int>();
 			if (onlyLoadGroup)
 			{
-				if (lastDownloadedStandardsNumName.TryGetValue(numCurrentSelectedFolder, out var dictionary))
+				if (lastDownloadedStandardsNumName.TryGetValue(numCurrentSelectedFolder, out var targetNamesByNumber))
 				{
-					dictionary.Clear();
+					targetNamesByNumber.Clear();
 				}
 
 				if (cancellationToken.IsCancellationRequested)
@@ -1099,15 +1099,15 @@ public abstract class KonicaMinoltaCm26xxBase : DriverBase
 		}
 
 		var overWhiteIndex = 0;
-		foreach (var num in numGroup)
+		foreach (var targetNumber in numGroup)
 		{
-			if(num == NoGroupNumIndex)
+			if(targetNumber == NoGroupNumIndex)
 			{
 				continue;
 			}
 			
 			var targetDataPack = new TargetDataPack();
-			if (!CmSdk.GetTargetDataPack(num, targetDataPack, ComPort()))
+			if (!CmSdk.GetTargetDataPack(targetNumber, targetDataPack, ComPort()))
 			{
 				continue;
 			}
@@ -1142,12 +1142,12 @@ public abstract class KonicaMinoltaCm26xxBase : DriverBase
 			// Records each target's number and name under the selected folder so GetTargetFolders
 			// can list them later. The dictionary exists only if GetGroups has run since the last
 			// clear.
-			if (lastDownloadedStandardsNumName.TryGetValue(numCurrentSelectedFolder, out var dictionary))
+			if (lastDownloadedStandardsNumName.TryGetValue(numCurrentSelectedFolder, out var targetNamesByNumber))
 			{
-				dictionary.Add(num, targetDataPack.name);
+				targetNamesByNumber.Add(targetNumber, targetDataPack.name);
 			}
 
-			if (SetSampleBoFromTargetDataPack(standardsFromDevice, targetDataPack, overWhiteIndex, num,
+			if (SetSampleBoFromTargetDataPack(standardsFromDevice, targetDataPack, overWhiteIndex, targetNumber,
 				    illuminantObserver1, illuminantObserver2, supportedToleranceIds, cancellationToken))
 			{
 				overWhiteIndex++;
@@ -1158,7 +1158,7 @@ public abstract class KonicaMinoltaCm26xxBase : DriverBase
 	}
 
 	private bool SetSampleBoFromTargetDataPack(SampleBO sampleBo, TargetDataPack targetDataPack, int index,
-		int num, IIlluminantObserver illuminantObserver1, IIlluminantObserver illuminantObserver2,
+		int targetNumber, IIlluminantObserver illuminantObserver1, IIlluminantObserver illuminantObserver2,
 		List<KonicaMinoltaCmSdk.CmSdk.CmToleranceId>? supportedToleranceIds, CancellationToken cancellationToken)
 	{
 		switch (targetDataPack.meas_mode)
@@ -1167,7 +1167,7 @@ public abstract class KonicaMinoltaCm26xxBase : DriverBase
 			case MeasCondMode.SPIN:
 				var name = !string.IsNullOrEmpty(targetDataPack.name)
 					? targetDataPack.name
-					: num.ToString("D4");
+					: targetNumber.ToString("D4");
 				var sample = SetSampleBoFrom(sampleBo, targetDataPack.data, targetDataPack.meas_area, name,
 					targetDataPack.date,
 					targetDataPack.meas_uv, index);
@@ -1182,12 +1182,12 @@ public abstract class KonicaMinoltaCm26xxBase : DriverBase
 					{
 						case MeasCondScie.SPIN:
 						case MeasCondScie.SCE_SCI:
-							AddDownloadLimits(num, sample, DataType.REFLECT_SCI, illuminantObserver1,
+							AddDownloadLimits(targetNumber, sample, DataType.REFLECT_SCI, illuminantObserver1,
 								illuminantObserver2,
 								supportedToleranceIds, cancellationToken);
 							break;
 						case MeasCondScie.SPEX:
-							AddDownloadLimits(num, sample, DataType.REFLECT_SCE, illuminantObserver1,
+							AddDownloadLimits(targetNumber, sample, DataType.REFLECT_SCE, illuminantObserver1,
 								illuminantObserver2,
 								supportedToleranceIds, cancellationToken);
 							break;
@@ -1410,7 +1410,7 @@ public abstract class KonicaMinoltaCm26xxBase : DriverBase
 					}
 				}
 
-				var stringBuilder = new StringBuilder(errorMessages);
+				var uploadErrors = new StringBuilder(errorMessages);
 				var i = 1;
 				foreach (var sampleRow in sampleBo.Sample)
 				{
@@ -1556,14 +1556,14 @@ public abstract class KonicaMinoltaCm26xxBase : DriverBase
 					}
 					else
 					{
-						stringBuilder.AppendLine(string.Format(TextRes.StandardUploadIncompatibleWithDevice,
+						uploadErrors.AppendLine(string.Format(TextRes.StandardUploadIncompatibleWithDevice,
 							sampleRow.IsNameNull() ? string.Empty : sampleRow.Name));
 					}
 				}
 
-				if (stringBuilder.Length > 0)
+				if (uploadErrors.Length > 0)
 				{
-					SpectroMessageBoxHelper.ErrorWithCaption(stringBuilder.ToString(), SpectroLiteralsResx.ERROR);
+					SpectroMessageBoxHelper.ErrorWithCaption(uploadErrors.ToString(), SpectroLiteralsResx.ERROR);
 				}
 			}
 			else
@@ -1819,7 +1819,7 @@ public abstract class KonicaMinoltaCm26xxBase : DriverBase
 		}
 	}
 
-	private void AddDownloadLimits(int num, SampleImpl sampleImpl, DataType dataTypeLimits,
+	private void AddDownloadLimits(int targetNumber, SampleImpl sampleImpl, DataType dataTypeLimits,
 		IIlluminantObserver illuminantObserver1, IIlluminantObserver illuminantObserver2,
 		List<KonicaMinoltaCmSdk.CmSdk.CmToleranceId>? supportedToleranceIds, CancellationToken cancellationToken)
 	{
@@ -1828,18 +1828,18 @@ public abstract class KonicaMinoltaCm26xxBase : DriverBase
 			return;
 		}
 
-		AddDownloadLimits(num, 0, sampleImpl, dataTypeLimits, illuminantObserver1, supportedToleranceIds,
+		AddDownloadLimits(targetNumber, 0, sampleImpl, dataTypeLimits, illuminantObserver1, supportedToleranceIds,
 			cancellationToken);
 		if (cancellationToken.IsCancellationRequested)
 		{
 			return;
 		}
 
-		AddDownloadLimits(num, 1, sampleImpl, dataTypeLimits, illuminantObserver2, supportedToleranceIds,
+		AddDownloadLimits(targetNumber, 1, sampleImpl, dataTypeLimits, illuminantObserver2, supportedToleranceIds,
 			cancellationToken);
 	}
 
-	private void AddDownloadLimits(int num, int numObsIll, SampleImpl sampleImpl, DataType dataTypeLimits,
+	private void AddDownloadLimits(int targetNumber, int numObsIll, SampleImpl sampleImpl, DataType dataTypeLimits,
 		IIlluminantObserver? illuminantObserver, List<KonicaMinoltaCmSdk.CmSdk.CmToleranceId>? supportedToleranceIds,
 		CancellationToken cancellationToken)
 	{
@@ -1874,7 +1874,7 @@ public abstract class KonicaMinoltaCm26xxBase : DriverBase
 			toleranceIds = supportedToleranceIds.Where(i => CmSdk.CmToleranceId.UGloss != i).ToList();
 		}
 		
-		if (CmSdk.GetToleranceForTarget(num, numObsIll, getDataForm, upperLowerLimits, toleranceIds, ComPort()))
+		if (CmSdk.GetToleranceForTarget(targetNumber, numObsIll, getDataForm, upperLowerLimits, toleranceIds, ComPort()))
 		{
 			foreach (var keyValuePair in upperLowerLimits.Tolerance)
 			{
@@ -1979,53 +1979,53 @@ public abstract class KonicaMinoltaCm26xxBase : DriverBase
 	/// Returns null when the SDK call fails, or when the illuminant or observer is not one of those
 	/// listed here.
 	/// </summary>
-	private IIlluminantObserver GetIlluminantObserver(int num)
+	private IIlluminantObserver GetIlluminantObserver(int numObsIll)
 	{
 		var observer = default(Observer);
 		var illuminant = default(Illuminant);
-		if (CmSdk.GetObserverAndIlluminant(num, ref observer, ref illuminant, ComPort()))
+		if (CmSdk.GetObserverAndIlluminant(numObsIll, ref observer, ref illuminant, ComPort()))
 		{
-			var obs = 0;
-			StdIlluminant? ill = null;
+			var observerDegrees = 0;
+			StdIlluminant? stdIlluminant = null;
 
 			switch (illuminant)
 			{
 				case Illuminant.D50:
-					ill = StdIlluminant.D50;
+					stdIlluminant = StdIlluminant.D50;
 					break;
 				case Illuminant.D65:
-					ill = StdIlluminant.D65;
+					stdIlluminant = StdIlluminant.D65;
 					break;
 				case Illuminant.A:
-					ill = StdIlluminant.A;
+					stdIlluminant = StdIlluminant.A;
 					break;
 				case Illuminant.C:
-					ill = StdIlluminant.C;
+					stdIlluminant = StdIlluminant.C;
 					break;
 				case Illuminant.F2:
-					ill = StdIlluminant.F2;
+					stdIlluminant = StdIlluminant.F2;
 					break;
 				case Illuminant.F7:
-					ill = StdIlluminant.F7;
+					stdIlluminant = StdIlluminant.F7;
 					break;
 				case Illuminant.F11:
-					ill = StdIlluminant.F11;
+					stdIlluminant = StdIlluminant.F11;
 					break;
 			}
 
 			switch (observer)
 			{
 				case Observer.TWO_DEGREE:
-					obs = 2;
+					observerDegrees = 2;
 					break;
 				case Observer.TEN_DEGREE:
-					obs = 10;
+					observerDegrees = 10;
 					break;
 			}
 
-			if (ill != null && obs > 0)
+			if (stdIlluminant != null && observerDegrees > 0)
 			{
-				return new IlluminantObserverImpl(ill.Illuminant, obs);
+				return new IlluminantObserverImpl(stdIlluminant.Illuminant, observerDegrees);
 			}
 		}
 
@@ -2109,11 +2109,11 @@ public abstract class KonicaMinoltaCm26xxBase : DriverBase
 
 	private double[]? GetSpectrumFromDataPack(Dictionary<DataId, List<double>> data, DataId id)
 	{
-		var tmp = data.Where(d => d.Key == id).ToList();
-		if (1 == tmp.Count)
+		var matchingEntries = data.Where(d => d.Key == id).ToList();
+		if (1 == matchingEntries.Count)
 		{
-			var tmpData = tmp.ElementAt(0).Value;
-			return ConvertSpectrum(tmpData.ToArray());
+			var spectrumValues = matchingEntries.ElementAt(0).Value;
+			return ConvertSpectrum(spectrumValues.ToArray());
 		}
 
 		return null;
