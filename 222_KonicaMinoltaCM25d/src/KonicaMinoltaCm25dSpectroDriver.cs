@@ -563,11 +563,11 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
 
       var sb = new StringBuilder("Spectrum: ");
 
-      foreach (var val in spectrum)
+      foreach (var percentValue in spectrum)
       {
-         sb.Append(val).Append(';');
+         sb.Append(percentValue).Append(';');
          // Device values are percent and are scaled to fractions. For example, 85.2 becomes 0.852.
-         values.Add(val / 100.0);
+         values.Add(percentValue / 100.0);
       }
 
       logger.LogDebug(sb.ToString());
@@ -796,9 +796,9 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
       return result;
    }
 
-   private static string GetNameWithNumIndex(int num, string name)
+   private static string GetNameWithNumIndex(int numIndex, string name)
    {
-      return $"{num}: {name}";
+      return $"{numIndex}: {name}";
    }
 
    /// <summary>
@@ -1162,9 +1162,9 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
          if (isValidSelection)
          {
             // clear numNameDictionary as we need to get the name again
-            if (lastDownloadedStandardsNumName.TryGetValue(numCurrentSelectedFolder, out var dictionary))
+            if (lastDownloadedStandardsNumName.TryGetValue(numCurrentSelectedFolder, out var targetNamesByNumber))
             {
-               dictionary.Clear();
+               targetNamesByNumber.Clear();
             }
 
             if (cancellationToken.IsCancellationRequested)
@@ -1248,16 +1248,16 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
       }
 
       var index = 0;
-      foreach (var num in numGroup)
+      foreach (var targetNumber in numGroup)
       {
          // Target number 0 is skipped.
-         if (0 == num)
+         if (0 == targetNumber)
          {
             continue;
          }
 
          var targetDataPack = new TargetDataPack();
-         if (!cmSdk.GetTargetDataPack(num, targetDataPack, ComPort))
+         if (!cmSdk.GetTargetDataPack(targetNumber, targetDataPack, ComPort))
          {
             continue;
          }
@@ -1293,12 +1293,12 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
 
          // Names are remembered per folder, so GetTargetFolders can list them later. A duplicate
          // target number makes Add throw.
-         if (lastDownloadedStandardsNumName.TryGetValue(numCurrentSelectedFolder, out var dictionary))
+         if (lastDownloadedStandardsNumName.TryGetValue(numCurrentSelectedFolder, out var targetNamesByNumber))
          {
-            dictionary.Add(num, targetDataPack.name);
+            targetNamesByNumber.Add(targetNumber, targetDataPack.name);
          }
 
-         if (SetSampleBoFromTargetDataPack(sampleBo, targetDataPack, index, num, illuminantObserver1,
+         if (SetSampleBoFromTargetDataPack(sampleBo, targetDataPack, index, targetNumber, illuminantObserver1,
                                            illuminantObserver2, supportedToleranceIds, cancellationToken))
          {
             index++;
@@ -1309,7 +1309,7 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
    }
 
    private bool SetSampleBoFromTargetDataPack(SampleBO sampleBo, TargetDataPack targetDataPack,
-                                              int index, int num,
+                                              int index, int targetNumber,
                                               IIlluminantObserver? illuminantObserver1,
                                               IIlluminantObserver? illuminantObserver2,
                                               List<CmSdk.CmToleranceId>? supportedToleranceIds,
@@ -1322,7 +1322,7 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
             // An unnamed standard is named after its target number, zero-padded to 4 digits. For
             // example, 7 becomes "0007".
             var sampleName = string.IsNullOrEmpty(targetDataPack.name)
-                                ? num.ToString("D4")
+                                ? targetNumber.ToString("D4")
                                 : targetDataPack.name;
             var sampleImpl = SetSampleBoFrom(sampleBo, targetDataPack.data, sampleName, targetDataPack.date, index);
             if (sampleImpl == null)
@@ -1335,11 +1335,11 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
                switch (targetDataPack.meas_scie)
                {
                   case MeasCondScie.MEAS_COND_SCI or MeasCondScie.MEAS_COND_SCI_SCE:
-                     AddDownloadLimits(num, sampleImpl, DataType.DATA_SPEC_SCI, illuminantObserver1,
+                     AddDownloadLimits(targetNumber, sampleImpl, DataType.DATA_SPEC_SCI, illuminantObserver1,
                                        illuminantObserver2, supportedToleranceIds, cancellationToken);
                      break;
                   case MeasCondScie.MEAS_COND_SCE:
-                     AddDownloadLimits(num, sampleImpl, DataType.DATA_SPEC_SCE, illuminantObserver1,
+                     AddDownloadLimits(targetNumber, sampleImpl, DataType.DATA_SPEC_SCE, illuminantObserver1,
                                        illuminantObserver2, supportedToleranceIds, cancellationToken);
                      break;
                }
@@ -1600,17 +1600,17 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
                         targetDataPack.meas_scie = MeasCondScie.MEAS_COND_SCI;
 
                         hasSci = true;
-                        var spectrum1 = ConvertSpectrumFormatTo31(mathSpectrum.OverWhiteSpectrum.Spectrum[0].YData,
+                        var sciOnlySpectrum = ConvertSpectrumFormatTo31(mathSpectrum.OverWhiteSpectrum.Spectrum[0].YData,
                                                                   spectrumConditions.SpectrumFormat);
-                        targetDataPack.data.Add(DataId.DATA_SPEC_SCI, spectrum1);
+                        targetDataPack.data.Add(DataId.DATA_SPEC_SCI, sciOnlySpectrum);
                         break;
                      case "SPEX":
                         targetDataPack.meas_scie = MeasCondScie.MEAS_COND_SCE;
 
                         hasSce = true;
-                        var spectrum2 = ConvertSpectrumFormatTo31(mathSpectrum.OverWhiteSpectrum.Spectrum[0].YData,
+                        var sceOnlySpectrum = ConvertSpectrumFormatTo31(mathSpectrum.OverWhiteSpectrum.Spectrum[0].YData,
                                                                   spectrumConditions.SpectrumFormat);
-                        targetDataPack.data.Add(DataId.DATA_SPEC_SCE, spectrum2);
+                        targetDataPack.data.Add(DataId.DATA_SPEC_SCE, sceOnlySpectrum);
                         break;
                      default:
                         logger.LogDebug("Wrong specular condition {0}", spectrumConditions.Specular);
@@ -1693,11 +1693,11 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
 
       var spectrumUpscaled = new List<double>();
 
-      foreach (var val in spectrum)
+      foreach (var fractionValue in spectrum)
       {
          // Spectra are held here as fractions and on the device as percent. For example, 0.5
          // becomes 50. ConvertSpectrum divides by 100 on the way back.
-         spectrumUpscaled.Add(val * 100.0);
+         spectrumUpscaled.Add(fractionValue * 100.0);
       }
 
       return spectrumUpscaled;
@@ -1846,7 +1846,7 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
       }
    }
 
-   private void AddDownloadLimits(int num, SampleImpl sampleImpl, DataType dataTypeLimits,
+   private void AddDownloadLimits(int targetNumber, SampleImpl sampleImpl, DataType dataTypeLimits,
                                   IIlluminantObserver? illuminantObserver1, IIlluminantObserver? illuminantObserver2,
                                   List<CmSdk.CmToleranceId>? supportedToleranceIds, CancellationToken cancellationToken)
    {
@@ -1855,17 +1855,17 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
          return;
       }
 
-      AddDownloadLimits(num, 0, sampleImpl, dataTypeLimits, illuminantObserver1, supportedToleranceIds, cancellationToken);
+      AddDownloadLimits(targetNumber, 0, sampleImpl, dataTypeLimits, illuminantObserver1, supportedToleranceIds, cancellationToken);
 
       if (cancellationToken.IsCancellationRequested)
       {
          return;
       }
 
-      AddDownloadLimits(num, 1, sampleImpl, dataTypeLimits, illuminantObserver2, supportedToleranceIds, cancellationToken);
+      AddDownloadLimits(targetNumber, 1, sampleImpl, dataTypeLimits, illuminantObserver2, supportedToleranceIds, cancellationToken);
    }
 
-   private void AddDownloadLimits(int num, int numObsIll, SampleImpl sampleImpl, DataType dataTypeLimits,
+   private void AddDownloadLimits(int targetNumber, int numObsIll, SampleImpl sampleImpl, DataType dataTypeLimits,
                                   IIlluminantObserver? illuminantObserver, List<CmSdk.CmToleranceId>? supportedToleranceIds,
                                   CancellationToken cancellationToken)
    {
@@ -1892,7 +1892,7 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
                                         ? supportedToleranceIds
                                         : supportedToleranceIds?.Where(i => i != CmSdk.CmToleranceId.UGloss).ToList();
 
-      if (!cmSdk.GetToleranceForTarget(num, numObsIll, df, tolerances,
+      if (!cmSdk.GetToleranceForTarget(targetNumber, numObsIll, df, tolerances,
                                        toleranceIdsForCondition, ComPort))
       {
          return;
@@ -2080,13 +2080,13 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
       return false;
    }
 
-   private IIlluminantObserver? GetIlluminantObserver(int num)
+   private IIlluminantObserver? GetIlluminantObserver(int numObsIll)
    {
       Observer observer = default;
       Illuminant illuminant = default;
-      if (cmSdk.GetObserverAndIlluminant(num, ref observer, ref illuminant, ComPort))
+      if (cmSdk.GetObserverAndIlluminant(numObsIll, ref observer, ref illuminant, ComPort))
       {
-         var numVieldPoints = 0;
+         var observerDegrees = 0;
          StdIlluminant? stdIlluminant = null;
 
          // Illuminants outside this list, or an unknown observer, yield null, and limits for that
@@ -2119,16 +2119,16 @@ public sealed class KonicaMinoltaCm25dSpectroDriver : DriverBase, ISpectroDriver
          switch (observer)
          {
             case Observer.DEG2:
-               numVieldPoints = 2;
+               observerDegrees = 2;
                break;
             case Observer.DEG10:
-               numVieldPoints = 10;
+               observerDegrees = 10;
                break;
          }
 
-         if (stdIlluminant != null && numVieldPoints > 0)
+         if (stdIlluminant != null && observerDegrees > 0)
          {
-            return new IlluminantObserverImpl(stdIlluminant.Illuminant, numVieldPoints);
+            return new IlluminantObserverImpl(stdIlluminant.Illuminant, observerDegrees);
          }
       }
 
