@@ -60,7 +60,7 @@ namespace FennoVan.Model
 		private static extern unsafe DI_ERROR_TYPES DIGetCapability(int hDevice, DI_CAPABILITY* pCapability);
 
 		[DllImport("libfxAPI.dll", EntryPoint = "DIGetTargetData", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
-		private static extern DI_ERROR_TYPES DIGetTargetData(int hDevice, int bankNo, TARGET_TYPES type, ref DI_TARGET_DATA pCapability);
+		private static extern DI_ERROR_TYPES DIGetTargetData(int hDevice, int bankNo, TARGET_TYPES type, ref DI_TARGET_DATA pTargetData);
 
 		[DllImport("libfxAPI.dll", EntryPoint = "DISetPolFilterCondition", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
 		private static extern DI_ERROR_TYPES DISetPolFilterCondition(int hDevice, DI_POLFILTER_TYPE pPolFilterType);
@@ -90,8 +90,8 @@ namespace FennoVan.Model
 			// handle even if that switch throws.
 			try
 			{
-				int num = 0;
-				SetProperty(DIPROPERTIES.DI_PR_REMOTEMODE, &num);
+				int remoteMode = 0;
+				SetProperty(DIPROPERTIES.DI_PR_REMOTEMODE, &remoteMode);
 			}
 			finally
 			{
@@ -123,18 +123,18 @@ namespace FennoVan.Model
 		public float[] GetColor()
 		{
 			// The device returns three color components for sample 0 only.
-			float[] array = new float[3];
-			HandleErrorCode(DIGetColor(hDevice, 0, array));
-			return array;
+			float[] color = new float[3];
+			HandleErrorCode(DIGetColor(hDevice, 0, color));
+			return color;
 		}
 
 		public float[] GetSpectrum(int index)
 		{
 			// The buffer is fixed at 36 values and its length is passed so the library cannot
 			// write past it.
-			float[] array = new float[36];
-			HandleErrorCode(DIGetSpectrum(hDevice, index, array, array.Length));
-			return array;
+			float[] spectrum = new float[36];
+			HandleErrorCode(DIGetSpectrum(hDevice, index, spectrum, spectrum.Length));
+			return spectrum;
 		}
 
 		public void DoCalibration(DI_CAL_TYPES calTypes)
@@ -144,9 +144,9 @@ namespace FennoVan.Model
 
 		public KEYSTATUS[] GetButtonStatus()
 		{
-			KEYSTATUS[] array = new KEYSTATUS[2];
-			HandleErrorCode(DIGetButtonStatus(hDevice, array));
-			return array;
+			KEYSTATUS[] states = new KEYSTATUS[2];
+			HandleErrorCode(DIGetButtonStatus(hDevice, states));
+			return states;
 		}
 
 		/// <summary>
@@ -214,9 +214,9 @@ namespace FennoVan.Model
 
 		public DI_TARGET_DATA GetTargetData(int bankNo)
 		{
-			DI_TARGET_DATA pCapability = default(DI_TARGET_DATA);
-			HandleErrorCode(DIGetTargetData(hDevice, bankNo, TARGET_TYPES.TARGET_TYPE_COLOR, ref pCapability));
-			return pCapability;
+			DI_TARGET_DATA targetData = default(DI_TARGET_DATA);
+			HandleErrorCode(DIGetTargetData(hDevice, bankNo, TARGET_TYPES.TARGET_TYPE_COLOR, ref targetData));
+			return targetData;
 		}
 
 		public void SetPolFilterCondition(DI_POLFILTER_TYPE polFilterSetting)
@@ -243,9 +243,9 @@ namespace FennoVan.Model
 		{
 			// The buffer is sized from the managed struct, so that struct must keep the exact
 			// native size.
-			byte[] array = new byte[sizeof(Fd75CertificationColorSet.DiCertificationColorSet)];
-			HandleErrorCode(DIGetCertificationColorSet(hDevice, index, array));
-			return new Fd75CertificationColorSet(array);
+			byte[] colorSetBytes = new byte[sizeof(Fd75CertificationColorSet.DiCertificationColorSet)];
+			HandleErrorCode(DIGetCertificationColorSet(hDevice, index, colorSetBytes));
+			return new Fd75CertificationColorSet(colorSetBytes);
 		}
 
 		public void SetCertificationColorSet(int index, Fd75CertificationColorSet certificationColorset)
