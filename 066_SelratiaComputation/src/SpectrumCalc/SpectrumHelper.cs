@@ -36,16 +36,16 @@ public class SpectrumHelper : ISpectrumHelper
     public static double[] SpectrumStringToArray(SpectrumFormat targetFormat, string spectrumString)
     {
         // An empty array is returned as is, before the length is used to pick a format.
-        var array = SpectrumStringToArray(spectrumString);
-        if (array.Length == 0)
+        var spectrum = SpectrumStringToArray(spectrumString);
+        if (spectrum.Length == 0)
         {
-            return array;
+            return spectrum;
         }
 
         // The source format is inferred from the array length alone, so two grids with the same
         // number of points cannot be told apart here.
-        var formatOfCurrent = GetSpectrumFormat(array.Length);
-        return ConvertSpectrumFormat(array, formatOfCurrent, targetFormat);
+        var formatOfCurrent = GetSpectrumFormat(spectrum.Length);
+        return ConvertSpectrumFormat(spectrum, formatOfCurrent, targetFormat);
     }
 
     /// <summary>
@@ -688,16 +688,16 @@ public class SpectrumHelper : ISpectrumHelper
         // Values are shown as percentages with the given number of decimals.
         var numberFormat = "F" + decimals;
 
-        var aStringBuilder = new StringBuilder();
+        var displayText = new StringBuilder();
         var first = true;
         SpectrumFormat spectrumFormat = null;
-        foreach (var examplar in spectra)
+        foreach (var spectrum in spectra)
         {
             if (spectrumFormat is null)
             {
                 // The format is taken from the first spectrum only, so all spectra are assumed to
                 // have the same length.
-                spectrumFormat = SpectrumFormat.GetColibriSpectrumFormat(examplar.Length);
+                spectrumFormat = SpectrumFormat.GetColibriSpectrumFormat(spectrum.Length);
             }
 
             if (first)
@@ -708,22 +708,22 @@ public class SpectrumHelper : ISpectrumHelper
             {
                 // Spectra are separated by new lines. Each line holds tab-separated "wavelength
                 // nm: value %" entries.
-                aStringBuilder.Append(System.Environment.NewLine);
+                displayText.Append(System.Environment.NewLine);
             }
 
             foreach (var wavelength in desiredWavelengths)
             {
                 // GetArrayIndex maps a wavelength to an index; a wavelength outside the grid gives
-                // an index that can fail on examplar[index].
+                // an index that can fail on spectrum[index].
                 var index = spectrumFormat.GetArrayIndex(wavelength);
 
-                aStringBuilder.Append(wavelength).Append("nm").Append(": ").Append(
-                    (examplar[index] * 100).ToString(numberFormat)).Append("%")
+                displayText.Append(wavelength).Append("nm").Append(": ").Append(
+                    (spectrum[index] * 100).ToString(numberFormat)).Append("%")
                     .Append("\t");
             }
         }
 
-        return aStringBuilder.ToString();
+        return displayText.ToString();
     }
 
     public double[] Average(IList<double[]> spectra)
@@ -825,8 +825,8 @@ public class SpectrumHelper : ISpectrumHelper
     /// </summary>
     public static double[] ScaleSpectrumValuesFromRange0_100toRange0_1(IEnumerable<double> inputArray)
     {
-        var str = inputArray.Select(x => x / 100.0);
+        var scaledValues = inputArray.Select(x => x / 100.0);
 
-        return str.ToArray();
+        return scaledValues.ToArray();
     }
 }
