@@ -891,12 +891,12 @@ namespace Selratia.QC.Model
         public void AddResultGridData(IResultSequence resultSequence)
         {
             List<ResultSequenceStandardLine> standardLines = new List<ResultSequenceStandardLine>();
-            BindingList<ResultGridData> list = GetResultGridData(resultSequence.OID);
+            BindingList<ResultGridData> gridData = GetResultGridData(resultSequence.OID);
             // A sequence already present in the list, with the same result-sequence OID and
             // Sequence number, is not added again. Standard rows are only collected, so the new
             // sample rows can reuse their standard lines.
             bool newResultSequence = true;
-            foreach(ResultGridData resultGridData in list)
+            foreach(ResultGridData resultGridData in gridData)
             {
                 if(resultGridData is StandardGridData standardLine)
                 {
@@ -919,14 +919,14 @@ namespace Selratia.QC.Model
             {
                 // Change events are muted while rows are appended. A single ResetBindings then
                 // tells bound grids to refresh once rather than once per row.
-                list.RaiseListChangedEvents = false;
+                gridData.RaiseListChangedEvents = false;
                 foreach(ResultGridData resultGridData in GetResultSequenceGridData(resultSequence, standardLines.ToArray()))
                 {
-                    list.Add(resultGridData);
+                    gridData.Add(resultGridData);
                 }
-                list.RaiseListChangedEvents = true;
-                list.ResetBindings();
-                resultGridDataTable[resultSequence.OID] = list;
+                gridData.RaiseListChangedEvents = true;
+                gridData.ResetBindings();
+                resultGridDataTable[resultSequence.OID] = gridData;
             }
         }
 
@@ -971,11 +971,11 @@ namespace Selratia.QC.Model
         /// </summary>
         public BindingList<ResultGridData> GetResultGridData(Guid resultOid, ILimit limit)
         {
-            BindingList<ResultGridData> list = new BindingList<ResultGridData>();
-            list.RaiseListChangedEvents = false;
+            BindingList<ResultGridData> gridData = new BindingList<ResultGridData>();
+            gridData.RaiseListChangedEvents = false;
             if(recipeResult != null && recipeResult.OID == resultOid)
             {
-                list = GetResultGridData(recipeResult, null, -1, null);
+                gridData = GetResultGridData(recipeResult, null, -1, null);
             }
             else if(!resultGridDataTable.ContainsKey(resultOid))
             {
@@ -987,39 +987,39 @@ namespace Selratia.QC.Model
                     IResult result = resultEnum.Current;
                     if(result != null && result.OID == resultOid)
                     {
-                        list = GetResultGridData(result, null, -1, null);
+                        gridData = GetResultGridData(result, null, -1, null);
                         break;
                     }
                 }
             }
             else
             {
-                list = resultGridDataTable[resultOid];
+                gridData = resultGridDataTable[resultOid];
             }
 
             // An item is added once for every limit it holds that matches the given one, so a row
             // can appear more than once. The filtered list is a new list and is not cached.
             if(limit != null)
             {
-                BindingList<ResultGridData> list2 = new BindingList<ResultGridData>();
-                list2.RaiseListChangedEvents = false;
-                foreach(ResultGridData item in list)
+                BindingList<ResultGridData> filteredGridData = new BindingList<ResultGridData>();
+                filteredGridData.RaiseListChangedEvents = false;
+                foreach(ResultGridData item in gridData)
                 {
                     foreach(ILimit limitToCompare in item.Limits)
                     {
                         if(limit.EqualLimit(limitToCompare))
                         {
-                            list2.Add(item);
+                            filteredGridData.Add(item);
                         }
                     }
                 }
-                list = list2;
-                list2.RaiseListChangedEvents = true;
-                list2.ResetBindings();
+                gridData = filteredGridData;
+                filteredGridData.RaiseListChangedEvents = true;
+                filteredGridData.ResetBindings();
             }
-            list.RaiseListChangedEvents = true;
-            list.ResetBindings();
-            return list;
+            gridData.RaiseListChangedEvents = true;
+            gridData.ResetBindings();
+            return gridData;
         }
 
         public IList<IResultSequence> ResultSequenceListFilterAccordingQcSettings(IList<IResultSequence> list)
@@ -1137,7 +1137,7 @@ namespace Selratia.QC.Model
             return filteredList.ToList();
         }
 
-        private BindingList<ResultGridData> PageResultGridDataList(BindingList<ResultGridData> list)
+        private BindingList<ResultGridData> PageResultGridDataList(BindingList<ResultGridData> gridData)
         {
             QCSettings settings = UserSettings.Instance.GetQCSettings();
             // With no settings, or with paging switched off, the caller gets back the same list
@@ -1145,7 +1145,7 @@ namespace Selratia.QC.Model
             if(settings == null || !settings.EnablePaging)
             {
                 // showing all
-                return list;
+                return gridData;
             }
 
             // ResultPage is 1-based. Page 0 or 1, or any negative page, gives a negative or zero
@@ -1159,11 +1159,11 @@ namespace Selratia.QC.Model
 
             // When the start lies beyond the list, the page is returned empty, without even the
             // standard block, and totalResultCount keeps its previous value.
-            if(list.Count > pagingStartIndex)
+            if(gridData.Count > pagingStartIndex)
             {
                 // The standard lines always lead the list, so the copy stops at the first
                 // non-standard row. Every page starts with the same standard block.
-                foreach(ResultGridData resultGridData in list)
+                foreach(ResultGridData resultGridData in gridData)
                 {
                     if(!resultGridData.IsStandardGridData)
                     {
@@ -1175,17 +1175,17 @@ namespace Selratia.QC.Model
 
                 // Worked example: with ItemsPerPage 10, ResultPage 2 and 3 standard lines,
                 // pagingStartIndex is 10, startIndex is 10*3+3 = 33 and endIndex is 10*3+33 = 63.
-                // That page holds list[33]..list[62], which is ten sequences of three lines each.
+                // That page holds gridData[33]..gridData[62], which is ten sequences of three lines each.
                 // The offset of standardLines skips the standard block at the top of the list,
                 // because those rows were already copied into pagedGridData.
                 int startIndex = pagingStartIndex * standardLines + standardLines;
                 // This counts sequences, not rows: each sequence takes one row per standard line.
                 // Example: 33 rows with 3 standard lines gives (33-3)/3 = 10 sequences.
-                totalResultCount = (list.Count - standardLines) / standardLines;
+                totalResultCount = (gridData.Count - standardLines) / standardLines;
                 int endIndex = settings.ItemsPerPage * standardLines + startIndex;
-                for(int i = startIndex; i < endIndex && i < list.Count; i++)
+                for(int i = startIndex; i < endIndex && i < gridData.Count; i++)
                 {
-                    pagedGridData.Add(list[i]);
+                    pagedGridData.Add(gridData[i]);
                 }
             }
             pagedGridData.RaiseListChangedEvents = true;
@@ -1742,14 +1742,14 @@ namespace Selratia.QC.Model
                     // Spaces become underscores and dots are removed before XmlConvert.EncodeName
                     // escapes any remaining invalid characters. Two keys can therefore map to the
                     // same element name.
-                    string k = key.Trim();
-                    k = k.Replace(" ", "_");
-                    k = k.Replace(".", "");
+                    string elementName = key.Trim();
+                    elementName = elementName.Replace(" ", "_");
+                    elementName = elementName.Replace(".", "");
                     if(values.Get(key) != null)
                     {
                         // Null values are skipped. Other values are written through string
                         // concatenation.
-                        WriteValueXml(outStream, k, values.Get(key) + "");
+                        WriteValueXml(outStream, elementName, values.Get(key) + "");
                     }
                 }
                 outStream.WriteLine(" </Line>");
@@ -1760,19 +1760,19 @@ namespace Selratia.QC.Model
         /// An unrecognised attribute name is returned unchanged as the value. A missing limit gives
         /// an empty string.
         /// </summary>
-        private static string GetLimitAttribute(ILimit limit, string p)
+        private static string GetLimitAttribute(ILimit limit, string attributeName)
         {
             if(limit==null)
             {
                 return "";
             }
-            switch(p)
+            switch(attributeName)
             {
                 case "Name": return limit.Name;
                 case "Illuminant": return limit.IlluminantObserver.ToString();
                 case "CorrectionMode": return limit.SpectrumAdjustmentModeAttribute.Code.ToString(CultureInfo.InvariantCulture); 
             }
-            return p;
+            return attributeName;
         }
 
         private static StandardGridData GetStandardGridData(IEnumerable<ResultGridData> data, ILimit limit)
@@ -2186,8 +2186,8 @@ namespace Selratia.QC.Model
                 table.StatisticsDataTable.Merge(new JobReportDS.StatisticsDataTable());
                 for(int i = 0; i < table.StatisticsDataTable.Rows.Count; ++i)
                 {
-                    string md = (string)table.StatisticsDataTable.Rows[i]["ColorPreview"];
-                    table.StatisticsDataTable.Rows[i]["ColorPreviewImage"] = imageConverter.ImageToByteArrayUsingBmpFormat(devExpressHelper.GetColorPreviewImage(md, colorPreviewSize.Width, colorPreviewSize.Height));
+                    string colorPreview = (string)table.StatisticsDataTable.Rows[i]["ColorPreview"];
+                    table.StatisticsDataTable.Rows[i]["ColorPreviewImage"] = imageConverter.ImageToByteArrayUsingBmpFormat(devExpressHelper.GetColorPreviewImage(colorPreview, colorPreviewSize.Width, colorPreviewSize.Height));
                     table.StatisticsDataTable.Rows[i]["Limit_OID"] = table.Limit.OID;
                 }
                 dataSet.Limit.AddLimitRow(table.Limit.OID, table.Limit.DisplayName);
@@ -2498,18 +2498,18 @@ namespace Selratia.QC.Model
         {
             // Copied into a new list so that sorting never reorders the cached list shared with
             // the grid.
-            BindingList<ResultGridData> list = GetResultGridData(standardOid);
-            List<ResultGridData> list2 = new List<ResultGridData>(list.Count);
-            foreach(ResultGridData item in list)
+            BindingList<ResultGridData> gridData = GetResultGridData(standardOid);
+            List<ResultGridData> sortedGridData = new List<ResultGridData>(gridData.Count);
+            foreach(ResultGridData item in gridData)
             {
-                list2.Add(item);
+                sortedGridData.Add(item);
             }
             if(Job != null && !string.IsNullOrEmpty(Job.SortOrder))
             {
-                list2.Sort(new ResultGridDataComparer(Job.SortOrder));
+                sortedGridData.Sort(new ResultGridDataComparer(Job.SortOrder));
             }
 
-            return list2;
+            return sortedGridData;
         }
 
         public List<QCTableColumn> GetAttributes(int tabIndex, IList<ResultGridData> data)
