@@ -64,8 +64,7 @@ public class Table6ToTable5Adjuster : ITable6ToTable5Adjuster
         ConvertIfRequired(ColibriInkCalibrationSampleMeasurementDto selratiaInkCalibrationSampleMeasurementDto)
     {
         // Only the remission measurement is converted, and the SubstrateId is kept.
-        var spectrumConversionResult = ConvertIfRequired(selratiaInkCalibrationSampleMeasurementDto.RemissionMeasurement);
-        var (spectrum, conversionPerformed) = spectrumConversionResult;
+        var (spectrum, conversionPerformed) = ConvertIfRequired(selratiaInkCalibrationSampleMeasurementDto.RemissionMeasurement);
 
         return (new InkCalibrationSampleMeasurementDto(selratiaInkCalibrationSampleMeasurementDto.SubstrateId, spectrum),
             conversionPerformed);
@@ -278,11 +277,11 @@ public class Table6ToTable5Adjuster : ITable6ToTable5Adjuster
         var sePhysicalSampleDtos = selratiaSePhysicalSampleDtos.Select(ConvertIfRequired).ToList();
         // The first physical sample decides the flag for the whole list. An empty list gives
         // false.
-        var wasBandpassCorrelationPerformed =
+        var wasBandpassCorrectionPerformed =
             sePhysicalSampleDtos.Count != 0 && sePhysicalSampleDtos.First().IsBandpassCorrectionPerformed;
         return (
             sePhysicalSampleDtos.Select(l => l.SePhysicalSampleDto).ToList(),
-            wasBandpassCorrelationPerformed);
+            wasBandpassCorrectionPerformed);
     }
 
     public (SePhysicalSampleDto SePhysicalSampleDto, bool IsBandpassCorrectionPerformed) ConvertIfRequired(
