@@ -32,14 +32,14 @@ internal static class ArrayExtensions
         this IEnumerable<T> source, Predicate<T> criterion)
     {
         List<T> items = new();
-        foreach (T line in source)
+        foreach (T item in source)
         {
-            if (criterion(line) && items.Count() > 0)
+            if (criterion(item) && items.Count() > 0)
             {
                 yield return items;
                 items = new();
             }
-            items.Add(line);
+            items.Add(item);
         }
         yield return items;
     }
@@ -73,38 +73,38 @@ internal static class ArrayExtensions
     public static T[,] CreateRectangularArray<T>(IList<T[]> arrays)
     {
         int minorLength = arrays[0].Length;
-        T[,] ret = new T[arrays.Count, minorLength];
+        T[,] matrix = new T[arrays.Count, minorLength];
         for (int i = 0; i < arrays.Count; i++)
         {
-            var array = arrays[i];
-            if (array.Length != minorLength)
+            var row = arrays[i];
+            if (row.Length != minorLength)
             {
                 throw new ArgumentException("All arrays must be the same length");
             }
             for (int j = 0; j < minorLength; j++)
             {
-                ret[i, j] = array[j];
+                matrix[i, j] = row[j];
             }
         }
-        return ret;
+        return matrix;
     }
     public static T[,] CreateRectangularArray<T>(this T[][] arrays)
     {
         int minorLength = arrays[0].Length;
-        T[,] ret = new T[arrays.Length, minorLength];
+        T[,] matrix = new T[arrays.Length, minorLength];
         for (int i = 0; i < arrays.Length; i++)
         {
-            var array = arrays[i];
-            if (array.Length != minorLength)
+            var row = arrays[i];
+            if (row.Length != minorLength)
             {
                 throw new ArgumentException("All arrays must be the same length");
             }
             for (int j = 0; j < minorLength; j++)
             {
-                ret[i, j] = array[j];
+                matrix[i, j] = row[j];
             }
         }
-        return ret;
+        return matrix;
     }
     /// <summary>
     /// The row count comes from array.Length / minorLength. With 7 items and minorLength 3, the
@@ -151,8 +151,8 @@ internal static class LinqExtensions
         if (input.Count() >= size)
             return input.Take(size);
 
-        var tmp = Enumerable.Range(0, size - input.Count()).Select(a => default(T));
-        return input.Concat(tmp);
+        var padding = Enumerable.Range(0, size - input.Count()).Select(a => default(T));
+        return input.Concat(padding);
     }
 
     public static IEnumerable<T> ToEnumerable<T>(this T b)
