@@ -21,21 +21,21 @@ public class MfxIndexCalculator : IMfxIndexCalculator
             return double.NaN;
         }
 
-        int num = specGlossExcluded.Length;
-        if (num != specGlossIncluded.Length)
+        int valueCount = specGlossExcluded.Length;
+        if (valueCount != specGlossIncluded.Length)
         {
             return -1.0;
         }
 
-        double num2 = 0.0;
-        for (int i = 0; i < num; i++)
+        double mfx = 0.0;
+        for (int i = 0; i < valueCount; i++)
         {
-            num2 += specGlossIncluded[i] - specGlossExcluded[i];
+            mfx += specGlossIncluded[i] - specGlossExcluded[i];
         }
 
         // Mean difference divided by 0.04. A mean gap of 0.02 gives 0.5. Empty arrays give 0/0,
         // which is NaN.
-        num2 /= 0.04 * (double)num;
-        return num2;
+        mfx /= 0.04 * valueCount;
+        return mfx;
     }
 }
