@@ -56,9 +56,9 @@ public class DeltaCreator
             return "";
         }
 
-        if (args is AdvancedPropertyChangedEventArgs ap)
+        if (args is AdvancedPropertyChangedEventArgs advancedArgs)
         {
-            return CreateDelta(ap);
+            return CreateDelta(advancedArgs);
         }
 
         return CreateDeltaObject(sender, args).ToString(Formatting.None);
@@ -227,11 +227,11 @@ public class DeltaCreator
         serializer.ContractResolver = new DiffPatchContractResolver(args.SyncOnlyAttribute, args.SyncReducedAttributes);
 
         // Returns null when the element does not serialize to a JSON object, for example a list.
-        JObject jObject = JObject.FromObject(new Container { Child = value }, serializer).GetValue("Child") as JObject;
+        JObject reducedEntry = JObject.FromObject(new Container { Child = value }, serializer).GetValue("Child") as JObject;
 
         serializer.ContractResolver = ContractResolver;
 
-        return jObject;
+        return reducedEntry;
     }
 
     private object CreateCustomSyncedEntryForCollection(object value, AdvancedPropertyChangedEventArgs args)
@@ -248,7 +248,7 @@ public class DeltaCreator
             return CreateSyncReducedEntryForCollectionElement(value, args);
         }
 
-        JArray array = new JArray();
+        JArray reducedItems = new JArray();
 
         serializer.ContractResolver = new DiffPatchContractResolver(args.SyncOnlyAttribute, args.SyncReducedAttributes);
         Container container = new Container();
@@ -256,12 +256,12 @@ public class DeltaCreator
         foreach (object item in iList)
         {
             container.Child = item;
-            array.Add(JObject.FromObject(container, serializer).GetValue("Child"));
+            reducedItems.Add(JObject.FromObject(container, serializer).GetValue("Child"));
         }
 
         serializer.ContractResolver = ContractResolver;
 
-        return array;
+        return reducedItems;
     }
 
     /// <summary>
@@ -327,10 +327,9 @@ public class DeltaCreator
                 continue;
             }
 
-            string pe = pathElements[i];
-            JObject tmpParent = new JObject();
-            tmpParent.Add(CreateTreeProperty(pe, innerModel));
-            innerModel = tmpParent;
+            JObject parent = new JObject();
+            parent.Add(CreateTreeProperty(pathElements[i], innerModel));
+            innerModel = parent;
         }
 
         return innerModel;
@@ -359,10 +358,9 @@ public class DeltaCreator
                 continue;
             }
 
-            string pe = pathElements[i];
-            JObject tmpParent = new JObject();
-            tmpParent.Add(CreateTreeProperty(pe, innerModel));
-            innerModel = tmpParent;
+            JObject parent = new JObject();
+            parent.Add(CreateTreeProperty(pathElements[i], innerModel));
+            innerModel = parent;
         }
 
         return innerModel;
@@ -374,21 +372,21 @@ public class DeltaCreator
     /// </summary>
     private JProperty CreateTreeProperty(string propertyName, JObject treeElement)
     {
-        string[] split = propertyName.Split('?');
-        if (split.Length == 1)
+        string[] nameParts = propertyName.Split('?');
+        if (nameParts.Length == 1)
         {
             return new JProperty(propertyName, treeElement);
         }
 
-        string pathEntryName = split[0];
-        string propertyNameWithIndex = split[1];
+        string pathEntryName = nameParts[0];
+        string propertyNameWithIndex = nameParts[1];
 
 
         JObject innerModel = new JObject();
-        JProperty retVal = new JProperty(pathEntryName, innerModel);
+        JProperty pathEntry = new JProperty(pathEntryName, innerModel);
         innerModel.Add(new JProperty("_t", "a"));
         innerModel.Add(new JProperty(propertyNameWithIndex, treeElement));
 
-        return retVal;
+        return pathEntry;
     }
 }
