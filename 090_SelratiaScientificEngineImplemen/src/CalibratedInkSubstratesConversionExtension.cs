@@ -26,10 +26,10 @@ namespace Selratia.ScientificEngine.Implementations.LibraryImport
             {
                 // A one-element array gives the optional value a stable pinned address for native
                 // code to follow.
-                InkSubstrateCalibration[] array = new InkSubstrateCalibration[1];
-                array[0].SetFromDto(value.for_contrast, pinManager);
+                InkSubstrateCalibration[] pinnedForContrast = new InkSubstrateCalibration[1];
+                pinnedForContrast[0].SetFromDto(value.for_contrast, pinManager);
                 // The field stores a raw pointer to the pinned single element, not a span.
-                blittable.for_contrast = pinManager.PinArray(array);
+                blittable.for_contrast = pinManager.PinArray(pinnedForContrast);
 
             }
             // The enum is copied by its numeric value.
