@@ -59,14 +59,14 @@ public class GridChartSettingsBlobMigrator : BlobJTokenMigrator
 
         // Throws if "AllColumns" is missing; only a missing or non-array "$values" is skipped
         // quietly.
-        if(attributeSelectionSettings["AllColumns"]["$values"] is not JArray jarray)
+        if(attributeSelectionSettings["AllColumns"]["$values"] is not JArray columns)
         {
             return;
         }
 
-        var (selected, targetSelected) = GetSelected(jarray);
+        var (selected, targetSelected) = GetSelected(columns);
 
-        var newArray = new JArray();
+        var newColumns = new JArray();
         // The columns come from the current user's claims, so the same blob can be rebuilt
         // differently for different users.
         var orderedAttributes = AttributeType.GetOrderedAttributeTypesForUserSelection(
@@ -75,7 +75,7 @@ public class GridChartSettingsBlobMigrator : BlobJTokenMigrator
 
         foreach (var attributeType in orderedAttributes)
         {
-            var obj2 = new JObject
+            var column = new JObject
             {
                 { "Oid", attributeType.AttributeOid },
                 { "DisplayName", attributeType.DisplayName }, // Missing Parts of the Attribute Selection Class
@@ -84,20 +84,20 @@ public class GridChartSettingsBlobMigrator : BlobJTokenMigrator
 
             if (selected.Contains(attributeType.AttributeOid))
             {
-                obj2.Add("IsSelected", true);
+                column.Add("IsSelected", true);
             }
 
             if (targetSelected.Contains(attributeType.AttributeOid))
             {
-                obj2.Add("IsTargetSelected", true);
+                column.Add("IsTargetSelected", true);
             }
 
-            newArray.Add(obj2);
+            newColumns.Add(column);
         }
 
         // Replacing the old array in place keeps it at its position in the document; any column
         // width, position or other setting it held is dropped.
-        jarray.Replace(newArray);
+        columns.Replace(newColumns);
     }
     
  
@@ -111,20 +111,20 @@ public class GridChartSettingsBlobMigrator : BlobJTokenMigrator
             return;
         }
 
-        if(attributeSelectionSettings["AllColumns"]["$values"] is not JArray jarray)
+        if(attributeSelectionSettings["AllColumns"]["$values"] is not JArray columns)
         {
             return;
         }
 
-        var (selected, targetSelected) = GetSelected(jarray);
+        var (selected, targetSelected) = GetSelected(columns);
 
-        var newArray = new JArray();
+        var newColumns = new JArray();
 
         // Only columns selected in at least one way are kept. Defaults are left out, so zero,
         // empty or false values are not written.
-        foreach (var item in jarray)
+        foreach (var columnToken in columns)
         {
-            if(item is not JObject jObj || !jObj.TryGetValue("Oid", out var oidToken)) continue;
+            if(columnToken is not JObject column || !column.TryGetValue("Oid", out var oidToken)) continue;
             
             var oid = oidToken.ToObject<Guid>();
             
@@ -133,46 +133,46 @@ public class GridChartSettingsBlobMigrator : BlobJTokenMigrator
             
             var newObj = new JObject { { "Oid", oid } };
 
-            if (jObj.TryGetValue("IsSelected", out var isSelectedToken) && isSelectedToken.ToObject<bool>())
+            if (column.TryGetValue("IsSelected", out var isSelectedToken) && isSelectedToken.ToObject<bool>())
             {
                 newObj.Add("IsSe", true);
             }
             
-            if (jObj.TryGetValue("ColumnWidth", out var columnWidthToken) && !string.IsNullOrEmpty(columnWidthToken.ToObject<string>()))
+            if (column.TryGetValue("ColumnWidth", out var columnWidthToken) && !string.IsNullOrEmpty(columnWidthToken.ToObject<string>()))
             {
                 newObj.Add("CoWi", columnWidthToken.ToObject<string>());
             }
 
-            if (jObj.TryGetValue("Position", out var positionToken) && positionToken.ToObject<int>() != 0)
+            if (column.TryGetValue("Position", out var positionToken) && positionToken.ToObject<int>() != 0)
             {
                 newObj.Add("Pos", positionToken.ToObject<int>());
             }
 
-            if (jObj.TryGetValue("IsTargetSelected", out var isTargetSelectedToken) && isTargetSelectedToken.ToObject<bool>())
+            if (column.TryGetValue("IsTargetSelected", out var isTargetSelectedToken) && isTargetSelectedToken.ToObject<bool>())
             {
                 newObj.Add("IsTaSe", true);
             }
 
-            if (jObj.TryGetValue("TargetColumnWidth", out var targetColumnWidthToken) && !string.IsNullOrEmpty(targetColumnWidthToken.ToObject<string>()))
+            if (column.TryGetValue("TargetColumnWidth", out var targetColumnWidthToken) && !string.IsNullOrEmpty(targetColumnWidthToken.ToObject<string>()))
             {
                 newObj.Add("TaCoWi", targetColumnWidthToken.ToObject<string>());
             }
 
-            if (jObj.TryGetValue("TargetColumnPosition", out var targetColumnPositionToken) && targetColumnPositionToken.ToObject<int>() != 0)
+            if (column.TryGetValue("TargetColumnPosition", out var targetColumnPositionToken) && targetColumnPositionToken.ToObject<int>() != 0)
             {
                 newObj.Add("TaCoPo", targetColumnPositionToken.ToObject<int>());
             }
             
             // A null precision is not equal to zero, so it passes this check and is written as a
             // null "Pre".
-            if (jObj.TryGetValue("Precision", out var precisionToken) && precisionToken.ToObject<int?>() != 0)
+            if (column.TryGetValue("Precision", out var precisionToken) && precisionToken.ToObject<int?>() != 0)
             {
                 newObj.Add("Pre", precisionToken.ToObject<int?>());
             }
 
-            newArray.Add(newObj);
+            newColumns.Add(newObj);
         }
-        jarray.Replace(newArray);
+        columns.Replace(newColumns);
     }
 
     /// Substitutes the target selection of the SpotColorToneValue and ToneValueIncrease
@@ -184,54 +184,51 @@ public class GridChartSettingsBlobMigrator : BlobJTokenMigrator
             return;
         }
 
-        if (attributeSelectionSettings["AllColumns"]["$values"] is not JArray jarray)
+        if (attributeSelectionSettings["AllColumns"]["$values"] is not JArray columns)
         {
             return;
         }
 
-        // New entries are gathered first and appended after the loop, because adding to jarray
+        // New entries are gathered first and appended after the loop, because adding to columns
         // while iterating over it would throw.
         List<JObject> toAdd = new();
-        foreach (var obj2 in jarray)
+        foreach (var columnToken in columns)
         {
-            if (obj2 is not JObject jObject || !jObject.TryGetValue("Oid", out var oidToken)) continue;
+            if (columnToken is not JObject column || !column.TryGetValue("Oid", out var oidToken)) continue;
 
             var oid = oidToken.ToObject<Guid>();
 
             if (oid == AttributeType.SpotColorToneValue.AttributeOid)
             {
-                if (jObject.TryGetValue("IsTaSe", out var isTargetSelected) && isTargetSelected.ToObject<bool>())
+                if (column.TryGetValue("IsTaSe", out var isTargetSelected) && isTargetSelected.ToObject<bool>())
                 {
                     // The target selection moves off the plain attribute: it is cleared here and
                     // turned into a normal selection of the matching target attribute.
-                    jObject["IsTaSe"] = false;
-                    JObject newObject = CreateAndSelectNewAttribute(AttributeType.TargetSpotColorToneValue);
-                    toAdd.Add(newObject);
+                    column["IsTaSe"] = false;
+                    toAdd.Add(CreateAndSelectNewAttribute(AttributeType.TargetSpotColorToneValue));
                 }
             }
             else if (oid == AttributeType.ToneValueIncrease.AttributeOid)
             {
-                if (jObject.TryGetValue("IsTaSe", out var isTargetSelected) && isTargetSelected.ToObject<bool>())
+                if (column.TryGetValue("IsTaSe", out var isTargetSelected) && isTargetSelected.ToObject<bool>())
                 {
-                    jObject["IsTaSe"] = false;
-                    var newObject = CreateAndSelectNewAttribute(AttributeType.TargetToneValueIncrease);
-                    toAdd.Add(newObject);
+                    column["IsTaSe"] = false;
+                    toAdd.Add(CreateAndSelectNewAttribute(AttributeType.TargetToneValueIncrease));
                 }
             }
         }
 
         // JArray.Add given a list adds each object as its own element.
-        jarray.Add(toAdd);
+        columns.Add(toAdd);
     }
 
     private static JObject CreateAndSelectNewAttribute(AttributeType attributeType)
     {
-        var newObject = new JObject
+        return new JObject
         {
             { "Oid", attributeType.AttributeOid },
             { "IsSe", true }
         };
-        return newObject;
     }
 
 
@@ -240,19 +237,19 @@ public class GridChartSettingsBlobMigrator : BlobJTokenMigrator
         var selected = new HashSet<Guid>();
         var targetSelected = new HashSet<Guid>();
 
-        foreach (var obj in allColumns)
+        foreach (var columnToken in allColumns)
         {
-            if (obj is not JObject jObj) continue;
+            if (columnToken is not JObject column) continue;
             
-            if(jObj.TryGetValue("IsSelected", out var isSelectedToken) && isSelectedToken.ToObject<bool>())
+            if(column.TryGetValue("IsSelected", out var isSelectedToken) && isSelectedToken.ToObject<bool>())
             {
                 // An entry flagged as selected but without an "Oid" throws here.
-                selected.Add(jObj["Oid"].ToObject<Guid>());
+                selected.Add(column["Oid"].ToObject<Guid>());
             }
 
-            if (jObj.TryGetValue("IsTargetSelected", out var isTargetSelectedToken) && isTargetSelectedToken.ToObject<bool>())
+            if (column.TryGetValue("IsTargetSelected", out var isTargetSelectedToken) && isTargetSelectedToken.ToObject<bool>())
             {
-                targetSelected.Add(jObj["Oid"].ToObject<Guid>());
+                targetSelected.Add(column["Oid"].ToObject<Guid>());
             }
         }
 
