@@ -105,8 +105,8 @@ public class SubFormulationService : ISubFormulationService
     {
         foreach (ISolidRecipe recipeRow in solidRecipes)
         {
-            double val = recipeRow.GetAmount(from);
-            recipeRow.SetAmount(val, to);
+            double amount = recipeRow.GetAmount(from);
+            recipeRow.SetAmount(amount, to);
         }
     }
 
@@ -269,7 +269,7 @@ public class SubFormulationService : ISubFormulationService
 
     public double CalculatePigmentLoad(IEnumerable<ISolidRecipe> orderedSolidRecipes, bool isVolumetric)
     {
-        double val = 0.0;
+        double pigmentLoad = 0.0;
         foreach (ISolidRecipe solidRecipe in orderedSolidRecipes)
         {
             if (solidRecipe is not null)
@@ -281,56 +281,56 @@ public class SubFormulationService : ISubFormulationService
                     if (solidRecipe.GetIngredientType() is IngredientType.Colorant or IngredientType.White
                         or IngredientType.Leftover)
                     {
-                        val += solidRecipe.GetContent(isVolumetric);
+                        pigmentLoad += solidRecipe.GetContent(isVolumetric);
                     }
                 }
             }
         }
 
-        return val;
+        return pigmentLoad;
     }
 
     public static double GetDensity(ISamplePoco sample, Guid ingredientToIgnore)
     {
         ISolidRecipe[] orderedRecipes = sample.GetOrderedSolidRecipes().ToArray();
-        double val = 0.0;
+        double density = 0.0;
         // An empty sample throws here. The first ordered row's density also serves as the binder
         // density inside every ingredient's mix below.
         double zeroDensity = orderedRecipes[0].GetIngredientDensityOrDefault();
         double activesum = 0.0;
-        foreach (ISolidRecipe solidRecipe1 in orderedRecipes)
+        foreach (ISolidRecipe solidRecipe in orderedRecipes)
         {
-            if (solidRecipe1 is not null)
+            if (solidRecipe is not null)
             {
-                if (solidRecipe1.IngredientOid != ingredientToIgnore)
+                if (solidRecipe.IngredientOid != ingredientToIgnore)
                 {
-                    activesum += solidRecipe1.GetAmount(AmountTypeEnum.Formulation);
+                    activesum += solidRecipe.GetAmount(AmountTypeEnum.Formulation);
                 }
             }
         }
 
-        foreach (ISolidRecipe solidRecipe1 in orderedRecipes)
+        foreach (ISolidRecipe solidRecipe in orderedRecipes)
         {
-            if (solidRecipe1.IngredientOid != ingredientToIgnore)
+            if (solidRecipe.IngredientOid != ingredientToIgnore)
             {
-                double bindConc = solidRecipe1.GetIngredientBindConcOrDefault();
-                double colConc = solidRecipe1.GetIngredientConcOrDefault();
-                double bindcol = 100.0 - bindConc - colConc;
+                double bindConc = solidRecipe.GetIngredientBindConcOrDefault();
+                double colConc = solidRecipe.GetIngredientConcOrDefault();
+                double remainderConc = 100.0 - bindConc - colConc;
                 // Each ingredient's density is mixed from its colorant share, its binder share at
                 // the first row's density, and the remainder at density 1.0.
-                double dens = GetDensity(solidRecipe1.GetIngredientDensityOrDefault(), colConc,
-                    zeroDensity, bindConc, 1.0, bindcol);
-                double amo = solidRecipe1.GetAmount(AmountTypeEnum.Formulation);
+                double ingredientDensity = GetDensity(solidRecipe.GetIngredientDensityOrDefault(), colConc,
+                    zeroDensity, bindConc, 1.0, remainderConc);
+                double amount = solidRecipe.GetAmount(AmountTypeEnum.Formulation);
                 // Mass-weighted reciprocal mean, 1 / sum(w / density). Two rows of equal amount at
                 // densities 1.0 and 2.0 give 1 / (0.5 + 0.25) ≈ 1.333. The ignored ingredient is
                 // also left out of activesum, so the weights still sum to 1.
-                val += amo / activesum / dens;
+                density += amount / activesum / ingredientDensity;
             }
         }
 
-        val = 1.0 / val;
+        density = 1.0 / density;
 
-        return val;
+        return density;
     }
 
     private static double GetDensity(double dens1, double conc1, double dens2, double conc2, double dens3, double conc3)
@@ -338,12 +338,12 @@ public class SubFormulationService : ISubFormulationService
         // The conc values are percentages normalized by their own sum. For example, 20 at 2.0, 30
         // at 1.2 and 50 at 1.0 give 1 / (0.1 + 0.25 + 0.5) ≈ 1.176.
         double solids = conc1 + conc2 + conc3;
-        double val1 = 0.0;
-        val1 += conc1 / solids / dens1;
-        val1 += conc2 / solids / dens2;
-        val1 += conc3 / solids / dens3;
-        val1 = 1.0 / val1;
-        return val1;
+        double density = 0.0;
+        density += conc1 / solids / dens1;
+        density += conc2 / solids / dens2;
+        density += conc3 / solids / dens3;
+        density = 1.0 / density;
+        return density;
     }
 
     /// <summary>
@@ -356,11 +356,11 @@ public class SubFormulationService : ISubFormulationService
         ISolidRecipe[] solidRecipeArray = solidRecipes.ToArray();
 
         //Apply the strengths on the concentrations
-        double sum1 = 0.0; //the sum of all solids (concentration values)
-        double sum2 = 0.0; //the sum of all strengthed solids (concentration values)
-        foreach (ISolidRecipe t in solidRecipeArray)
+        double originalSum = 0.0; //the sum of all solids (concentration values)
+        double strengthenedSum = 0.0; //the sum of all strengthed solids (concentration values)
+        foreach (ISolidRecipe solidRecipe in solidRecipeArray)
         {
-            IngredientType type = t.GetIngredientType();
+            IngredientType type = solidRecipe.GetIngredientType();
             // The skip conditions here and in the rescaling loop must stay identical, otherwise
             // rows would be divided by a factor whose sums they never entered.
             switch (type)
@@ -368,46 +368,46 @@ public class SubFormulationService : ISubFormulationService
                 case IngredientType.Binder:
                     continue;
                 case IngredientType.Colorant
-                    when t.GetIngredientColorGroup() == ColorGroup.White &&
+                    when solidRecipe.GetIngredientColorGroup() == ColorGroup.White &&
                          fP.GetWeightMode() == WeightMode.WeightOfBinderAndWhite:
                     continue;
                 default:
                 {
                     // A missing factor is filled in before it is read, so every row that is not
                     // skipped has one in both directions.
-                    t.SetDefaultConcentrationFactorIfIsNull();
+                    solidRecipe.SetDefaultConcentrationFactorIfIsNull();
 
-                    sum1 += t.GetAmount(amountTypeEnum);
+                    originalSum += solidRecipe.GetAmount(amountTypeEnum);
 
                     // Forward divides by the factor and reverse multiplies. With the rescaling
                     // below, a forward pass followed by a reverse pass on the same amount type
                     // gives back the original values up to rounding.
                     if (forward)
                     {
-                        t.SetAmount(
-                            t.GetAmount(amountTypeEnum) / t.GetConcentrationFactorOrDefault(),
+                        solidRecipe.SetAmount(
+                            solidRecipe.GetAmount(amountTypeEnum) / solidRecipe.GetConcentrationFactorOrDefault(),
                             amountTypeEnum); //division
                     }
                     else
                     {
-                        t.SetAmount(
-                            t.GetAmount(amountTypeEnum) * t.GetConcentrationFactorOrDefault(),
+                        solidRecipe.SetAmount(
+                            solidRecipe.GetAmount(amountTypeEnum) * solidRecipe.GetConcentrationFactorOrDefault(),
                             amountTypeEnum); //multiplication
                     }
 
-                    sum2 += t.GetAmount(amountTypeEnum);
+                    strengthenedSum += solidRecipe.GetAmount(amountTypeEnum);
                     break;
                 }
             }
         }
 
-        // Rescales the strengthed rows so their sum returns to sum1, so only their proportions
+        // Rescales the strengthed rows so their sum returns to originalSum, so only their proportions
         // change. Rows of 10 and 10 with factors 0.5 and 1 become 20 and 10 (sum 30), then 13.33
         // and 6.67 after dividing by 1.5. Skipped when the original sum is near zero or unchanged.
-        if (Math.Abs(sum2 - sum1) > 1E-07 && Math.Abs(sum1) > 1E-07)
+        if (Math.Abs(strengthenedSum - originalSum) > 1E-07 && Math.Abs(originalSum) > 1E-07)
         {
             double factor =
-                sum2 / sum1; //the factor by which the sum is different from the original sum (through the factors applied to the pigments)
+                strengthenedSum / originalSum; //the factor by which the sum is different from the original sum (through the factors applied to the pigments)
             foreach (ISolidRecipe solidRecipe in solidRecipeArray)
             {
                 IngredientType type = solidRecipe.GetIngredientType();
@@ -757,8 +757,8 @@ public class SubFormulationService : ISubFormulationService
     {
         foreach (ISolidRecipe row in recipeRows)
         {
-            double val = row.GetAmount(amountTypeEnum);
-            row.SetAmount(factor * val, amountTypeEnum);
+            double amount = row.GetAmount(amountTypeEnum);
+            row.SetAmount(factor * amount, amountTypeEnum);
         }
     }
 
