@@ -339,7 +339,7 @@ namespace Selratia.Computation.Matching.Calculation
             var warnings = new ConcurrentBag<ColibriWarning>();
             // Sequential execution
             // The order is important! Binders first...
-            foreach (var current in colorantSet
+            foreach (var colorantSetIngredient in colorantSet
                 .ColorantSetIngredient
                 .Where(csi => csi.Ingredient.IngredientType == Specify.Domain.Models.ColorantSetAggregate.IngredientType.Binder)
                 .ToList())
@@ -352,13 +352,13 @@ namespace Selratia.Computation.Matching.Calculation
                     {
                         if (scientificEngineModel == ScientificEngineModel.Multiflux)
                         {
-                            warnings.AddRange(Calculate(colorantSet, substrates, current.IngredientOid, false, spectrumCondition,
+                            warnings.AddRange(Calculate(colorantSet, substrates, colorantSetIngredient.IngredientOid, false, spectrumCondition,
                                             OPTICAL_DATA_MODE.CALCULATE, useInitCalcTrick, ScientificEngineModel.UniversalKubelkaMunk, volumetric, progress));
                         }
-                        warnings.AddRange(Calculate(colorantSet, substrates, current.IngredientOid, false, spectrumCondition,
+                        warnings.AddRange(Calculate(colorantSet, substrates, colorantSetIngredient.IngredientOid, false, spectrumCondition,
                                         OPTICAL_DATA_MODE.CALCULATE, useInitCalcTrick, scientificEngineModel, volumetric, progress));
                     }
-                    warnings.AddRange(Calculate(colorantSet, substrates, current.IngredientOid, false, spectrumCondition,
+                    warnings.AddRange(Calculate(colorantSet, substrates, colorantSetIngredient.IngredientOid, false, spectrumCondition,
                                         OPTICAL_DATA_MODE.AtSolidsConcentration, useInitCalcTrick, scientificEngineModel, volumetric, progress));
                 }
                 catch (Exception valueCalcException)
@@ -380,21 +380,21 @@ namespace Selratia.Computation.Matching.Calculation
             }
 
             // Sequential execution
-            foreach (var current in colorantSet.ColorantSetIngredient)
+            foreach (var colorantSetIngredient in colorantSet.ColorantSetIngredient)
             {
                 // Binders were already handled in the first loop.
-                if (current.Ingredient.IngredientType == Specify.Domain.Models.ColorantSetAggregate.IngredientType.Binder)
+                if (colorantSetIngredient.Ingredient.IngredientType == Specify.Domain.Models.ColorantSetAggregate.IngredientType.Binder)
                 {
                     continue;
                 }
 
                 // No concentration correction for default white or black.
-                if (current.Ingredient.ColorGroup.HasValue)
+                if (colorantSetIngredient.Ingredient.ColorGroup.HasValue)
                 {
-                    if (current.Ingredient.ColorGroup.Value == Specify.Domain.Models.ColorantSetAggregate.ColorGroup.Black ||
-                        current.Ingredient.ColorGroup.Value == Specify.Domain.Models.ColorantSetAggregate.ColorGroup.White)
+                    if (colorantSetIngredient.Ingredient.ColorGroup.Value == Specify.Domain.Models.ColorantSetAggregate.ColorGroup.Black ||
+                        colorantSetIngredient.Ingredient.ColorGroup.Value == Specify.Domain.Models.ColorantSetAggregate.ColorGroup.White)
                     {
-                        if (current.IsDefault)
+                        if (colorantSetIngredient.IsDefault)
                         {
                             continue;
                         }
@@ -406,13 +406,13 @@ namespace Selratia.Computation.Matching.Calculation
                     {
                         if (scientificEngineModel == ScientificEngineModel.Multiflux)
                         {
-                            warnings.AddRange(Calculate(colorantSet, substrates, current.IngredientOid, false, spectrumCondition,
+                            warnings.AddRange(Calculate(colorantSet, substrates, colorantSetIngredient.IngredientOid, false, spectrumCondition,
                                 OPTICAL_DATA_MODE.CALCULATE, useInitCalcTrick, ScientificEngineModel.UniversalKubelkaMunk, volumetric, progress));
                         }
-                        warnings.AddRange(Calculate(colorantSet, substrates, current.IngredientOid, false, spectrumCondition,
+                        warnings.AddRange(Calculate(colorantSet, substrates, colorantSetIngredient.IngredientOid, false, spectrumCondition,
                                 OPTICAL_DATA_MODE.CALCULATE, useInitCalcTrick, scientificEngineModel, volumetric, progress));
                     }
-                    warnings.AddRange(Calculate(colorantSet, substrates, current.IngredientOid, false, spectrumCondition,
+                    warnings.AddRange(Calculate(colorantSet, substrates, colorantSetIngredient.IngredientOid, false, spectrumCondition,
                                     OPTICAL_DATA_MODE.AtSolidsConcentration, useInitCalcTrick, scientificEngineModel, volumetric, progress));
                 }
                 catch (Exception valueCalcException)
@@ -458,9 +458,9 @@ namespace Selratia.Computation.Matching.Calculation
             if (calibrationSamples.Count == 0)
             {
                 // No CalibrationSamples ==> Nothing to do.
-                string str = "No calibration samples at all for ingredient '" + ingredientOid + "'.";
-                this.log.Debug(str);
-                return new List<ColibriWarning> { new ColibriWarning { Name = "No calibration samples!", Description = str } };
+                string message = "No calibration samples at all for ingredient '" + ingredientOid + "'.";
+                this.log.Debug(message);
+                return new List<ColibriWarning> { new ColibriWarning { Name = "No calibration samples!", Description = message } };
             }
 
             var opticalData = this.GetOpticalData(ingredient, spectrumConditionsRow, scientificEngineModel, volumetric);
@@ -470,9 +470,9 @@ namespace Selratia.Computation.Matching.Calculation
             // found in the recipes or among the defaults.
             if (ingredientArray?.FirstOrDefault() == null)
             {
-                string str = $"Error: No binder in ingredientArray of the samples for ingredient '{ingredient.Name}' ({ingredientOid}).";
-                this.log.Error(str);
-                return new List<ColibriWarning> { new ColibriWarning { Name = "No binder!", Description = str } };
+                string message = $"Error: No binder in ingredientArray of the samples for ingredient '{ingredient.Name}' ({ingredientOid}).";
+                this.log.Error(message);
+                return new List<ColibriWarning> { new ColibriWarning { Name = "No binder!", Description = message } };
             }
 
             this.SolidRecipesToSampleRows(colorantSet, calibrationSamples, FORMULATION_TYPE.Formulation, ingredientArray, ingredient.Oid, progress);
@@ -1103,8 +1103,8 @@ namespace Selratia.Computation.Matching.Calculation
                 var concs = c.CalibrationSampleDto.pigments.Select(p => p.concentration).ToArray();
                 // Densities are looked up by the component index that FillCalibrationSamples
                 // assigned, so they must follow the same slot order.
-                var ds = c.CalibrationSampleDto.pigments.Select(p => densities[p.index]).ToArray();
-                double[] volConcs = this.volumetricGravimetricService.FromSolidsToVolumetricContent(concs, ds);
+                var pigmentDensities = c.CalibrationSampleDto.pigments.Select(p => densities[p.index]).ToArray();
+                double[] volConcs = this.volumetricGravimetricService.FromSolidsToVolumetricContent(concs, pigmentDensities);
 
                 for (int i = 0; i < c.CalibrationSampleDto.pigments.Count; i++)
                 {
@@ -1187,9 +1187,9 @@ namespace Selratia.Computation.Matching.Calculation
         {
             // Optical data is matched by geometry code only. Other properties of the spectrum
             // condition do not distinguish entries.
-            var gv = Spectrometer.Abstractions.Constants.GeometryType.GetGeometryType(spectrumCondition.Geometry);
+            var geometryType = Spectrometer.Abstractions.Constants.GeometryType.GetGeometryType(spectrumCondition.Geometry);
             return ingredient.OpticalDatas.FirstOrDefault(od => od.ScientificEngineModel == scientificEngineModel &&
-            od.Volumetric == volumetric && od.SpectrumCondition.Geometry == gv.Code);
+            od.Volumetric == volumetric && od.SpectrumCondition.Geometry == geometryType.Code);
         }
 
         /// <summary>
@@ -1231,15 +1231,15 @@ namespace Selratia.Computation.Matching.Calculation
 
             // A user-defined index applies only when the target ingredient is itself a binder.
             // Otherwise 0 is used, which falls through to the defaults.
-            var dr = selectedIngredient.IsBinder() && !userInput.IsRefractiveIndexDefault ? userInput.RefractiveIndex : 0.0;
-            if (!(Math.Abs(dr) < 1E-07))
+            var userRefractiveIndex = selectedIngredient.IsBinder() && !userInput.IsRefractiveIndexDefault ? userInput.RefractiveIndex : 0.0;
+            if (!(Math.Abs(userRefractiveIndex) < 1E-07))
             {
-                this.log.DebugFormat("The  refractive index is defined by the user: {0}", dr);
-                return Enumerable.Repeat(dr, format).ToArray();
+                this.log.DebugFormat("The  refractive index is defined by the user: {0}", userRefractiveIndex);
+                return Enumerable.Repeat(userRefractiveIndex, format).ToArray();
             }
             else
             {
-                this.log.DebugFormat("The  refractive index is {0} and therefore less than EPSILON, so we will use the default refractive index instead.", dr);
+                this.log.DebugFormat("The  refractive index is {0} and therefore less than EPSILON, so we will use the default refractive index instead.", userRefractiveIndex);
                 if (colorantSet.IsFibers())
                 {
                     this.log.Debug("We use the default refractive index for the fibers industry.");
@@ -1289,13 +1289,13 @@ namespace Selratia.Computation.Matching.Calculation
             foreach (var pigment in opticalDataPigmentResultDtos)
             {
                 // Every returned pigment must be in the ingredient array, or First throws.
-                Ingredient ing = usedIngredients
+                Ingredient usedIngredient = usedIngredients
                     .First(ingredient => ingredient != null && ingredient.Oid == pigment.config.guid);
 
-                var opticalDataRow = this.GetOpticalData(ing, spectrumCondition, theScientificEngineModel, volumetric);
+                var opticalDataRow = this.GetOpticalData(usedIngredient, spectrumCondition, theScientificEngineModel, volumetric);
                 if (opticalDataRow == null)
                 {
-                    opticalDataRow = this.AddNewEmptyOpticalData(ing, spectrumCondition, theScientificEngineModel, volumetric);
+                    opticalDataRow = this.AddNewEmptyOpticalData(usedIngredient, spectrumCondition, theScientificEngineModel, volumetric);
                 }
                 else
                 {
@@ -1308,17 +1308,17 @@ namespace Selratia.Computation.Matching.Calculation
                 // flag. Every stored ingredient takes the transparency flag.
                 if (pigment.config.guid == usedIngredients[0]?.Oid) // NonDefault Binder
                 {
-                    ing.IsConcCorr = userInput.IsBinderOpaque;
+                    usedIngredient.IsConcCorr = userInput.IsBinderOpaque;
                 }
                 else if (pigment.config.guid == usedIngredients[3]?.Oid) // Black
                 {
-                    ing.IsConcCorr = userInput.IsWithConcCorrBlack;
+                    usedIngredient.IsConcCorr = userInput.IsWithConcCorrBlack;
                 }
                 else // White / NonDefault Pigment
                 {
-                    ing.IsConcCorr = userInput.IsWithConcCorr;
+                    usedIngredient.IsConcCorr = userInput.IsWithConcCorr;
                 }
-                ing.IsTransparent = userInput.IsTransparent;
+                usedIngredient.IsTransparent = userInput.IsTransparent;
             }
         }
         #endregion
