@@ -33,7 +33,7 @@ public class Table5ToTable6Adjuster : ITable5ToTable6Adjuster
     }
 
     private List<CalibrationSampleFitDto> ConvertIfRequired(List<CalibrationSampleFitDto>? calibrationSampleFitDtos, BandpassCorrectedState bandpassCorrected)
-        => (calibrationSampleFitDtos ?? new List<CalibrationSampleFitDto>()).Select(i => ConvertIfRequired(i, bandpassCorrected)).ToList();
+        => (calibrationSampleFitDtos ?? new List<CalibrationSampleFitDto>()).Select(fitDto => ConvertIfRequired(fitDto, bandpassCorrected)).ToList();
 
     /// <summary>
     /// Both the measured spectrum and its fit are converted, so measurement and fit stay in the
@@ -67,20 +67,20 @@ public class Table5ToTable6Adjuster : ITable5ToTable6Adjuster
         // first matching branch wins.
         if (colibriTargetDto is ColibriColorWithColorInconsistencyDto colibriColorWithColorInconsistencyDto)
         {
-            var result = ConvertIfRequired(colibriColorWithColorInconsistencyDto);
-            return (result.result, result.conversionNecessary);
+            var converted = ConvertIfRequired(colibriColorWithColorInconsistencyDto);
+            return (converted.result, converted.conversionNecessary);
         }
 
         if (colibriTargetDto is ColibriColorWithMetamerismsDto colibriColorWithMetamerismsDto)
         {
-            var result = ConvertIfRequired(colibriColorWithMetamerismsDto);
-            return (result.result, result.conversionNecessary);
+            var converted = ConvertIfRequired(colibriColorWithMetamerismsDto);
+            return (converted.result, converted.conversionNecessary);
         }
 
         if (colibriTargetDto is ColibriColorWithSpectrumDto colibriColorWithSpectrumDto)
         {
-            var result = ConvertIfRequired(colibriColorWithSpectrumDto);
-            return (result.result, result.conversionNecessary);
+            var converted = ConvertIfRequired(colibriColorWithSpectrumDto);
+            return (converted.result, converted.conversionNecessary);
         }
 
         throw new NotImplementedException($"Unknown type '{colibriTargetDto.GetType()}'");
@@ -137,9 +137,9 @@ public class Table5ToTable6Adjuster : ITable5ToTable6Adjuster
     /// </summary>
     public (List<SePhysicalSampleDto> result, bool conversionNecessary) ConvertIfRequired(List<ColibriSePhysicalSampleDto> sePhysicalSampleDtos)
     {
-        var list = sePhysicalSampleDtos.Select(i => ConvertIfRequired(i)).ToList();
-        var conversionNecessary = list.Count != 0 && list.First().conversionNecessary;
-        return (list.Select(i => i.result).ToList(), conversionNecessary);
+        var convertedSamples = sePhysicalSampleDtos.Select(sample => ConvertIfRequired(sample)).ToList();
+        var conversionNecessary = convertedSamples.Count != 0 && convertedSamples.First().conversionNecessary;
+        return (convertedSamples.Select(converted => converted.result).ToList(), conversionNecessary);
     }
 
     public (SePhysicalSampleDto result, bool conversionNecessary) ConvertIfRequired(ColibriSePhysicalSampleDto sePhysicalSampleDto)
@@ -159,23 +159,23 @@ public class Table5ToTable6Adjuster : ITable5ToTable6Adjuster
     /// </summary>
     public (List<MeasuredSubstrateDto> result, bool conversionNecessary) ConvertIfRequired(List<ColibriMeasuredSubstrateDto> colibriMeasuredSubstrateDtos)
     {
-        var list = colibriMeasuredSubstrateDtos.Select(i => ConvertIfRequired(i)).ToList();
-        var conversionNecessary = list.Count != 0 && list.First().conversionNecessary;
-        return (list.Select(i => i.result).ToList(), conversionNecessary);
+        var convertedSubstrates = colibriMeasuredSubstrateDtos.Select(substrate => ConvertIfRequired(substrate)).ToList();
+        var conversionNecessary = convertedSubstrates.Count != 0 && convertedSubstrates.First().conversionNecessary;
+        return (convertedSubstrates.Select(converted => converted.result).ToList(), conversionNecessary);
     }
 
     public (List<CalibrationSampleDto> result, bool conversionNecessary) ConvertIfRequired(List<ColibriCalibrationSampleDto> calibrationSamples)
     {
-        var list = calibrationSamples.Select(ConvertIfRequired).ToList();
-        var conversionNecessary = list.Count != 0 && list.First().conversionNecessary;
-        return (list.Select(l => l.result).ToList(), conversionNecessary);
+        var convertedSamples = calibrationSamples.Select(ConvertIfRequired).ToList();
+        var conversionNecessary = convertedSamples.Count != 0 && convertedSamples.First().conversionNecessary;
+        return (convertedSamples.Select(converted => converted.result).ToList(), conversionNecessary);
     }
 
     public (List<PhysicalSampleDto> result, bool conversionNecessary) ConvertIfRequired(List<ColibriPhysicalSampleDto> physicalSamples)
     {
-        var list = physicalSamples.Select(ConvertIfRequired).ToList();
-        var conversionNecessary = list.Count != 0 && list.First().conversionNecessary;
-        return (list.Select(l => l.result).ToList(), conversionNecessary);
+        var convertedSamples = physicalSamples.Select(ConvertIfRequired).ToList();
+        var conversionNecessary = convertedSamples.Count != 0 && convertedSamples.First().conversionNecessary;
+        return (convertedSamples.Select(converted => converted.result).ToList(), conversionNecessary);
     }
 
     public (PhysicalSampleDto result, bool conversionNecessary) ConvertIfRequired(ColibriPhysicalSampleDto physicalSample)
@@ -215,8 +215,7 @@ public class Table5ToTable6Adjuster : ITable5ToTable6Adjuster
 
         // The inverse of the table 6 to table 5 conversion turns a bandpass-corrected spectrum
         // back into the uncorrected form.
-        var convertedDataArray = AstmTable6ToTable5Converter.InverseConvert(data);
-        return convertedDataArray;
+        return AstmTable6ToTable5Converter.InverseConvert(data);
     }
 
     /// <summary>
