@@ -1293,10 +1293,10 @@ namespace KonicaMinoltaCmM6
         /// slots: index 0 goes with the first observer, index 1 with the second. Each slot adds its
         /// own limit to the sample.
         /// </summary>
-        private void AddDownloadLimits(int num, SampleImpl sampleImpl, Konicaminolta.DataType dataTypeLimits, IIlluminantObserver illuminantObserver1, IIlluminantObserver illuminantObserver2, List<KonicaMinoltaCmSdk.CmSdk.CmToleranceId> supportedToleranceIds)
+        private void AddDownloadLimits(int targetNumber, SampleImpl sampleImpl, Konicaminolta.DataType dataTypeLimits, IIlluminantObserver illuminantObserver1, IIlluminantObserver illuminantObserver2, List<KonicaMinoltaCmSdk.CmSdk.CmToleranceId> supportedToleranceIds)
         {
-            this.AddDownloadLimits(num, 0, sampleImpl, dataTypeLimits, illuminantObserver1, supportedToleranceIds);
-            this.AddDownloadLimits(num, 1, sampleImpl, dataTypeLimits, illuminantObserver2, supportedToleranceIds);
+            this.AddDownloadLimits(targetNumber, 0, sampleImpl, dataTypeLimits, illuminantObserver1, supportedToleranceIds);
+            this.AddDownloadLimits(targetNumber, 1, sampleImpl, dataTypeLimits, illuminantObserver2, supportedToleranceIds);
         }
 
         /// <summary>
@@ -1304,7 +1304,7 @@ namespace KonicaMinoltaCmM6
         /// the sample. The limit is created only when the first tolerance with an enabled bound
         /// turns up. If no bound is enabled, or the observer is null, no limit is added.
         /// </summary>
-        private void AddDownloadLimits(int num, int numObsIll, SampleImpl sampleImpl, Konicaminolta.DataType dataTypeLimits, IIlluminantObserver illuminantObserver, List<KonicaMinoltaCmSdk.CmSdk.CmToleranceId> supportedToleranceIds)
+        private void AddDownloadLimits(int targetNumber, int numObsIll, SampleImpl sampleImpl, Konicaminolta.DataType dataTypeLimits, IIlluminantObserver illuminantObserver, List<KonicaMinoltaCmSdk.CmSdk.CmToleranceId> supportedToleranceIds)
         {
             if (illuminantObserver == null)
             {
@@ -1318,7 +1318,7 @@ namespace KonicaMinoltaCmM6
             {   IrradiationDirection = Konicaminolta.IrradiationDirection.SCE, 
                 DataType = dataTypeLimits };
 
-            if (this.cmSdk.GetToleranceForTarget(num, numObsIll, dataForm, toleranceData, supportedToleranceIds, this.ComPort))
+            if (this.cmSdk.GetToleranceForTarget(targetNumber, numObsIll, dataForm, toleranceData, supportedToleranceIds, this.ComPort))
             {
                 foreach (var toleranceParam in toleranceData.Tolerance)
                 {
@@ -1515,14 +1515,14 @@ namespace KonicaMinoltaCmM6
         }
 
         /// <summary>
-        /// Reads device observer slot num. It returns null for an illuminant or observer that is
-        /// not mapped here.
+        /// Reads the device observer slot given by observerSlot. It returns null for an illuminant or
+        /// observer that is not mapped here.
         /// </summary>
-        private IIlluminantObserver GetIlluminantObserver(int num)
+        private IIlluminantObserver GetIlluminantObserver(int observerSlot)
         {
             Konicaminolta.Observer observer = default;
             Konicaminolta.Illuminant illuminant = default;
-            if (this.cmSdk.GetObserverAndIlluminant(num, ref observer, ref illuminant, this.ComPort))
+            if (this.cmSdk.GetObserverAndIlluminant(observerSlot, ref observer, ref illuminant, this.ComPort))
             {
                 int illObserver = 0;
                 
