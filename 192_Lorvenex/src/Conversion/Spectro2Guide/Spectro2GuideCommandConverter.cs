@@ -210,41 +210,41 @@ namespace Lorvenex.Conversion.Spectro2Guide
         /// </summary>
         static float? GetValue(TSpectroGuideColorValues values, DeviceScaleParameter scale)
         {
-            float? ret = null;
+            float? scaleValue = null;
             switch (scale.Value)
             {
                 case ScaleMeasureValue.dL:
-                    ret = values.dLab.dL;
+                    scaleValue = values.dLab.dL;
                     break;
                 case ScaleMeasureValue.da:
-                    ret = values.dLab.da;
+                    scaleValue = values.dLab.da;
                     break;
                 case ScaleMeasureValue.db:
-                    ret = values.dLab.db;
+                    scaleValue = values.dLab.db;
                     break;
                 case ScaleMeasureValue.dC:
-                    ret = values.dLCH.dC;
+                    scaleValue = values.dLCH.dC;
                     break;
                 case ScaleMeasureValue.dH:
-                    ret = values.dLCH.dH;
+                    scaleValue = values.dLCH.dH;
                     break;
                 case ScaleMeasureValue.dE:
-                    ret = values.dE;
+                    scaleValue = values.dE;
                     break;
                 case ScaleMeasureValue.L:
-                    ret = values.Lab.L;
+                    scaleValue = values.Lab.L;
                     break;
                 case ScaleMeasureValue.a:
-                    ret = values.Lab.a;
+                    scaleValue = values.Lab.a;
                     break;
                 case ScaleMeasureValue.b:
-                    ret = values.Lab.b;
+                    scaleValue = values.Lab.b;
                     break;
                 case ScaleMeasureValue.C:
-                    ret = values.LCh.C;
+                    scaleValue = values.LCh.C;
                     break;
                 case ScaleMeasureValue.h:
-                    ret = values.LCh.h;
+                    scaleValue = values.LCh.h;
                     break;
                 case ScaleMeasureValue.PhysicalDeviceIndex:
                     // Index scales are resolved through the physical device dictionary. The result
@@ -256,52 +256,52 @@ namespace Lorvenex.Conversion.Spectro2Guide
                         switch (index.Value)
                         {
                             case SpectroGuideIndex.WI_E313_73:
-                                ret = values.indices[(int)TSpectroGuideIndices.WI_E313_73];
+                                scaleValue = values.indices[(int)TSpectroGuideIndices.WI_E313_73];
                                 break;
                             case SpectroGuideIndex.WI_CIE_E313:
-                                ret = values.indices[(int)TSpectroGuideIndices.WI_CIE_E313];
+                                scaleValue = values.indices[(int)TSpectroGuideIndices.WI_CIE_E313];
                                 break;
                             case SpectroGuideIndex.WI_Berger:
-                                ret = values.indices[(int)TSpectroGuideIndices.WI_Berger];
+                                scaleValue = values.indices[(int)TSpectroGuideIndices.WI_Berger];
                                 break;
                             case SpectroGuideIndex.YI_D1925:
-                                ret = values.indices[(int)TSpectroGuideIndices.YI_D1925];
+                                scaleValue = values.indices[(int)TSpectroGuideIndices.YI_D1925];
                                 break;
                             case SpectroGuideIndex.YI_E313_73:
-                                ret = values.indices[(int)TSpectroGuideIndices.YI_E313_73];
+                                scaleValue = values.indices[(int)TSpectroGuideIndices.YI_E313_73];
                                 break;
                             case SpectroGuideIndex.YI_CIE_E313:
-                                ret = values.indices[(int)TSpectroGuideIndices.YI_CIE_E313];
+                                scaleValue = values.indices[(int)TSpectroGuideIndices.YI_CIE_E313];
                                 break;
                             case SpectroGuideIndex.GS:
-                                ret = values.indices[(int)TSpectroGuideIndices.GS];
+                                scaleValue = values.indices[(int)TSpectroGuideIndices.GS];
                                 break;
                             case SpectroGuideIndex.SSR:
-                                ret = values.indices[(int)TSpectroGuideIndices.SSR];
+                                scaleValue = values.indices[(int)TSpectroGuideIndices.SSR];
                                 break;
                             case SpectroGuideIndex.Jetness_My:
-                                ret = values.indices[(int)TSpectroGuideIndices.Jetness_My];
+                                scaleValue = values.indices[(int)TSpectroGuideIndices.Jetness_My];
                                 break;
                             case SpectroGuideIndex.Jetness_Mc:
-                                ret = values.indices[(int)TSpectroGuideIndices.Jetness_Mc];
+                                scaleValue = values.indices[(int)TSpectroGuideIndices.Jetness_Mc];
                                 break;
                             case SpectroGuideIndex.Jetness_dM:
-                                ret = values.indices[(int)TSpectroGuideIndices.Jetness_dM];
+                                scaleValue = values.indices[(int)TSpectroGuideIndices.Jetness_dM];
                                 break;
                             case SpectroGuideIndex.MI:
-                                ret = values.indices[(int)TSpectroGuideIndices.MI];
+                                scaleValue = values.indices[(int)TSpectroGuideIndices.MI];
                                 break;
                             case SpectroGuideIndex.Opacity:
-                                ret = values.indices[(int)TSpectroGuideIndices.Opacity];
+                                scaleValue = values.indices[(int)TSpectroGuideIndices.Opacity];
                                 break;
                             case SpectroGuideIndex.TS:
-                                ret = values.indices[(int)TSpectroGuideIndices.Ts];
+                                scaleValue = values.indices[(int)TSpectroGuideIndices.Ts];
                                 break;
                             case SpectroGuideIndex.APP_TS:
-                                ret = values.indices[(int)TSpectroGuideIndices.AppTs];
+                                scaleValue = values.indices[(int)TSpectroGuideIndices.AppTs];
                                 break;
                             case SpectroGuideIndex.TSmax:
-                                ret = values.indices[(int)TSpectroGuideIndices.TsMax];
+                                scaleValue = values.indices[(int)TSpectroGuideIndices.TsMax];
                                 break;
                             default:
                                 throw new ArgumentOutOfRangeException(nameof(scale), "Unknown scale");
@@ -313,45 +313,45 @@ namespace Lorvenex.Conversion.Spectro2Guide
                     }
                     break;
                 case ScaleMeasureValue.X:
-                    ret = values.XYZ.X;
+                    scaleValue = values.XYZ.X;
                     break;
                 case ScaleMeasureValue.Y:
-                    ret = values.XYZ.Y;
+                    scaleValue = values.XYZ.Y;
                     break;
                 case ScaleMeasureValue.Z:
-                    ret = values.XYZ.Z;
+                    scaleValue = values.XYZ.Z;
                     break;
                 case ScaleMeasureValue.x:
-                    ret = values.Yxy.x;
+                    scaleValue = values.Yxy.x;
                     break;
                 case ScaleMeasureValue.y:
-                    ret = values.Yxy.y;
+                    scaleValue = values.Yxy.y;
                     break;
                 case ScaleMeasureValue.dx:
-                    ret = values.dYxy.dx;
+                    scaleValue = values.dYxy.dx;
                     break;
                 case ScaleMeasureValue.dy:
-                    ret = values.dYxy.dy;
+                    scaleValue = values.dYxy.dy;
                     break;
                 case ScaleMeasureValue.dX:
-                    ret = values.dXYZ.dX;
+                    scaleValue = values.dXYZ.dX;
                     break;
                 case ScaleMeasureValue.dY:
-                    ret = values.dXYZ.dY;
+                    scaleValue = values.dXYZ.dY;
                     break;
                 case ScaleMeasureValue.dZ:
-                    ret = values.dXYZ.dZ;
+                    scaleValue = values.dXYZ.dZ;
                     break;
                 case ScaleMeasureValue.Gloss:
                     // Two scales share the Gloss value and are told apart only by their id: 60°
                     // gloss versus delta gloss.
                     if (scale.Id == NumberRange.Id_SpectroGuideGloss60.Id)
                     {
-                        ret = values.gloss;
+                        scaleValue = values.gloss;
                     }
                     else if (scale.Id == NumberRange.Id_SpectroGuideDGloss60.Id)
                     {
-                        ret = values.dGloss;
+                        scaleValue = values.dGloss;
                     }
                     else
                     {
@@ -363,7 +363,7 @@ namespace Lorvenex.Conversion.Spectro2Guide
                     break;
             }
 
-            return ret;
+            return scaleValue;
         }
 
         /// <summary>
@@ -722,18 +722,18 @@ namespace Lorvenex.Conversion.Spectro2Guide
 
             if (measurement.spectrumZeroSpin.spectrum != null)
             {
-                var item = ToSpectrum(
+                var spinZeroSpectrum = ToSpectrum(
                     isD8 ? NumberRange.Id_SpectroGuideSpectrumSpinZero.Id : NumberRange.Id_SpectroGuideSpectrumDir45To0Zero.Id,
                     measurement.spectrumZeroSpin);
 
-                AddSpectrum(measure, item);
+                AddSpectrum(measure, spinZeroSpectrum);
             }
 
             if (isD8 && measurement.spectrumZeroSpex.spectrum != null)
             {
-                var item = ToSpectrum(NumberRange.Id_SpectroGuideSpectrumSpexZero.Id, measurement.spectrumZeroSpex);
+                var spexZeroSpectrum = ToSpectrum(NumberRange.Id_SpectroGuideSpectrumSpexZero.Id, measurement.spectrumZeroSpex);
 
-                AddSpectrum(measure, item);
+                AddSpectrum(measure, spexZeroSpectrum);
             }
 
             if (isD8)
@@ -759,11 +759,11 @@ namespace Lorvenex.Conversion.Spectro2Guide
             // entry i-1.
             for (var i = 1; i <= 12; i++)
             {
-                var item = measurement.GetLedSpectrum(i);
-                if (item.spectrum != null)
+                var ledSpectrum = measurement.GetLedSpectrum(i);
+                if (ledSpectrum.spectrum != null)
                 {
                     var spectrum = ToSpectrum(isD8 ? NumberRange.Id_SpectroGuideSpectrumsLedSpinSpex[i-1].Id :
-                        NumberRange.Id_SpectroGuideSpectrumsLedDir45To0[i - 1].Id, item);
+                        NumberRange.Id_SpectroGuideSpectrumsLedDir45To0[i - 1].Id, ledSpectrum);
                     measure.AddSpectrum(spectrum);
                 }
             }
@@ -2605,13 +2605,13 @@ namespace Lorvenex.Conversion.Spectro2Guide
 
             // Select is lazy, so every sample is converted while the loop below runs, each against
             // the same standard.
-            var measures = testSeries.Item2.Select((TSpectroGuideSample i) =>
+            var measures = testSeries.Item2.Select(sample =>
             {
-                return ToMeasureValue(standard, i, catalogNumber, serialNumber, isOnlineMeasurement: false);
+                return ToMeasureValue(standard, sample, catalogNumber, serialNumber, isOnlineMeasurement: false);
             });
-            foreach (var item in measures)
+            foreach (var measureValue in measures)
             {
-                series.Items.Add(item);
+                series.Items.Add(measureValue);
             }
 
             return series;
