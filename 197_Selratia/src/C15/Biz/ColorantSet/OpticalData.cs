@@ -358,7 +358,7 @@ public class OpticalData : Selratia.BusinessLayer.I_BL_DALTELIX_API.IOpticalData
             CalculateSolidsFromFormulationConcentrationForPrintingIndustry(calibrationSamples);
         }
 
-        var ret = CalcOpticalData(calibrationSamples, backingBo, userInput, opticalDataMode,
+        var message = CalcOpticalData(calibrationSamples, backingBo, userInput, opticalDataMode,
             scientificEngineModel, false);
         // The volumetric pass needs three things: the permission, volumetric mode switched on, and
         // volumetric optical data for every other ingredient. If any is missing, only the
@@ -368,17 +368,17 @@ public class OpticalData : Selratia.BusinessLayer.I_BL_DALTELIX_API.IOpticalData
             optDatMode.VolumetricEnabled && CheckOpticalDataOfUsedIngredients(
                 calibrationSamples, scientificEngineModel, true))
         {
-            var ret2 = CalcOpticalData(calibrationSamples, backingBo, userInput, opticalDataMode,
+            var volumetricMessage = CalcOpticalData(calibrationSamples, backingBo, userInput, opticalDataMode,
                 scientificEngineModel, true);
             // The second message is appended only when it is non-empty and differs from the first.
             // For example, "A" and "B" give "A / B", while "A" and "A" stays "A".
-            if (!string.IsNullOrEmpty(ret2) && ret != ret2)
+            if (!string.IsNullOrEmpty(volumetricMessage) && message != volumetricMessage)
             {
-                ret += " / " + ret2;
+                message += " / " + volumetricMessage;
             }
         }
 
-        return ret;
+        return message;
     }
 
     /// <summary>
@@ -396,20 +396,20 @@ public class OpticalData : Selratia.BusinessLayer.I_BL_DALTELIX_API.IOpticalData
             FormulationParametersFactory.Create(colorantSet.ColorantSet.FirstOrDefault());
         var inkCalibrationSampleInputType = colorantSet.ColorantSet[0].GetInkCalibrationSampleInputTypeOrDefault();
         var colorantSetRow = colorantSet.ColorantSet.FirstOrDefault();
-        foreach (var s in sample)
+        foreach (var sampleRow in sample)
         {
-            if (s.RowState == DataRowState.Deleted)
+            if (sampleRow.RowState == DataRowState.Deleted)
             {
                 continue;
             }
 
             // Viscosity properties are fixed before the solids are calculated, and the solid
             // calculation reads them.
-            colorantSetRow.FixViscosityProperties(s, s.GetSolidRecipeRows(),
+            colorantSetRow.FixViscosityProperties(sampleRow, sampleRow.GetSolidRecipeRows(),
                 calibrationSamples.IngredientGetter(), calibrationSamples.ViscosityCalibrationGetter,
                 formulationParameters);
             InkFormulationService.CalculateSolidsForSingleCalibrationSampleForInks(partialFormulation,
-                s, formulationParameters, inkCalibrationSampleInputType, null);
+                sampleRow, formulationParameters, inkCalibrationSampleInputType, null);
         }
     }
 
@@ -716,7 +716,7 @@ public class OpticalData : Selratia.BusinessLayer.I_BL_DALTELIX_API.IOpticalData
             .Select(i => i.IsDensityNull() ? 1.0 : i.Density)
             .ToArray();
 
-        var ret = calibrationSampleBo.GetRecipe(sampleRow.Sample_OID)
+        var componentConcentrations = calibrationSampleBo.GetRecipe(sampleRow.Sample_OID)
             .Where(solidRecipeRow => solidRecipeRow != null)
             .Select(solidRecipeRow =>
                 new ComponentConcentrationDto(
@@ -724,7 +724,7 @@ public class OpticalData : Selratia.BusinessLayer.I_BL_DALTELIX_API.IOpticalData
                         ingredient => ingredient.Oid == solidRecipeRow.IngredientOid),
                     solidRecipeRow.IsConcentrationNull() ? 0.0 : solidRecipeRow.Concentration))
             .ToList();
-        return volumetric ? ConvertToVolumetric(ret, densities) : ret;
+        return volumetric ? ConvertToVolumetric(componentConcentrations, densities) : componentConcentrations;
     }
 
     /// <summary>
