@@ -27,24 +27,24 @@ public class WeightingFactors : IHasExpertSystemFactor
 
 	public WeightingFactors(CalculationParametersDS calculationParametersDs)
 	{
-		var text = ColibriPathProvider.Paths.UserConfigurationPath + "\\SortWeights.xml";
-		if (!File.Exists(text))
+		var sortWeightsPath = ColibriPathProvider.Paths.UserConfigurationPath + "\\SortWeights.xml";
+		if (!File.Exists(sortWeightsPath))
 		{
-			text = ColibriPathProvider.Paths.ConfigurationPath + "\\SortWeights.xml";
-			if (!File.Exists(text))
+			sortWeightsPath = ColibriPathProvider.Paths.ConfigurationPath + "\\SortWeights.xml";
+			if (!File.Exists(sortWeightsPath))
 			{
-				text = ColibriPathProvider.Paths.ApplicationPath + "\\SortWeights.xml";
+				sortWeightsPath = ColibriPathProvider.Paths.ApplicationPath + "\\SortWeights.xml";
 			}
 		}
 
-		if (File.Exists(text))
+		if (File.Exists(sortWeightsPath))
 		{
 			// A settings file, when present, replaces the job's own sort weights entirely; the
 			// first one found wins: user, then configuration, then application folder.
 			calculationParametersDs.SortWeight.Clear();
-			var calculationParametersDS = new CalculationParametersDS();
-			calculationParametersDS.ReadXml(text);
-			calculationParametersDs.SortWeight.Merge(calculationParametersDS.SortWeight);
+			var sortWeightsFromFile = new CalculationParametersDS();
+			sortWeightsFromFile.ReadXml(sortWeightsPath);
+			calculationParametersDs.SortWeight.Merge(sortWeightsFromFile.SortWeight);
 		}
 
 		// Without a sort-weight row or with a null mode, the built-in defaults are kept and mode
@@ -63,17 +63,17 @@ public class WeightingFactors : IHasExpertSystemFactor
 
 			if (mode >= 0)
 			{
-				// Mode 0..10 trades accuracy against cost: mode 0 gives num 2.25 and num2 0.25,
-				// mode 5 gives 1.25 each, mode 10 gives 0.25 and 2.25. Values above 10 make num
-				// negative.
-				var num = (10 - mode) / 5d + 0.25;
-				var num2 = mode / 5d + 0.25;
-				deltaEWeightingFactor *= num;
-				contrastWeightingFactor *= num;
-				metamerism1WeightingFactor *= num;
-				metamerism2WeightingFactor *= num;
-				metamerism3WeightingFactor *= num;
-				costWeightingFactor *= num2;
+				// Mode 0..10 trades accuracy against cost: mode 0 gives accuracyScale 2.25 and
+				// costScale 0.25, mode 5 gives 1.25 each, mode 10 gives 0.25 and 2.25. Values above
+				// 10 make accuracyScale negative.
+				var accuracyScale = (10 - mode) / 5d + 0.25;
+				var costScale = mode / 5d + 0.25;
+				deltaEWeightingFactor *= accuracyScale;
+				contrastWeightingFactor *= accuracyScale;
+				metamerism1WeightingFactor *= accuracyScale;
+				metamerism2WeightingFactor *= accuracyScale;
+				metamerism3WeightingFactor *= accuracyScale;
+				costWeightingFactor *= costScale;
 			}
 			else
 			{
