@@ -225,7 +225,7 @@ namespace Selratia.Biz.Sample
 
 		private ObservableCollectionSafe<DeltaIngredientImpl> GetDeltaIngredient(bool recalculate)
 		{
-			var _deltaIngredient = new ObservableCollectionSafe<DeltaIngredientImpl>();
+			var deltaIngredients = new ObservableCollectionSafe<DeltaIngredientImpl>();
 
 			// Product codes are only used as keys when both recipes have them set; otherwise names
 			// are matched.
@@ -243,7 +243,7 @@ namespace Selratia.Biz.Sample
 				{
 					if (item1.Key == item2.Key)
 					{
-						_deltaIngredient.Add(new DeltaIngredientImpl((RecipeIngredientImpl)item1.Value, (RecipeIngredientImpl)item2.Value, calculationParameters, formulationParameters, amountType));
+						deltaIngredients.Add(new DeltaIngredientImpl((RecipeIngredientImpl)item1.Value, (RecipeIngredientImpl)item2.Value, calculationParameters, formulationParameters, amountType));
 					}
 				}
 			}
@@ -252,7 +252,7 @@ namespace Selratia.Biz.Sample
 			{
 				if (!recipeIngredientDic1.ContainsKey(item2.Key))
 				{
-					_deltaIngredient.Add(new DeltaIngredientImpl(null, (RecipeIngredientImpl)item2.Value, calculationParameters, formulationParameters, amountType));
+					deltaIngredients.Add(new DeltaIngredientImpl(null, (RecipeIngredientImpl)item2.Value, calculationParameters, formulationParameters, amountType));
 				}
 			}
 
@@ -260,10 +260,10 @@ namespace Selratia.Biz.Sample
 			{
 				if (!recipeIngredientDic2.ContainsKey(item1.Key))
 				{
-					_deltaIngredient.Add(new DeltaIngredientImpl((RecipeIngredientImpl)item1.Value, null, calculationParameters, formulationParameters, amountType));
+					deltaIngredients.Add(new DeltaIngredientImpl((RecipeIngredientImpl)item1.Value, null, calculationParameters, formulationParameters, amountType));
 				}
 			}
-			return _deltaIngredient;
+			return deltaIngredients;
 		}
 
 		private MDictionary<string, IRecipeIngredient> MergeIngredients(SolidRecipeImpl solidRecipe, bool recalculate, bool mergeByName)
@@ -271,8 +271,7 @@ namespace Selratia.Biz.Sample
 			// Merge
 			var recipeIngredientDic = new MDictionary<string, IRecipeIngredient>();
 
-			var solidRecipeImpl = solidRecipe;
-			var ingredients = solidRecipeImpl.GetIngredients(recalculate);
+			var ingredients = solidRecipe.GetIngredients(recalculate);
 			foreach (var ingredient in ingredients)
 			{
 				// Two ingredients with the same key in one recipe are merged into a single entry.
@@ -281,28 +280,27 @@ namespace Selratia.Biz.Sample
 				// Cost is assigned before merging so merged entries sum the overridden costs.
 				if (absoluteCostsPerSolidRecipeRow != null && absoluteCostsPerSolidRecipeRow.TryGetValue(ingredient.OID, out double cost))
 				{
-					((IRecipeIngredient)ingredient).ProductionCost = cost;
+					ingredient.ProductionCost = cost;
 				}
 
                 if (recipeIngredientDic.ContainsKey(key))
 				{
-					var recipeIngredient1 = recipeIngredientDic[key];
-					var recipeIngredient2 = ingredient;
+					var existingIngredient = recipeIngredientDic[key];
 
 					// The merged entry keeps the first name but the later product code and
 					// preview, and only sums weight, volume, cost and concentration; other fields
 					// stay at their empty defaults.
 					var mergedIngredient = RecipeIngredientImpl.CreateEmpty();
 
-					mergedIngredient.Name = recipeIngredient1.Name;
-					mergedIngredient.Weight = recipeIngredient1.Weight + recipeIngredient2.Weight;
-					mergedIngredient.Volume = recipeIngredient1.Volume + recipeIngredient2.Volume;
-					mergedIngredient.ProductionCost = recipeIngredient1.ProductionCost + recipeIngredient2.ProductionCost;
-					mergedIngredient.Concentration = recipeIngredient1.Concentration + ingredient.Concentration;
+					mergedIngredient.Name = existingIngredient.Name;
+					mergedIngredient.Weight = existingIngredient.Weight + ingredient.Weight;
+					mergedIngredient.Volume = existingIngredient.Volume + ingredient.Volume;
+					mergedIngredient.ProductionCost = existingIngredient.ProductionCost + ingredient.ProductionCost;
+					mergedIngredient.Concentration = existingIngredient.Concentration + ingredient.Concentration;
 					mergedIngredient.ProductCode = ingredient.ProductCode;
 					mergedIngredient.ColorPreview = ingredient.ColorPreview;
 
-					recipeIngredientDic[key] = (IRecipeIngredient)mergedIngredient;
+					recipeIngredientDic[key] = mergedIngredient;
 				}
 				else
 				{
