@@ -258,14 +258,14 @@ public partial class CtrlDataBrowser : DevExpress.XtraEditors.XtraUserControl, I
 			{
 				// Start below every real stamp so any recorded selection beats it; if none was
 				// recorded the type stays unchanged.
-				DateTime result2 = DateTime.MinValue;
-				foreach (FolderType item in folderTypes)
+				DateTime latestSelectionTime = DateTime.MinValue;
+				foreach (FolderType folderType in folderTypes)
 				{
-					DateTime lastSelectedFolderTimeStamp = OpenFoldersKeeper.Instance.GetLastSelectedFolderTimeStamp(item);
-					if (lastSelectedFolderTimeStamp.CompareTo(result2) > 0)
+					DateTime lastSelectedFolderTimeStamp = OpenFoldersKeeper.Instance.GetLastSelectedFolderTimeStamp(folderType);
+					if (lastSelectedFolderTimeStamp.CompareTo(latestSelectionTime) > 0)
 					{
-						result2 = lastSelectedFolderTimeStamp;
-						folderTypeToSelect = item;
+						latestSelectionTime = lastSelectedFolderTimeStamp;
+						folderTypeToSelect = folderType;
 					}
 				}
 			}
@@ -333,19 +333,19 @@ public partial class CtrlDataBrowser : DevExpress.XtraEditors.XtraUserControl, I
 		}
 		// Every column is hidden first; only columns named in the stored settings become visible
 		// again, in their stored order.
-		foreach (object item in gridObjectsList.Columns)
+		foreach (GridColumn column in gridObjectsList.Columns)
 		{
-			((GridColumn)item).Visible = false;
+			column.Visible = false;
 		}
 		// Running position of each matched column; missing or duplicate names do not consume a
 		// slot, so the restored columns stay contiguous. Example: saved names A, X, B where X is
 		// missing give A at 0 and B at 1.
-		int num = 0;
+		int visibleIndex = 0;
 		// Saved order, not list order, decides the visible index assigned below.
 		dataBrowserGridByFolderType.SortColumnsByVisibleIndex();
 		// A lookup rather than a dictionary, so duplicate column names are counted and reported
 		// instead of throwing on insert.
-		System.Linq.ILookup<string, GridColumn> lookup = System.Linq.Enumerable.ToLookup(gridObjectsList.Columns, (GridColumn x) => x.Name);
+		System.Linq.ILookup<string, GridColumn> lookup = System.Linq.Enumerable.ToLookup(gridObjectsList.Columns, x => x.Name);
 		foreach (DataBrowserGridColumn dataBrowserGridColumn in dataBrowserGridByFolderType.DataBrowserGridColumns)
 		{
 			string name = dataBrowserGridColumn.Name;
@@ -358,17 +358,17 @@ public partial class CtrlDataBrowser : DevExpress.XtraEditors.XtraUserControl, I
 				continue;
 			}
 			IEnumerable<GridColumn> gridColumns = lookup[name];
-			int num2 = System.Linq.Enumerable.Count(gridColumns);
-			if (num2 > 1)
+			int sameNameCount = System.Linq.Enumerable.Count(gridColumns);
+			if (sameNameCount > 1)
 			{
 				// More than one grid column under the same name makes the match ambiguous, so the
 				// entry is skipped and saving is blocked as for a missing name.
 				safeToSaveDisplaySettings = false;
-				Log?.Warn($"Multiple columns ({num2}) with name {name}");
+				Log?.Warn($"Multiple columns ({sameNameCount}) with name {name}");
 				continue;
 			}
 			GridColumn gridColumn = System.Linq.Enumerable.Single(gridColumns);
-			gridColumn.VisibleIndex = num++;
+			gridColumn.VisibleIndex = visibleIndex++;
 			gridColumn.Width = dataBrowserGridColumn.Width;
 		}
 	}
@@ -386,21 +386,21 @@ public partial class CtrlDataBrowser : DevExpress.XtraEditors.XtraUserControl, I
 			SetDefaultDisplaySettings();
 		}
 		DataBrowserGrid dataBrowserGridByFolderType = DataBrowserDisplaySettings.GetDataBrowserGridByFolderType(folderType);
-		List<DataBrowserGridColumn> list = new List<DataBrowserGridColumn>();
+		List<DataBrowserGridColumn> visibleColumns = new List<DataBrowserGridColumn>();
 		for (int i = 0; i < gridObjectsList.Columns.Count; i++)
 		{
 			if (gridObjectsList.Columns[i].Visible)
 			{
 				// Columns are taken in collection order, not visible order; the stored columns
 				// carry their own visible index.
-				list.Add(new DataBrowserGridColumn(gridObjectsList.Columns[i]));
+				visibleColumns.Add(new DataBrowserGridColumn(gridObjectsList.Columns[i]));
 			}
 		}
 		// An empty visible list is never stored, so a grid with every column hidden keeps its
 		// previous settings.
-		if (dataBrowserGridByFolderType != null && list.Count > 0)
+		if (dataBrowserGridByFolderType != null && visibleColumns.Count > 0)
 		{
-			dataBrowserGridByFolderType.DataBrowserGridColumns = list;
+			dataBrowserGridByFolderType.DataBrowserGridColumns = visibleColumns;
 		}
 	}
 
@@ -417,7 +417,7 @@ public partial class CtrlDataBrowser : DevExpress.XtraEditors.XtraUserControl, I
 		{
 			gridObjectsList.Columns[i].Visible = false;
 		}
-		int num = 0;
+		int visibleIndex = 0;
 		DataBrowserGrid dataBrowserGrid = null;
 		FolderType tableType = FolderType.Unknown;
 		string title = "";
@@ -428,22 +428,22 @@ public partial class CtrlDataBrowser : DevExpress.XtraEditors.XtraUserControl, I
 				// there is at most one grid per folder type.
 				DataBrowserDisplaySettings.DeleteDataBrowserGridByFolderType(FolderType.Result);
 				dataBrowserGrid = new DataBrowserGrid("Recipes", FolderType.Result);
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdShadePreview, num++));
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdShadePreview, num++));
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdResultSequence, num++));
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, num++));
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdColorantsetName2, num++));
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdModificationDate, num++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdShadePreview, visibleIndex++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdShadePreview, visibleIndex++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdResultSequence, visibleIndex++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, visibleIndex++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdColorantsetName2, visibleIndex++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdModificationDate, visibleIndex++));
 				// The last column takes the counter without incrementing; indexes run from 0 to
 				// one less than the column count.
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnRecipeType, num));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnRecipeType, visibleIndex));
 				break;
 			case FolderType.TemplateId:
 				DataBrowserDisplaySettings.DeleteDataBrowserGridByFolderType(FolderType.Template);
 				dataBrowserGrid = new DataBrowserGrid("Colormatch Template", FolderType.Template);
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, num++));
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdColorantsetName2, num++));
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdModificationDate, num));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, visibleIndex++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdColorantsetName2, visibleIndex++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdModificationDate, visibleIndex));
 				break;
 			case FolderType.QcJobFolderId:
 			case FolderType.QcJobId:
@@ -454,13 +454,13 @@ public partial class CtrlDataBrowser : DevExpress.XtraEditors.XtraUserControl, I
 					title = ((folderType == FolderType.QcJob) ? "Job" : "QC Jobs");
 					DataBrowserDisplaySettings.DeleteDataBrowserGridByFolderType(tableType);
 					dataBrowserGrid = new DataBrowserGrid(title, tableType);
-					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdPassedFailed, num++));
-					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdShadePreview, num++));
-					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, num++));
-					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnID, num++));
-					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdUserName, num++));
-					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdModificationDate, num++));
-					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnStatusInfo, num));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdPassedFailed, visibleIndex++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdShadePreview, visibleIndex++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, visibleIndex++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnID, visibleIndex++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdUserName, visibleIndex++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdModificationDate, visibleIndex++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnStatusInfo, visibleIndex));
 					break;
 				}
 			case FolderType.QcTemplateId:
@@ -470,12 +470,12 @@ public partial class CtrlDataBrowser : DevExpress.XtraEditors.XtraUserControl, I
 					title = ((folderType == FolderType.QcTemplateFolder) ? "Qc Method" : "Job Template");
 					DataBrowserDisplaySettings.DeleteDataBrowserGridByFolderType(tableType);
 					dataBrowserGrid = new DataBrowserGrid(title, tableType);
-					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdShadePreview, num++));
-					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, num++));
-					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnID, num++));
-					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdUserName, num++));
-					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdModificationDate, num++));
-					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnStatusInfo, num));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdShadePreview, visibleIndex++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, visibleIndex++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnID, visibleIndex++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdUserName, visibleIndex++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdModificationDate, visibleIndex++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnStatusInfo, visibleIndex));
 					break;
 				}
 			case FolderType.StandardId:
@@ -504,17 +504,17 @@ public partial class CtrlDataBrowser : DevExpress.XtraEditors.XtraUserControl, I
 					}
 					DataBrowserDisplaySettings.DeleteDataBrowserGridByFolderType(tableType);
 					dataBrowserGrid = new DataBrowserGrid(title, tableType);
-					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdShadePreview, num++));
-					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, num++));
-					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdModificationDate, num++));
-					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnStatus, num));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdShadePreview, visibleIndex++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, visibleIndex++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdModificationDate, visibleIndex++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnStatus, visibleIndex));
 					break;
 				}
 			case FolderType.ReportTemplateId:
 				DataBrowserDisplaySettings.DeleteDataBrowserGridByFolderType(FolderType.ReportTemplate);
 				dataBrowserGrid = new DataBrowserGrid("Report Templates", FolderType.ReportTemplate);
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, num++));
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnReportType, num));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, visibleIndex++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnReportType, visibleIndex));
 				break;
 			case FolderType.BackingId:
 			case FolderType.CalibrationBackingId:
@@ -523,53 +523,53 @@ public partial class CtrlDataBrowser : DevExpress.XtraEditors.XtraUserControl, I
 					title = ((folderType == FolderType.Backing) ? "Substrate" : "Calibration Substrate");
 					DataBrowserDisplaySettings.DeleteDataBrowserGridByFolderType(tableType);
 					dataBrowserGrid = new DataBrowserGrid(title, tableType);
-					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdShadePreview, num++));
-					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, num++));
-					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdBackingTechnology, num++));
-					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdModificationDate, num++));
-					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnStatus, num));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdShadePreview, visibleIndex++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, visibleIndex++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdBackingTechnology, visibleIndex++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdModificationDate, visibleIndex++));
+					dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnStatus, visibleIndex));
 					break;
 				}
 			case FolderType.BrandId:
 				DataBrowserDisplaySettings.DeleteDataBrowserGridByFolderType(FolderType.Brand);
 				dataBrowserGrid = new DataBrowserGrid("Brands", FolderType.Brand);
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, num++));
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnID, num++));
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdModificationDate, num));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, visibleIndex++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnID, visibleIndex++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdModificationDate, visibleIndex));
 				break;
 			case FolderType.CanId:
 				DataBrowserDisplaySettings.DeleteDataBrowserGridByFolderType(FolderType.Can);
 				dataBrowserGrid = new DataBrowserGrid("Cans", FolderType.Can);
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, num++));
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdPrefilledAmount, num++));
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdTotalAmount, num++));
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdColorantSetName, num++));
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdPrefilledName, num));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, visibleIndex++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdPrefilledAmount, visibleIndex++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdTotalAmount, visibleIndex++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdColorantSetName, visibleIndex++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdPrefilledName, visibleIndex));
 				break;
 			case FolderType.ProductionDataId:
 				DataBrowserDisplaySettings.DeleteDataBrowserGridByFolderType(FolderType.ProductionData);
 				dataBrowserGrid = new DataBrowserGrid("Produced", FolderType.ProductionData);
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdShadePreview, num++));
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdRecipeName, num++));
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdColorantsetName2, num++));
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdProducedDate, num++));
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdColibriUser, num++));
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdNumberOfCansString, num++));
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdCanName, num++));
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdRealTotalAmount, num++));
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdMachineName, num));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdShadePreview, visibleIndex++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdRecipeName, visibleIndex++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdColorantsetName2, visibleIndex++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdProducedDate, visibleIndex++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdColibriUser, visibleIndex++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdNumberOfCansString, visibleIndex++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdCanName, visibleIndex++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdRealTotalAmount, visibleIndex++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdMachineName, visibleIndex));
 				break;
 			case FolderType.ColorantSetId:
 				DataBrowserDisplaySettings.DeleteDataBrowserGridByFolderType(FolderType.ColorantSet);
 				dataBrowserGrid = new DataBrowserGrid("Colorant Set", FolderType.ColorantSet);
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, num++));
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnMemo, num));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, visibleIndex++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(gridColumnMemo, visibleIndex));
 				break;
 			case FolderType.ProductTemplateId:
 				DataBrowserDisplaySettings.DeleteDataBrowserGridByFolderType(FolderType.ProductTemplate);
 				dataBrowserGrid = new DataBrowserGrid("Product Templates", FolderType.ProductTemplate);
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, num++));
-				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdModificationDate, num));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdName, visibleIndex++));
+				dataBrowserGrid.DataBrowserGridColumns.Add(new DataBrowserGridColumn(grdModificationDate, visibleIndex));
 				break;
 		}
 		// Folder types without a branch add nothing, so they keep no stored settings.
@@ -581,18 +581,18 @@ public partial class CtrlDataBrowser : DevExpress.XtraEditors.XtraUserControl, I
 
 	private void SetColumnOptions()
 	{
-		List<GridColumn> list = new List<GridColumn>();
+		List<GridColumn> allowedColumns = new List<GridColumn>();
 		// Custom property columns are allowed in addition to the fixed columns of each folder
 		// type.
 		CustomPropertiesType customPropertiesType = FolderImpl.ContainingCustomPropertiesType(currentTreeNode.FolderType);
-		ISet<string> set = new HashSet<string>();
+		ISet<string> customPropertyIds = new HashSet<string>();
 		if (customPropertiesType != CustomPropertiesType.NONE)
 		{
 			IEnumerator<ICustomPropertyType> customPropertyTypeEnumForTable = ColibriBusinessObjectFactory.GetCustomPropertyTypeEnumForTable(customPropertiesType);
 			while (customPropertyTypeEnumForTable.MoveNext())
 			{
-				ICustomPropertyType current = customPropertyTypeEnumForTable.Current;
-				set.Add(current.ID);
+				ICustomPropertyType customPropertyType = customPropertyTypeEnumForTable.Current;
+				customPropertyIds.Add(customPropertyType.ID);
 			}
 		}
 		foreach (GridColumn column in gridObjectsList.Columns)
@@ -601,74 +601,74 @@ public partial class CtrlDataBrowser : DevExpress.XtraEditors.XtraUserControl, I
 			// allowed for this folder type are opened again below.
 			column.OptionsColumn.AllowMove = false;
 			column.OptionsColumn.ShowInCustomizationForm = false;
-			if (set.Contains(column.Name))
+			if (customPropertyIds.Contains(column.Name))
 			{
-				list.Add(column);
+				allowedColumns.Add(column);
 			}
 		}
 		// The name column is editable only for recipes and only for users with recipe write
 		// permission; every other folder type leaves it read-only.
-		bool flag = false;
+		bool canEditName = false;
 		switch (currentTreeNode.FolderType)
 		{
 			case FolderType.ResultId:
-				flag = ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.RecipeW);
-				list.AddRange(new GridColumn[] { gridColumnMemo, grdModificationDate, grdResultSequence, gridColumnA, gridColumnB, gridColumnC, gridColumnH, gridColumnL, grdColibriUser, gridColumnDE, gridColumnDL, gridColumnDa, gridColumnDb, gridColumnDC, gridColumnDH, grdResultCode, gridColumnAbsoluteCost, gridColumnNormalizedCost, gridColumnRelativeCost, grdName, grdColorantsetName2, gridColumnRecipeType, gridColumnMi1, gridColumnMi2, gridColumnTargetContrast, gridColumnRecipeContrast, gridColumnDeltaContrast });
+				canEditName = ObjectFactory.Create<IUserState>().Principal.HasColibriPermission(Permission.RecipeW);
+				allowedColumns.AddRange(new GridColumn[] { gridColumnMemo, grdModificationDate, grdResultSequence, gridColumnA, gridColumnB, gridColumnC, gridColumnH, gridColumnL, grdColibriUser, gridColumnDE, gridColumnDL, gridColumnDa, gridColumnDb, gridColumnDC, gridColumnDH, grdResultCode, gridColumnAbsoluteCost, gridColumnNormalizedCost, gridColumnRelativeCost, grdName, grdColorantsetName2, gridColumnRecipeType, gridColumnMi1, gridColumnMi2, gridColumnTargetContrast, gridColumnRecipeContrast, gridColumnDeltaContrast });
 				break;
 			case FolderType.TemplateId:
-				list.AddRange(new GridColumn[] { gridColumnMemo, grdName, grdModificationDate, grdColibriUser, grdResultCode, gridColumnRecipeType });
+				allowedColumns.AddRange(new GridColumn[] { gridColumnMemo, grdName, grdModificationDate, grdColibriUser, grdResultCode, gridColumnRecipeType });
 				break;
 			case FolderType.QcJobId:
 			case FolderType.QcJobFolderId:
-				list.AddRange(new GridColumn[] { gridColumnMemo, gridColumnStatusInfo, grdName, grdModificationDate, grdCreationDate, grdPassedFailed, grdUserName, gridColumnID });
+				allowedColumns.AddRange(new GridColumn[] { gridColumnMemo, gridColumnStatusInfo, grdName, grdModificationDate, grdCreationDate, grdPassedFailed, grdUserName, gridColumnID });
 				break;
 			case FolderType.QcTemplateId:
 			case FolderType.QcTemplateFolderId:
-				list.AddRange(new GridColumn[] { gridColumnMemo, gridColumnStatusInfo, grdName, grdModificationDate, grdCreationDate, grdUserName, gridColumnID });
+				allowedColumns.AddRange(new GridColumn[] { gridColumnMemo, gridColumnStatusInfo, grdName, grdModificationDate, grdCreationDate, grdUserName, gridColumnID });
 				break;
 			case FolderType.StandardId:
 			case FolderType.CatalogId:
 			case FolderType.StandardTemplateId:
 			case FolderType.SpectroMeterId:
-				list.AddRange(new GridColumn[] { gridColumnMemo, gridColumnStatus, grdName, grdModificationDate, grdCreationDate, gridColumnA, gridColumnB, gridColumnC, gridColumnH, gridColumnL, gridColumnID, gridColumnSampleCode, gridColumnContrast });
+				allowedColumns.AddRange(new GridColumn[] { gridColumnMemo, gridColumnStatus, grdName, grdModificationDate, grdCreationDate, gridColumnA, gridColumnB, gridColumnC, gridColumnH, gridColumnL, gridColumnID, gridColumnSampleCode, gridColumnContrast });
 				break;
 			case FolderType.ReportTemplateId:
-				list.AddRange(new GridColumn[] { grdName, gridColumnReportType });
+				allowedColumns.AddRange(new GridColumn[] { grdName, gridColumnReportType });
 				break;
 			case FolderType.BackingId:
 			case FolderType.CalibrationBackingId:
-				list.AddRange(new GridColumn[] { grdName, gridColumnStatus, grdModificationDate, grdCreationDate, grdBackingTechnology });
+				allowedColumns.AddRange(new GridColumn[] { grdName, gridColumnStatus, grdModificationDate, grdCreationDate, grdBackingTechnology });
 				break;
 			case FolderType.BrandId:
-				list.AddRange(new GridColumn[] { grdName, grdModificationDate, grdCreationDate, gridColumnID });
+				allowedColumns.AddRange(new GridColumn[] { grdName, grdModificationDate, grdCreationDate, gridColumnID });
 				break;
 			case FolderType.CanId:
-				list.AddRange(new GridColumn[] { grdName, grdPrefilledAmount, grdTotalAmount, grdColorantSetName, grdPrefilledName });
+				allowedColumns.AddRange(new GridColumn[] { grdName, grdPrefilledAmount, grdTotalAmount, grdColorantSetName, grdPrefilledName });
 				break;
 			case FolderType.ProductionDataId:
-				list.AddRange(new GridColumn[] { grdRecipeName, grdColorantsetName2, grdProducedDate, grdColibriUser, grdNumberOfCansString, grdCanName, grdRealTotalAmount, grdMachineName });
+				allowedColumns.AddRange(new GridColumn[] { grdRecipeName, grdColorantsetName2, grdProducedDate, grdColibriUser, grdNumberOfCansString, grdCanName, grdRealTotalAmount, grdMachineName });
 				break;
 			case FolderType.ColorantSetId:
-				list.AddRange(new GridColumn[] { grdName, gridColumnMemo });
+				allowedColumns.AddRange(new GridColumn[] { grdName, gridColumnMemo });
 				break;
 		}
-		grdName.OptionsColumn.AllowFocus = flag;
-		grdName.OptionsColumn.AllowEdit = flag;
-		grdName.OptionsColumn.ReadOnly = !flag;
+		grdName.OptionsColumn.AllowFocus = canEditName;
+		grdName.OptionsColumn.AllowEdit = canEditName;
+		grdName.OptionsColumn.ReadOnly = !canEditName;
 		DataBrowserGrid dataBrowserGridByFolderType = DataBrowserDisplaySettings.GetDataBrowserGridByFolderType(currentTreeNode.FolderType);
-		foreach (GridColumn item in list)
+		foreach (GridColumn column in allowedColumns)
 		{
-			item.OptionsColumn.AllowMove = true;
-			item.OptionsColumn.ShowInCustomizationForm = true;
+			column.OptionsColumn.AllowMove = true;
+			column.OptionsColumn.ShowInCustomizationForm = true;
 			// Stored widths are applied to allowed columns; columns not in the stored settings
 			// keep their current width.
 			foreach (DataBrowserGridColumn dataBrowserGridColumn in dataBrowserGridByFolderType.DataBrowserGridColumns)
 			{
-				if (!(item.Name == dataBrowserGridColumn.Name))
+				if (!(column.Name == dataBrowserGridColumn.Name))
 				{
 					continue;
 				}
-				item.Width = dataBrowserGridColumn.Width;
+				column.Width = dataBrowserGridColumn.Width;
 				break;
 			}
 		}
