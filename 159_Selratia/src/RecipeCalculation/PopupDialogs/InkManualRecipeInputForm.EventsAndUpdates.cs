@@ -131,13 +131,13 @@ public partial class InkManualRecipeInputForm : RootForm2
 			// Clicking the header toggles every row that takes part in the calculation. The new
 			// state is the opposite of row 0's state: if row 0 is not fixed, all rows become
 			// fixed. Rows outside the calculation keep their values.
-			bool flag = gridView.GetDataRow(0) is CombinatoricsParametersDS.IngredientRow { fix: false };
+			bool fixAllRows = gridView.GetDataRow(0) is CombinatoricsParametersDS.IngredientRow { fix: false };
 			for (int i = 0; i < gridView.DataRowCount; i++)
 			{
 				if (gridView.GetDataRow(i) is CombinatoricsParametersDS.IngredientRow ingredientRow && ingredientRow.InCalculation)
 				{
-					ingredientRow.fix = flag;
-					if (flag)
+					ingredientRow.fix = fixAllRows;
+					if (fixAllRows)
 					{
 						ingredientRow.FixFormulationConcentration = false;
 					}
@@ -147,15 +147,15 @@ public partial class InkManualRecipeInputForm : RootForm2
 		}
 		if (gridHitInfo.InColumnPanel && gridHitInfo.Column == colFixFormulationConcentration && !colFixFormulationConcentration.OptionsColumn.ReadOnly)
 		{
-			bool flag2 = gridView.GetDataRow(0) is CombinatoricsParametersDS.IngredientRow { FixFormulationConcentration: false };
+			bool fixAllFormulationConcentrations = gridView.GetDataRow(0) is CombinatoricsParametersDS.IngredientRow { FixFormulationConcentration: false };
 			for (int j = 0; j < gridView.DataRowCount; j++)
 			{
-				if (gridView.GetDataRow(j) is CombinatoricsParametersDS.IngredientRow ingredientRow2 && ingredientRow2.InCalculation)
+				if (gridView.GetDataRow(j) is CombinatoricsParametersDS.IngredientRow ingredientRow && ingredientRow.InCalculation)
 				{
-					ingredientRow2.FixFormulationConcentration = flag2;
-					if (flag2)
+					ingredientRow.FixFormulationConcentration = fixAllFormulationConcentrations;
+					if (fixAllFormulationConcentrations)
 					{
-						ingredientRow2.fix = false;
+						ingredientRow.fix = false;
 					}
 				}
 			}
@@ -165,7 +165,7 @@ public partial class InkManualRecipeInputForm : RootForm2
 		{
 			// Ingredient types 6 and 8 can never be removed. Their remove cell is also left
 			// undrawn in gridViewRecipe_CustomDrawCell.
-			if (!(gridView.GetDataRow(gridHitInfo.RowHandle) is CombinatoricsParametersDS.IngredientRow { IngredientType: not 6, IngredientType: not 8 } ingredientRow3))
+			if (!(gridView.GetDataRow(gridHitInfo.RowHandle) is CombinatoricsParametersDS.IngredientRow { IngredientType: not 6, IngredientType: not 8 } ingredientRow))
 			{
 				return;
 			}
@@ -173,7 +173,7 @@ public partial class InkManualRecipeInputForm : RootForm2
 			{
 				// In physical sample mode, the first solid recipe row of the physical sample is
 				// the binder, and it must stay in the recipe.
-				if (ingredientRow3.Ingredient_OID == ((SampleDS)taskController.PhysicalSample).SolidRecipe[0].Ingredient_OID)
+				if (ingredientRow.Ingredient_OID == ((SampleDS)taskController.PhysicalSample).SolidRecipe[0].Ingredient_OID)
 				{
 					MessageBoxHelper.Instance.Warning("REMOVE_OF_BINDER_NOT_ALLOWED");
 					return;
@@ -183,10 +183,10 @@ public partial class InkManualRecipeInputForm : RootForm2
 				// fields would throw.
 				if (((FormulationParametersDS)taskController.FormulationParameters).FormulationParameter[0].IsABatchCorrection())
 				{
-					Guid ingredient_OID = ingredientRow3.Ingredient_OID;
+					Guid ingredient_OID = ingredientRow.Ingredient_OID;
 					foreach (SampleDS.SolidRecipeRow solidRecipeRow in ((SampleDS)taskController.PhysicalSample).SolidRecipe)
 					{
-						if (((DataRow)solidRecipeRow).RowState != DataRowState.Deleted && solidRecipeRow.Ingredient_OID == ingredient_OID)
+						if (solidRecipeRow.RowState != DataRowState.Deleted && solidRecipeRow.Ingredient_OID == ingredient_OID)
 						{
 							MessageBoxHelper.Instance.Warning("REMOVE_INGREDIENT_NOT_ALLOWED");
 							return;
@@ -196,21 +196,21 @@ public partial class InkManualRecipeInputForm : RootForm2
 			}
 			// Removing a row does not delete it. It is taken out of the calculation and every flag
 			// and concentration is cleared.
-			ingredientRow3.fix = false;
-			ingredientRow3.Pot1 = false;
-			ingredientRow3.Pot2 = false;
-			ingredientRow3.Pot3 = false;
-			ingredientRow3.InCalculation = false;
-			ingredientRow3.Mandatory = false;
-			ingredientRow3.fixConc = 0.0;
-			ingredientRow3.FormulationConcentration = 0.0;
+			ingredientRow.fix = false;
+			ingredientRow.Pot1 = false;
+			ingredientRow.Pot2 = false;
+			ingredientRow.Pot3 = false;
+			ingredientRow.InCalculation = false;
+			ingredientRow.Mandatory = false;
+			ingredientRow.fixConc = 0.0;
+			ingredientRow.FormulationConcentration = 0.0;
 			gridViewRecipe.ClearSelection();
 			// Moving the focus one row away and back makes the grid commit and redraw the row
 			// whose fields were just cleared. On the first row the step is +1 and on any other row
 			// it is -1, so the temporary move always stays inside the grid.
-			int num = (gridViewRecipe.IsFirstRow ? 1 : (-1));
-			gridViewRecipe.MoveBy(num);
-			gridViewRecipe.MoveBy(-num);
+			int focusStep = (gridViewRecipe.IsFirstRow ? 1 : (-1));
+			gridViewRecipe.MoveBy(focusStep);
+			gridViewRecipe.MoveBy(-focusStep);
 			ScaleOneRow();
 			IsValid();
 			UpdateButtonCalculate();
@@ -241,14 +241,14 @@ public partial class InkManualRecipeInputForm : RootForm2
 			spinEditFormulationConcentrationSummary.Location = e.Info.Bounds.Location;
 			spinEditFormulationConcentrationSummary.Size = e.Info.Bounds.Size;
 			spinEditFormulationConcentrationSummary.Visible = true;
-			decimal num = Convert.ToDecimal(((FooterCellInfoArgs)e.Info).Value);
+			decimal footerTotal = Convert.ToDecimal(((FooterCellInfoArgs)e.Info).Value);
 			// When the footer total differs from the spin edit by more than 1E-07 and the total is
 			// not fixed, the recipe has changed, so a new prediction is started.
-			if (!checkEditFixFormulationConcentrationSummary.Checked && Math.Abs(spinEditFormulationConcentrationSummary.Value - num) > 1E-07m)
+			if (!checkEditFixFormulationConcentrationSummary.Checked && Math.Abs(spinEditFormulationConcentrationSummary.Value - footerTotal) > 1E-07m)
 			{
 				if (spinEditFormulationConcentrationSummary.Visible)
 				{
-					spinEditFormulationConcentrationSummary.Value = num;
+					spinEditFormulationConcentrationSummary.Value = footerTotal;
 				}
 				AutomaticPredict();
 			}
@@ -326,14 +326,14 @@ public partial class InkManualRecipeInputForm : RootForm2
 		else if (taskController.WorkingPhysicalSampleBacking != null && ((SampleDS)taskController.WorkingPhysicalSampleBacking).Sample.Count > 0)
 		{
 			labelBackingName.Text = ((SampleDS)taskController.WorkingPhysicalSampleBacking).Sample[0].Name;
-			int numberOfOverWhiteSpectras2 = taskController.WorkingPhysicalSampleBacking.NumberOfOverWhiteSpectras;
-			int numberOfOverBlackSpectras2 = taskController.WorkingPhysicalSampleBacking.NumberOfOverBlackSpectras;
-			if (numberOfOverWhiteSpectras2 > 0 && numberOfOverBlackSpectras2 == 0)
+			int numberOfOverWhiteSpectras = taskController.WorkingPhysicalSampleBacking.NumberOfOverWhiteSpectras;
+			int numberOfOverBlackSpectras = taskController.WorkingPhysicalSampleBacking.NumberOfOverBlackSpectras;
+			if (numberOfOverWhiteSpectras > 0 && numberOfOverBlackSpectras == 0)
 			{
 				shadePreview1.BackingWhite = taskController.WorkingPhysicalSampleBacking.OverWhiteSpectrum;
 				shadePreview1.BackingBlack = taskController.WorkingPhysicalSampleBacking.OverWhiteSpectrum;
 			}
-			else if (numberOfOverWhiteSpectras2 > 0 && numberOfOverBlackSpectras2 > 0)
+			else if (numberOfOverWhiteSpectras > 0 && numberOfOverBlackSpectras > 0)
 			{
 				shadePreview1.BackingWhite = taskController.WorkingPhysicalSampleBacking.OverWhiteSpectrum;
 				shadePreview1.BackingBlack = taskController.WorkingPhysicalSampleBacking.OverBlackSpectrum;
@@ -346,14 +346,14 @@ public partial class InkManualRecipeInputForm : RootForm2
 		}
 		if (taskController.WorkingPhysicalSample != null && ((SampleDS)taskController.WorkingPhysicalSample).Sample.Count > 0)
 		{
-			int numberOfOverWhiteSpectras3 = taskController.WorkingPhysicalSample.NumberOfOverWhiteSpectras;
-			int numberOfOverBlackSpectras3 = taskController.WorkingPhysicalSample.NumberOfOverBlackSpectras;
-			if (numberOfOverWhiteSpectras3 > 0 && numberOfOverBlackSpectras3 == 0)
+			int numberOfOverWhiteSpectras = taskController.WorkingPhysicalSample.NumberOfOverWhiteSpectras;
+			int numberOfOverBlackSpectras = taskController.WorkingPhysicalSample.NumberOfOverBlackSpectras;
+			if (numberOfOverWhiteSpectras > 0 && numberOfOverBlackSpectras == 0)
 			{
 				shadePreview1.OverWhiteSpectraPhysicalSample = taskController.WorkingPhysicalSample.OverWhiteSpectrum;
 				shadePreview1.OverBlackSpectraPhysicalSample = taskController.WorkingPhysicalSample.OverWhiteSpectrum;
 			}
-			else if (numberOfOverWhiteSpectras3 > 0 && numberOfOverBlackSpectras3 > 0)
+			else if (numberOfOverWhiteSpectras > 0 && numberOfOverBlackSpectras > 0)
 			{
 				shadePreview1.OverWhiteSpectraPhysicalSample = taskController.WorkingPhysicalSample.OverWhiteSpectrum;
 				shadePreview1.OverBlackSpectraPhysicalSample = taskController.WorkingPhysicalSample.OverBlackSpectrum;
@@ -366,14 +366,14 @@ public partial class InkManualRecipeInputForm : RootForm2
 		}
 		if (taskController.TargetCorrected != null && ((SampleDS)taskController.TargetCorrected).Sample.Count > 0)
 		{
-			int numberOfOverWhiteSpectras4 = ((SampleBO)taskController.TargetCorrected).NumberOfOverWhiteSpectras;
-			int numberOfOverBlackSpectras4 = ((SampleBO)taskController.TargetCorrected).NumberOfOverBlackSpectras;
-			if (numberOfOverWhiteSpectras4 > 0 && numberOfOverBlackSpectras4 == 0)
+			int numberOfOverWhiteSpectras = ((SampleBO)taskController.TargetCorrected).NumberOfOverWhiteSpectras;
+			int numberOfOverBlackSpectras = ((SampleBO)taskController.TargetCorrected).NumberOfOverBlackSpectras;
+			if (numberOfOverWhiteSpectras > 0 && numberOfOverBlackSpectras == 0)
 			{
 				shadePreview1.OverWhiteSpectraStandard = ((SampleBO)taskController.TargetCorrected).OverWhiteSpectrum;
 				shadePreview1.OverBlackSpectraStandard = ((SampleBO)taskController.TargetCorrected).OverWhiteSpectrum;
 			}
-			else if (numberOfOverWhiteSpectras4 > 0 && numberOfOverBlackSpectras4 > 0)
+			else if (numberOfOverWhiteSpectras > 0 && numberOfOverBlackSpectras > 0)
 			{
 				shadePreview1.OverWhiteSpectraStandard = ((SampleBO)taskController.TargetCorrected).OverWhiteSpectrum;
 				shadePreview1.OverBlackSpectraStandard = ((SampleBO)taskController.TargetCorrected).OverBlackSpectrum;
@@ -418,17 +418,17 @@ public partial class InkManualRecipeInputForm : RootForm2
 
 	private void UpdateDeltaValues()
 	{
-		foreach (CombinatoricsParametersDS.IngredientRow item in (TypedTableBase<CombinatoricsParametersDS.IngredientRow>)((CombinatoricsParametersDS)taskController.CombinatoricsParametersForManualRecipe).Ingredient)
+		foreach (CombinatoricsParametersDS.IngredientRow ingredientRow in ((CombinatoricsParametersDS)taskController.CombinatoricsParametersForManualRecipe).Ingredient)
 		{
 			// A delta is written only when both values exist. Example: fixConc 12.5 and
 			// PhysicalConc 10.0 give DeltaConc 2.5.
-			if (!item.IsfixConcNull() && !((DataRow)item).IsNull("PhysicalConc"))
+			if (!ingredientRow.IsfixConcNull() && !ingredientRow.IsNull("PhysicalConc"))
 			{
-				((DataRow)item)["DeltaConc"] = item.fixConc - (double)((DataRow)item)["PhysicalConc"];
+				ingredientRow["DeltaConc"] = ingredientRow.fixConc - (double)ingredientRow["PhysicalConc"];
 			}
-			if (!item.IsFormulationConcentrationNull() && !((DataRow)item).IsNull("PhysicalFormulation"))
+			if (!ingredientRow.IsFormulationConcentrationNull() && !ingredientRow.IsNull("PhysicalFormulation"))
 			{
-				((DataRow)item)["DeltaFormulation"] = item.FormulationConcentration - (double)((DataRow)item)["PhysicalFormulation"];
+				ingredientRow["DeltaFormulation"] = ingredientRow.FormulationConcentration - (double)ingredientRow["PhysicalFormulation"];
 			}
 		}
 	}
@@ -450,15 +450,15 @@ public partial class InkManualRecipeInputForm : RootForm2
 			taskController.CombinatoricsParametersForManualRecipe.InitWithRecipeDs(industryType, taskController.PredictedRecipe, ((CalculationParametersDS)taskController.CalculationParameters).CalculationParameters[0].Volumetric);
 			if (taskController.ManualRecipeMode == MANUAL_RECIPE_INPUT_MODE.FORMULATION_MODE)
 			{
-				foreach (CombinatoricsParametersDS.IngredientRow item in (TypedTableBase<CombinatoricsParametersDS.IngredientRow>)((CombinatoricsParametersDS)taskController.CombinatoricsParametersForManualRecipe).Ingredient)
+				foreach (CombinatoricsParametersDS.IngredientRow ingredientRow in ((CombinatoricsParametersDS)taskController.CombinatoricsParametersForManualRecipe).Ingredient)
 				{
 					// In formulation mode, mandatory ingredients are put back into the calculation
 					// at zero, so they stay visible and editable after the rebuild.
-					if (item.Mandatory && !item.InCalculation)
+					if (ingredientRow.Mandatory && !ingredientRow.InCalculation)
 					{
-						item.InCalculation = true;
-						item.FormulationConcentration = 0.0;
-						item.fixConc = 0.0;
+						ingredientRow.InCalculation = true;
+						ingredientRow.FormulationConcentration = 0.0;
+						ingredientRow.fixConc = 0.0;
 					}
 				}
 			}
