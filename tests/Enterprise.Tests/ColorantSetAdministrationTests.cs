@@ -12,7 +12,7 @@ namespace Enterprise.Tests;
 
 /// <summary>The colorant set administration screens, run under Xvfb on a colorant set held in memory.</summary>
 [Collection("ServiceLocator")]
-public class Part130Tests
+public class ColorantSetAdministrationTests
 {
     private static T Field<T>(object owner, string name) =>
         (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);

@@ -12,7 +12,7 @@ namespace Enterprise.Tests
     /// user's permissions resolved through its groups and their roles, over typed DataSets filled here.
     /// </summary>
     [Collection("ServiceLocator")]
-    public class Part203Tests
+    public class UserAdministrationTests
     {
         [Fact]
         public void GroupUserAdministration_ResolvesPermissionsThroughGroupsAndRoles()
