@@ -34,7 +34,7 @@ namespace Enterprise.Tests
 {
     /// <summary>
     /// The web UI's view models driven as the browser drives them: built from its UiBindings over the
-    /// SimpleInjector container (the desktop start is not built yet), run by a RamphastosController and a view client.
+    /// SimpleInjector container, run by a RamphastosController and a view client.
     /// </summary>
     [Collection("ServiceLocator")]
     public class WebUiTests
@@ -155,7 +155,7 @@ namespace Enterprise.Tests
 
         /// <summary>
         /// The desktop's main application model as MainApplicationModelFactory builds it. The desktop's
-        /// LocalMeasurementApiV1 (the spectrometer bridge) is not built; the local app's measurement API
+        /// LocalMeasurementApiV1 (the spectrometer bridge) is not used here; the local app's measurement API
         /// without a device takes its place, as the calculation worker binds it.
         /// </summary>
         private static Selratia.Ui.Main.App.MainApplicationModel OpenMainApplication(Container container)
