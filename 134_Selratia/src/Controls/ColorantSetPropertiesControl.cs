@@ -200,28 +200,28 @@ namespace Selratia.Controls
             {
                 this.colorantSetRow.SetDefaultThicknessNull();
             }
-            string str2 = this.spinEditMinimumThickness.Text;
-            if (!string.IsNullOrEmpty(str2))
+            string minimumThicknessText = this.spinEditMinimumThickness.Text;
+            if (!string.IsNullOrEmpty(minimumThicknessText))
             {
-                this.colorantSetRow.MinThickness = ThicknessUnit.ThicknessToMillimeter(Convert.ToDouble(str2), (THICKNESS_UNIT)this.colorantSetRow.DefaultThicknessUnit);
+                this.colorantSetRow.MinThickness = ThicknessUnit.ThicknessToMillimeter(Convert.ToDouble(minimumThicknessText), (THICKNESS_UNIT)this.colorantSetRow.DefaultThicknessUnit);
             }
             else
             {
                 this.colorantSetRow.SetMinThicknessNull();
             }
-            string str3 = this.spinEditMaximumThickness.Text;
-            if (!string.IsNullOrEmpty(str3))
+            string maximumThicknessText = this.spinEditMaximumThickness.Text;
+            if (!string.IsNullOrEmpty(maximumThicknessText))
             {
-                this.colorantSetRow.MaxThickness = ThicknessUnit.ThicknessToMillimeter(Convert.ToDouble(str3), (THICKNESS_UNIT)this.colorantSetRow.DefaultThicknessUnit);
+                this.colorantSetRow.MaxThickness = ThicknessUnit.ThicknessToMillimeter(Convert.ToDouble(maximumThicknessText), (THICKNESS_UNIT)this.colorantSetRow.DefaultThicknessUnit);
             }
             else
             {
                 this.colorantSetRow.SetMaxThicknessNull();
             }
-            string str4 = this.spinEditThicknessStep.Text;
-            if (!string.IsNullOrEmpty(str4))
+            string thicknessStepText = this.spinEditThicknessStep.Text;
+            if (!string.IsNullOrEmpty(thicknessStepText))
             {
-                this.colorantSetRow.ThicknessStep = ThicknessUnit.ThicknessToMillimeter(Convert.ToDouble(str4), (THICKNESS_UNIT)this.colorantSetRow.DefaultThicknessUnit);
+                this.colorantSetRow.ThicknessStep = ThicknessUnit.ThicknessToMillimeter(Convert.ToDouble(thicknessStepText), (THICKNESS_UNIT)this.colorantSetRow.DefaultThicknessUnit);
             }
             else
             {
@@ -229,12 +229,12 @@ namespace Selratia.Controls
             }
             // Null when no unit is selected. In that case unit 0 is stored at line 206.
             ViscosityUnitObject selectedViscosityUnit = this.cboxViscosityUnit.EditValue as ViscosityUnitObject;
-            string str5 = this.spinEditDefaultViscosity.Text;
-            if (!string.IsNullOrEmpty(str5))
+            string defaultViscosityText = this.spinEditDefaultViscosity.Text;
+            if (!string.IsNullOrEmpty(defaultViscosityText))
             {
                 double result;
                 // If parsing fails, result stays 0 and 0 is stored. Only empty text stores null.
-                double.TryParse(str5, out result);
+                double.TryParse(defaultViscosityText, out result);
                 this.colorantSetRow.DefaultViscosity = result;
             }
             else
