@@ -149,27 +149,27 @@ namespace Selratia.Dispenser.Driver
             resources.ApplyResources((object)labelControl5, "labelControl5");
             labelControl6.Name = "labelControl6";
             resources.ApplyResources((object)labelControl6, "labelControl6");
-            resources.ApplyResources((object)this.buttonOk, "buttonOk");
+            resources.ApplyResources(this.buttonOk, "buttonOk");
             this.buttonOk.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.buttonOk.Name = "buttonOk";
             this.buttonOk.Click += new System.EventHandler(this.buttonOk_Click);
-            resources.ApplyResources((object)this.buttonCancel, "buttonCancel");
+            resources.ApplyResources(this.buttonCancel, "buttonCancel");
             this.buttonCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.buttonCancel.Name = "buttonCancel";
-            resources.ApplyResources((object)this.groupBoxDRADETEC, "groupBoxDRADETEC");
+            resources.ApplyResources(this.groupBoxDRADETEC, "groupBoxDRADETEC");
             this.groupBoxDRADETEC.Controls.Add(this.label3);
             this.groupBoxDRADETEC.Controls.Add(this.buttonEditConfigFilePath);
             this.groupBoxDRADETEC.Name = "groupBoxDRADETEC";
-            resources.ApplyResources((object)this.label3, "label3");
+            resources.ApplyResources(this.label3, "label3");
             this.label3.Appearance.Font = ((System.Drawing.Font)(resources.GetObject("label3.Appearance.Font")));
             this.label3.Appearance.Options.UseFont = true;
             this.label3.Name = "label3";
-            resources.ApplyResources((object)this.buttonEditConfigFilePath, "buttonEditConfigFilePath");
+            resources.ApplyResources(this.buttonEditConfigFilePath, "buttonEditConfigFilePath");
             this.buttonEditConfigFilePath.Name = "buttonEditConfigFilePath";
             this.buttonEditConfigFilePath.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new EditorButton()});
             this.buttonEditConfigFilePath.ButtonClick += new DevExpress.XtraEditors.Controls.ButtonPressedEventHandler(this.buttonEditConfigPath_ButtonClick);
-            resources.ApplyResources((object)this.groupControlMachine, "groupControlMachine");
+            resources.ApplyResources(this.groupControlMachine, "groupControlMachine");
             this.groupControlMachine.Controls.Add(this.toleranceSnapSpinEdit);
             this.groupControlMachine.Controls.Add(this.tolerance);
             this.groupControlMachine.Controls.Add(labelControl6);
@@ -183,13 +183,13 @@ namespace Selratia.Dispenser.Driver
             this.groupControlMachine.Controls.Add(this.labelControl1);
             this.groupControlMachine.Name = "groupControlMachine";
             this.toleranceSnapSpinEdit.DoubleValue = 0D;
-            resources.ApplyResources((object)this.toleranceSnapSpinEdit, "toleranceSnapSpinEdit");
+            resources.ApplyResources(this.toleranceSnapSpinEdit, "toleranceSnapSpinEdit");
             this.toleranceSnapSpinEdit.Name = "toleranceSnapSpinEdit";
             this.toleranceSnapSpinEdit.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new EditorButton(((DevExpress.XtraEditors.Controls.ButtonPredefines)(resources.GetObject("snapSpinEdit1.Properties.Buttons"))))});
-            resources.ApplyResources((object)this.tolerance, "tolerance");
+            resources.ApplyResources(this.tolerance, "tolerance");
             this.tolerance.Name = "tolerance";
-            resources.ApplyResources((object)this.spinEditCanisterMaintenanceLiters, "spinEditCanisterMaintenanceLiters");
+            resources.ApplyResources(this.spinEditCanisterMaintenanceLiters, "spinEditCanisterMaintenanceLiters");
             this.spinEditCanisterMaintenanceLiters.Name = "spinEditCanisterMaintenanceLiters";
             this.spinEditCanisterMaintenanceLiters.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new EditorButton()});
@@ -200,7 +200,7 @@ namespace Selratia.Dispenser.Driver
             0,
             0,
             0});
-            resources.ApplyResources((object)this.spinEditCanisterMaintenanceInterval, "spinEditCanisterMaintenanceInterval");
+            resources.ApplyResources(this.spinEditCanisterMaintenanceInterval, "spinEditCanisterMaintenanceInterval");
             this.spinEditCanisterMaintenanceInterval.Name = "spinEditCanisterMaintenanceInterval";
             this.spinEditCanisterMaintenanceInterval.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new EditorButton()});
@@ -211,7 +211,7 @@ namespace Selratia.Dispenser.Driver
             0,
             0,
             0});
-            resources.ApplyResources((object)this.spinEditSmartPurgeInterval, "spinEditSmartPurgeInterval");
+            resources.ApplyResources(this.spinEditSmartPurgeInterval, "spinEditSmartPurgeInterval");
             this.spinEditSmartPurgeInterval.Name = "spinEditSmartPurgeInterval";
             this.spinEditSmartPurgeInterval.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new EditorButton()});
@@ -222,11 +222,11 @@ namespace Selratia.Dispenser.Driver
             0,
             0,
             0});
-            resources.ApplyResources((object)this.labelControl3, "labelControl3");
+            resources.ApplyResources(this.labelControl3, "labelControl3");
             this.labelControl3.Name = "labelControl3";
-            resources.ApplyResources((object)this.labelControl2, "labelControl2");
+            resources.ApplyResources(this.labelControl2, "labelControl2");
             this.labelControl2.Name = "labelControl2";
-            resources.ApplyResources((object)this.labelControl1, "labelControl1");
+            resources.ApplyResources(this.labelControl1, "labelControl1");
             this.labelControl1.Name = "labelControl1";
             this.AcceptButton = this.buttonOk;
             this.CancelButton = this.buttonCancel;

@@ -208,20 +208,20 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             //
             // buttonOK
             //
-            resources.ApplyResources((object)this.buttonOK, "buttonOK");
+            resources.ApplyResources(this.buttonOK, "buttonOK");
             this.buttonOK.Name = "buttonOK";
             this.buttonOK.Click += new System.EventHandler(this.buttonOK_Click);
             //
             // buttonCancel
             //
-            resources.ApplyResources((object)this.buttonCancel, "buttonCancel");
+            resources.ApplyResources(this.buttonCancel, "buttonCancel");
             this.buttonCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.buttonCancel.Name = "buttonCancel";
             this.buttonCancel.Click += new System.EventHandler(this.buttonCancel_Click);
             //
             // textEditAttachedPercentage
             //
-            resources.ApplyResources((object)this.textEditAttachedPercentage, "textEditAttachedPercentage");
+            resources.ApplyResources(this.textEditAttachedPercentage, "textEditAttachedPercentage");
             this.textEditAttachedPercentage.Name = "textEditAttachedPercentage";
             this.textEditAttachedPercentage.Properties.DisplayFormat.FormatString = "f2";
             this.textEditAttachedPercentage.Properties.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
@@ -230,25 +230,25 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             //
             // label2
             //
-            resources.ApplyResources((object)this.label2, "label2");
+            resources.ApplyResources(this.label2, "label2");
             this.label2.Name = "label2";
             //
             // textEditParentIngredient
             //
-            resources.ApplyResources((object)this.textEditParentIngredient, "textEditParentIngredient");
+            resources.ApplyResources(this.textEditParentIngredient, "textEditParentIngredient");
             this.textEditParentIngredient.Name = "textEditParentIngredient";
             this.textEditParentIngredient.Properties.ReadOnly = true;
             this.textEditParentIngredient.TabStop = false;
             //
             // groupBox1
             //
-            resources.ApplyResources((object)this.groupBox1, "groupBox1");
+            resources.ApplyResources(this.groupBox1, "groupBox1");
             this.groupBox1.Controls.Add((System.Windows.Forms.Control)this.textEditParentIngredient);
             this.groupBox1.Name = "groupBox1";
             //
             // groupBox2
             //
-            resources.ApplyResources((object)this.groupBox2, "groupBox2");
+            resources.ApplyResources(this.groupBox2, "groupBox2");
             this.groupBox2.Controls.Add((System.Windows.Forms.Control)this.label1);
             this.groupBox2.Controls.Add((System.Windows.Forms.Control)this.textEditParentPercentage);
             this.groupBox2.Controls.Add((System.Windows.Forms.Control)this.lookUpEditAttachedIngredient);
@@ -258,12 +258,12 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             //
             // label1
             //
-            resources.ApplyResources((object)this.label1, "label1");
+            resources.ApplyResources(this.label1, "label1");
             this.label1.Name = "label1";
             //
             // textEditParentPercentage
             //
-            resources.ApplyResources((object)this.textEditParentPercentage, "textEditParentPercentage");
+            resources.ApplyResources(this.textEditParentPercentage, "textEditParentPercentage");
             this.textEditParentPercentage.Name = "textEditParentPercentage";
             this.textEditParentPercentage.Properties.DisplayFormat.FormatString = "f2";
             this.textEditParentPercentage.Properties.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
@@ -272,7 +272,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             //
             // lookUpEditAttachedIngredient
             //
-            resources.ApplyResources((object)this.lookUpEditAttachedIngredient, "lookUpEditAttachedIngredient");
+            resources.ApplyResources(this.lookUpEditAttachedIngredient, "lookUpEditAttachedIngredient");
             this.lookUpEditAttachedIngredient.Name = "lookUpEditAttachedIngredient";
             this.lookUpEditAttachedIngredient.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new DevExpress.XtraEditors.Controls.EditorButton(((DevExpress.XtraEditors.Controls.ButtonPredefines)(resources.GetObject("lookUpEditAttachedIngredient.Properties.Buttons")))),
@@ -290,7 +290,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             // rangeValidatorAttachedPercentage
             //
             this.rangeValidatorAttachedPercentage.ControlToValidate = (System.Windows.Forms.Control)this.textEditAttachedPercentage;
-            resources.ApplyResources((object)this.rangeValidatorAttachedPercentage, "rangeValidatorAttachedPercentage");
+            resources.ApplyResources(this.rangeValidatorAttachedPercentage, "rangeValidatorAttachedPercentage");
             this.rangeValidatorAttachedPercentage.Icon = ((System.Drawing.Icon)(resources.GetObject("rangeValidatorAttachedPercentage.Icon")));
             this.rangeValidatorAttachedPercentage.MaximumValue = "100.0";
             this.rangeValidatorAttachedPercentage.MinimumValue = "0.0";
@@ -299,7 +299,7 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             // rangeValidatorParentPercentage
             //
             this.rangeValidatorParentPercentage.ControlToValidate = (System.Windows.Forms.Control)this.textEditParentPercentage;
-            resources.ApplyResources((object)this.rangeValidatorParentPercentage, "rangeValidatorParentPercentage");
+            resources.ApplyResources(this.rangeValidatorParentPercentage, "rangeValidatorParentPercentage");
             this.rangeValidatorParentPercentage.Icon = ((System.Drawing.Icon)(resources.GetObject("rangeValidatorParentPercentage.Icon")));
             this.rangeValidatorParentPercentage.MaximumValue = "100.0";
             this.rangeValidatorParentPercentage.MinimumValue = "1.0";
@@ -308,13 +308,13 @@ namespace Selratia.RecipeCalculation.PopupDialogs
             // requiredFieldAttachedPercentage
             //
             this.requiredFieldAttachedPercentage.ControlToValidate = (System.Windows.Forms.Control)this.textEditAttachedPercentage;
-            resources.ApplyResources((object)this.requiredFieldAttachedPercentage, "requiredFieldAttachedPercentage");
+            resources.ApplyResources(this.requiredFieldAttachedPercentage, "requiredFieldAttachedPercentage");
             this.requiredFieldAttachedPercentage.Icon = ((System.Drawing.Icon)(resources.GetObject("requiredFieldAttachedPercentage.Icon")));
             //
             // requiredFieldParentPercentage
             //
             this.requiredFieldParentPercentage.ControlToValidate = (System.Windows.Forms.Control)this.textEditParentPercentage;
-            resources.ApplyResources((object)this.requiredFieldParentPercentage, "requiredFieldParentPercentage");
+            resources.ApplyResources(this.requiredFieldParentPercentage, "requiredFieldParentPercentage");
             this.requiredFieldParentPercentage.Icon = ((System.Drawing.Icon)(resources.GetObject("requiredFieldParentPercentage.Icon")));
             //
             // AttachIngredientForm
