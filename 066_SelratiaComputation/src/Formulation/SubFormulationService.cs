@@ -293,7 +293,7 @@ public class SubFormulationService : ISubFormulationService
     public static double GetDensity(ISamplePoco sample, Guid ingredientToIgnore)
     {
         ISolidRecipe[] orderedRecipes = sample.GetOrderedSolidRecipes().ToArray();
-        double density = 0.0;
+        double inverseDensity = 0.0;
         // An empty sample throws here. The first ordered row's density also serves as the binder
         // density inside every ingredient's mix below.
         double zeroDensity = orderedRecipes[0].GetIngredientDensityOrDefault();
@@ -324,13 +324,11 @@ public class SubFormulationService : ISubFormulationService
                 // Mass-weighted reciprocal mean, 1 / sum(w / density). Two rows of equal amount at
                 // densities 1.0 and 2.0 give 1 / (0.5 + 0.25) ≈ 1.333. The ignored ingredient is
                 // also left out of activesum, so the weights still sum to 1.
-                density += amount / activesum / ingredientDensity;
+                inverseDensity += amount / activesum / ingredientDensity;
             }
         }
 
-        density = 1.0 / density;
-
-        return density;
+        return 1.0 / inverseDensity;
     }
 
     private static double GetDensity(double dens1, double conc1, double dens2, double conc2, double dens3, double conc3)
@@ -338,12 +336,11 @@ public class SubFormulationService : ISubFormulationService
         // The conc values are percentages normalized by their own sum. For example, 20 at 2.0, 30
         // at 1.2 and 50 at 1.0 give 1 / (0.1 + 0.25 + 0.5) ≈ 1.176.
         double solids = conc1 + conc2 + conc3;
-        double density = 0.0;
-        density += conc1 / solids / dens1;
-        density += conc2 / solids / dens2;
-        density += conc3 / solids / dens3;
-        density = 1.0 / density;
-        return density;
+        double inverseDensity = 0.0;
+        inverseDensity += conc1 / solids / dens1;
+        inverseDensity += conc2 / solids / dens2;
+        inverseDensity += conc3 / solids / dens3;
+        return 1.0 / inverseDensity;
     }
 
     /// <summary>
