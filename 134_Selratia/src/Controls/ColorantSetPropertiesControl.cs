@@ -191,10 +191,10 @@ namespace Selratia.Controls
             }
             // Thicknesses are stored in millimetres and typed in the selected default unit. An
             // empty box stores null rather than zero.
-            string textBoxText = this.textEditDefaultThickness.Text;
-            if (!string.IsNullOrEmpty(textBoxText))
+            string defaultThicknessText = this.textEditDefaultThickness.Text;
+            if (!string.IsNullOrEmpty(defaultThicknessText))
             {
-                this.colorantSetRow.DefaultThickness = ThicknessUnit.ThicknessToMillimeter(Convert.ToDouble(textBoxText), (THICKNESS_UNIT)this.colorantSetRow.DefaultThicknessUnit);
+                this.colorantSetRow.DefaultThickness = ThicknessUnit.ThicknessToMillimeter(Convert.ToDouble(defaultThicknessText), (THICKNESS_UNIT)this.colorantSetRow.DefaultThicknessUnit);
             }
             else
             {
@@ -227,7 +227,7 @@ namespace Selratia.Controls
             {
                 this.colorantSetRow.SetThicknessStepNull();
             }
-            // Null when no unit is selected. In that case unit 0 is stored at line 206.
+            // Null when no unit is selected. In that case unit 0 is stored as DefaultViscosityUnit below.
             ViscosityUnitObject selectedViscosityUnit = this.cboxViscosityUnit.EditValue as ViscosityUnitObject;
             string defaultViscosityText = this.spinEditDefaultViscosity.Text;
             if (!string.IsNullOrEmpty(defaultViscosityText))
