@@ -380,9 +380,9 @@ namespace Selratia.Dispenser.Driver
         streamWriter.WriteLine(configurationRow.MultiplyByThousand ? "@UNT 1 1" : "@UNT 1000 1");
       // Only the cans still to be made are requested, and never fewer than one: 5 ordered with 2
       // produced gives "@LQT 3", and 5 with 5 produced still gives "@LQT 1". Because of the Max,
-      // numberOfCans is never zero or negative here.
-      int numberOfCans = Math.Max(1, productionDataRow.NumberOfCans - productionDataRow.NumberProducedCans);
-      streamWriter.WriteLine("@LQT " + numberOfCans.ToString());
+      // cansToProduce is never zero or negative here.
+      int cansToProduce = Math.Max(1, productionDataRow.NumberOfCans - productionDataRow.NumberProducedCans);
+      streamWriter.WriteLine("@LQT " + cansToProduce.ToString());
       streamWriter.WriteLine("@CAN \"" + this.canName + "\" 1000");
       streamWriter.WriteLine("@FRM 1000");
       streamWriter.Write("@CNT");
@@ -429,9 +429,9 @@ namespace Selratia.Dispenser.Driver
         System.Diagnostics.Process.Start(driverExePath, driverArguments);
       }
       this.WriteEmptyFile(this.CmdSigFile);
-      if (numberOfCans <= 0)
+      if (cansToProduce <= 0)
         job.Error = this.literals.GetLiteral("CANNOT_CREATE_FILE_FOR_UDCP");
-      job.NumberOfCans = numberOfCans;
+      job.NumberOfCans = cansToProduce;
       e.Result = job;
       // The dispenser acknowledges the recipe by creating its busy flag; the job only moves on to
       // the dispensing phase once that flag appears or the worker is cancelled.
