@@ -64,8 +64,8 @@ public class WeightingFactors : IHasExpertSystemFactor
 			if (mode >= 0)
 			{
 				// Mode 0..10 trades accuracy against cost: mode 0 gives accuracyScale 2.25 and
-				// costScale 0.25, mode 5 gives 1.25 each, mode 10 gives 0.25 and 2.25. Values above
-				// 10 make accuracyScale negative.
+				// costScale 0.25, mode 5 gives 1.25 each, mode 10 gives 0.25 and 2.25. Values of
+				// 12 and above make accuracyScale negative.
 				var accuracyScale = (10 - mode) / 5d + 0.25;
 				var costScale = mode / 5d + 0.25;
 				deltaEWeightingFactor *= accuracyScale;
