@@ -2,7 +2,7 @@
 
 namespace Selratia.Localization.Abstractions {
     /// <summary>
-    ///   Literals the business services of 198_SelratiaBiz use; their values are in LiteralsResx.resx.
+    ///   Literals the business services use; their values are in LiteralsResx.resx.
     /// </summary>
     public partial class LiteralsResx {
         

@@ -2,7 +2,7 @@
 
 namespace Selratia.Localization.Abstractions {
     /// <summary>
-    ///   Literals the business objects of 197_Selratia use; their values are in LiteralsResx.resx.
+    ///   Literals the business objects use; their values are in LiteralsResx.resx.
     /// </summary>
     public partial class LiteralsResx {
         

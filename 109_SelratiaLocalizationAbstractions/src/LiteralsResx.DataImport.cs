@@ -2,7 +2,7 @@
 
 namespace Selratia.Localization.Abstractions {
     /// <summary>
-    ///   Literals 051_SelratiaDataImport's importers use; their values are in LiteralsResx.resx.
+    ///   Literals the data importers use; their values are in LiteralsResx.resx.
     /// </summary>
     public partial class LiteralsResx {
         

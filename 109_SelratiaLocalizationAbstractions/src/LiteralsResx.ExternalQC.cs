@@ -2,7 +2,7 @@
 
 namespace Selratia.Localization.Abstractions {
     /// <summary>
-    ///   Literals 046_SelratiaExternalQC's adapters use; their values are in LiteralsResx.resx.
+    ///   Literals the external QC adapters use; their values are in LiteralsResx.resx.
     /// </summary>
     public partial class LiteralsResx {
         

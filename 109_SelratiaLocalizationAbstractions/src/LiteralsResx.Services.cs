@@ -2,7 +2,7 @@
 
 namespace Selratia.Localization.Abstractions {
     /// <summary>
-    ///   Literals the services of 132_SelratiaServices use; their values are in LiteralsResx.resx.
+    ///   Literals the services use; their values are in LiteralsResx.resx.
     /// </summary>
     public partial class LiteralsResx {
         

@@ -2,7 +2,7 @@
 
 namespace Selratia.Localization.Abstractions {
     /// <summary>
-    ///   Literals the spectrometer drivers (250_GarleVia) use; their values are in LiteralsResx.resx.
+    ///   Literals the spectrometer drivers use; their values are in LiteralsResx.resx.
     /// </summary>
     public partial class LiteralsResx {
         

@@ -2,7 +2,7 @@
 
 namespace Selratia.Localization.Abstractions {
     /// <summary>
-    ///   Literals the web UI view models of 149_SelratiaUI use; their values are in LiteralsResx.resx.
+    ///   Literals the web UI view models use; their values are in LiteralsResx.resx.
     /// </summary>
     public partial class LiteralsResx {
         

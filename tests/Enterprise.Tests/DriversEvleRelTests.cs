@@ -6,7 +6,7 @@ using Xunit;
 namespace Enterprise.Tests
 {
     /// <summary>
-    /// 233_EvleRel: the spectro2guide needs a calibration once its configured interval (hours) has
+    /// EvleRel: the spectro2guide needs a calibration once its configured interval (hours) has
     /// passed since the last calibration stored in its configuration row.
     /// </summary>
     public class DriversEvleRelTests

@@ -5,7 +5,7 @@ using Xunit;
 namespace Enterprise.Tests
 {
     /// <summary>
-    /// 192_Lorvenex: the Spectro2Guide diagnosis measurement is parsed from the device's reply in
+    /// Lorvenex: the Spectro2Guide diagnosis measurement is parsed from the device's reply in
     /// the order its constructor reads it (status, 3 spectrometer temperatures and a fourth, 3x256
     /// light values, 3x256 dark values, gloss, 7 anode voltages, 256 raw anode values).
     /// </summary>

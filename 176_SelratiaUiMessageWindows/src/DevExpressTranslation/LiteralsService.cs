@@ -7,7 +7,7 @@ namespace Selratia.Ui.Message.DevExpressTranslation
 {
 	/// <summary>
 	/// Keeps translation away from what a form's resources hold for the program rather than for the
-	/// reader. Used by 097_SelratiaDispenser, 130_Selratia, 159_Selratia.
+	/// reader. Used by the dispenser, the colorant set administration and the classic client.
 	/// </summary>
 	public static class LiteralsService
 	{

@@ -5,7 +5,7 @@ using System.Linq;
 // The scale model the SpectroGuide conversion is written against. The product's own scale
 // catalogue and its number ranges are not part of this tree: the ids below that the callers show
 // are taken from them (gloss 102; the online spectra 3004 D8 spin, 3104 D8 spex, 3204 45/0 read by
-// 233_EvleRel, which is the D65 spectrum of each geometry; the software-triggered 45/0 spectrum
+// the EvleRel drivers, which is the D65 spectrum of each geometry; the software-triggered 45/0 spectrum
 // 4500), the others are distinct ids of this part laid out after the same pattern.
 namespace Lorvenex.Data.Common
 {

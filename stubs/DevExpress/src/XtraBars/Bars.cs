@@ -351,7 +351,7 @@ public class BarAndDockingController : Component, ISupportInitialize // ISupport
 /// <summary>Appearances of bars.</summary>
 public class BarAppearances
 {
-    public System.Drawing.Font ItemsFont { get; set; } // a Font as in DevExpress; set by 159_Selratia's main form designer
+    public System.Drawing.Font ItemsFont { get; set; } // a Font as in DevExpress; set by the main form's designer code
     public AppearanceObject Bar { get; } = new AppearanceObject();
     public AppearanceObject MainMenu { get; } = new AppearanceObject();
     public AppearanceObject StatusBar { get; } = new AppearanceObject();
