@@ -9,7 +9,7 @@ using Selratia.Framework.SequentialGuids;
 
 namespace Selratia.Biz.Datasets
 {
-    // Hand-kept piece of the generated ChangeLogDs: what ChangeLogImpl (197) calls.
+    // Hand-kept piece of the generated ChangeLogDs: what ChangeLogImpl calls.
     public partial class ChangeLogDs
     {
         /// <summary>

@@ -3,7 +3,7 @@ using Selratia.Domain.DbEntities.ColorantSetAggregate;
 using Selratia.Specify.Domain.Models.SampleAggregate;
 
 namespace Selratia.Biz.Datasets {
-    // Hand-kept: the colorant set row read as the ColorantSet entity (054) reads itself
+    // Hand-kept: the colorant set row read as the ColorantSet entity reads itself
     // (ICommonColorantSetPreview); a null column gives null, a null flag false.
     public partial class ColorantSetDS {
         public partial class ColorantSetRow : ICommonColorantSetPreview {

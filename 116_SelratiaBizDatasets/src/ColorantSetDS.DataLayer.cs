@@ -3,7 +3,7 @@ using Selratia.Specify.Domain.Models.ColorantSetAggregate;
 
 namespace Selratia.Biz.Datasets
 {
-    // Hand-kept piece of the generated ColorantSetDS: what the data layer (012) calls.
+    // Hand-kept piece of the generated ColorantSetDS: what the data layer calls.
     public partial class ColorantSetDS
     {
         public partial class ColorantSetRow

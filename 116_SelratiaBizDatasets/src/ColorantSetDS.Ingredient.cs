@@ -10,7 +10,7 @@ using Selratia.Specify.Domain.Models.SampleAggregate;
 
 namespace Selratia.Biz.Datasets {
     // Hand-kept: ingredient, viscosity and optical data rows read as the Ingredient, Viscosity and
-    // OpticalData entities (054) read themselves; a null column gives null unless the entity gives a
+    // OpticalData entities read themselves; a null column gives null unless the entity gives a
     // default.
     public partial class ColorantSetDS {
         public partial class IngredientRow : IReadOnlyCommonIngredient {

@@ -1,6 +1,6 @@
 namespace Selratia.Biz.Datasets
 {
-    // Hand-kept piece of the generated PropertiesDS: what the data layer (012) and the desktop call.
+    // Hand-kept piece of the generated PropertiesDS: what the data layer and the desktop call.
     public partial class PropertiesDS
     {
         public partial class RetrieveCriteriaDataTable

@@ -1,7 +1,7 @@
 using DomainResult = Selratia.Domain.DbEntities.JobAggregate.Result;
 
 namespace Selratia.Biz.Datasets {
-    // Hand-kept: a domain result added as a row, each property in the column the EF6 mapping (188)
+    // Hand-kept: a domain result added as a row, each property in the column the EF6 mapping
     // stores it in (the colorant set name in ColorantsetName); a null property leaves its column
     // null, and so do the columns the stored procedures join in (colour values, differences,
     // colours, folder name, flags), which the result itself does not hold.

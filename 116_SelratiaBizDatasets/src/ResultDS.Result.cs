@@ -4,7 +4,7 @@ namespace Selratia.Biz.Datasets {
     public partial class ResultDS {
         public partial class ResultDataTable {
             /// <summary>
-            /// The AddResultRow form the business layer (197) uses: the columns up to RecipeType in
+            /// The AddResultRow form the business layer uses: the columns up to RecipeType in
             /// order, the five parameter-blob OIDs optional and named; an OID not given stays null.
             /// </summary>
             public ResultRow AddResultRow(System.Guid Result_OID, int Sequence, int ResultType, string Name, string Memo, System.Guid Folder_OID,

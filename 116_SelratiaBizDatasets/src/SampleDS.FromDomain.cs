@@ -4,7 +4,7 @@ using DomainSolidRecipe = Selratia.Domain.DbEntities.SampleAggregate.SolidRecipe
 
 namespace Selratia.Biz.Datasets {
     // Hand-kept: a domain sample (any kind) and its recipe lines added as rows, each property in the
-    // column the EF6 mapping (188) stores it in and the in-memory ones in the column of their name;
+    // column the EF6 mapping stores it in and the in-memory ones in the column of their name;
     // a null property, or one the sample's kind does not have, leaves its column null.
     public partial class SampleDS {
         private static object ValueOrDbNull(object value) => value ?? System.DBNull.Value;

@@ -4,7 +4,7 @@ using System.Linq;
 using Selratia.Specify.Domain.Models.ColorantSetAggregate;
 
 namespace Selratia.Biz.Datasets {
-    // Hand-kept: views over the sample table used by the business layer (197).
+    // Hand-kept: views over the sample table used by the business layer.
     public partial class SampleDS {
         /// <summary>
         /// Marks every sample of the set deleted (its dependent rows follow through the relations),

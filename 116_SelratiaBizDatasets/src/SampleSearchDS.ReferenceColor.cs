@@ -1,5 +1,5 @@
 namespace Selratia.Biz.Datasets {
-    // Hand-kept: the AddReferenceColorRow form the sample search (197) uses, over the first six
+    // Hand-kept: the AddReferenceColorRow form the sample search uses, over the first six
     // columns; the contrast columns and the compressed sample it does not name stay null.
     public partial class SampleSearchDS {
         public partial class ReferenceColorDataTable {

@@ -2,7 +2,7 @@ using Selratia.Domain.Constants;
 
 namespace Selratia.Biz.Datasets {
     // Hand-kept: the can's Show... columns read and written as DISPENSING_MODE, and the AddCanDataRow
-    // form every caller uses (197, 097), over the first 35 columns in the order the callers pass them;
+    // form every caller uses, over the first 35 columns in the order the callers pass them;
     // the two UseLocal...Defaults columns it does not name keep their default (false).
     public partial class TintingDS {
         public partial class CanDataDataTable {

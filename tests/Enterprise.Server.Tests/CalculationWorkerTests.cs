@@ -15,7 +15,7 @@ using Xunit;
 namespace Enterprise.Server.Tests;
 
 /// <summary>
-/// The calculation worker (180) with the container its program builds: its NetMQ queues are
+/// The calculation worker with the container its program builds: its NetMQ queues are
 /// in-process (inproc://), so the server that hands it jobs lives in the same process. The worker's
 /// login (licence in the Windows registry, then SQL Server) and the server's database reading and
 /// saving are left out; the job goes over the server's request queue and the answer comes back on

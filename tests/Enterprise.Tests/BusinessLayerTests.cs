@@ -20,7 +20,7 @@ namespace Enterprise.Tests
     using Xunit;
 
     /// <summary>
-    /// The desktop's classic business layer (197) through its own objects, over typed DataSets
+    /// The desktop's classic business layer through its own objects, over typed DataSets
     /// filled here; its static services come from the program's bindings.
     /// </summary>
     [Collection("ServiceLocator")]

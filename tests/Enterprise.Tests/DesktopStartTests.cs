@@ -7,7 +7,7 @@ namespace Enterprise.Tests
     using System.Threading;
     using Xunit;
 
-    /// <summary>The desktop program (242) started as README.md says: mono on its build output, under the test's X display.</summary>
+    /// <summary>The desktop program started as README.md says: mono on its build output, under the test's X display.</summary>
     public class DesktopStartTests
     {
         private static string RepositoryRoot()

@@ -97,7 +97,7 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
-        /// A machine without a saved configuration hands the UDCP driver plug-in (154) a null
+        /// A machine without a saved configuration hands the UDCP driver plug-in a null
         /// configuration string: the driver keeps its default configuration.
         /// </summary>
         [Fact]
@@ -113,7 +113,7 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
-        /// The Dromont driver plug-in (153), loaded by file and class name as 097 loads it, dispenses a
+        /// The Dromont driver plug-in, loaded by file and class name as the dispenser module loads it, dispenses a
         /// recipe held in memory by writing the formula exchange file the dispenser program reads:
         /// each colorant's code with its amount.
         /// </summary>

@@ -234,7 +234,7 @@ namespace Enterprise.Tests
                 .Add<ColorimetryBindings>();
             services.AddSingleton<IColibriLogger>(new DummyLogger());
             services.AddSingleton<IColibriLoggerSingleton>(new SingletonLogger());
-            // The spectrum calculator is bound by the computation part (066) in the program.
+            // The spectrum calculator is bound by the computation part in the program.
             services.AddSingleton<ColibriSpectrumDtoCalculator>();
             // Services of higher parts that this evaluation never calls (user-defined lights, format
             // conversion of a wildcard format, strength adjustment).

@@ -57,7 +57,7 @@ namespace Enterprise.Tests
                 .Add<DomainBindings>().Add<ColorimetryBindings>().Add<ComputationBindings>().Add<C5.C5Bindings>().Add<ServiceLegacyWindowsBindings>();
             services.AddSingleton<IColibriLogger>(new DummyLogger());
             services.AddSingleton(typeof(Selratia.Domain.Interfaces.Biz.IColibriStatusPoco), _ => null!);
-            // As the desktop's main bindings (242) register them for the drivers.
+            // As the desktop's main bindings register them for the drivers.
             services.AddSingleton<ISpectrometerLogger>(new SilentSpectrometerLogger());
             services.AddSingleton<ISpectroMessageBoxHelper, Selratia.Spectrometer.Windows.OnTheWayOut.SpectroMessageBoxHelper>();
 

@@ -8,7 +8,7 @@ namespace Enterprise.Tests
     using Xunit;
 
     /// <summary>
-    /// Rules the built instrument families compute without a device: the GarleVia/Selvera base (250)
+    /// Rules the built instrument families compute without a device: the GarleVia/Selvera base
     /// and the Konica Minolta CM-3600 base (145, which 065 derives from).
     /// </summary>
     public class DriversLegacyFamiliesTests

@@ -29,8 +29,8 @@ namespace Enterprise.Tests
     using Xunit;
 
     /// <summary>
-    /// Rules the spectrometer drivers AlteRio (213), FennoVan FD-5/FD-7 (223) and Nix Spectro 2
-    /// (240) compute without a device.
+    /// Rules the spectrometer drivers AlteRio, FennoVan FD-5/FD-7 and Nix Spectro 2
+    /// compute without a device.
     /// </summary>
     [Collection("ServiceLocator")]
     public class DriversNixTests
@@ -42,7 +42,7 @@ namespace Enterprise.Tests
                 .Add<DomainBindings>().Add<ColorimetryBindings>().Add<ComputationBindings>().Add<C5.C5Bindings>().Add<ServiceLegacyWindowsBindings>();
             services.AddSingleton<IColibriLogger>(new DummyLogger());
             services.AddSingleton(typeof(Selratia.Domain.Interfaces.Biz.IColibriStatusPoco), _ => null!);
-            // As the desktop's main bindings (242) register them for the drivers.
+            // As the desktop's main bindings register them for the drivers.
             services.AddSingleton<ISpectrometerLogger>(new SilentSpectrometerLogger());
             services.AddSingleton<ISpectroMessageBoxHelper, Selratia.Spectrometer.Windows.OnTheWayOut.SpectroMessageBoxHelper>();
             return collection.ObjectFactory;

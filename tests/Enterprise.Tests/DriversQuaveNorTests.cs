@@ -4,7 +4,7 @@ namespace Enterprise.Tests
     using Xunit;
 
     /// <summary>
-    /// Rules the QuaveNor (128) and GalreNo (181) drivers compute without a device: when a
+    /// Rules the QuaveNor and GalreNo drivers compute without a device: when a
     /// calibration is due, from the configuration the driver keeps.
     /// </summary>
     public class DriversQuaveNorTests

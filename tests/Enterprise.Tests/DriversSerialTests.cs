@@ -27,7 +27,7 @@ namespace Enterprise.Tests
 
     /// <summary>
     /// Rules the serial-line spectrometer drivers compute without a device: the SP6x/9xx family
-    /// (base 210 WeltaFen, BrimeRa 120) and the CE2180 (190). The drivers are created as the
+    /// (the WeltaFen base and BrimeRa) and the CE2180. The drivers are created as the
     /// desktop's driver loader creates them, with the desktop's object factory.
     /// </summary>
     [Collection("ServiceLocator")]
@@ -40,7 +40,7 @@ namespace Enterprise.Tests
                 .Add<DomainBindings>().Add<ColorimetryBindings>().Add<ComputationBindings>().Add<C5.C5Bindings>().Add<ServiceLegacyWindowsBindings>();
             services.AddSingleton<IColibriLogger>(new DummyLogger());
             services.AddSingleton(typeof(Selratia.Domain.Interfaces.Biz.IColibriStatusPoco), _ => null!);
-            // As the desktop's main bindings (242) register them for the drivers.
+            // As the desktop's main bindings register them for the drivers.
             services.AddSingleton<ISpectrometerLogger>(new SilentSpectrometerLogger());
             services.AddSingleton<ISpectroMessageBoxHelper, Selratia.Spectrometer.Windows.OnTheWayOut.SpectroMessageBoxHelper>();
             return collection.ObjectFactory;

@@ -29,7 +29,7 @@ namespace Enterprise.Tests
     using Xunit;
 
     /// <summary>
-    /// The QC verdict of the desktop's business layer (197) with the QC model's display data (204):
+    /// The QC verdict of the desktop's business layer with the QC model's display data:
     /// a sample against its standard, both held in typed DataSets filled here.
     /// </summary>
     [Collection("ServiceLocator")]

@@ -4,7 +4,7 @@ namespace Enterprise.Tests
     using Selratia.Spectrometer.Abstractions.OnTheWayOut.RequiredInterfaces;
 
     /// <summary>
-    /// The drivers' logger, which the desktop's start (242) binds; the driver tests log nothing.
+    /// The drivers' logger, which the desktop's start binds; the driver tests log nothing.
     /// </summary>
     internal sealed class SilentSpectrometerLogger : ISpectrometerLogger
     {

@@ -21,7 +21,7 @@ namespace Enterprise.Tests
     using Xunit;
 
     /// <summary>
-    /// The simulator (152), the program's own instrument, over the legacy driver base (127).
+    /// The simulator, the program's own instrument, over the legacy driver base.
     /// </summary>
     [Collection("ServiceLocator")]
     public class SimulatorTests

@@ -72,7 +72,7 @@ public class ProductionAssessmentBffAllDiBindings : ColibriDiBindings
         container.Bind<ServicesSpectroAbstractionBindings>();
         container.Bind<C7Bindings>();
 #if NETFRAMEWORK
-        // The desktop's Windows Forms modules (012, 197, 203, 061) build for net48 only; nothing the
+        // The desktop's Windows Forms modules build for net48 only; nothing the
         // net10.0 platform services resolve needs them.
         container.Bind<C8Bindings>();
         container.Bind<C15Bindings>();

@@ -5,8 +5,8 @@ using Selratia.Framework.DependencyInjection;
 namespace Selratia.Domain.WinForms.Windows;
 
 /// <summary>
-/// Registers the desktop-side services of the Windows client that both the desktop (242) and the
-/// DORRORO Windows service (059) bind. Bound after DomainBindings, it replaces that part's
+/// Registers the desktop-side services of the Windows client that both the desktop and the
+/// DORRORO Windows service bind. Bound after DomainBindings, it replaces that part's
 /// DummyFileService with the FileService that really grants the permissions.
 /// </summary>
 public class DomainWinFormsWindowsBindings : ColibriDiBindings

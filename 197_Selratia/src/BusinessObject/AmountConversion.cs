@@ -9,7 +9,7 @@ namespace Selratia.BusinessObject
     public static class AmountConversion
     {
         /// <summary>
-        /// The row's own GetAmountType (116), which calls resolve to first; kept for the using static
+        /// The row's own GetAmountType, which calls resolve to first; kept for the using static
         /// import of this class.
         /// </summary>
         public static AmountType GetAmountType(this ColorantSetDS.ColorantSetRow colorantSet) => colorantSet.GetAmountType();

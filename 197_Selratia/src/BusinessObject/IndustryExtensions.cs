@@ -8,7 +8,7 @@ namespace Selratia.Domain.Constants
     public static class Industry
     {
         /// <summary>
-        /// The row's own GetIndustryOrDefault (116), which calls resolve to first; kept for the using
+        /// The row's own GetIndustryOrDefault, which calls resolve to first; kept for the using
         /// static import of this class.
         /// </summary>
         public static IndustryTypeSafe GetIndustryOrDefault(this ColorantSetDS.ColorantSetRow colorantSet) => colorantSet.GetIndustryOrDefault();

@@ -20,7 +20,7 @@ namespace Selratia.Colorimetry;
 /// Colour differences of a sample against a standard, written as ColorDifferenceDS rows: row 0 under
 /// the condition's illuminant and observer, one further row per other light of the IlluminantDS
 /// (with the metamerism and colour inconstancy indices against row 0). The values come from the
-/// computation part (066). Columns this class does not compute (densities, dot gain, tone values,
+/// computation part. Columns this class does not compute (densities, dot gain, tone values,
 /// smartmatch, haze, gloss) are NaN; the callers fill those they need.
 /// </summary>
 public class ColorimetricCalculator(

@@ -48,7 +48,7 @@ using Selratia.ScientificEngine.Abstractions;
 
 namespace Selratia.Biz.Recipe
 {
-    // Selratia.Biz.BusinessLayerHelper (198) would otherwise hide the DataSet helper inside this namespace.
+    // Selratia.Biz.BusinessLayerHelper would otherwise hide the DataSet helper inside this namespace.
     using BusinessLayerHelper = Selratia.BusinessObject.BusinessLayerHelper;
 
     public class Colormatch : IColormatch

@@ -12,7 +12,7 @@ using Selratia.Domain.Interfaces.Computation;
 
 namespace Selratia.Biz.Recipe
 { 
-    // Selratia.Biz.BusinessLayerHelper (198) would otherwise hide the DataSet helper inside this namespace.
+    // Selratia.Biz.BusinessLayerHelper would otherwise hide the DataSet helper inside this namespace.
     using BusinessLayerHelper = Selratia.BusinessObject.BusinessLayerHelper;
 
     /// <summary>
