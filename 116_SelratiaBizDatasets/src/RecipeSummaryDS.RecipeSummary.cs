@@ -5,7 +5,7 @@ using Selratia.Specify.Domain.Models.ColorantSetAggregate;
 
 namespace Selratia.Biz.Datasets {
     // Hand-kept: the ingredient type numbers the recipe summary code compares ingredients with, and
-    // the summary row read as an intermediate result (IntermediateResult, 054): a null number reads
+    // the summary row read as an intermediate result (the domain's IntermediateResult): a null number reads
     // as NaN, a null cost as 0, a missing rating as OFF.
     public partial class RecipeSummaryDS {
         public partial class RecipeSummaryRow : ICommonIntermediateResult, IHasExpertRating {

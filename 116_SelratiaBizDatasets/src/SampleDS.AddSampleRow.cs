@@ -1,5 +1,5 @@
 namespace Selratia.Biz.Datasets {
-    // Hand-kept: the AddSampleRow form every caller uses (091, 197, 051), over the sample's first 37
+    // Hand-kept: the AddSampleRow form every caller uses, over the sample's first 37
     // columns in the order the callers pass them; the columns it does not name keep their defaults.
     public partial class SampleDS {
         public partial class SampleDataTable {

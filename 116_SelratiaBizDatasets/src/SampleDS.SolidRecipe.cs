@@ -1,7 +1,7 @@
 using Selratia.Framework.SequentialGuids;
 
 namespace Selratia.Biz.Datasets {
-    // Hand-kept: the AddSolidRecipeRow form the callers of 197, 051 and 218 use. It takes the sample
+    // Hand-kept: the AddSolidRecipeRow form its callers use. It takes the sample
     // row first and gives the line a new sequential OID; after the hyperlink it names viscosity,
     // solvent and ink concentration, unit, ink paste concentration and the print-ready, heavy and
     // paste ink amounts, then the columns from IsFixed on. The columns it does not name stay null.

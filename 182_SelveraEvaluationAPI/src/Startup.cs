@@ -76,7 +76,7 @@ namespace Selvera.Evaluation.API
             services.AddColorimetry();
             services.AddAttributes();
 
-            // The request validators of 170, resolved by ValidationActionFilter as IValidator<T>.
+            // The application layer's request validators, resolved by ValidationActionFilter as IValidator<T>.
             foreach (var validatorType in typeof(IDtoValidator).Assembly.GetTypes()
                          .Where(t => typeof(IDtoValidator).IsAssignableFrom(t) && t is { IsClass: true, IsAbstract: false }))
             {

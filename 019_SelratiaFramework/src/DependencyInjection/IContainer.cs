@@ -3,8 +3,8 @@ using System;
 namespace Selratia.Framework.DependencyInjection
 {
     /// <summary>
-    /// Binding classes register their services through this; 163 and 174 implement it over
-    /// Simple Injector and Microsoft's container.
+    /// Binding classes register their services through this; SimpleInjectorContainer and
+    /// MicrosoftDependencyInjectionContainer implement it over Simple Injector and Microsoft's container.
     /// </summary>
     public interface IContainer : ISelratiaServiceCollection
     {

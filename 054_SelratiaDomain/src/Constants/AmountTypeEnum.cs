@@ -16,7 +16,8 @@ namespace Selratia.Domain.Constants
         LATEX, NORMAL, PHLR, UV,
         DyeingArea,
         Percent, Sample, Scan,
-        // The solids concentration that 025 and 197 read is the concentration.
+        // The solids concentration that the production assessment client and the business layer
+        // read is the concentration.
         Solid = Concentration,
         SampleAmount,
     }

@@ -44,9 +44,10 @@ public enum DeviceCapability
     // Where a driver uses a name for one of the capabilities above (how it reports it, and what
     // its DownloadSamples/UploadSamples do for it), the name is an alias of that member, so a
     // screen that asks for the member above finds the capability under every spelling. Names
-    // with a meaning of their own keep their own values; so do SampleDownload (246 reports it
-    // beside SampleFolderDownload), ExternalTrigger (003 reports it beside Local) and
-    // UploadSamples (249 downloads samples with it, while screens upload standards with it).
+    // with a meaning of their own keep their own values; so do SampleDownload (the AlraLio eXact
+    // driver reports it beside SampleFolderDownload), ExternalTrigger (the Konica Minolta CM-36xx
+    // base reports it beside Local) and UploadSamples (the Konica Minolta CM-26xx base downloads
+    // samples with it, while screens upload standards with it).
     CanUploadUserDefinedGroupFolder = 121, CanSetUpdateUserGroupFolderName = 122,
     SupportsSampleData = 131, CanUploadSamples = UploadSample, SupportsSingleSampleNaming = 133,
     ProductionStandard = 141,

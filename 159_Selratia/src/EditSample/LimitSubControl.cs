@@ -129,7 +129,7 @@ namespace Selratia.EditSample
 			{
 				case DELTA_TYPE.DensityIsoE:
 				case DELTA_TYPE.DotGain:
-				// TONE_VALUE_INCREASE of another version: the tone value increase is DotGain here (054 DeltaAttributeType.ToneValueIncrease), the label above
+				// TONE_VALUE_INCREASE of another version: the tone value increase is DotGain here (the domain's DeltaAttributeType.ToneValueIncrease), the label above
 				case DELTA_TYPE.SPOT_COLOR_DENSITY:
 				case DELTA_TYPE.DeltaSpotColorToneValue:
 				case DELTA_TYPE.MidToneSpread:

@@ -17,8 +17,8 @@ namespace Lorvenex.Data
 
         public IList<int> CatalogNumbers { get; }
 
-        // The catalog numbers of the D8 models are not part of this tree (233 names only 7075 and
-        // 7087, its 45/0 models), so no instrument is taken for a D8 here.
+        // The catalog numbers of the D8 models are not part of this tree (the EvleRel drivers name
+        // only 7075 and 7087, their 45/0 models), so no instrument is taken for a D8 here.
         public static readonly DeviceGroup Spectro2GuideD8 = new DeviceGroup("Spectro2GuideD8");
     }
 }

@@ -210,7 +210,7 @@ public static class ColibriDatabase
 
     /// <summary>
     /// Writes a backup of the connected database as a .cbak file, the layout the restore
-    /// (159 RestoreLegacy.DoWork3, 188 CreateDatabase) reads: a zip whose first entry "Version"
+    /// (RestoreLegacy.DoWork3, CreateDatabase) reads: a zip whose first entry "Version"
     /// holds the ASCII lines of BackupInfo (file version 3, backup date, schema version, connection
     /// string without its password, user, Windows user, machine, program version, procedures
     /// version, and the DBO version for a non-legacy schema), then "ConstraintsViolations" when

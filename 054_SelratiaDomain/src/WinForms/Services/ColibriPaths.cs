@@ -1,5 +1,5 @@
-// ServiceLegacyWindowsBindings, SpectrometerPathService, ConfigReader, Selvera/PrismaPro writers
-// and by 051, 059, 073, 097, 134, 138, 159, 168, 180, 217, 242 (ColibriPaths.Instance)
+// Used by ServiceLegacyWindowsBindings, SpectrometerPathService, ConfigReader, the Selvera/PrismaPro
+// writers and, through ColibriPaths.Instance, by other modules.
 using System;
 using System.IO;
 using Selratia.Domain.Interfaces.Services;

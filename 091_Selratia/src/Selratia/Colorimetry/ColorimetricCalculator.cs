@@ -29,7 +29,7 @@ public class ColorimetricCalculator(
     IColorStrengthCalculatorStateless colorStrengthCalculator,
     IColorAssessmentCalculator colorAssessmentCalculator) : IColorimetricCalculator
 {
-    // The fixed weights 066 uses when none are given: CIE94 and CIEDE2000 1:1:1, CMC 2:1.
+    // The fixed weights the computation uses when none are given: CIE94 and CIEDE2000 1:1:1, CMC 2:1.
     private const double DefaultE94K = 1, DefaultCmcL = 2, DefaultCmcC = 1, DefaultE00K = 1;
 
     /// <summary>
@@ -294,7 +294,7 @@ public class ColorimetricCalculator(
             new ReadOnlyColibriSpectrum(standard, specularType, false, false),
             new ReadOnlyColibriSpectrum(sample, specularType, false, false),
             new ReadOnlyColibriSpectrum(whitebase, specularType, false, false),
-            // 066 names an opaque layer R (plain reflectance), as its Kubelka-Munk transform does.
+            // The computation names an opaque layer R (plain reflectance), as its Kubelka-Munk transform does.
             spectrumDescriptorSample.ColorimetrySampleType.SE_SampleKind is SeSampleKind.Opaque ? SeSampleKind.R : spectrumDescriptorSample.ColorimetrySampleType.SE_SampleKind,
             spectrumDescriptorSample.ColorimetrySampleType.DoSaunderson,
             userWavelength, StdIlluminant.FromString(lightName), StdObserver.FromInt(observer), 1, 1, 1, 1, bandpassCorrected);

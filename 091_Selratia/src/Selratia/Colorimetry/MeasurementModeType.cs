@@ -7,6 +7,6 @@ namespace Selratia.Colorimetry;
 /// </summary>
 public enum MeasurementModeType
 {
-    // An artificial target is a standard, as 197 writes SAMPLE_TYPE for a new sample.
+    // An artificial target is a standard, as the business layer writes SAMPLE_TYPE for a new sample.
     SpectralData = (int)SAMPLE_TYPE.Standard,
 }

@@ -9,7 +9,7 @@ namespace Selratia.Controls.InfiniteProgressbar
     /// <summary>
     /// Progress bar for work of unknown length: with AutoProgress on, a timer moves Position
     /// (0..100) round and round, AutoProgressSpeed making it faster. The style chooses how the
-    /// indicator is drawn. Used by 130, 159 and 202.
+    /// indicator is drawn.
     /// </summary>
     public class OSProgress : DevExpress.XtraEditors.XtraUserControl
     {
