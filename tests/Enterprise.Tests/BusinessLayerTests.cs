@@ -48,7 +48,8 @@ namespace Enterprise.Tests
 
         /// <summary>
         /// The desktop's start runs this check before the licence: the project's own native
-        /// library, built by 197 and mapped for Mono by its .dll.config, answers AddOne(1) = 2.
+        /// library, built by the business layer and mapped for Mono by its .dll.config, answers
+        /// AddOne(1) = 2.
         /// </summary>
         [Fact]
         public void VcRedistCheckFindsTheNativeLibraryBesideTheProgram()

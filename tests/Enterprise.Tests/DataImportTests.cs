@@ -62,10 +62,10 @@ public class DataImportTests
             services.AddTransient<ColorimetricCalculator>();
             services.AddSingleton<Selratia.Startup.Common.Abstractions.IAppType>(Selratia.Startup.Common.AppType.Colibri);
             services.AddTransient<Selratia.Domain.Interfaces.Services.ISettingsFileAccessor, Selratia.Services.Legacy.Windows.Filesystem.SettingsFileAccessor>();
-            // The signed-in user's state. 242 binds UserStateLocale, whose extra services (settings
-            // server, tokens, platform) this job never reaches; its base UserStateBase is bound here with
-            // the desktop's principal provider and local configuration. QC's column catalogue reads the
-            // user's permissions from it.
+            // The signed-in user's state. The desktop start binds UserStateLocale, whose extra services
+            // (settings server, tokens, platform) this job never reaches; its base UserStateBase is
+            // bound here with the desktop's principal provider and local configuration. QC's column
+            // catalogue reads the user's permissions from it.
             services.AddSingleton<IColibriClaimsPrincipalProvider>(_ => new ColibriRichClientClaimsPrincipalProvider(null!));
             services.AddSingleton<IUserState>(sp => new UserStateBase(sp.GetRequiredService<IColibriLoggerSingleton>(), null!, null!,
                 sp.GetService<IObjectFactory>()!, new LocalConfigurationManager(), null!,

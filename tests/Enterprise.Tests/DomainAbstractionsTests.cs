@@ -29,7 +29,7 @@ namespace Enterprise.Tests
 {
     public class DomainAbstractionsTests
     {
-        // 094 Specify domain models
+        // Specify domain models
 
         [Fact]
         public void TemperatureConvertsCelsiusAndFahrenheitAndFollowsTheUserUnit()
@@ -63,7 +63,7 @@ namespace Enterprise.Tests
             Assert.Same(UnitSystem.SiUnitSystem, UnitSystem.FromEnumOrDefault((UnitSystem.UnitSystemEnum?)null));
         }
 
-        // 017 spectrometer abstractions
+        // Spectrometer abstractions
 
         [Fact]
         public void CombinedFilterAcceptsByWildcardAndM2Family()
@@ -94,7 +94,7 @@ namespace Enterprise.Tests
             Assert.Equal(BandpassCorrectedState.Unknown, InstrumentType.UNKNOWN.GuessBandpassCorrectedState());
         }
 
-        // 056 spectrometer
+        // Spectrometer
 
         [Fact]
         public void InstrumentTypeServiceResolvesAliasesAndNearNames()
@@ -106,7 +106,7 @@ namespace Enterprise.Tests
             Assert.Null(service.GetClosestInstrumentType("qqqqqqqqqqqqqqqqqqqq", 0));
         }
 
-        // 008 spectrometer private services
+        // Spectrometer private services
 
         [Fact]
         public void StringAndNumberHelpersFormatDeviceText()
@@ -152,7 +152,7 @@ namespace Enterprise.Tests
             Assert.NotNull(shown);
         }
 
-        // 098 evaluation domain
+        // Evaluation domain
 
         private static Job NewJob(JobStatusEnum status) =>
             new("job", JobTypeEnum.PaintsSingleStandard, status, "u", "u", PassFailStrategyEnum.OnlyConsiderLastBatch, false, Guid.Empty, false,
@@ -202,7 +202,7 @@ namespace Enterprise.Tests
             Assert.Null(Spectrum.ComponentOf(GeometryTypeEnum.FortyFiveZero));
         }
 
-        // 142 production assessment domain
+        // Production assessment domain
 
         [Fact]
         public void AssessmentConversionsRoundTripAndTargetSpectraNeedValues()
@@ -218,7 +218,7 @@ namespace Enterprise.Tests
             Assert.False(Request([[]]).HasTargetSpectra);
         }
 
-        // 108 Color Quality entities
+        // Color Quality entities
 
         [Fact]
         public void CqSpectrumConditionCombinesFilterAndCutoffFromItsCode()

@@ -6,7 +6,7 @@ namespace Enterprise.Tests
     using Xunit;
 
     /// <summary>
-    /// A rule the AlraLio Ci7xxx family (base 052, Ci7510 209) computes without a device.
+    /// A rule the AlraLio Ci7xxx family (its base and the Ci7510) computes without a device.
     /// </summary>
     public class DriversAlraLioCi7xxxTests
     {

@@ -21,8 +21,8 @@ namespace Enterprise.Tests
     using Xunit;
 
     /// <summary>
-    /// Rules the AlraLio driver families compute without a device: the Ci6x family (base 126, Ci64UV
-    /// 193) and the serial-line family (SP68 167, 530 239, 964 227).
+    /// Rules the AlraLio driver families compute without a device: the Ci6x family (its base and
+    /// the Ci64UV) and the serial-line family (SP68, 530, 964).
     /// </summary>
     [Collection("ServiceLocator")]
     public class DriversAlraLioTests

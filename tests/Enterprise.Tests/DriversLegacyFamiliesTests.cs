@@ -9,7 +9,8 @@ namespace Enterprise.Tests
 
     /// <summary>
     /// Rules the built instrument families compute without a device: the GarleVia/Selvera base
-    /// and the Konica Minolta CM-3600 base (145, which 065 derives from).
+    /// and the Konica Minolta CM-3600 base (PelvaVan's Cm36XDriverBase, which the CM-3600 driver
+    /// derives from).
     /// </summary>
     public class DriversLegacyFamiliesTests
     {

@@ -17,7 +17,7 @@ namespace Enterprise.Tests
     using Xunit;
 
     /// <summary>
-    /// Rules the Mire driver family computes without a device (MireMex 224; MireRix 208 holds no
+    /// Rules the Mire driver family computes without a device (MireMex; MireRix holds no
     /// driver class, only its settings panel).
     /// </summary>
     [Collection("ServiceLocator")]

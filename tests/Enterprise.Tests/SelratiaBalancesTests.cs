@@ -21,8 +21,8 @@ public class SelratiaBalancesTests
 {
     /// <summary>
     /// The desktop's forms keep their placement and ask the program's type through the service
-    /// locator, which the desktop's container fills (242 registers the program type and the
-    /// settings file accessor).
+    /// locator, which the desktop's container fills (the desktop start registers the program type
+    /// and the settings file accessor).
     /// </summary>
     internal static void UseDesktopBindings()
     {

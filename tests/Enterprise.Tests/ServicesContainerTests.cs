@@ -78,23 +78,23 @@ namespace Enterprise.Tests
             var (_, container) = Build();
             using (AsyncScopedLifestyle.BeginScope(container))
             {
-                // 132: singletons that hold the logger and the Transient product-info helper.
+                // ServiceBindings: singletons that hold the logger and the Transient product-info helper.
                 Assert.Same(container.GetInstance<Selratia.Domain.Interfaces.Services.IColibriLoggerSingleton>(),
                     container.GetInstance<Selratia.Domain.Interfaces.Services.IColibriLoggerSingleton>());
                 Assert.NotNull(container.GetInstance<Selratia.Licensing.Abstractions.IColibriLicensingHttpClient>());
                 Assert.IsType<Selratia.Services.ImportExport.ExportExceptionHandler>(
                     container.GetInstance<Selratia.Domain.Interfaces.Services.ImportExport.IExportExceptionHandler>());
-                // 086: the node settings the calculation node starts from (server and node themselves need the
+                // ServiceLegacyBindings: the node settings the calculation node starts from (server and node themselves need the
                 // persistence module's repositories or hit the logger mismatch).
                 Assert.IsType<Selratia.Services.Legacy.CalcNode.ColibriCalcNodeSettingsProvider>(
                     container.GetInstance<Selratia.Domain.Interfaces.Services.ICalcNodeSettingsProvider>());
                 // ServiceLegacyWindowsBindings override ServiceLegacyBindings' stand-in for the config reader.
                 Assert.IsType<Selratia.Services.Legacy.Database.ConfigReader>(container.GetInstance<Selratia.Domain.Interfaces.Persistence.IConfigReader>());
-                // 155
+                // LocalAppBindings
                 Assert.IsType<DummySessionTypeProvider>(container.GetInstance<Selratia.Licensing.Abstractions.ISessionTypeProvider>());
-                // 025
+                // PwiClientBindings
                 Assert.NotNull(container.GetInstance<Selratia.Compute.Abstractions.Common.Colorimetry.Interfaces.IColorimetryEngine>());
-                // 007: ConfigurationBindings' configuration (RootServiceBindings' IPropertyTypeService
+                // ConfigurationBindings' configuration (RootServiceBindings' IPropertyTypeService
                 // picks its implementation through the persistence module's IUserDbConnection).
                 Assert.NotNull(container.GetInstance<Microsoft.Extensions.Configuration.IConfiguration>());
             }

@@ -31,8 +31,8 @@ using Selratia.Services.Legacy.TiffImage.AdobeImageResource;
 namespace Enterprise.Tests
 {
     /// <summary>
-    /// The calculation server and node of 086 over NetMQ: the server's message creator queues a
-    /// job on the request queue, a started calculation node takes it, calculates it and puts its
+    /// The legacy services' calculation server and node over NetMQ: the server's message creator
+    /// queues a job on the request queue, a started calculation node takes it, calculates it and puts its
     /// answer on the answer queue, where the server side reads it back.
     /// </summary>
     [Collection("ServiceLocator")]

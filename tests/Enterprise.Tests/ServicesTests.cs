@@ -15,7 +15,7 @@ namespace Enterprise.Tests
         public void ColibriLoggerWritesTheLineToTheFileItsLog4NetConfigurationNames()
         {
             // No log4net section and no Log4NetConfig setting: ColibriLogger falls back to the
-            // configuration embedded in 132, which writes to the LogPath property.
+            // configuration embedded in the services module, which writes to the LogPath property.
             var logPath = Path.Combine(Path.GetTempPath(), "colibri_log_" + Guid.NewGuid().ToString("N") + ".txt");
             log4net.GlobalContext.Properties["LogPath"] = logPath;
             var logger = new ColibriLogger(new ConfigurationBuilder().Build());

@@ -118,7 +118,7 @@ namespace Enterprise.Tests
             finally
             {
                 timer.Stop();
-                // The desktop's close action (242: close the live view) is not bound here: the
+                // The desktop's close action (which closes the live view) is not bound here: the
                 // simulator is closed and unset directly.
                 driver.Dispose();
                 typeof(CurrentSpectroDriverHelperClass).GetField("currentDriver", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)!.SetValue(null, null);
