@@ -291,7 +291,7 @@ public partial class UniversalSearchEfRepository(
             }
 
             // Discriminator filter
-            var finalPredicate = PredicateBuilder.New<UniversalSearch>(false);
+            var finalPredicate = PredicateBuilder.New<UniversalSearch>(true);
             if (searchFilter.Discriminators is not null)
             {
                 Expression<Func<UniversalSearch, bool>> discrimPred = (UniversalSearch entity) => searchFilter.Discriminators.Contains(entity.Discriminator);
