@@ -49,12 +49,12 @@ public class MigrationService
     /// </summary>
     public async Task<bool> MigrateIfRequiredAsync(CancellationToken ct = default)
     {
+        // The comparison is repeated under the lock so a caller that waited sees the state
+        // left by the previous migration.
+        await SemaphoreSlim.WaitAsync(ct);
+
         try
         {
-            // The comparison is repeated under the lock so a caller that waited sees the state
-            // left by the previous migration.
-            await SemaphoreSlim.WaitAsync(ct);
-
             var compareResult = await CompareAssemblyVersionToCurrentDbAsync(ct);
             if (compareResult == DatabaseVersionState.ConnectedWithOldVersion)
             {
