@@ -40,11 +40,11 @@ public class RestoreService
 
         await dbService.ClearTablesAsync(ct);
         
+        // Wait for other backup/restore excution to complete by acquiring a lock for the semaphore
+        await SemaphoreSlim.WaitAsync(ct);
+
         try
         {
-            // Wait for other backup/restore excution to complete by acquiring a lock for the semaphore
-            await SemaphoreSlim.WaitAsync(ct);
-
             var tablesWithData = new List<TableData>();
             using var streamReader = new StreamReader(inputStream);
             using var jsonReader = new JsonTextReader(streamReader);
