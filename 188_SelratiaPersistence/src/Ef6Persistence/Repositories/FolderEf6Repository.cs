@@ -327,9 +327,12 @@ namespace Selratia.Persistence.Ef6Persistence.Repositories
                     }
                     else
                     {
-                        var folder = await Repository.GetSingleAsync(cancellationToken, (IColibriDbContext)ctx, filterSet.SelectedOid).ConfigureAwait(false);
+                        // Outside the user's groups the selected folder is not returned, as with a depth of -1.
+                        var selectedFolderFilterSet = new FolderFilterSet(filterSet.SelectedOid);
+                        selectedFolderFilterSet.AddUserGroups(filterSet.UserGroups);
+                        var folder = (await Repository.GetByFilterAsync<Folder>(cancellationToken, ctx, GetPredicateExpression(selectedFolderFilterSet, cancellationToken), new Expression<Func<Folder, object>>[0]).ConfigureAwait(false)).FirstOrDefault();
                         await GetFoldersRecursiveAsync(ctx, folder, filterSet.Depth, filterSet.UserGroups, cancellationToken).ConfigureAwait(false);
-                        folders = new List<Folder> { folder };
+                        folders = folder == null ? new List<Folder>() : new List<Folder> { folder };
                     }
                     
                 }
