@@ -29,7 +29,10 @@ public class TranslationDO : DataLayerBase
       SaveTranslation(translationDs, ref tran);
 
       if (tran != null)
+      {
         tran.Commit();
+        translationDs.AcceptChanges();
+      }
     }
     catch (Exception exception)
     {
@@ -66,6 +69,9 @@ public class TranslationDO : DataLayerBase
 
     DataHelper.UpdateDataset(ref tran, translationDs, updateTranslation);
 
-    translationDs.AcceptChanges();
+    // When a transaction is held, the caller accepts the changes after it commits, so a rollback
+    // leaves the DataSet still holding the changes.
+    if (tran == null)
+      translationDs.AcceptChanges();
   }
 }
