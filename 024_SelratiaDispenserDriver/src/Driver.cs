@@ -313,7 +313,7 @@ namespace Selratia.Dispenser.Driver
 
 			sampleImpl = new SampleImpl(_sample.Sample[0].Sample_OID);
 			universalBatchingSystemRecipe.InkFilmThickness = sampleImpl.Thickness;
-			universalBatchingSystemRecipe.WeightPerArea = sampleImpl.Thickness;
+			universalBatchingSystemRecipe.WeightPerArea = 1.0;
 
 			// Density enters the conversion only for ML100G; all other types use 1.
 			bool dosePerVolume = unitHelper.GetFormulationTypeFromDosageUnit(_canDataRow.DosageUnitEnum) == FORMULATION_TYPE.LIQUID;
