@@ -121,7 +121,8 @@ namespace Selratia.Startup.ColorHub
                         o.AddPolicy("CorsPolicy",
                             builder => builder.AllowAnyMethod()
                                 .AllowAnyHeader()
-                                .SetIsOriginAllowed(_ => true)
+                                // Only the front end the desktop passes as --ColorHubFrontendUrl may send credentials.
+                                .SetIsOriginAllowed(origin => string.Equals(origin, Configuration["ColorHubFrontendUrl"]?.TrimEnd('/'), StringComparison.OrdinalIgnoreCase))
                                 .AllowCredentials());
                     });
         }

@@ -163,6 +163,18 @@ public class HostsTests : IClassFixture<HostsTests.SettingsServer>
 
         Assert.Contains("\"metric\":\"PosBackendAvailable\",\"value\":true", health);
         Assert.Contains("\"metric\":\"PosBackendPlatformSettingServiceAvailable\",\"value\":true", health);
+
+        // Credentials are shared with the front end's origin only.
+        Assert.Equal("http://127.0.0.1:1", await AllowedOriginAsync(server.Url + "/api/health", "http://127.0.0.1:1"));
+        Assert.Null(await AllowedOriginAsync(server.Url + "/api/health", "http://127.0.0.1:2"));
+    }
+
+    private static async Task<string?> AllowedOriginAsync(string url, string origin)
+    {
+        using var request = new HttpRequestMessage(HttpMethod.Get, url);
+        request.Headers.Add("Origin", origin);
+        using var response = await Http.SendAsync(request);
+        return response.Headers.TryGetValues("Access-Control-Allow-Origin", out var values) ? values.Single() : null;
     }
 
     [Fact]
