@@ -103,8 +103,8 @@ public class RestoreService
         }
         finally
         {
-            await EnableConstraintsAsync(ct);
-            await dbContext.Database.MigrateAsync(ct);
+            await EnableConstraintsAsync(CancellationToken.None);
+            await dbContext.Database.MigrateAsync(CancellationToken.None);
 
             SemaphoreSlim.Release();
         }
