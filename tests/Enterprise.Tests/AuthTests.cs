@@ -97,6 +97,8 @@ namespace Enterprise.Tests
 
             var accepted = await login.DoColibriLoginAndGetClaimsPrincipalAsync(new ColibriDbCredentialDto { UserId = "ANN", Password = "pw" });
             var refused = await login.DoColibriLoginAndGetClaimsPrincipalAsync(new ColibriDbCredentialDto { UserId = "ann", Password = "PW" });
+            // The encoded password is Base64: one that differs only in letter case is another password.
+            var otherCase = await login.DoColibriLoginAndGetClaimsPrincipalAsync(new ColibriDbCredentialEncryptedPwDto { UserId = "ann", EncryptedPassword = new PasswordEncryptor().EncodePassword("pw").ToUpperInvariant() });
 
             Assert.True(accepted.Success);
             Assert.Equal("ann", accepted.ClaimsPrincipal.Identity.Name);
@@ -104,6 +106,7 @@ namespace Enterprise.Tests
             Assert.True(accepted.ClaimsPrincipal.IsConnectAllowed());
             Assert.False(refused.Success);
             Assert.Equal("Invalid username or password", refused.ErrorMessage);
+            Assert.False(otherCase.Success);
         }
 
         [Fact]

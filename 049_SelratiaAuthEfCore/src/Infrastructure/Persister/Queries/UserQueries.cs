@@ -10,14 +10,14 @@ namespace Selratia.Auth.EfCore.Infrastructure.Persister.Queries;
 internal static class UserQueries
 {
     /// <summary>
-    /// Name and password both match regardless of case, by upper-casing both sides. Returns users
-    /// only, with no groups loaded.
+    /// The name matches regardless of case, by upper-casing both sides; the encoded password must
+    /// match exactly. Returns users only, with no groups loaded.
     /// </summary>
     public static readonly Func<SelratiaUserDbContext, string, string, IEnumerable<SelratiaUser>> ShallowColibriUsersByNameAndPassword =
         EF.CompileQuery(((SelratiaUserDbContext db, string name, string password) =>
             from singleUser in db.SelratiaUser.AsNoTracking()
             where string.Equals(singleUser.Name.ToUpper(), name.ToUpper()) &&
-                  string.Equals(singleUser.Password.ToUpper(), password.ToUpper())
+                  singleUser.Password == password
             select singleUser));
 
     /// <summary>
@@ -31,6 +31,6 @@ internal static class UserQueries
                 .ThenInclude(g => g.SelratiaUserGroupRole).ThenInclude(gr => gr.RoleO)
                 .ThenInclude(r => r.RolePermission)
             where string.Equals(singleUser.Name.ToUpper(), name.ToUpper()) &&
-                  string.Equals(singleUser.Password.ToUpper(), encryptedPw.ToUpper())
+                  singleUser.Password == encryptedPw
             select singleUser));
 }
