@@ -150,12 +150,13 @@ public class RamphastosApplicationModel : AdvancedNotifyingObject, ISessionSeria
     }
 
     /// <summary>
-    /// Drains until the queue is empty; a replayed action that finds no listener queues itself
-    /// again rather than looping.
+    /// Replays the requests queued when the drain began; a replayed action that finds no listener
+    /// queues itself again for the next drain.
     /// </summary>
     public void ExecuteCachedApplicationModelTransitionEvents()
     {
-        while (cachedApplicationModelTransitionEvents.TryDequeue(out Action action)) action();
+        var count = cachedApplicationModelTransitionEvents.Count;
+        while (count-- > 0 && cachedApplicationModelTransitionEvents.TryDequeue(out Action action)) action();
     }
 
     #region Authentication methods
@@ -228,7 +229,8 @@ public class RamphastosApplicationModel : AdvancedNotifyingObject, ISessionSeria
 
     public void ExecuteCachedAuthenticationRegisteredEvents()
     {
-        while (cachedAuthenticationRequestedEvents.TryDequeue(out Action action)) action();
+        var count = cachedAuthenticationRequestedEvents.Count;
+        while (count-- > 0 && cachedAuthenticationRequestedEvents.TryDequeue(out Action action)) action();
     }
 
     [JsonIgnore] public ClaimsIdentity Identity { get; internal set; }

@@ -163,4 +163,31 @@ public class ObriLinTests
     {
         Assert.Equal("3000000000", new JTokenParser().Parse(JToken.Parse("3000000000"), typeof(string)));
     }
+
+    private class QueueingApplicationModel : RamphastosApplicationModel
+    {
+        public void RequestWithoutListener()
+        {
+            OnApplicationModelTransitionRequested(this, null);
+            OnAuthenticationRequested(new ClaimsIdentity());
+        }
+    }
+
+    [Fact]
+    public void DrainingQueuedRequestsWithoutListenerEndsAndKeepsThem()
+    {
+        var model = new QueueingApplicationModel();
+        model.RequestWithoutListener();
+
+        var drain = Task.Run(() =>
+        {
+            model.ExecuteCachedApplicationModelTransitionEvents();
+            model.ExecuteCachedAuthenticationRegisteredEvents();
+        });
+
+        Assert.True(drain.Wait(TimeSpan.FromSeconds(10)));
+        var replayed = 0;
+        model.AuthenticationRequested += (identity, reason, creator, parameters, recreate) => { replayed++; return Task.CompletedTask; };
+        Assert.Equal(1, replayed);
+    }
 }
