@@ -11,8 +11,10 @@ using Newtonsoft.Json.Linq;
 using ObriLin.Core;
 using ObriLin.Core.Commands;
 using ObriLin.Core.Configuration.Reader;
+using ObriLin.Core.Files;
 using ObriLin.Core.JSON;
 using ObriLin.Core.Notification;
+using ObriLin.Core.Serialization;
 using ObriLin.Core.Sync.JsonDiffPatch;
 using ObriLin.Web;
 using ObriLin.Web.Extensions;
@@ -189,5 +191,15 @@ public class ObriLinTests
         var replayed = 0;
         model.AuthenticationRequested += (identity, reason, creator, parameters, recreate) => { replayed++; return Task.CompletedTask; };
         Assert.Equal(1, replayed);
+    }
+
+    [Fact]
+    public void ResourceKeepsItsNamespaceThroughTheSessionSerializer()
+    {
+        var resource = new RamphastosResource("App", "App.Web", "x.js");
+
+        var read = RamphastosSerializer.DeserializeForSession<RamphastosResource>(RamphastosSerializer.SerializeForSession(resource));
+
+        Assert.Equal("ramphastos/File/App/App.Web/x.js", read.GetLink());
     }
 }

@@ -34,6 +34,7 @@ namespace ObriLin.Core.Files
         /// </summary>
         string liveEditPath;
 
+        [JsonConstructor]
         public RamphastosResource(string assembly, string resourceNamespace, string file)
         {
             this.assembly = assembly;
@@ -45,7 +46,6 @@ namespace ObriLin.Core.Files
         /// With no namespace given, the assembly name is used, so "A", "x.js" gives the link
         /// "ramphastos/File/A/A/x.js".
         /// </summary>
-        [JsonConstructor]
         public RamphastosResource(string assembly, string file)
         {
             this.assembly = assembly;
