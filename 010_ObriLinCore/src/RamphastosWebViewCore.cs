@@ -323,8 +323,7 @@ namespace ObriLin.Core
 
         protected void ExecuteCommand(string commandId, object parameters, IRamphastosParser parser)
         {
-            // The command id is passed on, but parameters and parser are not used.
-            RamphastosController.ExecuteCommand(commandId, null, null, default, null, null);
+            RamphastosController.ExecuteCommand(commandId, parameters, parser, default, null, null);
         }
 
         /// <summary>

@@ -202,4 +202,36 @@ public class ObriLinTests
 
         Assert.Equal("ramphastos/File/App/App.Web/x.js", read.GetLink());
     }
+
+    private class CommandWebView : RamphastosWebViewCore
+    {
+        public CommandWebView(IRamphastosController controller) : base(null) => RamphastosController = controller;
+        public void Send(string commandId, object parameters) => ExecuteCommand(commandId, parameters, new JTokenParser());
+        protected override void OnApplicationModelChanged() { }
+        protected override void WebViewExecuteJavaScript(string javaScript) { }
+    }
+
+    [Fact]
+    public async Task WebViewRunsTheViewsCommandWithItsArgument()
+    {
+        var previousFactory = RamphastosConfig.Factory;
+        RamphastosConfig.SetDefaults();
+        var windowModel = new CounterWindowModel();
+        RamphastosConfig.Factory = previousFactory;
+        var viewModel = (CounterViewModel)windowModel.RootViewModel;
+        var controller = new RamphastosController<JsonDiffPatchSyncClient>(windowModel, new RecordingViewClient());
+        try
+        {
+            new CommandWebView(controller).Send(viewModel.AddCommand.RamphastosPath, new JValue(3));
+
+            var deadline = DateTime.UtcNow.AddSeconds(10);
+            while (viewModel.Count != 3 && DateTime.UtcNow < deadline)
+                await Task.Delay(20);
+            Assert.Equal(3, viewModel.Count);
+        }
+        finally
+        {
+            ((IDisposable)controller).Dispose();
+        }
+    }
 }
