@@ -14,6 +14,7 @@ using ObriLin.Core.Configuration.Reader;
 using ObriLin.Core.Files;
 using ObriLin.Core.JSON;
 using ObriLin.Core.Notification;
+using ObriLin.Core.Reflection;
 using ObriLin.Core.Serialization;
 using ObriLin.Core.Sync.JsonDiffPatch;
 using ObriLin.Web;
@@ -233,5 +234,18 @@ public class ObriLinTests
         {
             ((IDisposable)controller).Dispose();
         }
+    }
+
+    public class Overloads
+    {
+        public void Set(int value) { }
+        public void Set(string value) { }
+    }
+
+    [Fact]
+    public void MethodCacheFindsTheOverloadOfEachParameterList()
+    {
+        Assert.Equal(typeof(int), MethodInfoCache.GetMethodInfo(typeof(Overloads), "Set", typeof(int)).GetParameters()[0].ParameterType);
+        Assert.Equal(typeof(string), MethodInfoCache.GetMethodInfo(typeof(Overloads), "Set", typeof(string)).GetParameters()[0].ParameterType);
     }
 }

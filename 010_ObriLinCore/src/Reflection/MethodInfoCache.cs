@@ -149,8 +149,8 @@ namespace ObriLin.Core.Reflection
     public static MethodInfo GetMethodInfo(Type type, string methodName, params Type[] parameterTypes)
     {
       MethodInfo? methodInfo;
-      // The cache key holds the type and name only.
-      var key = new MemberKey(type, methodName);
+      // The cache key holds the type, the name and the parameter types.
+      var key = new MemberKey(type, methodName + "(" + string.Join<Type>(",", parameterTypes ?? Type.EmptyTypes) + ")");
       lock (MethodDictionaryLockObj)
       {
         if (!MethodInfoDictionary.TryGetValue(key, out methodInfo))
