@@ -2,7 +2,9 @@ namespace Enterprise.Tests
 {
     using System;
     using System.Linq;
+    using System.Reflection;
     using System.Security.Claims;
+    using C15.Windows.Biz.QcJobMigration;
     using Microsoft.Extensions.DependencyInjection;
     using Selratia.Biz.AppState;
     using Selratia.Biz.Datasets;
@@ -16,6 +18,7 @@ namespace Enterprise.Tests
     using Selratia.Domain;
     using Selratia.Domain.Computation;
     using Selratia.Domain.Constants;
+    using Selratia.Domain.DbEntities.ColorQualityAggregate;
     using Selratia.Domain.Interfaces.Biz.AppState;
     using Selratia.Domain.Interfaces.Services;
     using Selratia.Framework.DependencyInjection;
@@ -171,6 +174,30 @@ namespace Enterprise.Tests
 
             Assert.True(limit.SubtractGlossSample);
             Assert.Equal(2.5, limit.GlossSubtractionSample);
+        }
+
+        /// <summary>
+        /// Migrating a classic QC job picks, for each standard, the measurement that best fits the
+        /// job's facts filter: under an M1 filter an M1 measurement wins over an M2 one listed first.
+        /// </summary>
+        [Fact]
+        public void JobMigrationPrefersTheMeasurementTakenUnderTheFiltersFilterType()
+        {
+            static JobMeasurement Measured(FilterType filterType)
+            {
+                var measurement = new JobMeasurement();
+                measurement.SetJobMeasurementData(new JobMeasurementData { Data = new JobMeasurementDataSingle { FilterTypeId = filterType.FilterId } });
+                return measurement;
+            }
+            var underM2 = Measured(FilterType.M2);
+            var underM1 = Measured(FilterType.M1);
+            var filter = new JobMeasurementDataSingle { FilterTypeId = FilterType.M1.FilterId };
+
+            var best = typeof(ClassicQcJobToColorQualityConverter)
+                .GetMethod("TryFindSingleBestMatch", BindingFlags.NonPublic | BindingFlags.Static)!
+                .Invoke(null, new object[] { new[] { underM2, underM1 }, filter, "" });
+
+            Assert.Same(underM1, best);
         }
 
         private static void CheckVerdicts()

@@ -1200,9 +1200,7 @@ public class ClassicQcJobToColorQualityConverter(IColorQualityFactory colorQuali
                 newFilterPenalty += 10000;
             }
             var jobFilterTypePropertyInternals = filterCondition.FilterTypeId ?? Selratia.Spectrometer.Abstractions.Constants.FilterType.Wildcard.FilterId;
-            // Both values here are read from filterCondition, so they are always equal and the
-            // 1000 penalty below never applies.
-            var jobMeasurementFilterTypePropertyInternals = filterCondition.FilterTypeId ?? Selratia.Spectrometer.Abstractions.Constants.FilterType.Wildcard.FilterId;
+            var jobMeasurementFilterTypePropertyInternals = jobMeasurementData.FilterTypeId ?? Selratia.Spectrometer.Abstractions.Constants.FilterType.Wildcard.FilterId;
             if (jobFilterTypePropertyInternals != Selratia.Spectrometer.Abstractions.Constants.FilterType.Wildcard.FilterId
                 && jobFilterTypePropertyInternals != jobMeasurementFilterTypePropertyInternals) {
                 newFilterPenalty += 1000;
