@@ -1,6 +1,7 @@
 namespace Enterprise.Tests
 {
     using System;
+    using System.Collections.Generic;
     using System.Linq;
     using System.Reflection;
     using System.Security.Claims;
@@ -11,6 +12,7 @@ namespace Enterprise.Tests
     using Selratia.BusinessLayer;
     using Selratia.BusinessObject.Export;
     using Selratia.BusinessObject;
+    using Selratia.Biz.Interfaces;
     using Selratia.Colorimetry;
     using Selratia.Compute.Infrastructure;
     using Selratia.Computation;
@@ -29,6 +31,7 @@ namespace Enterprise.Tests
     using Selratia.Services.Configuration;
     using Selratia.Services.Legacy.Auth;
     using Selratia.Spectrometer.Abstractions.Constants;
+    using Selratia.UI.Charts;
     using Xunit;
 
     /// <summary>
@@ -198,6 +201,22 @@ namespace Enterprise.Tests
                 .Invoke(null, new object[] { new[] { underM2, underM1 }, filter, "" });
 
             Assert.Same(underM1, best);
+        }
+
+        /// <summary>
+        /// The QC spectrum chart shown for a standard with no samples yet draws the standard alone
+        /// and leaves its stored measurement in place.
+        /// </summary>
+        [Fact]
+        public void SpectrumChartOfAStandardWithoutSamplesKeepsTheStandardsMeasurement()
+        {
+            UseProgramBindings();
+            var standard = NewSample("Standard", SAMPLE_TYPE.Standard, 0.50);
+            var slot = SlotImpl.CreateSlotForGeometry(GeometryType.GEOMETRY_D8.Code);
+
+            new QcSpectrumChartNplot().SetPhysicalSamples(slot, new List<ISample?>(), new List<int>(), standard, -1);
+
+            Assert.True(standard.GetHasSpectrumMeasCollection(slot));
         }
 
         private static void CheckVerdicts()

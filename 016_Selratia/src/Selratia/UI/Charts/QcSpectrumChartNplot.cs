@@ -300,10 +300,9 @@ public class QcSpectrumChartNplot : IRepaintable
       }
       else
       {
-        // With no samples, the standard measurement's Delete is called before its spectra are read
-        // back, and both sample lists are left empty.
+        // With no samples, only the standard's spectra are shown, and both sample lists are left
+        // empty.
         indexOfSelected = -1;
-        stdMeasEnum.Current?.Delete();
         standardOverWhiteSpectrum = stdMeasEnum.Current?.OverWhiteSpectrum;
         standardOverBlackSpectrum = stdMeasEnum.Current?.OverBlackSpectrum;
         sampleOverWhiteSpectrum.Clear();
