@@ -7,8 +7,8 @@ using System.Threading.Tasks;
 namespace Selratia.SettingsServer.Adapters.Facades
 {
     /// <summary>
-    /// Passes custom-setting calls to the repository; every change first tells clients of the
-    /// platform to clear their cached settings.
+    /// Passes custom-setting calls to the repository; after every change is written, clients of the
+    /// platform are told to clear their cached settings.
     /// </summary>
     public class CustomSettingsFacade
     {
@@ -38,25 +38,23 @@ namespace Selratia.SettingsServer.Adapters.Facades
 
         public async Task<int> UpdateSetting(CustomSetting customSetting)
         {
-            // The clear is sent before the write, so a client refetching at once may still read
-            // the old value, and a failed write still clears caches.
-            await settingsHub.ClearCacheAsync(customSetting.PlatformId);
             var result = await settingsRepository.UpdateSetting(customSetting);
+            await settingsHub.ClearCacheAsync(customSetting.PlatformId);
             return result;
         }
 
         public async Task AddSetting(CustomSetting customSetting)
         {
-            await settingsHub.ClearCacheAsync(customSetting.PlatformId);
             // The repository's count is dropped here, unlike in UpdateSetting.
             await settingsRepository.AddSetting(customSetting);
+            await settingsHub.ClearCacheAsync(customSetting.PlatformId);
         }
 
         public async Task DeleteSetting(string platformId, string id)
         {
             // Only the given platform's clients are told; other platforms keep their caches.
-            await settingsHub.ClearCacheAsync(platformId);
             await settingsRepository.DeleteSetting(platformId, id);
+            await settingsHub.ClearCacheAsync(platformId);
         }
     }
 }
