@@ -111,6 +111,8 @@ namespace Selratia.Startup.ColorHub
             services.AddSingleton<IPublishProgressTracker, PublishProgressTracker>();
             services.AddScoped<IPublishProgressReporter, SignalRPublishProgressReporter>();
 
+            // Only the front end the desktop passes as --ColorHubFrontendUrl may send credentials.
+            var frontendUrl = Configuration["ColorHubFrontendUrl"]?.TrimEnd('/');
             services
                     .AddSwaggerGen(SwaggerConfiguration.GenOptions)
                     .AddHttpClient()
@@ -121,8 +123,7 @@ namespace Selratia.Startup.ColorHub
                         o.AddPolicy("CorsPolicy",
                             builder => builder.AllowAnyMethod()
                                 .AllowAnyHeader()
-                                // Only the front end the desktop passes as --ColorHubFrontendUrl may send credentials.
-                                .SetIsOriginAllowed(origin => string.Equals(origin, Configuration["ColorHubFrontendUrl"]?.TrimEnd('/'), StringComparison.OrdinalIgnoreCase))
+                                .SetIsOriginAllowed(origin => string.Equals(origin, frontendUrl, StringComparison.OrdinalIgnoreCase))
                                 .AllowCredentials());
                     });
         }
