@@ -9,6 +9,8 @@ using Xunit;
 
 namespace Enterprise.Tests
 {
+    using Selratia.Domain.DbEntities.ColorQualityAggregate.Enums;
+
     public class DomainRuleTests
     {
         [Fact]
@@ -37,6 +39,15 @@ namespace Enterprise.Tests
             ingredient.SetAmount(12.5, AmountTypeEnum.Concentration);
             Assert.Equal(TrackingState.Modified, ingredient.TrackingState);
             Assert.Equal(12.5, ingredient.GravimetricContent);
+        }
+
+        [Fact]
+        public void AnUnsupportedOrUnknownSpectrumFormatGivesTheFallback()
+        {
+            Assert.Same(ColorQualitySpectrumFormat.Wildcard, ColorQualitySpectrumFormat.GetSpectrumFormatByEnumOrDefault(
+                (int)ColorQualitySpectrumFormat.SpectrumFormatEnum.R3601040, ColorQualitySpectrumFormat.Wildcard));
+            Assert.Same(ColorQualitySpectrumFormat.NewDefaultMaxRange, ColorQualitySpectrumFormat.GetSpectrumFormatByEnumOrDefault(
+                99, ColorQualitySpectrumFormat.NewDefaultMaxRange));
         }
     }
 }

@@ -16,9 +16,9 @@ public class ColorQualitySpectrumFormat
     }
 
     /// <summary>
-    /// Only R4001031, R3801036 and Wildcard resolve. The other named formats throw Exception,
-    /// including R4002016, which has a static instance. Integers that are not enum members throw
-    /// ArgumentOutOfRangeException.
+    /// Only R4001031, R3801036 and Wildcard resolve. The other named formats give the fallback,
+    /// including R4002016, which has a static instance, and so do integers that are not enum
+    /// members.
     /// </summary>
     public static ColorQualitySpectrumFormat GetSpectrumFormatByEnumOrDefault(int spectrumFormatEnum, ColorQualitySpectrumFormat fallback)
     {
@@ -40,15 +40,16 @@ public class ColorQualitySpectrumFormat
                 SpectrumFormatEnum.R3700583 or
                 SpectrumFormatEnum.R3601043 or
                 SpectrumFormatEnum.R3602018 or
-                SpectrumFormatEnum.R3800571 => throw new Exception($"Not supported: {spectrumFormat}"),
+                SpectrumFormatEnum.R3800571 => fallback,
 
-            _ => throw new ArgumentOutOfRangeException(nameof(spectrumFormatEnum), spectrumFormat, "Not supported"),
+            _ => fallback,
         };
     }
 
 
     /// <summary>
-    /// A null input gives null. Any other value follows the throwing rules of the int overload.
+    /// A null input gives null. Any other value follows the int overload, with NewDefaultMaxRange as
+    /// the fallback.
     /// </summary>
     public static ColorQualitySpectrumFormat? GetSpectrumFormatByEnum(SpectrumFormatEnum? evaluationConditionSpectrumFormatEnum)
     {
