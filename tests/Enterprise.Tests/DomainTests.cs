@@ -10,6 +10,8 @@ using Xunit;
 namespace Enterprise.Tests
 {
     using Selratia.Domain.DbEntities.ColorQualityAggregate.Enums;
+    using Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility;
+    using Selratia.Produce.Cq.Entities.Constants;
 
     public class DomainRuleTests
     {
@@ -48,6 +50,15 @@ namespace Enterprise.Tests
                 (int)ColorQualitySpectrumFormat.SpectrumFormatEnum.R3601040, ColorQualitySpectrumFormat.Wildcard));
             Assert.Same(ColorQualitySpectrumFormat.NewDefaultMaxRange, ColorQualitySpectrumFormat.GetSpectrumFormatByEnumOrDefault(
                 99, ColorQualitySpectrumFormat.NewDefaultMaxRange));
+        }
+
+        [Fact]
+        public void TheSelectActionIsVisibleUnlessItIsHidden()
+        {
+            var settings = new JobVisibilityJobExecutionSettings();
+            Assert.True(settings.IsVisible);
+            settings.SelectVisible = GuiElementStateEnum.HIDDEN;
+            Assert.False(settings.IsVisible);
         }
     }
 }

@@ -93,7 +93,7 @@ public class JobVisibilityJobExecutionSettings : ModelBase {
   }
 
   [InterAggregateProperty]
-  public bool IsVisible => SelectVisible == GuiElementStateEnum.HIDDEN;
+  public bool IsVisible => SelectVisible != GuiElementStateEnum.HIDDEN;
 
   /// <summary>
   /// JobSetup is marked obsolete and is not copied, so the copy keeps its default of Normal. The
