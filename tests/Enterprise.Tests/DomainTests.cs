@@ -11,6 +11,7 @@ namespace Enterprise.Tests
 {
     using Selratia.Domain.DbEntities.ColorQualityAggregate.Enums;
     using Selratia.Domain.DbEntities.ColorQualityAggregate.JobVisibility;
+    using Selratia.Domain.Extensions;
     using Selratia.Produce.Cq.Entities.Constants;
 
     public class DomainRuleTests
@@ -59,6 +60,13 @@ namespace Enterprise.Tests
             Assert.True(settings.IsVisible);
             settings.SelectVisible = GuiElementStateEnum.HIDDEN;
             Assert.False(settings.IsVisible);
+        }
+
+        [Fact]
+        public void AnSceGeometryIsExportedAsSce()
+        {
+            Assert.Equal(ImportExportGeometryType.D8Sce, SpecularGeometryType.D8Sce.ToImportExportGeometryType());
+            Assert.Equal(SpecularGeometryType.D8Sce, SpecularGeometryType.D8Sce.ToImportExportGeometryType().ToSpecularGeometryType());
         }
     }
 }

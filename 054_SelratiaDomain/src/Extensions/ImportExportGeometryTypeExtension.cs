@@ -5,7 +5,7 @@ namespace Selratia.Domain.Extensions;
 
 /// <summary>
 /// Maps specular geometries between the spectrometer representation and the import/export DTO. The
-/// two directions are not inverses, so a round trip can change the value.
+/// two directions are not inverses: D8 and D8SciSce are read in but cannot be written out.
 /// </summary>
 public static class ImportExportGeometryTypeExtension
 {
@@ -18,7 +18,7 @@ public static class ImportExportGeometryTypeExtension
         {
             SpecularGeometryTypeEnum.Wildcard => ImportExportGeometryType.Wildcard,
             SpecularGeometryTypeEnum.D8Sci => ImportExportGeometryType.D8Sci,
-            SpecularGeometryTypeEnum.D8Sce => ImportExportGeometryType.D8SciSce,
+            SpecularGeometryTypeEnum.D8Sce => ImportExportGeometryType.D8Sce,
             SpecularGeometryTypeEnum.D8 => throw new System.InvalidOperationException(),
             SpecularGeometryTypeEnum.D8SciSce => throw new System.NotImplementedException(),
             
@@ -40,8 +40,6 @@ public static class ImportExportGeometryTypeExtension
     
     public static SpecularGeometryType ToSpecularGeometryType(this ImportExportGeometryType importExportGeometryType)
     {
-        // Exporting D8Sce gives D8SciSce, which reads back as D8SciSce, so an import does not
-        // always restore the geometry that was exported.
         return importExportGeometryType switch
         {
             ImportExportGeometryType.Wildcard => SpecularGeometryType.Wildcard,
