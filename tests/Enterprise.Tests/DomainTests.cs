@@ -186,6 +186,7 @@ namespace Enterprise.Tests
     using Selratia.Domain.Attributes.AttributeImplementation.Coordinates.LabCh;
     using Selratia.Domain.Attributes.AttributeImplementation.Coordinates.XYZxy;
     using Selratia.Domain.Attributes.AttributeImplementation.Differences.E2000;
+    using Selratia.Domain.Attributes.AttributeImplementation.DotGain;
     using Selratia.Domain.Attributes.AttributeImplementation.Parameters;
     using Selratia.Domain.Computation;
     using Selratia.Domain.Constants;
@@ -219,7 +220,7 @@ namespace Enterprise.Tests
         /// target's context; the condition holds the job's limits.
         /// </summary>
         private sealed class MeasurementContext(IObjectFactory factory, ColorQuality job, JobCondition condition, double[] spectrum, MeasurementContext? target)
-            : AttributeContext(factory), IJobMeasEvalContext, IHasJobContext, IHasTargetContext, IHasThicknessAndConcentration, IHasSeSampleKind
+            : AttributeContext(factory), IJobMeasEvalContext, IHasJobContext, IHasTargetContext, IHasThicknessAndConcentration, IHasSeSampleKind, IHasJobMeasMetaData
         {
             public IEvaluationCondition EvaluationCondition => condition;
             public IFactsCondition FactsCondition => condition;
@@ -240,6 +241,14 @@ namespace Enterprise.Tests
             public double? Concentration => null;
             public double? Thickness => null;
             public SeSampleKind? SeSampleKind => Selratia.Domain.Constants.SeSampleKind.Opaque;
+            public AbstractJobMeasurementMetaData? MetaData { get; init; }
+
+            /// <summary>The sample is given another target of the same spectrum with the given print metadata.</summary>
+            public void Retarget(AbstractJobMeasurementMetaData metaData)
+            {
+                target = new MeasurementContext(NewScope(), job, condition, target!.SpectralData, null) { MetaData = metaData };
+                OnPropertyChanged(nameof(TargetContext));
+            }
         }
 
         private static readonly IObjectFactory Root = CreateFactory();
@@ -267,9 +276,12 @@ namespace Enterprise.Tests
             // The spectrum calculator is bound by the computation part in the program.
             services.AddSingleton<ColibriSpectrumDtoCalculator>();
             // Services of higher parts that this evaluation never calls (user-defined lights, format
-            // conversion of a wildcard format, strength adjustment).
-            foreach (var unused in new[] { typeof(Selratia.Domain.Interfaces.Biz.IColibriStatusPoco), typeof(ISpectrumHelper), typeof(IColorStrengthCalculatorStateless) })
+            // conversion of a wildcard format, strength adjustment, patch coordinate labels).
+            foreach (var unused in new[] { typeof(Selratia.Domain.Interfaces.Biz.IColibriStatusPoco), typeof(ISpectrumHelper), typeof(IColorStrengthCalculatorStateless), typeof(INumberToLetterConverter) })
                 services.AddSingleton(unused, _ => null!);
+            // The program's container builds unregistered concrete types; the one internal attribute
+            // that the TVI result needs is therefore not in the domain's bindings.
+            services.AddScoped(typeof(AttributeType).Assembly.GetType("Selratia.Domain.Attributes.AttributeImplementation.AttrFulltoneContext"));
             return collection.ObjectFactory;
         }
 
@@ -349,6 +361,18 @@ namespace Enterprise.Tests
             Assert.True(double.IsNaN(sample.GetOrCreateAttribute<AttrAOverBlack>().Value));
             Assert.True(double.IsNaN(sample.GetOrCreateAttribute<AttrYOverBlack>().Value));
             Assert.True(double.IsNaN(sample.GetOrCreateAttribute<AttrXOverBlack>().Value));
+        }
+
+        [Fact]
+        public void TheTviBreakdownLevelFollowsTheTviResultWhenTheSampleGetsAnotherTarget()
+        {
+            var sample = Sample(50, 60, 5);
+            var level = sample.GetOrCreateAttribute<AttrTviBreakdownLevelPercent>();
+            Assert.True(double.IsNaN(level.Value)); // the target has no print metadata
+
+            // A full-tone cyan target: the TVI result carries its breakdown level of 100 percent.
+            sample.Retarget(new JobMeasurementMetaDataCmykPrint { Classification = PrintMeasurementClassification.Primary, Cyan = 100 });
+            Assert.Equal(100.0, level.Value);
         }
     }
 

@@ -15,6 +15,7 @@ public class AttrTviBreakdownLevelPercent : AttributeCore<double>, IJobMeasEvalA
     protected override void InitDependencies()
     {
         attrTvi = Context.GetOrCreateAttribute<AttrTviResult>();
+        WatchDependencyChanges(attrTvi);
     }
 
     protected override double CalculateValue()
