@@ -188,6 +188,7 @@ namespace Enterprise.Tests
     using Selratia.Domain.Attributes.AttributeImplementation.Differences.E2000;
     using Selratia.Domain.Attributes.AttributeImplementation.DotGain;
     using Selratia.Domain.Attributes.AttributeImplementation.Parameters;
+    using Selratia.Domain.Attributes.AttributeImplementation.YellownessWhiteness.Brightness;
     using Selratia.Domain.Computation;
     using Selratia.Domain.Constants;
     using Selratia.Domain.Constants.Attributes;
@@ -242,6 +243,13 @@ namespace Enterprise.Tests
             public double? Thickness => null;
             public SeSampleKind? SeSampleKind => Selratia.Domain.Constants.SeSampleKind.Opaque;
             public AbstractJobMeasurementMetaData? MetaData { get; init; }
+
+            /// <summary>The same patch measured again, as when new spectra arrive.</summary>
+            public void Remeasure(double[] spectralData)
+            {
+                spectrum = spectralData;
+                OnPropertyChanged(nameof(SpectralData));
+            }
 
             /// <summary>The sample is given another target of the same spectrum with the given print metadata.</summary>
             public void Retarget(AbstractJobMeasurementMetaData metaData)
@@ -373,6 +381,17 @@ namespace Enterprise.Tests
             // A full-tone cyan target: the TVI result carries its breakdown level of 100 percent.
             sample.Retarget(new JobMeasurementMetaDataCmykPrint { Classification = PrintMeasurementClassification.Primary, Cyan = 100 });
             Assert.Equal(100.0, level.Value);
+        }
+
+        [Fact]
+        public void BrightnessFollowsARemeasuredSpectrum()
+        {
+            var sample = Sample(50, 60, 5);
+            var brightness = sample.GetOrCreateAttribute<AttrBrightnessIso2470>();
+            Assert.False(double.IsNaN(brightness.Value.Value));
+
+            sample.Remeasure(Enumerable.Repeat(80.0, 31).ToArray());
+            Assert.Equal(Sample(50, 80, 5).GetOrCreateAttribute<AttrBrightnessIso2470>().Value.Value, brightness.Value.Value, 6);
         }
     }
 

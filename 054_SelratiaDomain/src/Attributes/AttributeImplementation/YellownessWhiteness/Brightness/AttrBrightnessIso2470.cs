@@ -34,9 +34,8 @@ public class AttrBrightnessIso2470 : LimitAttribute<AttrResultCompoundDouble>, I
     #region  ---core---
     protected override void InitDependencies()
     {
-        // This is the only dependency that is not watched. A changed spectrum does not trigger a
-        // recalculation here, unlike the sibling attributes.
         attrSpectrum = Context.GetOrCreateAttribute<AttrSpectrum>();
+        WatchDependencyChanges(attrSpectrum);
     }
     
     protected override AttrResultCompoundDouble CalculateValue()
