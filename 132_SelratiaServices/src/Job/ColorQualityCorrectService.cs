@@ -346,8 +346,8 @@ public class ColorQualityCorrectService : IColorQualitySeCorrectService
     private SpectralDataDto ToSpectralDataDto(JobMeasurement measurement)
     {
         AbstractJobMeasurementData data = measurement.GetDataAs<AbstractJobMeasurementData>();
-        // If the spectrum format is not recognised, the first wavelength and the step both go out
-        // as 0.
+        // If the spectrum format is not recognised, the default range's first wavelength and step go
+        // out; with no format, both go out as 0.
         ColorQualitySpectrumFormat? format =
             ColorQualitySpectrumFormat.GetSpectrumFormatByEnum(data.SpectrumFormatEnum);
         // The default overwhite spectrum is sent. It is always marked as not bandpass-corrected.
