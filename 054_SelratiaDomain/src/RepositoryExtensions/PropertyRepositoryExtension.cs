@@ -96,8 +96,10 @@ public static class PropertyRepositoryExtension
         foreach (Property p in propertiesFromDb)
         {
             // Rows whose record oid differs from the requested one are dropped even if the filter
-            // returned them, so the result holds only that record's properties.
-            if (p.RecordOid != recordOid)
+            // returned them, and so are rows of another record sequence, which the filter set cannot
+            // express (a row without one counts as the default sequence, as in PropertyFactory). The
+            // result holds only that record's properties of that sequence.
+            if (p.RecordOid != recordOid || (p.RecordSequence ?? CustomPropertyConstants.DEFAULT_SEQUENCE) != recordSequence)
             {
                 continue;
             }
