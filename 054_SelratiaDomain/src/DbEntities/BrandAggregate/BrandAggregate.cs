@@ -170,17 +170,19 @@ namespace Selratia.Domain.DbEntities.BrandAggregate
         }
 
         /// <summary>
-        /// Marks the artwork and everything it owns for deletion: the image, its relations, the
-        /// result links, the sample links and their measurement points. Image is dereferenced
-        /// without a check, so it must be set before this is called.
+        /// Marks the artwork and everything it owns for deletion: the image and its relations when
+        /// there is an image, the result links, the sample links and their measurement points.
         /// </summary>
         public void SetTrackingStateToDeleted()
         {
             TrackingState = TrackingState.Deleted;
-            Image.TrackingState = TrackingState.Deleted;
-            foreach (ImageRelation imageRelation in Image.ImageRelations)
+            if (Image != null)
             {
-                imageRelation.TrackingState = TrackingState.Deleted;
+                Image.TrackingState = TrackingState.Deleted;
+                foreach (ImageRelation imageRelation in Image.ImageRelations)
+                {
+                    imageRelation.TrackingState = TrackingState.Deleted;
+                }
             }
             foreach (Artwork_Result artworkResult in ArtworkResult)
             {
@@ -209,8 +211,11 @@ namespace Selratia.Domain.DbEntities.BrandAggregate
                 TrackingState = TrackingState.Added;
             }
             // ImageOid is reassigned straight after the call because the image receives a new Oid.
-            Image.CreateNewGuids(setTrackingStateAdded);
-            ImageOid = Image.Oid;
+            if (Image != null)
+            {
+                Image.CreateNewGuids(setTrackingStateAdded);
+                ImageOid = Image.Oid;
+            }
 
             // Results are grouped per recipe, so each recipe is re-keyed only once even when
             // several links share it.
@@ -242,12 +247,12 @@ namespace Selratia.Domain.DbEntities.BrandAggregate
         }
 
         /// <summary>
-        /// Prepares the image, the results grouped per recipe with their links, and the sample
-        /// links for export. Image must not be null.
+        /// Prepares the image (if any), the results grouped per recipe with their links, and the
+        /// sample links for export.
         /// </summary>
         public void UncoupleItemsForExport()
         {
-            Image.UncoupleItemsForExport();
+            Image?.UncoupleItemsForExport();
             // Artwork results are artwork specific, so we do not need to uncouple results from the database for all artworks at this point.
             // But we make sure data can be exported properly with the foreach loops.
             foreach (Recipe recipe in Recipe.GroupResultsByRecipe(ArtworkResult.Select(awr => awr.Result).ToList()))

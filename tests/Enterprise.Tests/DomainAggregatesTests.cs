@@ -1,0 +1,41 @@
+using System;
+using System.Linq;
+using Microsoft.Extensions.DependencyInjection;
+using Selratia.Computation;
+using Selratia.Domain.Abstractions.Tracking;
+using Selratia.Domain.Constants;
+using Selratia.Domain.DbEntities.BrandAggregate;
+using Selratia.Domain.DbEntities.ColorantSetAggregate;
+using Selratia.Domain.DbEntities.ColorQualityAggregate;
+using Selratia.Domain.DbEntities.PatchesChartAggregate;
+using Selratia.Domain.DbModelFragments.Folder;
+using Selratia.Domain.ImportExport.Dispensing;
+using Selratia.Framework.DependencyInjection;
+using Selratia.Framework.Interfaces;
+using Selratia.Framework.Logging;
+using Selratia.Framework.MicrosoftDependencyInjection.BindingExtensions;
+using Selratia.Library.Backend.Abstractions.Dto;
+using Selratia.Library.Backend.Abstractions.Enums;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    [Collection("ServiceLocator")]
+    public class DomainAggregatesTests
+    {
+        [Fact]
+        public void AnArtworkWithoutAnImageCanBeDeletedCopiedAndExported()
+        {
+            var artwork = new Artwork();
+            artwork.CreateNewGuids(true);
+            artwork.UncoupleItemsForExport();
+            Assert.Null(artwork.ImageOid);
+
+            var artworkSample = new Artwork_Sample();
+            artwork.ArtworkSample.Add(artworkSample);
+            artwork.SetTrackingStateToDeleted();
+            Assert.Equal(TrackingState.Deleted, artwork.TrackingState);
+            Assert.Equal(TrackingState.Deleted, artworkSample.TrackingState);
+        }
+    }
+}
