@@ -37,5 +37,18 @@ namespace Enterprise.Tests
             Assert.Equal(TrackingState.Deleted, artwork.TrackingState);
             Assert.Equal(TrackingState.Deleted, artworkSample.TrackingState);
         }
+
+        [Fact]
+        public void TwoStoredLinksToOneSampleLeaveTheSampleInTheDesignOnce()
+        {
+            var sampleOid = Guid.NewGuid();
+            var design = new Design();
+            design.Design_Sample.Add(new Design_Sample { SampleOid = sampleOid, TrackingState = TrackingState.Unchanged });
+            design.Design_Sample.Add(new Design_Sample { SampleOid = sampleOid, TrackingState = TrackingState.Unchanged });
+
+            design.RemoveDuplicateDesignSamples();
+
+            Assert.Single(design.Design_Sample, s => s.TrackingState != TrackingState.Deleted);
+        }
     }
 }

@@ -233,10 +233,10 @@ public class Design : ModelBase, ICloneableDetailEntity, INameable, IHasReadable
     /// </summary>
     public void RemoveDuplicateDesignSamples()
     {
-        // Each Unchanged entry that shares a SampleOid with a different entry is flagged deleted;
-        // entries are only flagged, never removed from the list. With two Unchanged links to the
-        // same sample, both end up deleted, while an Added duplicate stays and keeps the Unchanged
-        // one flagged.
+        // Each Unchanged entry that shares a SampleOid with a different entry not already flagged
+        // deleted is flagged deleted; entries are only flagged, never removed from the list. With
+        // two Unchanged links to the same sample, the first one is kept, while an Added duplicate
+        // stays and keeps the Unchanged one flagged.
         for (int i = Design_Sample.Count - 1; i >= 0; i--)
         {
             var designSample = Design_Sample[i];
@@ -246,7 +246,8 @@ public class Design : ModelBase, ICloneableDetailEntity, INameable, IHasReadable
                 Design_Sample duplicate = Design_Sample[j];
                 if (!designSample.Oid.Equals(duplicate.Oid)
                     && designSample.SampleOid == duplicate.SampleOid 
-                    && designSample.TrackingState == TrackingState.Unchanged)
+                    && designSample.TrackingState == TrackingState.Unchanged
+                    && duplicate.TrackingState != TrackingState.Deleted)
                 {
                     designSample.SetTrackingStateToDeleted();
                 }
