@@ -50,5 +50,19 @@ namespace Enterprise.Tests
 
             Assert.Single(design.Design_Sample, s => s.TrackingState != TrackingState.Deleted);
         }
+
+        [Fact]
+        public void NewIdsGiveEachImageOfAJobTargetItsOwnKey()
+        {
+            var target = new JobTarget();
+            target.AddImages(new JobTargetImage(), new JobTargetImage());
+
+            target.CreateNewGuids(true);
+
+            var imageOids = target.Images.Select(i => i.Oid).ToList();
+            Assert.Equal(2, imageOids.Distinct().Count());
+            Assert.DoesNotContain(target.Oid, imageOids);
+            Assert.All(target.Images, i => Assert.Equal(target.Oid, i.JobTargetOid));
+        }
     }
 }

@@ -29,7 +29,7 @@ public class JobTargetImage : ModelBase, ICloneableDetailEntity, IDeletable
 	#region relation(s)
 
 	/// <summary>
-	///     two elements of this type may not reference the same jobTarget
+	///     the JobTarget this image belongs to; one JobTarget may hold several images
 	/// </summary>
 	[ReverseNavigationProperty(PropertyAlias = "JoTa")]
 	public JobTarget JobTarget
@@ -144,9 +144,9 @@ public class JobTargetImage : ModelBase, ICloneableDetailEntity, IDeletable
 	/// <param name="setTrackingStateAdded">sets TrackingState to added</param>
 	public void CreateNewGuids(Guid parentOid, bool setTrackingStateAdded)
 	{
-		// The image takes the parent's Oid as its own, so it shares its key with its JobTarget;
-		// this is why two images may not reference the same JobTarget.
-		Oid = parentOid;
+		// The image gets a fresh Oid of its own and points at the parent through JobTargetOid, so
+		// several images of one JobTarget keep distinct keys.
+		Oid = SequentialGuidCreator.NewGuid();
 		JobTargetOid = parentOid;
 		// Passing false keeps the current tracking state, so a clone can get new ids without being
 		// marked for insert.
@@ -159,8 +159,8 @@ public class JobTargetImage : ModelBase, ICloneableDetailEntity, IDeletable
 	/// </summary>
 	public void CreateNewGuids(bool setTrackingStateAdded)
 	{
-		// A fresh sequential Guid becomes both this image's Oid and its JobTargetOid, so the
-		// JobTarget must be given the same value by the caller.
+		// The image gets a fresh Oid and a fresh sequential Guid as its JobTargetOid, so the caller
+		// must point it at its JobTarget afterwards (AddImages does).
 		CreateNewGuids(SequentialGuidCreator.NewGuid(), setTrackingStateAdded);
 	}
 	#endregion methods
