@@ -64,5 +64,22 @@ namespace Enterprise.Tests
             Assert.DoesNotContain(target.Oid, imageOids);
             Assert.All(target.Images, i => Assert.Equal(target.Oid, i.JobTargetOid));
         }
+
+        [Fact]
+        public void NewIdsOfAnElementIngredientKeepTheCompositionsOfTheComposedIngredient()
+        {
+            var composed = new Ingredient();
+            var element = new Ingredient();
+            var composition = new IngredientComposition();
+            composition.SetIngredient(composed);
+            composition.SetElementIngredient(element);
+            composed.IngredientCompositions.Add(composition);
+            element.IngredientCompositions1.Add(composition);
+
+            element.CreateNewGuids(true);
+
+            Assert.Equal(composed.Oid, composition.IngredientOid);
+            Assert.Equal(element.Oid, composition.ElementIngredientOid);
+        }
     }
 }

@@ -490,8 +490,9 @@ namespace Selratia.Domain.DbEntities.ColorantSetAggregate {
             {
                 TrackingState = TrackingState.Added;
             }
-            // IngredientCompositions and IngredientCompositions1 are both re-keyed and both get
-            // IngredientOid set to this Oid.
+            // IngredientCompositions and IngredientCompositions1 are both re-keyed. In the first
+            // this ingredient is the composed one (IngredientOid), in the second it is the element
+            // (ElementIngredientOid), so each gets this Oid in its own column.
             foreach (var ingredientComposition in IngredientCompositions)
             {
                 ingredientComposition.CreateNewGuids(setTrackingStateAdded);
@@ -500,7 +501,7 @@ namespace Selratia.Domain.DbEntities.ColorantSetAggregate {
             foreach (var ingredientComposition in IngredientCompositions1)
             {
                 ingredientComposition.CreateNewGuids(setTrackingStateAdded);
-                ingredientComposition.IngredientOid = Oid;
+                ingredientComposition.ElementIngredientOid = Oid;
             }
             foreach (var ingredientCalibration in IngredientCalibrations)
             {
