@@ -81,5 +81,17 @@ namespace Enterprise.Tests
             Assert.Equal(composed.Oid, composition.IngredientOid);
             Assert.Equal(element.Oid, composition.ElementIngredientOid);
         }
+
+        [Fact]
+        public void ALightSingleInkPatchReportsItsInkAsCharacterColor()
+        {
+            // Patch takes its logger and calculators from the service locator when first used.
+            var services = new ServiceCollection();
+            services.UseSelratiaBindings(new DummyLogger(), LifeStyle.Scoped, useAsServiceLocator: true).Add<ComputationBindings>();
+            services.AddSingleton<IColibriLogger>(new DummyLogger());
+            var patch = new Patch { RecipeString = Patch.EncodeCmykRecipe(3, 0, 0, 0) };
+
+            Assert.Equal(PATCH_CHARACTER_ENUM.CYAN, Patch.GetPatchCharacterColor(patch.PatchCharacterizationCode()));
+        }
     }
 }

@@ -408,7 +408,8 @@ namespace Selratia.Domain.DbEntities.PatchesChartAggregate
                         ret |= (int)PATCH_CHARACTER_ENUM.FULLTONE;
                         ret |= (int)PATCH_CHARACTER_ENUM.CMY_GRAY;
                     }
-                    else
+                    // A single ink (PURE) is never a CMY gray, however light the tint.
+                    else if ((ret & (int)PATCH_CHARACTER_ENUM.PURE) == 0)
                     {
                         double mean = ((c + m + y) / 3);
                         // Tolerance grows with the mean ink and is capped at 12, e.g. mean 10
