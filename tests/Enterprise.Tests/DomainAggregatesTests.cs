@@ -93,5 +93,13 @@ namespace Enterprise.Tests
 
             Assert.Equal(PATCH_CHARACTER_ENUM.CYAN, Patch.GetPatchCharacterColor(patch.PatchCharacterizationCode()));
         }
+
+        [Fact]
+        public void APreviewFolderFromAFolderNodeCarriesItsFolderType()
+        {
+            var preview = new LibraryPreviewFolder(new FolderNodeDto { Oid = Guid.NewGuid(), FolderType = FolderTypeDtoEnum.BrandId });
+
+            Assert.Equal(FolderType.FolderTypeEnum.BrandId, preview.FolderType);
+        }
     }
 }

@@ -36,10 +36,10 @@ public class LibraryPreviewFolder : IPreviewFolder {
         // A folder preview never sits inside another folder, so FolderOid is always null.
         FolderOid = null;
 
-        // FolderType is never set in this constructor, so it keeps the enum's default value.
         var folderType = Constants.FolderTypeDtoMap.Get(folderNodeDto.FolderType);
 
         FolderTypeClass = folderType;
+        FolderType = folderType.Enum;
 
 #pragma warning disable CS0618
         IsRootFolder = folderNodeDto.Oid == folderType.RootFolderOid;
