@@ -101,5 +101,15 @@ namespace Enterprise.Tests
 
             Assert.Equal(FolderType.FolderTypeEnum.BrandId, preview.FolderType);
         }
+
+        [Fact]
+        public void AReadOnlySlotGivesTheOidOfItsSpectrumCondition()
+        {
+            var conditionOid = Guid.NewGuid();
+            var condition = new ExportSpectrumCondition(null, null, null, null, null, null, null, conditionOid, null, null, default);
+            var slot = new ExportSlot(Guid.NewGuid(), condition);
+
+            Assert.Equal(conditionOid, slot.GetReadonlySlot().GetSpectrumConditionOid());
+        }
     }
 }

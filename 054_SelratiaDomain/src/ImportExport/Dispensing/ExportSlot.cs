@@ -44,11 +44,11 @@ public class ExportSlot : IExportSlot
         }
 
         /// <summary>
-        /// Returns the slot's own Oid, not the Oid held by the spectrum condition.
+        /// Returns the Oid held by the spectrum condition, not the slot's own Oid.
         /// </summary>
         public Guid GetSpectrumConditionOid()
         {
-            return exportSlot.Oid;
+            return exportSlot.SpectrumCondition.Oid;
         }
 
         public IReadonlyCommonSpectrumConditionWithOid GetSpectrumCondition()
