@@ -165,4 +165,25 @@ public class DataImportTests
         var expected = reflectance.Skip(2).Take(16).Select(r => (r * 100).ToString("0.0000", CultureInfo.InvariantCulture));
         Assert.Equal("STD_R=" + string.Join(",", expected), line);
     }
+
+    /// <summary>
+    /// A 45/0 spectrum condition is written to CxF3 as a 45/0 annular single-angle geometry, not
+    /// as diffuse illumination with 8 degree viewing.
+    /// </summary>
+    [Fact]
+    public void CxF3_color_specification_of_a_45_0_condition_is_annular()
+    {
+        var conditions = new SpectrumConditionsDS();
+        conditions.SpectrumConditions.AddSpectrumConditionsRow(Guid.NewGuid(), "Reflectance", GeometryType.GEOMETRY_45_0.Code, "N/A", 400, 10, 31, "nm", "", "", "", "", "", "", "", 0, 0);
+        var factoryType = typeof(Selratia.DataImport.CxF3Converter.CxF3Writer).Assembly.GetType("Selratia.DataImport.CxF3Converter.CxF3ColorSpecificationFactory");
+        var factory = Activator.CreateInstance(factoryType, true);
+        factoryType.GetMethod("CreateCxf3ColorSpecification").Invoke(factory, new object[] { new SpectrumConditionsImpl(conditions) });
+
+        var specification = ((Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF3.ColorSpecification[])
+            factoryType.GetProperty("ColorSpecificationCollection").GetValue(factory)).Single();
+        var geometry = Assert.IsType<Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF3.SingleAngleType>(
+            specification.MeasurementSpec.GeometryChoice.Item);
+        Assert.Equal(Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF3.ESingleAngleConfigurationType.Annular,
+            geometry.SingleAngleConfiguration);
+    }
 }

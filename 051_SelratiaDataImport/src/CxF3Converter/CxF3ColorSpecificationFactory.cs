@@ -55,7 +55,7 @@ namespace Selratia.DataImport.CxF3Converter
             else if (spectrumConditions.GeometryType == GeometryType.GEOMETRY_45_0)
             {
                 colorSpecification.MeasurementSpec.GeometryChoice.Item = new SingleAngleType();
-                ((SingleAngleType)colorSpecification.MeasurementSpec.GeometryChoice.Item).SingleAngleConfiguration = ESingleAngleConfigurationType.diffuse_illumination_8_degree_viewing;
+                ((SingleAngleType)colorSpecification.MeasurementSpec.GeometryChoice.Item).SingleAngleConfiguration = ESingleAngleConfigurationType.Annular;
                 ((SingleAngleType)colorSpecification.MeasurementSpec.GeometryChoice.Item).IlluminationAngle = 45;
                 ((SingleAngleType)colorSpecification.MeasurementSpec.GeometryChoice.Item).MeasurementAngle = 0;
                 // Only the 45/0 branch marks polarization as specified. That also decides whether
