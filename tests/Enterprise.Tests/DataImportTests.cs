@@ -186,4 +186,29 @@ public class DataImportTests
         Assert.Equal(Selratia.ImportExportTools.Abstractions.DataContracts.ImportExport.CxF3.ESingleAngleConfigurationType.Annular,
             geometry.SingleAngleConfiguration);
     }
+
+    /// <summary>
+    /// When the SpectraMagic NX import is cancelled while a file's standards are converted, the
+    /// conversion hands back what it has (nothing yet) rather than null, which the import
+    /// deconstructs before it checks the cancel and stops.
+    /// </summary>
+    [Fact]
+    public void SpectraMagicNX_conversion_cancelled_before_the_first_standard_returns_no_standards()
+    {
+        var importer = new Selratia.DataImport.SpectraMagicNX.SpectraMagicNXImporter { WorkerSupportsCancellation = true };
+        importer.CancelAsync();
+        var convert = typeof(Selratia.DataImport.SpectraMagicNX.SpectraMagicNXImporter)
+            .GetMethod("ConvertSamplesAndSaveAsStandardIfRequired", BindingFlags.NonPublic | BindingFlags.Instance);
+        var standardList = new System.Collections.Generic.List<Selratia.ImportExportTools.Infrastructure.Spectramagic.Biz.SmnxBaseData>
+        {
+            new() { Name = "Red", OutputCount = 1 }
+        };
+
+        var (standards, properties) = (Tuple<System.Collections.Generic.IDictionary<int, System.Collections.Generic.IList<SampleImpl>>,
+            System.Collections.Generic.List<Selratia.Domain.DbEntities.CustomProperties.Property>>)convert.Invoke(importer,
+            new object[] { standardList, true, false, null, false });
+
+        Assert.Empty(standards);
+        Assert.Empty(properties);
+    }
 }

@@ -258,6 +258,10 @@ namespace Selratia.DataImport.SpectraMagicNX
          }
          var (mesTargetNumberToColibriSamples, colibriSampleCustomProperties) =
             ConvertSamplesAndSaveAsStandardIfRequired(smnxFile.SmnxListSection.SampleBaseDataList, false, false, null, importCustomProperties);
+         if (CancellationPending)
+         {
+            return;
+         }
 
          JobImpl currentJob = null;
          var currentJobSampleCount = 0L;
@@ -360,8 +364,8 @@ namespace Selratia.DataImport.SpectraMagicNX
       private Tuple<IDictionary<int, IList<SampleImpl>>, List<Property>> ConvertSamplesAndSaveAsStandardIfRequired(IList<SmnxBaseData> sampleList, bool areStandards, bool saveAsStandards,
          string currentSubPath, bool importCustomProperties)
       {
-         // Returns null when the list is null or on cancel; the callers deconstruct the result, so
-         // a null here throws, which the per-file catch reports.
+         // Returns null when the list is null (the callers check the lists first). On cancel it
+         // returns what was converted so far, unsaved, and the callers stop on CancellationPending.
          if (sampleList == null)
          {
             return null;
@@ -382,7 +386,7 @@ namespace Selratia.DataImport.SpectraMagicNX
             {
                if (CancellationPending)
                {
-                  return null;
+                  return new Tuple<IDictionary<int, IList<SampleImpl>>, List<Property>>(smnxTargetNumberToColibriSample, customProperties);
                }
                var targetBaseData = sampleList[i];
                SmnxBaseData targetBaseDataWhiteFixedTwoPhaseMeasurement = null;
