@@ -712,7 +712,7 @@ namespace AlraLioCi7xxxBase
 
                 if (!aperturePlate.Equals(AperturePlate.TwentyFive))
                 {
-                    this.spectroMessageBoxHelper.ErrorWithCaption(TextRes.WrongApertureUvCalibrationNotPossible,
+                    this.spectroMessageBoxHelper.ErrorWithCaption(string.Format(TextRes.WrongApertureUvCalibrationNotPossible, aperturePlate),
                         SpectroLiteralsResx.ERROR);
                     return;
                 }

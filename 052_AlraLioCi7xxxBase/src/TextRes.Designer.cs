@@ -48,7 +48,7 @@ namespace AlraLioCi7xxxBase {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Please use the white calibration tile to start the black calibration..
+        ///   Looks up a localized string similar to Please use the black calibration tile to start the black calibration..
         /// </summary>
         public static string BlackCalibrationMessage {
             get {
@@ -84,7 +84,7 @@ namespace AlraLioCi7xxxBase {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cannot set instrument aperture to -3?.
+        ///   Looks up a localized string similar to Cannot set instrument aperture to &quot;{0}&quot;.
         /// </summary>
         public static string CannotSetApertureTo_0 {
             get {
@@ -321,7 +321,7 @@ namespace AlraLioCi7xxxBase {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Please use the black calibration tile to start the white calibration..
+        ///   Looks up a localized string similar to Please use the white calibration tile to start the white calibration..
         /// </summary>
         public static string WhiteCalibrationMessage {
             get {

@@ -37,5 +37,17 @@ namespace Enterprise.Tests
             row.CalibrationInterval = 8;
             Assert.False(CalibrationDate.NeedsCalibration(row.LastCalibrationDate, row.CalibrationInterval));
         }
+
+        /// <summary>
+        /// The prompt shown before the black step names the black tile and the one before the
+        /// white step the white tile; the failed-aperture message shows the aperture it was given.
+        /// </summary>
+        [Fact]
+        public void CalibrationPromptsNameTheirOwnTileAndTheApertureMessageItsAperture()
+        {
+            Assert.Equal("Please use the black calibration tile to start the black calibration.", TextRes.BlackCalibrationMessage);
+            Assert.Equal("Please use the white calibration tile to start the white calibration.", TextRes.WhiteCalibrationMessage);
+            Assert.Equal("Cannot set instrument aperture to \"6\"", string.Format(TextRes.CannotSetApertureTo_0, "6"));
+        }
     }
 }
