@@ -48,8 +48,8 @@ public static class SimpleInjectorContainerFactory
                         c.Options.ConstructorResolutionBehavior);
                 c.Options.ResolveUnregisteredConcreteTypes = true;
                 c.Options.EnableAutoVerification = false;//false
-                // A flowing scoped lifestyle carries the scope across async calls; the creator
-                // lambda below relies on it.
+                // With the flowing scoped lifestyle, scoped services are resolved through a scope
+                // instance rather than an ambient one; the creator lambda below does so.
                 c.Options.DefaultScopedLifestyle = SimpleInjector.Lifestyles.AsyncScopedLifestyle.Flowing;
                 simpleInjectorContainer = c;
             }, s => { s.SessionLifeStyle = mySessionLifeStyle; })
@@ -80,14 +80,13 @@ public static class SimpleInjectorContainerFactory
             simpleInjectorContainer!.Register<IHttpClientFactory, StaticHttpClientFactory>(SimpleInjector.Lifestyle.Singleton);
 
         ISimpleInjectorContainer injectorContainer = builder.Complete();
-        // Each scoped creation opens a new scope and disposes it once the object is returned, so
-        // scoped dependencies do not live longer than that call.
+        // Each scoped creation resolves through a new scope of its own (the flowing lifestyle
+        // resolves scoped services only through a scope). The scope is not disposed on return:
+        // callers keep using the object, some keep it in a field, so its scoped dependencies live
+        // as long as the object does.
         DiContainer.SetScopedCreatorLambda(type =>
         {
-            using (SimpleInjector.Lifestyles.AsyncScopedLifestyle.BeginScope(simpleInjectorContainer))
-            {
-                return injectorContainer.ObjectFactory.Create(type);
-            }
+            return new SimpleInjector.Scope(simpleInjectorContainer).GetInstance(type);
         });
 
         return injectorContainer;
