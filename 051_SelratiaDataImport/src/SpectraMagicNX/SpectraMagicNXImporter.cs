@@ -336,11 +336,13 @@ namespace Selratia.DataImport.SpectraMagicNX
          // cancel or failure before this point leaves the jobs without these properties.
          var entityRepository = ServiceLocator.ObjectFactory.Create<IPropertyRepository>();
          entityRepository.Save(standardCustomProperties, CancellationToken.None);
+         // A sample skipped above (no standard for its target number) is in no job, so its
+         // properties are left out.
+         colibriSampleCustomProperties.RemoveAll(p => !colibriStandardOidToColibriSampleOid.ContainsKey(p.RecordOid));
          foreach (var colibriSampleCustomProperty in colibriSampleCustomProperties)
          {
             // Sample properties were created against the converted sample OIDs; here they are
-            // moved to the OIDs of the physical samples copied into the job. A property whose
-            // sample was skipped above has no entry, and the indexer throws.
+            // moved to the OIDs of the physical samples copied into the job.
             colibriSampleCustomProperty.RecordOid = colibriStandardOidToColibriSampleOid[colibriSampleCustomProperty.RecordOid];
          }
          entityRepository.Save(colibriSampleCustomProperties, CancellationToken.None);
