@@ -88,6 +88,9 @@ namespace Enterprise.Tests
 
                 var report = new StandardReport(standard, new ReportSettingsImpl(ReportTypeEnum.StandardReport));
                 report.CreateReport();
+                // A4 in tenths of a millimetre, with 20 mm margins.
+                Assert.Equal(2098, report.PageWidth);
+                Assert.Equal(200, report.Margins.Left, 0);
                 using var pdf = new MemoryStream();
                 report.ExportToPdf(pdf);
                 var texts = PdfTexts(pdf);

@@ -63,7 +63,13 @@ public class XtraReport : Band, ISupportInitialize
         set
         {
             reportUnit = value;
+            float oldDpi = Dpi;
             Dpi = value switch { ReportUnit.TenthsOfAMillimeter => 254f, ReportUnit.Pixels => 96f, _ => 100f };
+            // Sizes already set are converted to the new unit, so the page keeps its physical size.
+            float f = Dpi / oldDpi;
+            if (pageWidth != null) pageWidth = (int)Math.Round(pageWidth.Value * f);
+            if (pageHeight != null) pageHeight = (int)Math.Round(pageHeight.Value * f);
+            Margins = new DXMargins(Margins.Left * f, Margins.Right * f, Margins.Top * f, Margins.Bottom * f);
             PrintingSystem.Graph.PageUnit = value == ReportUnit.Pixels ? DXGraphicsUnit.Pixel : DXGraphicsUnit.Document;
         }
     }
