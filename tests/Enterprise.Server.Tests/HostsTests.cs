@@ -101,6 +101,14 @@ public class HostsTests : IClassFixture<HostsTests.SettingsServer>
     }
 
     [Fact]
+    public void DorroroServiceContainerCreatesScopedServices()
+    {
+        // 059's container, as its worker builds it; the repositories ask it for scoped services.
+        Selratia.Startup.DORRORO.WindowsService.SimpleInjectorContainerFactory.Create();
+        Assert.NotEmpty(Selratia.Domain.DiContainer.CreateScoped<Selratia.Framework.Crypto.IPasswordEncryptor>().EncodePassword("secret"));
+    }
+
+    [Fact]
     public async Task BrandAndDesignBackendAnswersHealthAndRefusesABrandItStoredOnSqLite()
     {
         // As SubProcessRunner starts it, plus the connection strings that choose SQLite (DevEnvBindings)
