@@ -195,6 +195,7 @@ public class DataImportTests
     [Fact]
     public void SpectraMagicNX_conversion_cancelled_before_the_first_standard_returns_no_standards()
     {
+        UseDesktopBindings();
         var importer = new Selratia.DataImport.SpectraMagicNX.SpectraMagicNXImporter { WorkerSupportsCancellation = true };
         importer.CancelAsync();
         var convert = typeof(Selratia.DataImport.SpectraMagicNX.SpectraMagicNXImporter)
