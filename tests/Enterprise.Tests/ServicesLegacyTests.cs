@@ -121,6 +121,33 @@ namespace Enterprise.Tests
             }
         }
 
+        [Fact]
+        public void ANetMqSendThatNoOneTakesIsReportedAsFailed()
+        {
+            var log = new SingletonLogger();
+            var serialization = new NewtonsoftJsonSerialization();
+            var queueHelper = new NetMqQueueHelper(log, serialization, new SystemDateTimeAdapter());
+            var queueService = new NetMqQueueService(serialization, log, queueHelper);
+            var queueName = "unread_queue_" + Guid.NewGuid();
+            Assert.True(queueHelper.TryCreateQueueFromNameIfNotExist(queueName));
+            Assert.True(queueHelper.TryGetQueueClientFromName(out var client, queueName));
+            var job = new RecipeCalcRequest { Name = "job", Id = "job-1", Issuer = "tester", ColibriTaskOid = Guid.NewGuid(), UserGroup = "Default", ProductTemplate = new ProductTemplate() };
+            var message = queueService.GetMessage(queueService.GetMessageContent(job, job.Name, job.Id, job.Issuer, "machine", "1", job.ColibriTaskOid, Guid.Empty, Guid.Empty, DateTime.MinValue));
+
+            // Nobody reads the queue: once its buffers are full, a send runs through all its attempts.
+            var watch = new System.Diagnostics.Stopwatch();
+            bool sent;
+            var sends = 0;
+            do
+            {
+                watch.Restart();
+                sent = client.TrySend(message, CancellationToken.None);
+            }
+            while (watch.Elapsed < TimeSpan.FromSeconds(1) && ++sends < 100000);
+
+            Assert.False(sent);
+        }
+
         // The PrismaPro settings block is comma separated: a decimal comma in the ratio would split its field.
         [Fact]
         public async Task PrismaProSettingsKeepADecimalPointInTheRatioUnderACommaCulture()

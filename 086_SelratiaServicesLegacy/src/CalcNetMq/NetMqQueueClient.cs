@@ -41,8 +41,7 @@ public class NetMqQueueClient : IQueueClient
     public string Path => this.netMqTuple.QueueName;
 
     /// <summary>
-    /// Returns false only when an exception is thrown; running out of send attempts still returns
-    /// true.
+    /// Returns false when an exception is thrown or when every send attempt times out.
     /// </summary>
     public bool TrySend(IMessage message, CancellationToken cancellationToken)
     {
@@ -64,7 +63,7 @@ public class NetMqQueueClient : IQueueClient
                     serializedMessageContentForTransfer);
                 if (result)
                 {
-                    break;
+                    return true;
                 }
 
                 // The attempt number is zero-based, so the last attempt is logged as '9'.
@@ -74,7 +73,7 @@ public class NetMqQueueClient : IQueueClient
                     i);
             }
 
-            return true;
+            return false;
         }
         catch (Exception exception)
         {
