@@ -16,6 +16,7 @@ using Selratia.Services.Configuration;
 using Selratia.Services.Legacy.CalcNetMq;
 using Selratia.Services.Legacy.CalcNode;
 using Selratia.Services.Legacy.CalcServer;
+using Selratia.Services.Legacy.ServiceBus;
 using Selratia.Services.Serialization;
 using Selratia.Services.Time;
 using Xunit;
@@ -146,6 +147,35 @@ namespace Enterprise.Tests
             while (watch.Elapsed < TimeSpan.FromSeconds(1) && ++sends < 100000);
 
             Assert.False(sent);
+        }
+
+        [Fact]
+        public void RemovingATasksMessagesFromTheInMemoryQueueKeepsAnotherTasksMessageAheadOfThem()
+        {
+            var log = new SingletonLogger();
+            var queueHelper = new ColibriQueueHelper(log);
+            var queueService = new ColibriQueueService(queueHelper);
+            var queueName = "request_queue_" + Guid.NewGuid();
+            Assert.True(queueHelper.TryCreateQueueFromNameIfNotExist(queueName));
+            Assert.True(queueHelper.TryGetQueueClientFromName(out var client, queueName));
+            var otherTask = Guid.NewGuid();
+            var cancelledTask = Guid.NewGuid();
+            foreach (var taskOid in new[] { otherTask, cancelledTask, cancelledTask })
+            {
+                var content = queueService.GetMessageContent(new RecipeCalcRequest(), "job", "job-1", "tester", "machine", "1", taskOid, Guid.Empty, Guid.Empty, DateTime.MinValue);
+                Assert.True(client.TrySend(queueService.GetMessage(content), CancellationToken.None));
+            }
+
+            new ColibriQueueOfficer(log).DeleteMessagesOfTaskAsync(client, cancelledTask, TimeSpan.FromMinutes(30), CancellationToken.None).Wait();
+
+            // The removal runs in the background: wait until one message is left.
+            var until = DateTime.UtcNow.AddSeconds(10);
+            while (queueHelper.GetNumMessages(client) != 1 && DateTime.UtcNow < until)
+                Thread.Sleep(10);
+            var left = client.TryReceiveAsync(TimeSpan.Zero, CancellationToken.None).Result;
+            Assert.True(left.Item1);
+            Assert.Equal(otherTask, left.Item2.Content.ColibriTaskOid);
+            Assert.Equal(0, queueHelper.GetNumMessages(client));
         }
 
         // The PrismaPro settings block is comma separated: a decimal comma in the ratio would split its field.

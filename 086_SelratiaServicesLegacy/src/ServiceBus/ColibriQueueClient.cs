@@ -87,6 +87,8 @@ namespace Selratia.Services.Legacy.ServiceBus
 			{
 				var messages = await PeekBatchAllAsync().ConfigureAwait(false);
 
+				// The queue only gives up its head, so it is turned round once: every message queued
+				// at the start is received, and the ones of other tasks are sent back behind the rest.
 				foreach (var message in messages)
 				{
 					if (cancellationToken.IsCancellationRequested)
@@ -94,20 +96,21 @@ namespace Selratia.Services.Legacy.ServiceBus
 						return;
 					}
 
-					if (message.Content.ColibriTaskOid == taskOid)
+					try
 					{
-						try
+						var tuple = await TryReceiveAsync(timeOut, cancellationToken).ConfigureAwait(false);
+						if (tuple.Item1 && tuple.Item2.Content.ColibriTaskOid != taskOid)
 						{
-							var tuple = await TryReceiveAsync(timeOut, cancellationToken).ConfigureAwait(false);
-							if (tuple.Item1)
-							{
-								log.DebugFormat("Successfully removed message '{0}' of Task ({1}) from queue.", tuple.Item2.Content.MessageId, tuple.Item2.Content.ColibriTaskOid);
-							}
+							colibriQueue.Send(tuple.Item2);
 						}
-						catch (Exception exception)
+						else if (tuple.Item1)
 						{
-							log.Error(exception);
+							log.DebugFormat("Successfully removed message '{0}' of Task ({1}) from queue.", tuple.Item2.Content.MessageId, tuple.Item2.Content.ColibriTaskOid);
 						}
+					}
+					catch (Exception exception)
+					{
+						log.Error(exception);
 					}
 				}
 			});
