@@ -111,9 +111,9 @@ namespace Selratia.Services.Legacy.ServiceBus
             var queueUpdatedAtDateTime = DateTimeService.GetDateTimeFromSerializedString(requestQueueUpdatedAtStatus.StatusValue);
             var numDeadLetterMessages = GetLongFromString(numDeadLetterMessagesStatus);
             
-            // The argument order differs from the order in GetStates: scheduled count and size
-            // come before dead letters here.
-            var result = new QueueStatusTuple(numMessages, numActiveMessageCount, numScheduledMessageCount, requestQueueSizeInBytes, numDeadLetterMessages, queueUpdatedAtDateTime);
+            // The arguments follow the QueueStatusTuple constructor: dead letters, then scheduled
+            // count, then size, then the update time.
+            var result = new QueueStatusTuple(numMessages, numActiveMessageCount, numDeadLetterMessages, numScheduledMessageCount, requestQueueSizeInBytes, queueUpdatedAtDateTime);
             return result;
         }
 
