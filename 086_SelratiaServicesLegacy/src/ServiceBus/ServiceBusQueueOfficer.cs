@@ -67,18 +67,29 @@ namespace Selratia.Services.Legacy.ServiceBus
                 }
                 try
                 {
-                    // IsNotEmpty compares against zero, and the helper's count is -1, so this
-                    // inner loop runs until time runs out or an exception occurs.
-                    while (IsNotEmpty(queueClient) && DateTime.UtcNow - timeStarted < lifeTime)
+                    // One receiver per round: a message of another task stays locked to it until the
+                    // round ends, so the next receive reaches the messages behind it instead of
+                    // taking the same one again, and each is received at most once per round.
+                    await using var receiver = mcsbq.OriginalQueueClient.CreateReceiver(queueClient.Path);
+                    // A peek changes no message: the round receives only up to the last queued
+                    // message of the task, and nothing when the task has none queued.
+                    var lastSequenceNumberOfTask = -1L;
+                    IReadOnlyList<ServiceBusReceivedMessage> peekedMessages;
+                    while ((peekedMessages = await receiver.PeekMessagesAsync(100, null, ct)).Count > 0)
+                    {
+                        lastSequenceNumberOfTask = peekedMessages
+                            .Where(m => m.ApplicationProperties.TryGetValue("BatchCalculationColibriTaskOidProperty", out var oid) && Guid.TryParse(Convert.ToString(oid), out var oidOfMsg) && oidOfMsg == colibriTaskOid)
+                            .Select(m => m.SequenceNumber).DefaultIfEmpty(lastSequenceNumberOfTask).Max();
+                    }
+
+                    var messagesOfOtherTasks = new List<ServiceBusReceivedMessage>();
+                    while (lastSequenceNumberOfTask >= 0 && DateTime.UtcNow - timeStarted < lifeTime)
                     {
                         if (ct.IsCancellationRequested)
                         {
                             this.log.Debug("Cancellation requested.");
                             return;
                         }
-                        // A new receiver is created for every message, so each one is locked and
-                        // settled through its own receiver.
-                        await using var receiver = mcsbq.OriginalQueueClient.CreateReceiver(queueClient.Path);
                         var brokeredMessage = await receiver.ReceiveMessageAsync(receiveWaitTime, ct);
                         if (brokeredMessage != null)
                         {
@@ -90,9 +101,9 @@ namespace Selratia.Services.Legacy.ServiceBus
 
                             if (colibriTaskOid != taskOidOfMsg)
                             {
-                                // Messages of other tasks are abandoned, not completed, so they
-                                // stay in the queue for their owners.
-                                await receiver.AbandonMessageAsync(brokeredMessage, null, ct);
+                                // Messages of other tasks are held until the round ends, then
+                                // abandoned, not completed, so they stay in the queue for their owners.
+                                messagesOfOtherTasks.Add(brokeredMessage);
                             }
                             else
                             {
@@ -104,6 +115,16 @@ namespace Selratia.Services.Legacy.ServiceBus
                                     taskOidOfMsg);
                             }
                         }
+
+                        if (brokeredMessage == null || brokeredMessage.SequenceNumber >= lastSequenceNumberOfTask)
+                        {
+                            break;
+                        }
+                    }
+
+                    foreach (var messageOfOtherTask in messagesOfOtherTasks)
+                    {
+                        await receiver.AbandonMessageAsync(messageOfOtherTask, null, ct);
                     }
                 }
                 catch (Exception ex)
