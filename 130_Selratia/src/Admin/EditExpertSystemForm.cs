@@ -650,11 +650,11 @@ public class EditExpertSystemForm : PopupForm
         break;
 
       case EXPERT_LIMITKIND.GENERALIZED:
-        sop += " >= TiO2 ";
+        sop += " <= ";
         break;
 
       case EXPERT_LIMITKIND.PROHIBITIVE:
-        sop += " <= ";
+        sop += " >= TiO2 ";
         break;
 
       default:
