@@ -86,8 +86,8 @@ namespace Selratia.QC.Dialog
 			bool isActive = activeCheckEdit.Checked;
 			string comment = textBoxComments.Text;
 
-			// For multi-standard jobs the values go to a new multi-colour sample for the matching
-			// sequence, and the result sequence itself is left unchanged.
+			// For multi-standard jobs the values go to the result's sequence with the same number,
+			// as below for a single standard.
 			if (job.MultiStandardSamples)
 			{
 				
@@ -95,11 +95,13 @@ namespace Selratia.QC.Dialog
 				{
 					if (s?.Sequence == resultSequence.Sequence)
 					{
-						MultiColorSampleImpl ms = new MultiColorSampleImpl(job);
+						s.Category = currentCategory;
+						s.SetActive(isActive, false);
 
-						ms.SetCategory(currentCategory);
-						ms.SetActive(isActive);
-						ms.SetMemo(comment);
+						if (s.PhysicalSample != null)
+						{
+							s.PhysicalSample.Memo = comment;
+						}
 
 						break;
 					}
