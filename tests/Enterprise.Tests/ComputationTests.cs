@@ -110,5 +110,17 @@ namespace Enterprise.Tests
 
             Assert.Same(Passed.PASSED, sample.State);
         }
+
+        [Fact]
+        public void ChiSquaredDensityForOddDegreesOfFreedomUsesGammaOfHalfInteger()
+        {
+            // At x = 2: one degree of freedom gives e^-1 / (2 sqrt(pi)) (Gamma(1/2) = sqrt(pi)),
+            // three give e^-1 / sqrt(pi) (Gamma(3/2) = sqrt(pi) / 2), two give e^-1 / 2.
+            var functions = new Selratia.Computation.Numerics.Functions.StatisticalFunctions();
+
+            Assert.Equal(System.Math.Exp(-1) / (2 * System.Math.Sqrt(System.Math.PI)), functions.ChiSquared(2, 1), 12);
+            Assert.Equal(System.Math.Exp(-1) / System.Math.Sqrt(System.Math.PI), functions.ChiSquared(2, 3), 12);
+            Assert.Equal(System.Math.Exp(-1) / 2, functions.ChiSquared(2, 2), 12);
+        }
     }
 }

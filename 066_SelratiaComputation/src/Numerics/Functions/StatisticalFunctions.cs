@@ -236,9 +236,9 @@ public class StatisticalFunctions : IStatisticalFunctions
         // Math.Pow.
         if (x > 0.0)
         {
-            // n / 2 in Gamma is integer division, so for odd n it uses Gamma of (n-1)/2 rather
-            // than n/2.
-            return ((Math.Pow(x, (n / 2.0) - 1.0) * Math.Exp(-x / 2.0)) / (Math.Pow(2, n / 2.0) * Gamma(n / 2)));
+            // Gamma(n/2) is (n/2 - 1)! for even n; for odd n it is the half-integer value
+            // (n-1)! * sqrt(pi) / (4^((n-1)/2) * ((n-1)/2)!), e.g. sqrt(pi) for n = 1.
+            return ((Math.Pow(x, (n / 2.0) - 1.0) * Math.Exp(-x / 2.0)) / (Math.Pow(2, n / 2.0) * (n % 2 == 0 ? Gamma(n / 2) : Factorial(n - 1) * Math.Sqrt(Math.PI) / (Math.Pow(4, n / 2) * Factorial(n / 2)))));
         }
 
         return 0.0;
