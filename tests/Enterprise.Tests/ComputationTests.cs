@@ -1,3 +1,4 @@
+using System.Linq;
 using Selratia.Computation.ArtificialSpectrum;
 using Selratia.Computation.Colorimetry.Implementations;
 using Selratia.Domain.Constants;
@@ -121,6 +122,23 @@ namespace Enterprise.Tests
             Assert.Equal(System.Math.Exp(-1) / (2 * System.Math.Sqrt(System.Math.PI)), functions.ChiSquared(2, 1), 12);
             Assert.Equal(System.Math.Exp(-1) / System.Math.Sqrt(System.Math.PI), functions.ChiSquared(2, 3), 12);
             Assert.Equal(System.Math.Exp(-1) / 2, functions.ChiSquared(2, 2), 12);
+        }
+
+        [Fact]
+        public void OutlierTestWithErrorPropagationWeighsEachDistanceByItsPropagatedError()
+        {
+            // Four measurements of a grey at 5, 5, 10 and 20 % remission at every wavelength. The
+            // colour-value test names the 20 % one, the per-wavelength test none. In Lab the dark
+            // ones lie far from the mean, but their propagated errors are large too; weighed by
+            // them the 20 % measurement stands out, so the error-propagation test names it as well.
+            var functions = new Selratia.Computation.Numerics.Functions.StatisticalFunctions();
+            var calculator = new Selratia.Computation.Outlier.OutlierCalculator(functions,
+                new Selratia.Computation.Numerics.Outlier.OutlierDetection(functions));
+            var light = Selratia.Computation.Colorimetry.LightFactory.GetInstance(31, StdObserver.TenDegree, StdIlluminant.D65,
+                BandpassCorrectedState.Unknown);
+            double[][] spectra = new[] { 0.05, 0.05, 0.1, 0.2 }.Select(r => Enumerable.Repeat(r, 31).ToArray()).ToArray();
+
+            Assert.Equal(3, calculator.DetectOutlier(spectra, light, false, 0.01, BandpassCorrectedState.Unknown));
         }
     }
 }

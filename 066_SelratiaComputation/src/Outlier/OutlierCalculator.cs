@@ -323,15 +323,15 @@ public class OutlierCalculator:IOutlierCalculator
         // Root mean square deviation from the mean (RMSD)
         for( var i = 0; i < nrSamples; i++)
         {
-            // Euclidean distance of each sample from the mean Lab. A Lab offset of (3, 4, 0) gives
-            // 5.
-            labValuesSample[i] = Math.Sqrt(Math.Pow(labs[i][0] - valLab[0],2) + Math.Pow(labs[i][1] - valLab[1],2) + Math.Pow(labs[i][2] - valLab[2],2));
+            // Euclidean distance of each sample from the mean Lab, in units of its propagated
+            // error from above. A Lab offset of (3, 4, 0) with a propagated error of 2 gives 2.5.
+            labValuesSample[i] = Math.Sqrt(Math.Pow(labs[i][0] - valLab[0],2) + Math.Pow(labs[i][1] - valLab[1],2) + Math.Pow(labs[i][2] - valLab[2],2)) / labValuesSample[i];
         }
         var meanOfLabsVal = statisticalFunctions.ArithmeticMean(labValuesSample);
         var vLab = statisticalFunctions.SampleVariance(labValuesSample);
-        // One-sided Grubbs test on the distances. If the statistic exceeds the critical value for
-        // alpha and nrSamples, the sample with the largest distance is returned, and ties go to
-        // the lowest index.
+        // One-sided Grubbs test on the scaled distances. If the statistic exceeds the critical
+        // value for alpha and nrSamples, the sample with the largest scaled distance is returned,
+        // and ties go to the lowest index.
         var gStat = statisticalFunctions.GrubbsTestStatisticOneSidedMax(labValuesSample, meanOfLabsVal, vLab);
         var gCrit = statisticalFunctions.GrubbsDistributionOneSided(alpha, nrSamples);
         if (gStat > gCrit)
