@@ -11,6 +11,10 @@ namespace Selratia.Produce.Cq.Entities.Constants;
 /// </summary>
 public class DeltaAttributeType
 {
+    // Declared before the instances: static initializers run in textual order, and each
+    // instance's constructor registers itself here.
+    private static readonly Dictionary<CieLabChartDeltaTypeEnum, DeltaAttributeType> Dictionary = new();
+
     public static readonly DeltaAttributeType None = new(CieLabChartDeltaTypeEnum.NONE, () => LiteralsResx.NONE);
     public static readonly DeltaAttributeType Unknown = new(CieLabChartDeltaTypeEnum.UNKNOWN, () => LiteralsResx.UNKNOWN);
 
@@ -48,9 +52,6 @@ public class DeltaAttributeType
     public static readonly DeltaAttributeType DeltaEFmc2 =
         new(CieLabChartDeltaTypeEnum.FMC2, () => LiteralsResx.Delta_FMC2,
             AttributeTypeCore.DeltaEFmc2);
-
-
-    private static readonly Dictionary<CieLabChartDeltaTypeEnum, DeltaAttributeType> Dictionary = new();
 
     /// <summary>
     /// Each instance registers itself under its enum value, so two instances with the same enum
