@@ -59,8 +59,9 @@ public class BalanceReaderBase : IDisposable
                 if (DOSAGE_UNIT.GRAMM == Unit || Unit == DOSAGE_UNIT.KG || "mg" == UnitSymbol)
                 {
                     ok = true;
-                    // Example: 5 g gives 5 * 0.001 * 0.001 = 0.000005, not 5000 mg.
-                    return measuredAmount * SiConversionFactor * 0.001;
+                    // SiConversionFactor is relative to kilograms, so 5 g gives 5 * 0.001 *
+                    // 1000000 = 5000 mg.
+                    return measuredAmount * SiConversionFactor * 1000000.0;
                 }
             }
 
