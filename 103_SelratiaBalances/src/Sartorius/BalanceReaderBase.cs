@@ -37,7 +37,7 @@ public class BalanceReaderBase : IDisposable
 
             if (DOSAGE_UNIT.GRAMM == desiredUnit)
             {
-                // The milligram entry has no Unit set, so it is also recognised by its symbol.
+                // The milligram entry is recognised by its Unit and by its symbol.
                 if (Unit == DOSAGE_UNIT.KG || DOSAGE_UNIT.MG == Unit || "mg" == UnitSymbol)
                 {
                     ok = true;
@@ -608,6 +608,7 @@ public class BalanceReaderBase : IDisposable
             unitConversions.Add(kg);
 
             var mg = new UnitWithConversionFactor();
+            mg.Unit = DOSAGE_UNIT.MG;
             mg.UnitSymbol = "mg";
             mg.SiConversionFactor = 0.001 * 0.001;
             unitConversions.Add(mg);
