@@ -14,7 +14,8 @@ public class CQLimitBlob
 {
     /// <summary>
     /// These lists grow only through the Add methods below; nothing here sorts or deduplicates
-    /// them, so callers must add entries in ascending breakdown level.
+    /// them, so callers must add entries highest breakdown level first, the order in which the
+    /// limit editor saves them and the domain LimitBlob holds them.
     /// </summary>
     private readonly List<CQBreakdownLimit> dotGainBreakdownLimits = [];
     private readonly List<CQBreakdownLimit> spotColorToneValueIncreaseBreakdownLimits = [];
@@ -53,10 +54,10 @@ public class CQLimitBlob
     }
 
     /// <summary>
-    /// Walks the list last to first and keeps the previous entry as the lower bound. The
-    /// interpolation is only correct when that order is descending, so the stored list must be
-    /// ascending. A level above every stored one returns the first entry with a higher level; a
-    /// level below every stored one returns the last entry visited. An empty list returns null.
+    /// Walks the list last to first and keeps the previous entry as the lower bound, so with the
+    /// list stored highest level first the walk visits ascending levels. A level below every
+    /// stored one returns the lowest entry; a level above every stored one returns the highest.
+    /// An empty list returns null.
     /// </summary>
     private static CQBreakdownLimit? GetLimitInternal(double breakdownLevel, IReadOnlyCollection<CQBreakdownLimit> customBreakdownLimits)
     {
