@@ -61,14 +61,12 @@ namespace Selratia.Startup.PdfCreator
             // The callback above must have run by this point, or the container is still null.
             Check.NullCheck(simpleInjectorContainer, nameof(simpleInjectorContainer), nameof(Create));
 
-            // Each DiContainer.CreateScoped call opens its own async scope and ends it once the
-            // instance has been created.
+            // Each DiContainer.CreateScoped call resolves through a new scope of its own. The scope
+            // is not disposed on return: callers keep using the object, so its scoped dependencies
+            // live as long as the object does.
             DiContainer.SetScopedCreatorLambda(type =>
             {
-                using (AsyncScopedLifestyle.BeginScope(simpleInjectorContainer))
-                {
-                    return colibriSimpleInjectorContainer.ObjectFactory.Create(type);
-                }
+                return new Scope(simpleInjectorContainer).GetInstance(type);
             });
 
             // Throws if the second callback never assigned the wrapper.

@@ -109,6 +109,20 @@ public class HostsTests : IClassFixture<HostsTests.SettingsServer>
     }
 
     [Fact]
+    public void PdfCreatorContainerKeepsTheScopeOfAScopedCreation()
+    {
+        // 129's container, as its Startup and Configure join it to ASP.NET Core. The scoped service
+        // scope is what cross-wired scoped services (a database context) are taken from.
+        var services = new ServiceCollection();
+        services.AddControllers();
+        var container = Selratia.Startup.PdfCreator.SimpleInjectorContainerFactory.Create(services).Container;
+        SimpleInjector.SimpleInjectorServiceCollectionExtensions.UseSimpleInjector(services.BuildServiceProvider(), container);
+
+        var scope = Selratia.Domain.DiContainer.CreateScoped<IServiceScope>();
+        Assert.NotNull(scope.ServiceProvider.GetService<IServiceScopeFactory>());
+    }
+
+    [Fact]
     public async Task BrandAndDesignBackendAnswersHealthAndRefusesABrandItStoredOnSqLite()
     {
         // As SubProcessRunner starts it, plus the connection strings that choose SQLite (DevEnvBindings)
