@@ -61,9 +61,9 @@ namespace Selratia.DORRORO.Colibri.Services.CleanUp
         /// </summary>
         public async Task DeleteOldRecipesAsync(TimeSpan olderThan, IProgress<ProgressInformation> progress, CancellationToken ct = default)
         {
-            // If no timestamp is stored, or it cannot be read, the current time is returned. That
-            // makes the gap zero, so the first run after that only records nothing and returns
-            // without deleting anything.
+            // If no timestamp is stored, or it cannot be parsed, the earliest time is returned, so
+            // the first run goes on, deletes and records its time. If reading fails, the current
+            // time is returned and this round is skipped.
             var lastRound = await GetLastTimeWhenDeletionWasTriggeredAsync(ct).ConfigureAwait(false);
 
             // Example: last run at 08:00 UTC and now 13:00 UTC gives 5 hours, which is under 6, so
@@ -195,7 +195,7 @@ namespace Selratia.DORRORO.Colibri.Services.CleanUp
                 }
                 
                 logger.Debug("There is no info whether or when the delete mechanism has been triggered last time.");
-                return DateTime.UtcNow;
+                return DateTime.MinValue;
             }
             catch (Exception e)
             {
