@@ -187,9 +187,10 @@ namespace Selratia.DORRORO.Colibri.Services.CleanUp
             try
             {
                 var status = await statusRepository.GetSingleAsync(EvmeriaControlConstants.RecipeDeletionLastTimeTriggeredOid, ct).ConfigureAwait(false);
-                // AssumeUniversal reads the stored value as UTC, which matches the DateTime.UtcNow
-                // used when the value was written and when it is compared.
-                if (DateTime.TryParse(status?.StatusValue ?? "", CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out DateTime timeParsed))
+                // AssumeUniversal reads the stored value as UTC and AdjustToUniversal keeps it in
+                // UTC, which matches the DateTime.UtcNow used when the value was written and when
+                // it is compared.
+                if (DateTime.TryParse(status?.StatusValue ?? "", CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal, out DateTime timeParsed))
                 {
                     return timeParsed;
                 }
