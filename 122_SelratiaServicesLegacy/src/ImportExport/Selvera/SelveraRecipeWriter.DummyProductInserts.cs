@@ -95,7 +95,12 @@ public partial class SelveraRecipeWriter : ISelveraPaintExporter
                             newProducts.Add(
                                 new SelveraProductTable { Brand = brandName, System = system, ValidSysBrands = "" },
                                 cancellationToken);
-                            allProductNamesFromCanDefinitions.Add(brandName);
+                            // A brand name used under several systems is one manufacturer product
+                            // name, so it is listed once.
+                            if (!allProductNamesFromCanDefinitions.Contains(brandName))
+                            {
+                                allProductNamesFromCanDefinitions.Add(brandName);
+                            }
                         }
                     }
                 }
