@@ -5,8 +5,10 @@ using System.Security.Principal;
 using System.Threading.Tasks;
 using Microsoft.EntityFrameworkCore;
 using Selratia.Auth.Abstractions.ExternalApiV1.Interfaces;
+using Selratia.Compute.Abstractions.Enums;
 using Selratia.Library.Backend;
 using Selratia.Library.Backend.Adapters.Contexts;
+using Selratia.Library.Backend.Adapters.Entities.Results;
 using Selratia.Library.Backend.Adapters.Facades;
 using Selratia.Library.Backend.Infrastructure.Persister.Contexts;
 using Selratia.Library.Backend.Infrastructure.Persister.Models;
@@ -68,6 +70,20 @@ namespace Enterprise.Tests
 
             Assert.Null(await repository.GetDetailsAsync(hiddenTemplate, default));
             Assert.Single(await repository.GetAllAsync(default));
+        }
+
+        [Fact]
+        public void StandardLabBoxForADeltaE00ToleranceHoldsASaturatedColourWithinIt()
+        {
+            // (50, 75, 0) is within DeltaE00 2 of (50, 70, 0), as the search's distance pass reckons it,
+            // though 5 apart in Lab.
+            var standard = new StandardSearchResult { CieL = 50, CieA = 75, CieB = 0 };
+            new CieLabService().Calculate(new[] { standard }, 50, 70, 0, null, 2, IlluminantObserverEnum.D65Ten, 1, 1, 1);
+            var box = new StandardSearchFacade(null!, null!, new CieLabService(), null!)
+                .GetCieLabBoundariesFromProperties(50, 70, 0, null, 2)!;
+
+            Assert.True(standard.DeltaE00 < 2);
+            Assert.InRange(75, box.MinA, box.MaxA);
         }
 
         private sealed class GivenPrincipal : IColibriPrincipalProvider

@@ -201,7 +201,7 @@ public class StandardSearchFacade
         }
 
         // DeltaE takes precedence when both tolerances are given, and the box is always built
-        // through the DeltaE method, so a DeltaE00 value is used as the box half-size as well.
+        // through the DeltaE method, for a DeltaE00 value with the widened half-size below.
         if (deltaE.HasValue)
         {
             return cieLabService.GetCieLabBoundingBoxDeltaE(cieL.Value, cieA.Value, cieB.Value, deltaE.Value);
@@ -209,7 +209,10 @@ public class StandardSearchFacade
 
         if (deltaE00.HasValue)
         {
-            return cieLabService.GetCieLabBoundingBoxDeltaE(cieL.Value, cieA.Value, cieB.Value, deltaE00.Value);
+            // CIEDE2000 shrinks the Lab differences of saturated colours, by up to about 13 times
+            // for a* and b* within +-128, so the box reaches 14 times the tolerance; the distance
+            // pass then keeps only results within DeltaE00.
+            return cieLabService.GetCieLabBoundingBoxDeltaE(cieL.Value, cieA.Value, cieB.Value, deltaE00.Value * 14);
         }
 
         // Lab values with no tolerance also give no box, which makes SearchAsync skip the distance
