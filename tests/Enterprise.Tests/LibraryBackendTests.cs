@@ -86,6 +86,16 @@ namespace Enterprise.Tests
             Assert.InRange(75, box.MinA, box.MaxA);
         }
 
+        [Fact]
+        public void SubstrateLabBoxForADeltaE00ToleranceHoldsASaturatedColourWithinIt()
+        {
+            // (50, 75, 0) is about 1.2 from (50, 70, 0) in CIEDE2000, though 5 apart in Lab.
+            var box = new SubstrateSearchFacade(null!, null!, new CieLabService())
+                .GetCieLabBoundariesFromProperties(50, 70, 0, null, 2)!;
+
+            Assert.InRange(75, box.MinA, box.MaxA);
+        }
+
         private sealed class GivenPrincipal : IColibriPrincipalProvider
         {
             private IPrincipal principal;

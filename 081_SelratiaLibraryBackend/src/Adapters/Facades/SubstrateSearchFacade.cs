@@ -146,8 +146,9 @@ public class SubstrateSearchFacade(
 
 		if (deltaE00.HasValue)
 		{
-			// The DeltaE00 value goes into the same bounding box call as DeltaE.
-			return cieLabService.GetCieLabBoundingBoxDeltaE(cieL.Value, cieA.Value, cieB.Value, deltaE00.Value);
+			// CIEDE2000 shrinks the Lab differences of saturated colours, by up to about 13 times
+			// for a* and b* within +-128, so the box reaches 14 times the tolerance.
+			return cieLabService.GetCieLabBoundingBoxDeltaE(cieL.Value, cieA.Value, cieB.Value, deltaE00.Value * 14);
 		}
 
 		return null;
