@@ -8,6 +8,7 @@ using Xunit;
 using System;
 using Selratia.ImportExportTools.Abstractions.Dtos.UniversalBatchingSystem;
 using Selratia.ImportExportTools.Infrastructure.InkMaker;
+using Selratia.ImportExportTools.Infrastructure.Spectramagic.CArchive;
 
 namespace Enterprise.Tests
 {
@@ -84,6 +85,19 @@ namespace Enterprise.Tests
 
             var lines = new StreamReader(stream).ReadToEnd().Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
             Assert.Equal(new[] { "$s_for", "Ocean", "memo", "01", "", "2.5", "Red 2.5", "White 0", "$e_for" }, lines.Take(9));
+        }
+
+        [Fact]
+        public void SpectraMagicArchiveReadsBackACharAbove0x8000AsWritten()
+        {
+            // U+8272 (a CJK character) is stored as a negative short.
+            var stream = new MemoryStream();
+            new ArchiveWriter(stream).Write('\u8272');
+            stream.Position = 0;
+
+            new ArchiveReader(stream).Read(out char read);
+
+            Assert.Equal('\u8272', read);
         }
     }
 }
