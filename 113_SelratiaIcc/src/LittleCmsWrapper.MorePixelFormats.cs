@@ -88,7 +88,7 @@ public static partial class LittleCmsWrapper
     public static uint TYPE_BGR_HALF_FLT() => FLOAT_SH(1u) | COLORSPACE_SH(PT_RGB) | CHANNELS_SH(3u) | BYTES_SH(2u) | DOSWAP_SH(1u);
     public static uint TYPE_BGRA_HALF_FLT() => FLOAT_SH(1u) | COLORSPACE_SH(PT_RGB) | EXTRA_SH(1u) | CHANNELS_SH(3u) | BYTES_SH(2u) | DOSWAP_SH(1u) | SWAPFIRST_SH(1u);
     public static uint TYPE_ABGR_HALF_FLT() => FLOAT_SH(1u) | COLORSPACE_SH(PT_RGB) | EXTRA_SH(1u) | CHANNELS_SH(3u) | BYTES_SH(2u) | DOSWAP_SH(1u);
-    [DllImport("lcms2", SetLastError = true, CharSet = CharSet.Ansi)] public static unsafe extern int cmsstrcasecmp(char* s1, char* s2);
+    [DllImport("lcms2", SetLastError = true, CharSet = CharSet.Ansi)] public static unsafe extern int cmsstrcasecmp(string s1, string s2);
     [DllImport("lcms2", SetLastError = true)] public static unsafe extern uint cmsPlugin(void* Plugin);
     [DllImport("lcms2", SetLastError = true)] public static extern void cmsUnregisterPlugins();
     /// <summary>
