@@ -74,7 +74,7 @@ public static partial class LittleCmsWrapper
     public static unsafe extern uint cmsGetSupportedIntents(
         uint nMax,
         uint* Codes,
-        char** Descriptions);
+        sbyte** Descriptions);
 
     /// <summary>
     /// Representa un cmsFLAGS_GRIDPOINTS.
@@ -443,7 +443,7 @@ public static partial class LittleCmsWrapper
         SetLastError = true,
         CharSet = CharSet.Ansi)
     ]
-    public static unsafe extern nuint* cmsIT8LoadFromFile(nuint* ContextID, char* cFileName);
+    public static unsafe extern nuint* cmsIT8LoadFromFile(nuint* ContextID, string cFileName);
 
     /// <summary>
     /// cmsIT8LoadFromMem - Load IT8 from memory block.
@@ -476,7 +476,7 @@ public static partial class LittleCmsWrapper
         SetLastError = true,
         CharSet = CharSet.Ansi)
     ]
-    public static unsafe extern uint cmsIT8SaveToFile(nuint* hIT8, char* cFileName);
+    public static unsafe extern uint cmsIT8SaveToFile(nuint* hIT8, string cFileName);
 
     /// <summary>
     /// cmsIT8SaveToMem - Saves whole in-memory CGATS to a memory block. @return TRUE on success false on error
@@ -501,7 +501,7 @@ public static partial class LittleCmsWrapper
         SetLastError = true,
         CharSet = CharSet.Ansi)
     ]
-    public static unsafe extern char* cmsIT8GetSheetType(nuint* hIT8);
+    public static unsafe extern sbyte* cmsIT8GetSheetType(nuint* hIT8);
 
     /// <summary>
     /// cmsIT8SetSheetType - Bypass declarar inline en clases static.
@@ -512,7 +512,7 @@ public static partial class LittleCmsWrapper
         SetLastError = true,
         CharSet = CharSet.Ansi)
     ]
-    public static unsafe extern uint cmsIT8SetSheetType(nuint* hIT8, char* Type);
+    public static unsafe extern uint cmsIT8SetSheetType(nuint* hIT8, string Type);
 
     /// <summary>
     /// cmsIT8SetComment - Bypass declarar inline en clases static.
@@ -523,7 +523,7 @@ public static partial class LittleCmsWrapper
         SetLastError = true,
         CharSet = CharSet.Ansi)
     ]
-    public static unsafe extern uint cmsIT8SetComment(nuint* hIT8, char* cComment);
+    public static unsafe extern uint cmsIT8SetComment(nuint* hIT8, string cComment);
 
     /// <summary>
     /// cmsIT8SetPropertyStr - Bypass declarar inline en clases static.
@@ -534,7 +534,7 @@ public static partial class LittleCmsWrapper
         SetLastError = true,
         CharSet = CharSet.Ansi)
     ]
-    public static unsafe extern uint cmsIT8SetPropertyStr(nuint* hIT8, char* cProp, char* Str);
+    public static unsafe extern uint cmsIT8SetPropertyStr(nuint* hIT8, string cProp, string Str);
 
     /// <summary>
     /// cmsIT8SetPropertyDbl - Bypass declarar inline en clases static.
@@ -547,7 +547,7 @@ public static partial class LittleCmsWrapper
     ]
     public static unsafe extern uint cmsIT8SetPropertyDbl(
         nuint* hIT8,
-        char* cProp,
+        string cProp,
         double Val);
 
     /// <summary>
@@ -559,7 +559,7 @@ public static partial class LittleCmsWrapper
         SetLastError = true,
         CharSet = CharSet.Ansi)
     ]
-    public static unsafe extern uint cmsIT8SetPropertyHex(nuint* hIT8, char* cProp, uint Val);
+    public static unsafe extern uint cmsIT8SetPropertyHex(nuint* hIT8, string cProp, uint Val);
 
     /// <summary>
     /// cmsIT8SetPropertyMulti - Bypass declarar inline en clases static.
@@ -572,9 +572,9 @@ public static partial class LittleCmsWrapper
     ]
     public static unsafe extern uint cmsIT8SetPropertyMulti(
         nuint* hIT8,
-        char* Key,
-        char* SubKey,
-        char* Buffer);
+        string Key,
+        string SubKey,
+        string Buffer);
 
     /// <summary>
     /// cmsIT8SetPropertyUncooked - Bypass declarar inline en clases static.
@@ -585,6 +585,6 @@ public static partial class LittleCmsWrapper
         SetLastError = true,
         CharSet = CharSet.Ansi)
     ]
-    public static unsafe extern uint cmsIT8SetPropertyUncooked(nuint* hIT8, char* Key, char* Buffer);
+    public static unsafe extern uint cmsIT8SetPropertyUncooked(nuint* hIT8, string Key, string Buffer);
 }
 #pragma warning restore IDE1006 // Naming Style
