@@ -5,6 +5,7 @@ using Xunit;
 using System;
 using System.Reflection;
 using Selratia.Biz.ObjectViewer3D.Material.BRDF;
+using Selratia.Biz.ObjectViewer3D.Objects.Geometry;
 
 namespace Enterprise.Tests
 {
@@ -40,6 +41,17 @@ namespace Enterprise.Tests
             var calculate = typeof(DurikovicBRDF2).GetMethod("CalculateSpectralBRDF", BindingFlags.Instance | BindingFlags.NonPublic)!;
 
             Assert.Equal(1.0, (double)calculate.Invoke(brdf, new object[] { Math.PI / 3, 0.2, 0.0, 1.0 })!, 3);
+        }
+
+        [Fact]
+        public void SetNormalOfATangentTriangleSetsTheCornersNormalAndKeepsItsPosition()
+        {
+            var triangle = new TriangleV3Fn3Ft3F(new VertexV3F(0, 0, 0), new VertexV3F(1, 0, 0), new VertexV3F(0, 1, 0));
+
+            triangle.SetNormal(1, new VertexV3F(0, 0, 1));
+
+            Assert.Equal(new[] { 0f, 0f, 1f }, new[] { triangle.n2.Position.X, triangle.n2.Position.Y, triangle.n2.Position.Z });
+            Assert.Equal(new[] { 1f, 0f, 0f }, new[] { triangle.v2.Position.X, triangle.v2.Position.Y, triangle.v2.Position.Z });
         }
     }
 }

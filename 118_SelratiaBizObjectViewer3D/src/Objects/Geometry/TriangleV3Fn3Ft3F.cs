@@ -106,8 +106,7 @@ public struct TriangleV3Fn3Ft3F
     }
 
     /// <summary>
-    /// Despite the method name, this overwrites the positions v1, v2 and v3, not the normals. An
-    /// index outside 0 to 2 is ignored.
+    /// Sets the normal n1, n2 or n3 of corner 0, 1 or 2. An index outside 0 to 2 is ignored.
     /// </summary>
     public void SetNormal(int i, VertexV3F vector)
     {
@@ -116,13 +115,13 @@ public struct TriangleV3Fn3Ft3F
             default:
                 break;
             case 0:
-                v1 = vector;
+                n1 = vector;
                 break;
             case 1:
-                v2 = vector;
+                n2 = vector;
                 break;
             case 2:
-                v3 = vector;
+                n3 = vector;
                 break;
         }
     }
