@@ -385,8 +385,8 @@ namespace Selratia.Services.Legacy.ColorHubExporters.MelvatiaPaint.DbReaderWrite
             if (matchingCan == null) throw new GeneralExportException(LiteralsResx.NoMatchingCanFound);
 
             //Convert all master ingredients to tint units
-            var conversion = unitHelper.UnitConversionFactor((Selratia.Domain.Constants.DOSAGE_UNIT)matchingCan.DosageUnit,
-                isWeight ? Selratia.Domain.Constants.DOSAGE_UNIT.GRAMM : Selratia.Domain.Constants.DOSAGE_UNIT.MILLI_LITER);
+            var conversion = unitHelper.UnitConversionFactor(isWeight ? Selratia.Domain.Constants.DOSAGE_UNIT.GRAMM : Selratia.Domain.Constants.DOSAGE_UNIT.MILLI_LITER,
+                (Selratia.Domain.Constants.DOSAGE_UNIT)matchingCan.DosageUnit);
 
             melvatiaRecipe.CanSize = matchingCan.Name;
 
