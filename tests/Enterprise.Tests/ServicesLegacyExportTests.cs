@@ -144,5 +144,27 @@ namespace Enterprise.Tests
             var insert = Assert.Single(connection.Written);
             Assert.Contains("'Base A',1,'Red',0.01,", insert);
         }
+
+        [Fact]
+        public async Task ACanOfAnExportedProductRewritesThatProductUnderItsOwnId()
+        {
+            var connection = new RecordingConnection();
+            connection.Rows.Columns.Add("ProductId", typeof(int));
+            connection.Rows.Columns.Add("System", typeof(string));
+            connection.Rows.Columns.Add("Brand", typeof(string));
+            connection.Rows.Columns.Add("ValidSysBrands", typeof(string));
+            connection.Rows.Rows.Add(7, "System", "Brand", "");
+            var melvatiaDataCache = new MelvatiaDataCache { NextProductId = 8 };
+            await MelvatiaProductReaderWriter.LoadAllAsync(connection, melvatiaDataCache.ExistingSelveraProducts, CancellationToken.None);
+
+            await MelvatiaProductReaderWriter.InsertOrUpdateAsync(melvatiaDataCache, connection, WriteMode.InsertOrUpdate,
+                new[] { new ColorHubCan("System", "Brand", new CanData { Name = "1 l" }) }, CancellationToken.None);
+
+            Assert.Equal(new[]
+            {
+                "DELETE FROM Product WHERE ProductId = 7",
+                "INSERT INTO Product (ProductId, System, Brand, ValidSysBrands) VALUES (7,'System','Brand','')",
+            }, connection.Written);
+        }
     }
 }

@@ -120,6 +120,7 @@ namespace Selratia.Services.Legacy.ColorHubExporters.MelvatiaPaint.DbReaderWrite
             // If record exists AND this is a CFU, then delete and re-insert the product.
             if (recordExistsInCache && writeMode == WriteMode.InsertOrUpdate)
             {
+                product.ProductId = melvatiaDataCache.ExistingSelveraProducts[UniqueKey(product)].ProductId;
                 await UpdateAsync(connection, writeMode, product, cT).ConfigureAwait(false);
             }
             else if (!recordExistsInCache)
