@@ -166,5 +166,28 @@ namespace Enterprise.Tests
                 "INSERT INTO Product (ProductId, System, Brand, ValidSysBrands) VALUES (7,'System','Brand','')",
             }, connection.Written);
         }
+
+        [Fact]
+        public void AScoringFamilyKeepsItsDefectsAndSamplesThroughXml()
+        {
+            var report = new QualityReport();
+            var defects = new QualityReportEvaluationScoringFamilyDefects();
+            defects.Defect.Type = "Streak";
+            var samples = new QualityReportEvaluationScoringFamilySamples();
+            samples.Sample.Add(new QualityReportEvaluationScoringFamilySamplesSample { Id = "S1", PatchName = "Cyan 100", Score = 95m, ScoreSpecified = true });
+            report.Evaluation.Scoring.Families.Add(new QualityReportEvaluationScoringFamily { Id = "F1", Item = defects });
+            report.Evaluation.Scoring.Families.Add(new QualityReportEvaluationScoringFamily { Id = "F2", Item = samples });
+            var serializer = new XmlSerializer(typeof(QualityReport));
+            var writer = new StringWriter();
+
+            serializer.Serialize(writer, report);
+            var back = (QualityReport)serializer.Deserialize(new StringReader(writer.ToString()));
+
+            var families = back.Evaluation.Scoring.Families;
+            Assert.Equal("Streak", Assert.IsType<QualityReportEvaluationScoringFamilyDefects>(families[0].Item).Defect.Type);
+            var sample = Assert.Single(Assert.IsType<QualityReportEvaluationScoringFamilySamples>(families[1].Item).Sample);
+            Assert.Equal("Cyan 100", sample.PatchName);
+            Assert.Equal(95m, sample.Score);
+        }
     }
 }
