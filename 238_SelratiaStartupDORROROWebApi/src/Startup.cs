@@ -162,14 +162,12 @@ public class Startup
         //------------------------------- Enable DI in Domain
         var objectFactory = diBinding.ObjectFactory;
 
-        // Each domain-side creation gets its own async scope, and the scope is disposed on return,
-        // so scoped objects it created are already disposed when the caller gets them.
+        // Each domain-side creation resolves through a new scope of its own. The scope is not
+        // disposed on return: callers keep using the object, so its scoped dependencies live as
+        // long as the object does.
         DiContainer.SetScopedCreatorLambda(type =>
         {
-            using (AsyncScopedLifestyle.BeginScope(this.simpleInjectorContainer))
-            {
-                return objectFactory.Create(type);
-            }
+            return new Scope(this.simpleInjectorContainer).GetInstance(type);
         });
         //-------------------------------
 
