@@ -299,10 +299,11 @@ public partial class SelveraRecipeWriter : ISelveraPaintExporter
 					throw new GeneralExportException(LiteralsResx.NoMatchingCanFound);
 				}
 
-				// Every amount written below is multiplied by this factor; without a licensed
-				// formulation type it stays 1 and amounts are written unconverted.
-				factor = unitHelper.UnitConversionFactor((DOSAGE_UNIT)can.DosageUnit,
-					wantsWeight ? DOSAGE_UNIT.GRAMM : DOSAGE_UNIT.MILLI_LITER);
+				// Every amount written below is multiplied by this factor, which takes the recipe's
+				// grams or millilitres to the can's unit; without a licensed formulation type it
+				// stays 1 and amounts are written unconverted.
+				factor = unitHelper.UnitConversionFactor(wantsWeight ? DOSAGE_UNIT.GRAMM : DOSAGE_UNIT.MILLI_LITER,
+					(DOSAGE_UNIT)can.DosageUnit);
 			}
 
 			// When a recipe has no base ingredient, the base fields are left unset and the first
