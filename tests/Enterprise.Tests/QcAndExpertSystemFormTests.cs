@@ -30,9 +30,8 @@ public class QcAndExpertSystemFormTests
             return row;
         }
 
-        // The dialog's layout resources are not in 130 yet (no EditExpertSystemForm.resx), so its
-        // constructor cannot run here; the key text comes from the dialog's own method.
-        var form = (EditExpertSystemForm)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(EditExpertSystemForm));
+        // Made as the navigator makes the view (App.config "EditExpertSystem"), so opening the dialog is covered too.
+        using var form = new EditExpertSystemForm();
 
         Assert.Equal("Min >= 5".PadRight(14) + " memo", form.expertKeyToString(Key("Min", EXPERT_LIMITKIND.TOLERANCE)));
         Assert.Equal("Max <= 5".PadRight(14) + " memo", form.expertKeyToString(Key("Max", EXPERT_LIMITKIND.GENERALIZED)));
