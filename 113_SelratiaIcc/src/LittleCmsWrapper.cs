@@ -16,7 +16,7 @@ public static partial class LittleCmsWrapper
     /// convention: zero is failure and any other value is success.
     /// </summary>
     [DllImport(NativeLib, EntryPoint = "cmsstrcasecmp", ExactSpelling = true)]
-    internal static extern unsafe int cmsstrcasecmpNative(char* __s1_native, char* __s2_native);
+    internal static extern unsafe int cmsstrcasecmpNative(string __s1_native, string __s2_native);
     /// <summary>
     /// Plugins register in the library's global state. cmsUnregisterPlugins removes all of them at
     /// once, not just one.
@@ -321,19 +321,19 @@ public static partial class LittleCmsWrapper
     [DllImport(NativeLib, EntryPoint = "cmsMLUdup", ExactSpelling = true)]
     internal static extern unsafe nuint* cmsMLUdupNative(nuint* __mlu_native);
     [DllImport(NativeLib, EntryPoint = "cmsMLUsetASCII", ExactSpelling = true)]
-    internal static extern unsafe uint cmsMLUsetASCIINative(nuint* __mlu_native, char* __LanguageCode_native, char* __CountryCode_native, char* __ASCIIString_native);
+    internal static extern unsafe uint cmsMLUsetASCIINative(nuint* __mlu_native, string __LanguageCode_native, string __CountryCode_native, string __ASCIIString_native);
     [DllImport(NativeLib, EntryPoint = "cmsMLUsetWide", ExactSpelling = true)]
-    internal static extern unsafe uint cmsMLUsetWideNative(nuint* __mlu_native, char* __LanguageCode_native, char* __CountryCode_native, char* __WideString_native);
+    internal static extern unsafe uint cmsMLUsetWideNative(nuint* __mlu_native, string __LanguageCode_native, string __CountryCode_native, char* __WideString_native);
     /// <summary>
     /// A null buffer or zero size returns the length needed, including the terminator, so the
     /// buffer can be sized before a second call.
     /// </summary>
     [DllImport(NativeLib, EntryPoint = "cmsMLUgetASCII", ExactSpelling = true)]
-    internal static extern unsafe uint cmsMLUgetASCIINative(nuint* __mlu_native, char* __LanguageCode_native, char* __CountryCode_native, char* __Buffer_native, uint __BufferSize_native);
+    internal static extern unsafe uint cmsMLUgetASCIINative(nuint* __mlu_native, string __LanguageCode_native, string __CountryCode_native, sbyte* __Buffer_native, uint __BufferSize_native);
     [DllImport(NativeLib, EntryPoint = "cmsMLUgetWide", ExactSpelling = true)]
-    internal static extern unsafe uint cmsMLUgetWideNative(nuint* __mlu_native, char* __LanguageCode_native, char* __CountryCode_native, char* __Buffer_native, uint __BufferSize_native);
+    internal static extern unsafe uint cmsMLUgetWideNative(nuint* __mlu_native, string __LanguageCode_native, string __CountryCode_native, char* __Buffer_native, uint __BufferSize_native);
     [DllImport(NativeLib, EntryPoint = "cmsMLUgetTranslation", ExactSpelling = true)]
-    internal static extern unsafe uint cmsMLUgetTranslationNative(nuint* __mlu_native, char* __LanguageCode_native, char* __CountryCode_native, char* __ObtainedLanguage_native, char* __ObtainedCountry_native);
+    internal static extern unsafe uint cmsMLUgetTranslationNative(nuint* __mlu_native, string __LanguageCode_native, string __CountryCode_native, sbyte* __ObtainedLanguage_native, sbyte* __ObtainedCountry_native);
     [DllImport(NativeLib, EntryPoint = "cmsAllocNamedColorList", ExactSpelling = true)]
     internal static extern unsafe nuint cmsAllocNamedColorListNative(nuint __ContextID_native, uint __n_native, uint __ColorantCount_native, byte* __Prefix_native, byte* __Suffix_native);
     [DllImport(NativeLib, EntryPoint = "cmsFreeNamedColorList", ExactSpelling = true)]
@@ -348,9 +348,9 @@ public static partial class LittleCmsWrapper
     /// Returns -1 when no entry has that name.
     /// </summary>
     [DllImport(NativeLib, EntryPoint = "cmsNamedColorIndex", ExactSpelling = true)]
-    internal static extern unsafe int cmsNamedColorIndexNative(nuint* __v_native, char* __Name_native);
+    internal static extern unsafe int cmsNamedColorIndexNative(nuint* __v_native, string __Name_native);
     [DllImport(NativeLib, EntryPoint = "cmsNamedColorInfo", ExactSpelling = true)]
-    internal static extern unsafe uint cmsNamedColorInfoNative(nuint* __NamedColorList_native, uint __nColor_native, char* __Name_native, char* __Prefix_native, char* __Suffix_native, ushort* __PCS_native, ushort* __Colorant_native);
+    internal static extern unsafe uint cmsNamedColorInfoNative(nuint* __NamedColorList_native, uint __nColor_native, sbyte* __Name_native, sbyte* __Prefix_native, sbyte* __Suffix_native, ushort* __PCS_native, ushort* __Colorant_native);
     [DllImport(NativeLib, EntryPoint = "cmsGetNamedColorList", ExactSpelling = true)]
     internal static extern unsafe nuint* cmsGetNamedColorListNative(nuint* __xform_native);
     [DllImport(NativeLib, EntryPoint = "cmsAllocProfileSequenceDescription", ExactSpelling = true)]
@@ -496,13 +496,13 @@ public static partial class LittleCmsWrapper
     [DllImport(NativeLib, EntryPoint = "cmsGetProfileInfo", ExactSpelling = true)]
     internal static extern unsafe uint cmsGetProfileInfoNative(nuint __hProfile_native, cmsInfoType __Info_native, byte* __LanguageCode_native, byte* __CountryCode_native, char* __Buffer_native, uint __BufferSize_native);
     [DllImport(NativeLib, EntryPoint = "cmsGetProfileInfoASCII", ExactSpelling = true)]
-    internal static extern unsafe uint cmsGetProfileInfoASCIINative(nuint* __hProfile_native, cmsInfoType __Info_native, char* __LanguageCode_native, char* __CountryCode_native, char* __Buffer_native, uint __BufferSize_native);
+    internal static extern unsafe uint cmsGetProfileInfoASCIINative(nuint* __hProfile_native, cmsInfoType __Info_native, string __LanguageCode_native, string __CountryCode_native, sbyte* __Buffer_native, uint __BufferSize_native);
     [DllImport(NativeLib, EntryPoint = "cmsOpenIOhandlerFromFile", ExactSpelling = true)]
-    internal static extern unsafe nuint* cmsOpenIOhandlerFromFileNative(nuint* __ContextID_native, char* __FileName_native, char* __AccessMode_native);
+    internal static extern unsafe nuint* cmsOpenIOhandlerFromFileNative(nuint* __ContextID_native, string __FileName_native, string __AccessMode_native);
     [DllImport(NativeLib, EntryPoint = "cmsOpenIOhandlerFromStream", ExactSpelling = true)]
     internal static extern unsafe nuint* cmsOpenIOhandlerFromStreamNative(nuint* __ContextID_native, nuint* __Stream_native);
     [DllImport(NativeLib, EntryPoint = "cmsOpenIOhandlerFromMem", ExactSpelling = true)]
-    internal static extern unsafe nuint* cmsOpenIOhandlerFromMemNative(nuint* __ContextID_native, void* __Buffer_native, uint __size_native, char* __AccessMode_native);
+    internal static extern unsafe nuint* cmsOpenIOhandlerFromMemNative(nuint* __ContextID_native, void* __Buffer_native, uint __size_native, string __AccessMode_native);
     [DllImport(NativeLib, EntryPoint = "cmsOpenIOhandlerFromNULL", ExactSpelling = true)]
     internal static extern unsafe nuint* cmsOpenIOhandlerFromNULLNative(nuint* __ContextID_native);
     [DllImport(NativeLib, EntryPoint = "cmsCloseIOhandler", ExactSpelling = true)]
@@ -516,11 +516,11 @@ public static partial class LittleCmsWrapper
     [DllImport(NativeLib, EntryPoint = "cmsOpenProfileFromFile", ExactSpelling = true)]
     internal static extern unsafe nuint cmsOpenProfileFromFileNative(byte* __ICCProfile_native, byte* __sAccess_native);
     [DllImport(NativeLib, EntryPoint = "cmsOpenProfileFromFileTHR", ExactSpelling = true)]
-    internal static extern unsafe nuint cmsOpenProfileFromFileTHRNative(nuint* __ContextID_native, char* __ICCProfile_native, char* __sAccess_native);
+    internal static extern unsafe nuint cmsOpenProfileFromFileTHRNative(nuint* __ContextID_native, string __ICCProfile_native, string __sAccess_native);
     [DllImport(NativeLib, EntryPoint = "cmsOpenProfileFromStream", ExactSpelling = true)]
-    internal static extern unsafe nuint cmsOpenProfileFromStreamNative(nuint* __ICCProfile_native, char* __sAccess_native);
+    internal static extern unsafe nuint cmsOpenProfileFromStreamNative(nuint* __ICCProfile_native, string __sAccess_native);
     [DllImport(NativeLib, EntryPoint = "cmsOpenProfileFromStreamTHR", ExactSpelling = true)]
-    internal static extern unsafe nuint cmsOpenProfileFromStreamTHRNative(nuint* __ContextID_native, nuint* __ICCProfile_native, char* __sAccess_native);
+    internal static extern unsafe nuint cmsOpenProfileFromStreamTHRNative(nuint* __ContextID_native, nuint* __ICCProfile_native, string __sAccess_native);
     /// <summary>
     /// The bytes are read into the profile during this call, so the source buffer can be released
     /// once it returns.
@@ -619,7 +619,7 @@ public static partial class LittleCmsWrapper
     /// Called with nMax 0 and null arrays, this only returns the number of supported intents.
     /// </summary>
     [DllImport(NativeLib, EntryPoint = "cmsGetSupportedIntents", ExactSpelling = true)]
-    internal static extern unsafe uint cmsGetSupportedIntentsNative(uint __nMax_native, uint* __Codes_native, char** __Descriptions_native);
+    internal static extern unsafe uint cmsGetSupportedIntentsNative(uint __nMax_native, uint* __Codes_native, sbyte** __Descriptions_native);
     [DllImport(NativeLib, EntryPoint = "cmsCreateTransformTHR", ExactSpelling = true)]
     internal static extern unsafe nuint cmsCreateTransformTHRNative(nuint* __ContextID_native, nuint* __Input_native, uint __InputFormat_native, nuint* __Output_native, uint __OutputFormat_native, uint __Intent_native, uint __dwFlags_native);
     /// <summary>
@@ -701,81 +701,81 @@ public static partial class LittleCmsWrapper
     [DllImport(NativeLib, EntryPoint = "cmsIT8SetTable", ExactSpelling = true)]
     internal static extern unsafe int cmsIT8SetTableNative(nuint* __hIT8_native, uint __nTable_native);
     [DllImport(NativeLib, EntryPoint = "cmsIT8LoadFromFile", ExactSpelling = true)]
-    internal static extern unsafe nuint* cmsIT8LoadFromFileNative(nuint* __ContextID_native, char* __cFileName_native);
+    internal static extern unsafe nuint* cmsIT8LoadFromFileNative(nuint* __ContextID_native, string __cFileName_native);
     [DllImport(NativeLib, EntryPoint = "cmsIT8LoadFromMem", ExactSpelling = true)]
     internal static extern unsafe nuint* cmsIT8LoadFromMemNative(nuint* __ContextID_native, void* __Ptr_native, uint __len_native);
     [DllImport(NativeLib, EntryPoint = "cmsIT8LoadFromIOhandler", ExactSpelling = true)]
     internal static extern unsafe nuint* cmsIT8LoadFromIOhandlerNative(nuint* __ContextID_native, nuint* __io_native);
     [DllImport(NativeLib, EntryPoint = "cmsIT8SaveToFile", ExactSpelling = true)]
-    internal static extern unsafe uint cmsIT8SaveToFileNative(nuint* __hIT8_native, char* __cFileName_native);
+    internal static extern unsafe uint cmsIT8SaveToFileNative(nuint* __hIT8_native, string __cFileName_native);
     [DllImport(NativeLib, EntryPoint = "cmsIT8SaveToMem", ExactSpelling = true)]
     internal static extern unsafe uint cmsIT8SaveToMemNative(nuint* __hIT8_native, void* __MemPtr_native, uint* __BytesNeeded_native);
     [DllImport(NativeLib, EntryPoint = "cmsIT8GetSheetType", ExactSpelling = true)]
-    internal static extern unsafe char* cmsIT8GetSheetTypeNative(nuint* __hIT8_native);
+    internal static extern unsafe sbyte* cmsIT8GetSheetTypeNative(nuint* __hIT8_native);
     [DllImport(NativeLib, EntryPoint = "cmsIT8SetSheetType", ExactSpelling = true)]
-    internal static extern unsafe uint cmsIT8SetSheetTypeNative(nuint* __hIT8_native, char* __Type_native);
+    internal static extern unsafe uint cmsIT8SetSheetTypeNative(nuint* __hIT8_native, string __Type_native);
     [DllImport(NativeLib, EntryPoint = "cmsIT8SetComment", ExactSpelling = true)]
-    internal static extern unsafe uint cmsIT8SetCommentNative(nuint* __hIT8_native, char* __cComment_native);
+    internal static extern unsafe uint cmsIT8SetCommentNative(nuint* __hIT8_native, string __cComment_native);
     [DllImport(NativeLib, EntryPoint = "cmsIT8SetPropertyStr", ExactSpelling = true)]
-    internal static extern unsafe uint cmsIT8SetPropertyStrNative(nuint* __hIT8_native, char* __cProp_native, char* __Str_native);
+    internal static extern unsafe uint cmsIT8SetPropertyStrNative(nuint* __hIT8_native, string __cProp_native, string __Str_native);
     [DllImport(NativeLib, EntryPoint = "cmsIT8SetPropertyDbl", ExactSpelling = true)]
-    internal static extern unsafe uint cmsIT8SetPropertyDblNative(nuint* __hIT8_native, char* __cProp_native, double __Val_native);
+    internal static extern unsafe uint cmsIT8SetPropertyDblNative(nuint* __hIT8_native, string __cProp_native, double __Val_native);
     [DllImport(NativeLib, EntryPoint = "cmsIT8SetPropertyHex", ExactSpelling = true)]
-    internal static extern unsafe uint cmsIT8SetPropertyHexNative(nuint* __hIT8_native, char* __cProp_native, uint __Val_native);
+    internal static extern unsafe uint cmsIT8SetPropertyHexNative(nuint* __hIT8_native, string __cProp_native, uint __Val_native);
     [DllImport(NativeLib, EntryPoint = "cmsIT8SetPropertyMulti", ExactSpelling = true)]
-    internal static extern unsafe uint cmsIT8SetPropertyMultiNative(nuint* __hIT8_native, char* __Key_native, char* __SubKey_native, char* __Buffer_native);
+    internal static extern unsafe uint cmsIT8SetPropertyMultiNative(nuint* __hIT8_native, string __Key_native, string __SubKey_native, string __Buffer_native);
     [DllImport(NativeLib, EntryPoint = "cmsIT8SetPropertyUncooked", ExactSpelling = true)]
-    internal static extern unsafe uint cmsIT8SetPropertyUncookedNative(nuint* __hIT8_native, char* __Key_native, char* __Buffer_native);
+    internal static extern unsafe uint cmsIT8SetPropertyUncookedNative(nuint* __hIT8_native, string __Key_native, string __Buffer_native);
     [DllImport(NativeLib, EntryPoint = "cmsIT8GetProperty", ExactSpelling = true)]
-    internal static extern unsafe char* cmsIT8GetPropertyNative(nuint* __hIT8_native, char* __cProp_native);
+    internal static extern unsafe sbyte* cmsIT8GetPropertyNative(nuint* __hIT8_native, string __cProp_native);
     [DllImport(NativeLib, EntryPoint = "cmsIT8GetPropertyDbl", ExactSpelling = true)]
-    internal static extern unsafe double cmsIT8GetPropertyDblNative(nuint* __hIT8_native, char* __cProp_native);
+    internal static extern unsafe double cmsIT8GetPropertyDblNative(nuint* __hIT8_native, string __cProp_native);
     [DllImport(NativeLib, EntryPoint = "cmsIT8GetPropertyMulti", ExactSpelling = true)]
-    internal static extern unsafe char* cmsIT8GetPropertyMultiNative(nuint* __hIT8_native, char* __Key_native, char* __SubKey_native);
+    internal static extern unsafe sbyte* cmsIT8GetPropertyMultiNative(nuint* __hIT8_native, string __Key_native, string __SubKey_native);
     /// <summary>
     /// The returned name array belongs to the handle's storage and is released with cmsIT8Free. It
     /// must not be freed separately.
     /// </summary>
     [DllImport(NativeLib, EntryPoint = "cmsIT8EnumProperties", ExactSpelling = true)]
-    internal static extern unsafe uint cmsIT8EnumPropertiesNative(nuint* __hIT8_native, char*** __PropertyNames_native);
+    internal static extern unsafe uint cmsIT8EnumPropertiesNative(nuint* __hIT8_native, sbyte*** __PropertyNames_native);
     [DllImport(NativeLib, EntryPoint = "cmsIT8EnumPropertyMulti", ExactSpelling = true)]
-    internal static extern unsafe uint cmsIT8EnumPropertyMultiNative(nuint* __hIT8_native, char* __cProp_native, char*** __SubpropertyNames_native);
+    internal static extern unsafe uint cmsIT8EnumPropertyMultiNative(nuint* __hIT8_native, string __cProp_native, sbyte*** __SubpropertyNames_native);
     [DllImport(NativeLib, EntryPoint = "cmsIT8GetDataRowCol", ExactSpelling = true)]
-    internal static extern unsafe char* cmsIT8GetDataRowColNative(nuint* __hIT8_native, int __row_native, int __col_native);
+    internal static extern unsafe sbyte* cmsIT8GetDataRowColNative(nuint* __hIT8_native, int __row_native, int __col_native);
     [DllImport(NativeLib, EntryPoint = "cmsIT8GetDataRowColDbl", ExactSpelling = true)]
     internal static extern unsafe double cmsIT8GetDataRowColDblNative(nuint* __hIT8_native, int __row_native, int __col_native);
     [DllImport(NativeLib, EntryPoint = "cmsIT8SetDataRowCol", ExactSpelling = true)]
-    internal static extern unsafe uint cmsIT8SetDataRowColNative(nuint* __hIT8_native, int __row_native, int __col_native, char* __Val_native);
+    internal static extern unsafe uint cmsIT8SetDataRowColNative(nuint* __hIT8_native, int __row_native, int __col_native, string __Val_native);
     [DllImport(NativeLib, EntryPoint = "cmsIT8SetDataRowColDbl", ExactSpelling = true)]
     internal static extern unsafe uint cmsIT8SetDataRowColDblNative(nuint* __hIT8_native, int __row_native, int __col_native, double __Val_native);
     [DllImport(NativeLib, EntryPoint = "cmsIT8GetData", ExactSpelling = true)]
-    internal static extern unsafe char* cmsIT8GetDataNative(nuint* __hIT8_native, char* __cPatch_native, char* __cSample_native);
+    internal static extern unsafe sbyte* cmsIT8GetDataNative(nuint* __hIT8_native, string __cPatch_native, string __cSample_native);
     [DllImport(NativeLib, EntryPoint = "cmsIT8GetDataDbl", ExactSpelling = true)]
-    internal static extern unsafe double cmsIT8GetDataDblNative(nuint* __hIT8_native, char* __cPatch_native, char* __cSample_native);
+    internal static extern unsafe double cmsIT8GetDataDblNative(nuint* __hIT8_native, string __cPatch_native, string __cSample_native);
     [DllImport(NativeLib, EntryPoint = "cmsIT8SetData", ExactSpelling = true)]
-    internal static extern unsafe uint cmsIT8SetDataNative(nuint* __hIT8_native, char* __cPatch_native, char* __cSample_native, char* __Val_native);
+    internal static extern unsafe uint cmsIT8SetDataNative(nuint* __hIT8_native, string __cPatch_native, string __cSample_native, string __Val_native);
     [DllImport(NativeLib, EntryPoint = "cmsIT8SetDataDbl", ExactSpelling = true)]
-    internal static extern unsafe uint cmsIT8SetDataDblNative(nuint* __hIT8_native, char* __cPatch_native, char* __cSample_native, double __Val_native);
+    internal static extern unsafe uint cmsIT8SetDataDblNative(nuint* __hIT8_native, string __cPatch_native, string __cSample_native, double __Val_native);
     [DllImport(NativeLib, EntryPoint = "cmsIT8FindDataFormat", ExactSpelling = true)]
-    internal static extern unsafe int cmsIT8FindDataFormatNative(nuint* __hIT8_native, char* __cSample_native);
+    internal static extern unsafe int cmsIT8FindDataFormatNative(nuint* __hIT8_native, string __cSample_native);
     [DllImport(NativeLib, EntryPoint = "cmsIT8SetDataFormat", ExactSpelling = true)]
-    internal static extern unsafe uint cmsIT8SetDataFormatNative(nuint* __hIT8_native, int __n_native, char* __Sample_native);
+    internal static extern unsafe uint cmsIT8SetDataFormatNative(nuint* __hIT8_native, int __n_native, string __Sample_native);
     [DllImport(NativeLib, EntryPoint = "cmsIT8EnumDataFormat", ExactSpelling = true)]
-    internal static extern unsafe int cmsIT8EnumDataFormatNative(nuint* __hIT8_native, char*** __SampleNames_native);
+    internal static extern unsafe int cmsIT8EnumDataFormatNative(nuint* __hIT8_native, sbyte*** __SampleNames_native);
     [DllImport(NativeLib, EntryPoint = "cmsIT8GetPatchName", ExactSpelling = true)]
-    internal static extern unsafe char* cmsIT8GetPatchNameNative(nuint* __hIT8_native, int __nPatch_native, char* __buffer_native);
+    internal static extern unsafe sbyte* cmsIT8GetPatchNameNative(nuint* __hIT8_native, int __nPatch_native, sbyte* __buffer_native);
     [DllImport(NativeLib, EntryPoint = "cmsIT8GetPatchByName", ExactSpelling = true)]
-    internal static extern unsafe int cmsIT8GetPatchByNameNative(nuint* __hIT8_native, char* __cPatch_native);
+    internal static extern unsafe int cmsIT8GetPatchByNameNative(nuint* __hIT8_native, string __cPatch_native);
     [DllImport(NativeLib, EntryPoint = "cmsIT8SetTableByLabel", ExactSpelling = true)]
-    internal static extern unsafe int cmsIT8SetTableByLabelNative(nuint* __hIT8_native, char* __cSet_native, char* __cField_native, char* __ExpectedType_native);
+    internal static extern unsafe int cmsIT8SetTableByLabelNative(nuint* __hIT8_native, string __cSet_native, string __cField_native, string __ExpectedType_native);
     [DllImport(NativeLib, EntryPoint = "cmsIT8SetIndexColumn", ExactSpelling = true)]
-    internal static extern unsafe uint cmsIT8SetIndexColumnNative(nuint* __hIT8_native, char* __cSample_native);
+    internal static extern unsafe uint cmsIT8SetIndexColumnNative(nuint* __hIT8_native, string __cSample_native);
     /// <summary>
     /// Sets the printf-style format used when doubles are written out. Null restores the default of
     /// "%.10g".
     /// </summary>
     [DllImport(NativeLib, EntryPoint = "cmsIT8DefineDblFormat", ExactSpelling = true)]
-    internal static extern unsafe void cmsIT8DefineDblFormatNative(nuint* __hIT8_native, char* __Formatter_native);
+    internal static extern unsafe void cmsIT8DefineDblFormatNative(nuint* __hIT8_native, string __Formatter_native);
     [DllImport(NativeLib, EntryPoint = "cmsGBDAlloc", ExactSpelling = true)]
     internal static extern unsafe nuint* cmsGBDAllocNative(nuint* __ContextID_native);
     [DllImport(NativeLib, EntryPoint = "cmsGBDFree", ExactSpelling = true)]
