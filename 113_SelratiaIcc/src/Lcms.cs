@@ -61,7 +61,7 @@ namespace Selratia.Icc
                throw (new ApplicationException("Error in Lcms.CmsOpenProfile(string filename): filename was null"));
            // File names are encoded as ASCII, so any character outside ASCII becomes '?' in the
            // path that Little CMS receives.
-           var hProfile = LittleCmsWrapper.cmsOpenProfileFromFile(Encoding.ASCII.GetBytes(filename), Encoding.ASCII.GetBytes("r"));
+           var hProfile = LittleCmsWrapper.cmsOpenProfileFromFile(Encoding.ASCII.GetBytes(filename + "\0"), Encoding.ASCII.GetBytes("r"));
            if (hProfile != unchecked((nuint)0))
                return new CmsHProfile(hProfile);
            throw (new ApplicationException("Error in Lcms.CmsOpenProfile(string filename): Opening profile failed."));
@@ -92,7 +92,7 @@ namespace Selratia.Icc
            if (hProfile == (ICmsHProfile)null)
                throw (new ApplicationException("Error in Lcms.CmsSaveProfile(CmsHProfile, string): hProfile was null."));
            if (!string.IsNullOrEmpty(fileName))
-               return LittleCmsWrapper.cmsSaveProfileToFile(hProfile.ProfileHandle, Encoding.ASCII.GetBytes(fileName)) == 1U;
+               return LittleCmsWrapper.cmsSaveProfileToFile(hProfile.ProfileHandle, Encoding.ASCII.GetBytes(fileName + "\0")) == 1U;
            throw (new ApplicationException("Error in Lcms.CmsSaveProfile(CmsHProfile, string): fileName was null."));
        }
 

@@ -32,5 +32,22 @@ namespace Enterprise.Tests
             }
             finally { File.Delete(path); }
         }
+
+        [Fact]
+        public void LcmsSavesAProfileAndOpensItByName()
+        {
+            var lcms = new Lcms();
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            path = path.PadRight((path.Length + 4) / 8 * 8 + 4, 'x') + ".icc"; // name length a multiple of 8
+            try
+            {
+                using (var srgb = lcms.CmsCreate_sRGBProfile())
+                    Assert.True(lcms.CmsSaveProfile(srgb, path));
+                Assert.True(File.Exists(path));
+                using (var opened = lcms.CmsOpenProfile(path))
+                    Assert.True(opened.ProfileHandle != UIntPtr.Zero);
+            }
+            finally { File.Delete(path); }
+        }
     }
 }
