@@ -48,6 +48,15 @@ namespace Enterprise.Tests
             Assert.Equal("Red 485", entry.Name);
             Assert.Equal("R485", entry.Id);
             Assert.Empty(await facade.GetByFolderAsync(Guid.NewGuid(), default));
+            // The searches' first filter keeps to the kinds of sample asked for.
+            using (var db = InMemoryLibrary.Create(database))
+            {
+                db.Sample.Add(new Sample { SampleOid = Guid.NewGuid(), Name = "Paper", Discriminator = "Substrate", CreationDate = new DateTime(2024, 1, 4) });
+                db.SaveChanges();
+                IQueryable<Sample> samples = db.Sample;
+                Selratia.Library.Backend.Infrastructure.Persister.Queries.SampleQueries.SearchByDiscriminators(ref samples, new[] { "Substrate" });
+                Assert.Equal("Paper", Assert.Single(samples.ToList()).Name);
+            }
         }
 
         [Fact]

@@ -142,7 +142,7 @@ namespace Selratia.Library.Backend.Infrastructure.Persister.Queries
         /// </summary>
         public static void SearchByDiscriminators(ref IQueryable<Models.Sample> samples, string[] discriminators)
         {
-            samples = samples.Where(s => discriminators.Contains(s.Discriminator));
+            samples = samples.Where(s => Enumerable.Contains(discriminators, s.Discriminator));
         }
 
         /// <summary>
