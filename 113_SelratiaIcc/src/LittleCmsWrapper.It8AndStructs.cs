@@ -9,84 +9,84 @@ public static partial class LittleCmsWrapper
     /// open.
     /// </summary>
     [DllImport("lcms2", SetLastError = true)]
-    public static unsafe extern char* cmsIT8GetProperty(nuint* hIT8, char* cProp);
+    public static unsafe extern sbyte* cmsIT8GetProperty(nuint* hIT8, string cProp);
 
     [DllImport("lcms2", SetLastError = true)]
-    public static unsafe extern double cmsIT8GetPropertyDbl(nuint* hIT8, char* cProp);
+    public static unsafe extern double cmsIT8GetPropertyDbl(nuint* hIT8, string cProp);
 
     [DllImport("lcms2", SetLastError = true)]
-    public static unsafe extern char* cmsIT8GetPropertyMulti(nuint* hIT8, char* Key, char* SubKey);
+    public static unsafe extern sbyte* cmsIT8GetPropertyMulti(nuint* hIT8, string Key, string SubKey);
 
     /// <summary>
     /// The returned count gives the length of the name array written through PropertyNames.
     /// </summary>
     [DllImport("lcms2", SetLastError = true)]
-    public static unsafe extern uint cmsIT8EnumProperties(nuint* hIT8, char*** PropertyNames);
+    public static unsafe extern uint cmsIT8EnumProperties(nuint* hIT8, sbyte*** PropertyNames);
 
     [DllImport("lcms2", SetLastError = true)]
-    public static unsafe extern uint cmsIT8EnumPropertyMulti(nuint* hIT8, char* cProp, char*** SubpropertyNames);
+    public static unsafe extern uint cmsIT8EnumPropertyMulti(nuint* hIT8, string cProp, sbyte*** SubpropertyNames);
 
     /// <summary>
     /// Row and column are zero-based.
     /// </summary>
     [DllImport("lcms2", SetLastError = true)]
-    public static unsafe extern char* cmsIT8GetDataRowCol(nuint* hIT8, int row, int col);
+    public static unsafe extern sbyte* cmsIT8GetDataRowCol(nuint* hIT8, int row, int col);
 
     [DllImport("lcms2", SetLastError = true)]
     public static unsafe extern double cmsIT8GetDataRowColDbl(nuint* hIT8, int row, int col);
 
     [DllImport("lcms2", SetLastError = true)]
-    public static unsafe extern uint cmsIT8SetDataRowCol(nuint* hIT8, int row, int col, char* Val);
+    public static unsafe extern uint cmsIT8SetDataRowCol(nuint* hIT8, int row, int col, string Val);
 
     [DllImport("lcms2", SetLastError = true)]
     public static unsafe extern uint cmsIT8SetDataRowColDbl(nuint* hIT8, int row, int col, double Val);
 
     [DllImport("lcms2", SetLastError = true)]
-    public static unsafe extern char* cmsIT8GetData(nuint* hIT8, char* cPatch, char* cSample);
+    public static unsafe extern sbyte* cmsIT8GetData(nuint* hIT8, string cPatch, string cSample);
 
     [DllImport("lcms2", SetLastError = true)]
-    public static unsafe extern double cmsIT8GetDataDbl(nuint* hIT8, char* cPatch, char* cSample);
+    public static unsafe extern double cmsIT8GetDataDbl(nuint* hIT8, string cPatch, string cSample);
 
     [DllImport("lcms2", SetLastError = true)]
-    public static unsafe extern uint cmsIT8SetData(nuint* hIT8, char* cPatch, char* cSample, char* Val);
+    public static unsafe extern uint cmsIT8SetData(nuint* hIT8, string cPatch, string cSample, string Val);
 
     [DllImport("lcms2", SetLastError = true)]
-    public static unsafe extern uint cmsIT8SetDataDbl(nuint* hIT8, char* cPatch, char* cSample, double Val);
+    public static unsafe extern uint cmsIT8SetDataDbl(nuint* hIT8, string cPatch, string cSample, double Val);
 
     /// <summary>
     /// Returns -1 when no column has that sample name, so check the index before using it as a
     /// column.
     /// </summary>
     [DllImport("lcms2", SetLastError = true)]
-    public static unsafe extern int cmsIT8FindDataFormat(nuint* hIT8, char* cSample);
+    public static unsafe extern int cmsIT8FindDataFormat(nuint* hIT8, string cSample);
 
     [DllImport("lcms2", SetLastError = true)]
-    public static unsafe extern uint cmsIT8SetDataFormat(nuint* hIT8, int n, char* Sample);
+    public static unsafe extern uint cmsIT8SetDataFormat(nuint* hIT8, int n, string Sample);
 
     [DllImport("lcms2", SetLastError = true)]
-    public static unsafe extern int cmsIT8EnumDataFormat(nuint* hIT8, char*** SampleNames);
+    public static unsafe extern int cmsIT8EnumDataFormat(nuint* hIT8, sbyte*** SampleNames);
 
     [DllImport("lcms2", SetLastError = true)]
-    public static unsafe extern char* cmsIT8GetPatchName(nuint* hIT8, int nPatch, char* buffer);
+    public static unsafe extern sbyte* cmsIT8GetPatchName(nuint* hIT8, int nPatch, sbyte* buffer);
 
     [DllImport("lcms2", SetLastError = true)]
-    public static unsafe extern int cmsIT8GetPatchByName(nuint* hIT8, char* cPatch);
+    public static unsafe extern int cmsIT8GetPatchByName(nuint* hIT8, string cPatch);
 
     /// <summary>
     /// Returns the selected table index, or -1 when no table matches.
     /// </summary>
     [DllImport("lcms2", SetLastError = true)]
-    public static unsafe extern int cmsIT8SetTableByLabel(nuint* hIT8, char* cSet, char* cField, char* ExpectedType);
+    public static unsafe extern int cmsIT8SetTableByLabel(nuint* hIT8, string cSet, string cField, string ExpectedType);
 
     [DllImport("lcms2", SetLastError = true)]
-    public static unsafe extern uint cmsIT8SetIndexColumn(nuint* hIT8, char* cSample);
+    public static unsafe extern uint cmsIT8SetIndexColumn(nuint* hIT8, string cSample);
 
     /// <summary>
     /// Takes a printf-style format used when doubles are written out; null restores the library
     /// default.
     /// </summary>
     [DllImport("lcms2", SetLastError = true)]
-    public static unsafe extern void cmsIT8DefineDblFormat(nuint* hIT8, char* Formatter);
+    public static unsafe extern void cmsIT8DefineDblFormat(nuint* hIT8, string Formatter);
 
     /// <summary>
     /// Every handle from here must be released exactly once with cmsGBDFree.

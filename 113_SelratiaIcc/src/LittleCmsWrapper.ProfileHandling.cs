@@ -20,16 +20,16 @@ public static partial class LittleCmsWrapper
     public static unsafe extern uint cmsGetProfileInfo(UIntPtr hProfile, cmsInfoType Info, byte[] LanguageCode, byte[] CountryCode, char* Buffer, uint BufferSize);
 
     [DllImport("lcms2", SetLastError = true)]
-    public static unsafe extern uint cmsGetProfileInfoASCII(UIntPtr* hProfile, cmsInfoType Info, char* LanguageCode, char* CountryCode, char* Buffer, uint BufferSize);
+    public static unsafe extern uint cmsGetProfileInfoASCII(UIntPtr* hProfile, cmsInfoType Info, string LanguageCode, string CountryCode, sbyte* Buffer, uint BufferSize);
 
     [DllImport("lcms2", SetLastError = true)]
-    public static unsafe extern UIntPtr* cmsOpenIOhandlerFromFile(UIntPtr* ContextID, char* FileName, char* AccessMode);
+    public static unsafe extern UIntPtr* cmsOpenIOhandlerFromFile(UIntPtr* ContextID, string FileName, string AccessMode);
 
     [DllImport("lcms2", SetLastError = true)]
     public static unsafe extern UIntPtr* cmsOpenIOhandlerFromStream(UIntPtr* ContextID, UIntPtr* Stream);
 
     [DllImport("lcms2", SetLastError = true)]
-    public static unsafe extern UIntPtr* cmsOpenIOhandlerFromMem(UIntPtr* ContextID, void* Buffer, uint size, char* AccessMode);
+    public static unsafe extern UIntPtr* cmsOpenIOhandlerFromMem(UIntPtr* ContextID, void* Buffer, uint size, string AccessMode);
 
     [DllImport("lcms2", SetLastError = true)]
     public static unsafe extern UIntPtr* cmsOpenIOhandlerFromNULL(UIntPtr* ContextID);
@@ -48,13 +48,13 @@ public static partial class LittleCmsWrapper
     public static unsafe extern UIntPtr cmsOpenProfileFromFile([In] byte[] ICCProfile, [In] byte[] sAccess);
 
     [DllImport("lcms2", SetLastError = true, CharSet = CharSet.Ansi)]
-    public static unsafe extern UIntPtr cmsOpenProfileFromFileTHR(UIntPtr* ContextID, char* ICCProfile, char* sAccess);
+    public static unsafe extern UIntPtr cmsOpenProfileFromFileTHR(UIntPtr* ContextID, string ICCProfile, string sAccess);
 
     [DllImport("lcms2", SetLastError = true, CharSet = CharSet.Ansi)]
-    public static unsafe extern UIntPtr cmsOpenProfileFromStream(UIntPtr* ICCProfile, char* sAccess);
+    public static unsafe extern UIntPtr cmsOpenProfileFromStream(UIntPtr* ICCProfile, string sAccess);
 
     [DllImport("lcms2", SetLastError = true, CharSet = CharSet.Ansi)]
-    public static unsafe extern UIntPtr cmsOpenProfileFromStreamTHR(UIntPtr* ContextID, UIntPtr* ICCProfile, char* sAccess);
+    public static unsafe extern UIntPtr cmsOpenProfileFromStreamTHR(UIntPtr* ContextID, UIntPtr* ICCProfile, string sAccess);
 
     /// <summary>
     /// A zero handle means the bytes could not be parsed as a profile. Any other handle must be

@@ -127,7 +127,7 @@ public static unsafe partial class LittleCmsWrapper
         nuint* mlu,
         [MarshalAs(UnmanagedType.LPArray , SizeConst = 3)] char[] LanguageCode,
         [MarshalAs(UnmanagedType.LPArray , SizeConst = 3)] char[] CountryCode,
-        char* ASCIIString);
+        string ASCIIString);
 
     [DllImport("lcms2", SetLastError = true)]
     public static extern uint cmsMLUsetWide(
@@ -141,7 +141,7 @@ public static unsafe partial class LittleCmsWrapper
         nuint* mlu,
         [MarshalAs(UnmanagedType.LPArray , SizeConst = 3)] char[] LanguageCode,
         [MarshalAs(UnmanagedType.LPArray , SizeConst = 3)] char[] CountryCode,
-        char* Buffer,
+        sbyte* Buffer,
         uint BufferSize);
 
     /// <summary>
@@ -161,8 +161,8 @@ public static unsafe partial class LittleCmsWrapper
         nuint* mlu,
         [MarshalAs(UnmanagedType.LPArray , SizeConst = 3)] char[] LanguageCode,
         [MarshalAs(UnmanagedType.LPArray , SizeConst = 3)] char[] CountryCode,
-        char* ObtainedLanguage,
-        char* ObtainedCountry);
+        sbyte* ObtainedLanguage,
+        sbyte* ObtainedCountry);
 
     /// <summary>
     /// n is only the starting capacity, because appending grows the list.
@@ -200,7 +200,7 @@ public static unsafe partial class LittleCmsWrapper
     [DllImport("lcms2", SetLastError = true)]
     public static extern int cmsNamedColorIndex(
         nuint* v,
-        char* Name);
+        string Name);
 
     /// <summary>
     /// nColor is zero-based and must be below cmsNamedColorCount. Any output pointer may be null to
@@ -210,9 +210,9 @@ public static unsafe partial class LittleCmsWrapper
     public static extern uint cmsNamedColorInfo(
         nuint* NamedColorList,
         uint nColor,
-        char* Name,
-        char* Prefix,
-        char* Suffix,
+        sbyte* Name,
+        sbyte* Prefix,
+        sbyte* Suffix,
         ushort* PCS,
         ushort* Colorant);
 

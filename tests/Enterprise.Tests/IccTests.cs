@@ -34,6 +34,25 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void It8PropertyAndDataReadBackByName()
+        {
+            var path = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(path, "CGATS.17\nORIGINATOR \"Selratia\"\nNUMBER_OF_FIELDS 2\nBEGIN_DATA_FORMAT\nSAMPLE_ID LAB_L\nEND_DATA_FORMAT\nNUMBER_OF_SETS 1\nBEGIN_DATA\nA1 50.5\nEND_DATA\n");
+                var it8 = LittleCmsWrapper.cmsIT8LoadFromFile(null, path);
+                Assert.True(it8 != null);
+                try
+                {
+                    Assert.Equal("Selratia", new string(LittleCmsWrapper.cmsIT8GetProperty(it8, "ORIGINATOR")));
+                    Assert.Equal("50.5", new string(LittleCmsWrapper.cmsIT8GetData(it8, "A1", "LAB_L")));
+                }
+                finally { LittleCmsWrapper.cmsIT8Free(it8); }
+            }
+            finally { File.Delete(path); }
+        }
+
+        [Fact]
         public void LcmsSavesAProfileAndOpensItByName()
         {
             var lcms = new Lcms();
