@@ -173,8 +173,8 @@ public class ConfigurationControl : Selratia.Spectrometer.Windows.OnTheWayOut.UI
         textEditSupplier.Text = config.InstrumentSupplier.Length == 0 ? Selratia.Spectrometer.Abstractions.Constants.InstrumentType.SIMULATOR.InstrumentSupplier : config.InstrumentSupplier;
         textEditType.Text = config.InstrumentType.Length == 0 ? Selratia.Spectrometer.Abstractions.Constants.InstrumentType.SIMULATOR.InstrumentId : config.InstrumentType;
         textEditAperture.Text = config.Aperture;
-        // Shown in the current culture so that the Int32.Parse in the cut-off handler, which also
-        // uses the current culture, reads it back. That parse throws on empty or non-integer text.
+        // Shown in the current culture so that the Int32.TryParse in the cut-off handler, which also
+        // uses the current culture, reads it back. Empty or non-integer text keeps the stored value.
         textEditCutOff.Text = config.CutOff.ToString(System.Globalization.CultureInfo.CurrentCulture);
         inInit = false;
     }
@@ -319,7 +319,7 @@ public class ConfigurationControl : Selratia.Spectrometer.Windows.OnTheWayOut.UI
     /// a new cutoff. Updates the configuration
     /// file.
     /// </summary>
-    private void textEditCutOff_EditValueChanged(object sender, System.EventArgs e) => configurationDs!.Configuration[0].CutOff = System.Int32.Parse(((System.Object)textEditCutOff.EditValue).ToString()!);
+    private void textEditCutOff_EditValueChanged(object sender, System.EventArgs e) { if (System.Int32.TryParse(((System.Object)textEditCutOff.EditValue)?.ToString(), out var cutOff)) configurationDs!.Configuration[0].CutOff = cutOff; }
 
     private void comboBoxSpinSpex_SelectedIndexChanged(object sender, System.EventArgs e)
     {
