@@ -243,13 +243,10 @@ namespace ObriLin.Web
             }
 
             // The origin connection also receives the deltas, but only those whose
-            // SyncEqualToOriginal is false.
-            if (connectionInfo != null)
+            // SyncEqualToOriginal is false; when none is left, it is sent nothing.
+            if (connectionInfo != null && entry.Any(e => !e.SyncEqualToOriginal))
             {
                var deltaArray = string.Join(",", entry.Where(e => !e.SyncEqualToOriginal).Select(e => e.SyncDelta.Delta));
-               // This continue also skips the syncing-provider publish below for this group.
-               if (deltaArray == string.Empty)
-                  continue;
 
                var deltaJsonArray = "[" + deltaArray + "]";
                if (RamphastosConfig.WriteSyncDebugInfo && Logger.IsDebugEnabled())
