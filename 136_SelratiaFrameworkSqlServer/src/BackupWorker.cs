@@ -1,5 +1,6 @@
 using System.Data.Common;
 using System.IO.Packaging;
+using Microsoft.Data.SqlClient;
 using Microsoft.SqlServer.Dac;
 
 namespace Selratia.Framework.SqlServer;
@@ -59,6 +60,16 @@ public static class BackupWorker
 		// Restore takes its target from the connection's database, so the caller chooses the
 		// destination by which database the connection names.
 		var databaseName = connection.Database;
+
+		// An import is refused into a database that holds user objects, and the callers name the
+		// application's existing database, so it is dropped first and the import creates it anew.
+		using (var master = new SqlConnection(new SqlConnectionStringBuilder(connectionString) { InitialCatalog = "master" }.ConnectionString))
+		using (var drop = new SqlCommand("IF DB_ID(@name) IS NOT NULL BEGIN DECLARE @db nvarchar(300) = QUOTENAME(@name); EXEC(N'ALTER DATABASE ' + @db + N' SET SINGLE_USER WITH ROLLBACK IMMEDIATE; DROP DATABASE ' + @db) END", master))
+		{
+			drop.Parameters.AddWithValue("@name", databaseName);
+			master.Open();
+			drop.ExecuteNonQuery();
+		}
 
 		// Import .bacpac into the target database
 		var services = new DacServices(connectionString);
