@@ -316,7 +316,7 @@ namespace Selratia.Services.ColibriTask
             }
 
             bool isStandardsScan = recipeCalcRequest.ProductTemplate.ProductTemplateData.BatchRecipeScanType == BatchRecipeScanType.Standards;
-            WeightingFactorsPoco weightingFactors = recipeCalcHelper.GetWeightingFactors(sequentialGroup, new WeightingInfluenceForSearchAndCorrect(isStandardsScan, isStandardsScan, isStandardsScan, sequentialGroup.GetIsContrastEnabled()));
+            WeightingFactorsPoco weightingFactors = recipeCalcHelper.GetWeightingFactors(sequentialGroup, new WeightingInfluenceForSearchAndCorrect(isStandardsScan, isStandardsScan, isStandardsScan, !sequentialGroup.GetIsContrastEnabled()));
             List<IntermediateResult> intermediateResults = new List<IntermediateResult>();
             using (new ReadonlyRepositoryContext())
             {
