@@ -48,6 +48,15 @@ namespace Enterprise.Tests
     {
         private sealed class SingletonLogger : DummyLogger, IColibriLoggerSingleton { }
 
+        /// <summary>The program's status with D65/10° as its default light and no favoured lights, as a new database has.</summary>
+        private sealed class D65Status : ColibriStatusPoco
+        {
+            public D65Status() : base(null, null, null, null, null, null, null) { }
+            public override StdObserver DefaultStdObserver { get => StdObserver.TenDegree; set { } }
+            public override StdIlluminant DefaultStdIlluminant { get => StdIlluminant.D65; set { } }
+            public override StdIlluminantObserver[] DbFavouredStdIllObs { get => new StdIlluminantObserver[0]; set { } }
+        }
+
         // ---- Search-and-correct weighting ----
 
         /// <summary>The program's helper, with the weighting the search-and-correct group asks for kept.</summary>
@@ -92,6 +101,47 @@ namespace Enterprise.Tests
             // BALANCED scales the default contrast weight 200 by 1.25; optimization switched off
             // would divide it by 100.
             Assert.Equal(250, helper.Factors.ContrastWeightingFactor, 6);
+        }
+
+        // ---- Push and forward recipes and shades ----
+
+        private sealed class NoProducts : IHubProductService
+        {
+            public Task<IReadOnlyCollection<ProductPreview>> GetProductsByProductTemplateOidAsync(Guid sourceProductTemplateOid, CancellationToken ct = default)
+                => Task.FromResult<IReadOnlyCollection<ProductPreview>>(new List<ProductPreview>());
+            public Task<bool> PushProductToHubAsync(Guid productTemplateOid, string name, CancellationToken ct = default) => throw new NotSupportedException();
+            public Task<bool> ProductNameExistsInHubAsync(string name, CancellationToken ct = default) => throw new NotSupportedException();
+            public Task<bool> ProductTemplateExistsInHubAsync(Guid name, CancellationToken ct = default) => throw new NotSupportedException();
+            public Task<IReadOnlyCollection<ProductPreview>> GetAllProducts(CancellationToken ct = default) => throw new NotSupportedException();
+        }
+
+        private sealed class NoHubSettings : IHubSettingService
+        {
+            public Task<string> GetRecipeSkuPropertyTypeIdIfSetAsync(CancellationToken ct = default) => Task.FromResult<string>(null);
+            public Task<HubPhysicalOrPredictedMode> GetHubPhysicalOrPredictedModeAsync(CancellationToken ct = default) => Task.FromResult(default(HubPhysicalOrPredictedMode));
+            public Task<MeasurementGeometryDtoEnum?> GetDefaultSpectrumConditionSettingsValueAsync(CancellationToken ct = default) => throw new NotSupportedException();
+            public Task<Guid> GetClosedAssignmentCollectionOidAsync(CancellationToken ct = default) => throw new NotSupportedException();
+            public Task<string> GetShadeSkuPropertyTypeIdIfSetAsync(CancellationToken ct = default) => throw new NotSupportedException();
+            public Task<IList<IlluminantObserverDtoEnum>> GetIlluminantObserversForColorCoordinates(CancellationToken ct = default) => throw new NotSupportedException();
+            public Task<IlluminantObserverDtoEnum> GetRgbIlluminantObserverAsync(CancellationToken ct = default) => throw new NotSupportedException();
+            public Task<string> GetRecipeProductPropertyTypeIdIfSetAsync(CancellationToken ct = default) => throw new NotSupportedException();
+        }
+
+        private sealed class Platform : IColibriPlatformProvider
+        {
+            public string GetPlatformId() => "p1";
+            public void SetPlatformId(string platformId) { }
+        }
+
+        [Fact]
+        public async Task PushAndForwardForATemplateWithoutHubProductReportsAWarning()
+        {
+            var service = new SendRecipeToColorHubDestinationService(null, new SingletonLogger(), null, new NoProducts(), new NoHubSettings(),
+                null, null, new D65Status(), null, null, null, new Platform());
+
+            var warnings = await service.PushAndForwardRecipeAndShadeToColorHubAsync(new[] { Guid.NewGuid() }, Guid.NewGuid(), Guid.NewGuid(), false, null);
+
+            Assert.Single(warnings);
         }
     }
 }

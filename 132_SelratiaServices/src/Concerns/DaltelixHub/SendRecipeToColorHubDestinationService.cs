@@ -100,7 +100,6 @@ public class SendRecipeToColorHubDestinationService : ISendRecipeToColorHubDesti
     var uri = GetPushAndForwardRecipeAndShadeUri();
     logger.DebugFormat("Push and forward recipes and shades to hub: '{0}'", uri);
 
-    var product = await GetProductAsync(productTemplateOid, ct);
     var optionalPropertyTypeIdForRecipe = await GetOptionalPropertyTypeIdForSkuAsync(ct);
     var hubPhysicalOrPredictedMode = await hubSettingService.GetHubPhysicalOrPredictedModeAsync(ct);
 
@@ -110,6 +109,7 @@ public class SendRecipeToColorHubDestinationService : ISendRecipeToColorHubDesti
 
     try
     {
+      var product = await GetProductAsync(productTemplateOid, ct);
       var recipes = await colibriRecipeRepository.GetRecipesFromSelratiaAsync(
         recipeOids.ToList(),
         illuminants,
