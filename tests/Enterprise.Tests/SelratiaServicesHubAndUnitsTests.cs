@@ -143,5 +143,34 @@ namespace Enterprise.Tests
 
             Assert.Single(warnings);
         }
+
+        // ---- Re-login inside a token refresh ----
+
+        private sealed class ProductInfo : IProductInfoHelper
+        {
+            public string SimpleApplicationName => "Tests";
+            public string ApplicationVersion => "1.0";
+        }
+
+        /// <summary>A spectro server that turns every request away as unauthorized.</summary>
+        private sealed class Unauthorized : HttpMessageHandler, IHttpClientFactory
+        {
+            public HttpClient CreateClient(string name) => new HttpClient(this, false);
+            protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+                => Task.FromResult(new HttpResponseMessage(HttpStatusCode.Unauthorized) { Content = new StringContent("") });
+        }
+
+        [Fact]
+        public async Task SpectroTokenRefreshWhoseReLoginIsUnauthorizedEnds()
+        {
+            var state = new WebPlatformSpectroClientState(null, new WebPlatformSpectroClientStateKeeper()) { SpectroServerUrl = "http://127.0.0.1:9/" };
+            var productInfo = new ProductInfo();
+            var client = new WebPlatformSpectroHttpClient(new SingletonLogger(), null, null, null, null, productInfo, null, null, null,
+                new Platform(), state, new HttpClientService(productInfo, new Unauthorized()));
+
+            var refresh = client.TryRefreshTokenAsync();
+
+            Assert.Same(refresh, await Task.WhenAny(refresh, Task.Delay(TimeSpan.FromSeconds(20))));
+        }
     }
 }

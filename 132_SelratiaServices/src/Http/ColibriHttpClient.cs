@@ -270,9 +270,10 @@ public class ColibriHttpClient : IColibriHttpClient
 	private async Task<JToken> LoginAndGetTokenAsync(Uri loginRequestUri, CancellationToken ct)
 	{
 		// The login request carries an empty bearer token, because no token exists yet at this
-		// point.
+		// point. A refreshed token cannot help it, so an unauthorized login is retried without a
+		// refresh; the re-login inside the refresh would otherwise wait on its own lock.
 		var httpResponseMessage = await httpClientService.SendWithHttpContentAsync(
-			() => GetRequestMessage(loginRequestUri, "", GetWebApiKey(), HttpMethod.Post, GetPlatform(), GetSession()), GetLoginHttpContent, true, TryRefreshTokenInternalAsync, ct).ConfigureAwait(false);
+			() => GetRequestMessage(loginRequestUri, "", GetWebApiKey(), HttpMethod.Post, GetPlatform(), GetSession()), GetLoginHttpContent, true, _ => Task.CompletedTask, ct).ConfigureAwait(false);
 
 		var result = await httpResponseMessage.Content.ReadAsStringAsync(ct).ConfigureAwait(false);
 
