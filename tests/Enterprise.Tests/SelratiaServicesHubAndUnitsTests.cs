@@ -172,5 +172,40 @@ namespace Enterprise.Tests
 
             Assert.Same(refresh, await Task.WhenAny(refresh, Task.Delay(TimeSpan.FromSeconds(20))));
         }
+
+        // ---- IFSX substrate without spectrum ----
+
+        [Fact]
+        public async Task IfsxStandardsImportCompletesWithASubstrateWhoseOverWhiteValueHasNoSpectrum()
+        {
+            var logger = new SingletonLogger();
+            var status = new D65Status();
+            var substrateFactory = new SubstrateFactory(new AbstractSampleFactory(null, null, null, null, null, null, status), null, null);
+            var importer = new IfsxColorantSetImporter(null, null, null, new SpectrumHelper(), null, null, null, null, null, logger, substrateFactory,
+                null, null, null, null, null, null, null, null, null, new IfDateTimeParser(logger), null, null, null, null, null, null);
+            var paper = new Selratia.Domain.ImportExport.Ifsx.Substrate
+            {
+                Header = new Header[0],
+                PlainPaper = new[] { new SubstratePlainPaper { First = new[] { new First { MeasValuePaper = new[] { new MeasValuePaper {
+                    MeasurementValue = new[] { new MeasurementValue { Header = new[] { new Header { Name = "paper" } } } } } } } } } },
+            };
+            var ifsx = new InkFormulation
+            {
+                Assortment = new[] { new InkFormulationAssortment
+                {
+                    Header = new[] { new Header { Name = "Set A" } },
+                    AssortmentData = new[] { new InkFormulationAssortmentAssortmentData { Samples = new[] { new InkFormulationAssortmentAssortmentDataSamples {
+                        CalibSamples = new[] { new InkFormulationAssortmentAssortmentDataSamplesCalibSamplesCalibSample { Header = new Header[0], Substrate = new[] { paper } } } } } } },
+                } },
+            };
+
+            // A folder's type takes its logger from the service locator.
+            new ServiceCollection().UseSelratiaBindings(new DummyLogger(), LifeStyle.Scoped, useAsServiceLocator: true);
+
+            // The sample has no name, so no standard comes of it; only its substrate is read.
+            var standards = await importer.ImportStandardsFromIfsxFileAsync(ifsx, null, new Folder(), 0.01, false, null, persistDataInDb: false);
+
+            Assert.Empty(standards);
+        }
     }
 }

@@ -1850,7 +1850,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 		}
 		SampleTechnologyType technologyType = GetSubstrateType(inkFormSubstrate).TechnologyType;
 		Measurement measurementFromSubstrate = GetMeasurementFromSubstrate(inkFormSubstrate, assortmentType, fallbackSpectrumCondition, spectrumConditionCache, ifsxInstrumentTypeCache, progress);
-		Substrate substrate = substrateFactory.CreateCalibrationSubstrate("", name, info, SampleLifeCycleStatus.Undefined, new List<Measurement> { measurementFromSubstrate }, technologyType.EnumType, null, substrateCreationDate, null, null, new BlobSample(), null);
+		Substrate substrate = substrateFactory.CreateCalibrationSubstrate("", name, info, SampleLifeCycleStatus.Undefined, measurementFromSubstrate == null ? new List<Measurement>() : new List<Measurement> { measurementFromSubstrate }, technologyType.EnumType, null, substrateCreationDate, null, null, new BlobSample(), null);
 		if (substrateFolder != null)
 		{
 			substrate.FolderOid = substrateFolder.Oid;
@@ -1921,7 +1921,7 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 						InkFormulationAssortmentType assortmentType = GetAssortmentType(inkFormulationAssortmentAssortmentData);
 						SampleTechnologyType technologyType = GetSubstrateType(inkFormSubstrate).TechnologyType;
 						Measurement measurementFromSubstrate = GetMeasurementFromSubstrate(inkFormSubstrate, assortmentType, fallbackSpectrumCondition, spectrumConditionCache, ifsxInstrumentTypeCache, progress);
-						Substrate substrate = substrateFactory.CreateSubstrate("", name, info, SampleLifeCycleStatus.Undefined, new List<Measurement> { measurementFromSubstrate }, technologyType.EnumType, null, substrateCreationDate, null, null, new BlobSample(), null);
+						Substrate substrate = substrateFactory.CreateSubstrate("", name, info, SampleLifeCycleStatus.Undefined, measurementFromSubstrate == null ? new List<Measurement>() : new List<Measurement> { measurementFromSubstrate }, technologyType.EnumType, null, substrateCreationDate, null, null, new BlobSample(), null);
 						if (substrateFolder != null)
 						{
 							substrate.FolderOid = substrateFolder.Oid;
@@ -1957,6 +1957,10 @@ public class IfsxColorantSetImporter : IIfsxColorantSetImporter
 			return null;
 		}
 		double[] overWhiteSpectrum = TryTransformInkFormulationMeasurementValue(inkFormMeasurementValueOverWhite);
+		if (overWhiteSpectrum == null)
+		{
+			return null;
+		}
 		MeasurementValue inkFormSecondMeasurementValue = inkFormSubstrate.PlainPaper?.FirstOrDefault()?.Second?.FirstOrDefault()?.MeasValuePaper?.FirstOrDefault()?.MeasurementValue?.FirstOrDefault();
 		double[] secondSpectrum = TryTransformInkFormulationMeasurementValue(inkFormSecondMeasurementValue);
 		DateTime dt = TryParseDateTime(inkFormMeasurementValueOverWhite.Header?.FirstOrDefault());
