@@ -207,5 +207,16 @@ namespace Enterprise.Tests
 
             Assert.Empty(standards);
         }
+
+        // ---- Dosage units ----
+
+        [Fact]
+        public void GramsAndMilligramsConvertByAThousand()
+        {
+            var unitHelper = new UnitHelper();
+
+            Assert.Equal(1000, unitHelper.UnitConversionFactor(DOSAGE_UNIT.GRAMM, DOSAGE_UNIT.MG), 9);
+            Assert.Equal(0.001, unitHelper.UnitConversionFactor(DOSAGE_UNIT.MG, DOSAGE_UNIT.GRAMM), 9);
+        }
     }
 }

@@ -39,7 +39,7 @@ public class UnitHelper : IUnitHelper
                 break;
 
             case DOSAGE_UNIT.MG:
-                factor *= 1000.0;
+                factor *= 1.0 / 1000000.0;
                 break;
 
             // Liquids
@@ -61,7 +61,7 @@ public class UnitHelper : IUnitHelper
         }
 
         // The second switch undoes the first for the target unit, for example G to MG gives 1/1000
-        // * 1/1000.
+        // * 1000000.
         switch (futureUnit)
         {
             // Solids
@@ -78,7 +78,7 @@ public class UnitHelper : IUnitHelper
                 break;
 
             case DOSAGE_UNIT.MG:
-                factor *= 1.0 / 1000.0;
+                factor *= 1000000.0;
                 break;
 
             // Liquids
