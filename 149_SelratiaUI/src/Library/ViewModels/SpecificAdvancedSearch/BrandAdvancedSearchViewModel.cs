@@ -383,6 +383,7 @@ public class BrandAdvancedSearchViewModel : ColibriViewModel, IDisposable
                 CieB = SpecificColorPickerViewModel?.CieB,
                 DeltaE = SpecificColorPickerViewModel?.DeltaE,
                 DeltaE00 = SpecificColorPickerViewModel?.DeltaE00,
+                DeltaECmc = SpecificColorPickerViewModel?.DeltaECmc,
             });
         }
         catch (Exception e)
