@@ -144,6 +144,26 @@ namespace Enterprise.Tests
         }
 
 
+        [Fact]
+        public void MarkingACommandWhoseMenuEntryIsHiddenLeavesTheMenuAlone()
+        {
+            var container = Build();
+            using (AsyncScopedLifestyle.BeginScope(container))
+            {
+                var main = (MainViewModel)OpenMainApplication(container).DefaultWindowModel.RootViewModel;
+                // Nobody is signed in: the menu is built without permissions, so the editor's entry is hidden.
+                main.NavigationBarViewModel.InitMainMenu(main);
+                // The menu loads the user's shortcuts in the background; let them finish (or fail) first.
+                var deadline = DateTime.UtcNow.AddSeconds(10);
+                while (main.NavigationBarViewModel.KeyboardShortcuts == null && DateTime.UtcNow < deadline)
+                    Thread.Sleep(20);
+
+                main.MarkUiElementActive(ColibriCommandType.EditColorQualityColibriCommand);
+
+                Assert.Null(main.NavigationBarViewModel.TryGetMenuItemById(ColibriCommandType.EditColorQualityColibriCommand.HumanReadableName));
+            }
+        }
+
         private sealed class NoCustomProperties : ISearchBizService
         {
             public Task<Dictionary<CustomPropertyEntityTypeEnum, IReadOnlyCollection<SearchCustomProperty>>> GetSearchCustomPropertiesAsync(CancellationToken cancellationToken) =>

@@ -534,11 +534,11 @@ namespace Selratia.Ui.Main.ViewModels
                 throw new Exception("navigationIdAsString is null");
 
             if (!this.menuNodesPerNavigationId.TryGetValue(navigationIdAsString, out var NoteWithParent))
-                throw new InvalidOperationException("Could not find menu item for command '" + navigationIdAsString + "'.");
+                return null;
 
             // Looking up an id also makes it the active path: the found node and its parent are
-            // marked active, and the previous path is deactivated. A lookup for an unknown id
-            // throws here, so callers never actually receive null for a missing entry.
+            // marked active, and the previous path is deactivated. An unknown id, such as one of a
+            // hidden or disabled item (those are not indexed), returns null and changes nothing.
             var queue = new Queue<MenuNodeWithParent>([NoteWithParent]);
             this.MakeActive(queue);
 
