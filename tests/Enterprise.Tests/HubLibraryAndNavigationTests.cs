@@ -192,5 +192,76 @@ namespace Enterprise.Tests
                 Assert.Equal(2.5, searched.DeltaECmc);
             }
         }
+
+        /// <summary>A hub with no products, and no product property set in its settings.</summary>
+        private sealed class EmptyHub : IHubSettingService, IHubProductService
+        {
+            public Task<string> GetRecipeProductPropertyTypeIdIfSetAsync(CancellationToken ct = default) => Task.FromResult<string>(null);
+            public Task<IReadOnlyCollection<ProductPreview>> GetAllProducts(CancellationToken ct = default) => Task.FromResult<IReadOnlyCollection<ProductPreview>>(new ProductPreview[0]);
+            public Task<MeasurementGeometryDtoEnum?> GetDefaultSpectrumConditionSettingsValueAsync(CancellationToken ct = default) => throw new NotSupportedException();
+            public Task<Guid> GetClosedAssignmentCollectionOidAsync(CancellationToken ct = default) => throw new NotSupportedException();
+            public Task<string> GetShadeSkuPropertyTypeIdIfSetAsync(CancellationToken ct = default) => throw new NotSupportedException();
+            public Task<IList<IlluminantObserverDtoEnum>> GetIlluminantObserversForColorCoordinates(CancellationToken ct = default) => throw new NotSupportedException();
+            public Task<IlluminantObserverDtoEnum> GetRgbIlluminantObserverAsync(CancellationToken ct = default) => throw new NotSupportedException();
+            public Task<string> GetRecipeSkuPropertyTypeIdIfSetAsync(CancellationToken ct = default) => throw new NotSupportedException();
+            public Task<HubPhysicalOrPredictedMode> GetHubPhysicalOrPredictedModeAsync(CancellationToken ct = default) => throw new NotSupportedException();
+            public Task<bool> PushProductToHubAsync(Guid productTemplateOid, string name, CancellationToken ct = default) => throw new NotSupportedException();
+            public Task<bool> ProductNameExistsInHubAsync(string name, CancellationToken ct = default) => throw new NotSupportedException();
+            public Task<bool> ProductTemplateExistsInHubAsync(Guid name, CancellationToken ct = default) => throw new NotSupportedException();
+            public Task<IReadOnlyCollection<ProductPreview>> GetProductsByProductTemplateOidAsync(Guid sourceProductTemplateOid, CancellationToken ct = default) => throw new NotSupportedException();
+        }
+
+        /// <summary>A database without product templates, whose recipes load as nothing (SQL Server is not here).</summary>
+        private sealed class EmptyDatabase : IProductTemplateRepository, IDataBrowserBizService
+        {
+            public Task<IList<ProductTemplate>> GetByFilterAsync(ProductTemplateFilterSet filter, CancellationToken cancellationToken) => Task.FromResult<IList<ProductTemplate>>(new List<ProductTemplate>());
+            public Task<IReadOnlyCollection<ModelBase>> LoadElementsForNavigationAsync(Type elementType, ICollection<Guid> oids, CancellationToken ct) => Task.FromResult<IReadOnlyCollection<ModelBase>>(new ModelBase[0]);
+            public IList<ProductTemplate> GetByFilter(ProductTemplateFilterSet filter, CancellationToken cancellationToken) => throw new NotSupportedException();
+            public int Count(ProductTemplateFilterSet filterSet, CancellationToken cancellationToken) => throw new NotSupportedException();
+            public Task<int> CountAsync(ProductTemplateFilterSet filterSet, CancellationToken cancellationToken) => throw new NotSupportedException();
+            public Task<ProductTemplate> GetSingleAsync(Guid id, CancellationToken cancellationToken) => throw new NotSupportedException();
+            public ProductTemplate GetSingle(Guid id, CancellationToken cancellationToken) => throw new NotSupportedException();
+            public Task<IList<ProductTemplate>> GetAllAsync(CancellationToken cancellationToken) => throw new NotSupportedException();
+            public IList<ProductTemplate> GetAll(CancellationToken cancellationToken) => throw new NotSupportedException();
+            public Task<int> SaveAsync(ProductTemplate entity, CancellationToken cancellationToken) => throw new NotSupportedException();
+            public int Save(ProductTemplate entity, CancellationToken cancellationToken) => throw new NotSupportedException();
+            public Task<int> SaveAsync(IList<ProductTemplate> entities, CancellationToken cancellationToken) => throw new NotSupportedException();
+            public int Save(IList<ProductTemplate> entities, CancellationToken cancellationToken) => throw new NotSupportedException();
+            public Task<int> CountAsync(FilterSet filterSet, CancellationToken cancellationToken) => throw new NotSupportedException();
+            public int Count(FilterSet filterSet, CancellationToken cancellationToken) => throw new NotSupportedException();
+            public Task<ModelBase> LoadElementAsync(IPreviewElement element, CancellationToken ct) => throw new NotSupportedException();
+            public Task<IReadOnlyCollection<ModelBase>> LoadElementsAsync(IReadOnlyCollection<IPreviewElement> elements, CancellationToken ct) => throw new NotSupportedException();
+            public Task<ModelBase> LoadElementForNavigationAsync(IPreviewElement element, CancellationToken ct) => throw new NotSupportedException();
+            public Task<IReadOnlyCollection<ModelBase>> LoadElementsForNavigationAsync(IReadOnlyCollection<IPreviewElement> elements, CancellationToken ct) => throw new NotSupportedException();
+            public Task<ModelBase> LoadElementAsync(Type elementType, Guid oid, CancellationToken ct) => throw new NotSupportedException();
+            public Task<IReadOnlyCollection<ModelBase>> LoadElementsAsync(Type elementType, ICollection<Guid> oids, CancellationToken ct) => throw new NotSupportedException();
+            public Task<ModelBase> LoadElementForNavigationAsync(Type elementType, Guid oid, CancellationToken ct) => throw new NotSupportedException();
+            public string GetNameFromModelBase(ModelBase modelBase) => throw new NotSupportedException();
+            public Task<ModelBase> LoadSearchedElementAsync(IPreviewSearchResult searchResult, CancellationToken ct) => throw new NotSupportedException();
+            public Task<IPreviewElement> LoadSearchedPreviewElementAsync(IPreviewSearchResult searchResult, CancellationToken ct) => throw new NotSupportedException();
+            public Task<IReadOnlyCollection<ModelBase>> LoadSearchedElementsAsync(IReadOnlyCollection<IPreviewSearchResult> searchResult, CancellationToken ct) => throw new NotSupportedException();
+            public Task<IReadOnlyCollection<IPreviewElement>> LoadSearchedPreviewElementsAsync(IReadOnlyCollection<IPreviewSearchResult> searchResult, CancellationToken ct) => throw new NotSupportedException();
+            public Task<IReadOnlyCollection<ProductionData>> LoadProductionDataAsync(IReadOnlyCollection<Guid> oids, CancellationToken ct) => throw new NotSupportedException();
+            public Task<ProductionData> LoadProductionDataAsync(Guid oid, CancellationToken ct) => throw new NotSupportedException();
+            public LibraryElementTypeEnum GetLibraryElementType(object firstElement, Type elementType) => throw new NotSupportedException();
+            public Task<IReadOnlyCollection<ModelBase>> LoadDbElementsAsync(LibraryElementTypeEnum previewElementType, IEnumerable<Guid> oids, IReadOnlyCollection<IPreviewSearchResult> searchResults, bool forNavigation = true, CancellationToken ct = default) => throw new NotSupportedException();
+        }
+
+        [Fact]
+        public async Task ClassicSendOfARecipeWhoseProductCannotBeGuessedDoesNotThrow()
+        {
+            var container = Build();
+            using (AsyncScopedLifestyle.BeginScope(container))
+            {
+                var logger = container.GetInstance<IColibriLoggerSingleton>();
+                var hub = new EmptyHub();
+                var database = new EmptyDatabase();
+                // No product to guess from, so the template would have to be chosen; the classic entry has no window to ask in.
+                var push = new PushRecipeAndDirectlyAssignUiService(container.GetInstance<Selratia.Ui.Interfaces.ILibraryUiService>(), null, logger,
+                    new HubProductGuessingUiService(hub, logger, null, database, hub), null, database);
+
+                await push.SendToPosAsyncFromClassic(null, Guid.NewGuid(), CancellationToken.None);
+            }
+        }
     }
 }

@@ -96,11 +96,15 @@ public class PushRecipeAndDirectlyAssignUiService
             logger.Debug("We were able to guess the product template and therefore the product to be used - no need to show the product template selection. Go.");
             await OpenEventHandlerProductTemplate(toastProvider, productTemplateOids.Single(), recipeOids, progress, ct);
         }
+        else if (mainViewModel == null)
+        {
+            // SendToPosAsyncFromClassic passes no main view model, so there is no window to show
+            // the product template selection in, and nothing is pushed.
+            logger.Debug("No MainViewModel available to show the product template selection.");
+        }
         else
         {
             logger.Debug("We could not guess the product template and therefore show the product template selection.");
-            // mainViewModel is null when called from SendToPosAsyncFromClassic. That path reaches
-            // this branch whenever the guess does not give exactly one template.
             await
                 libraryUiService.SelectProductTemplateFromModalLibraryAsync(mainViewModel.CurrentViewModel,
                         (_, e) => OpenEventHandlerProductTemplate(e, toastProvider, recipeOids, progress, ct),
