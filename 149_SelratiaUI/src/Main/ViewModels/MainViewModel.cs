@@ -329,6 +329,8 @@ public class MainViewModel : ColibriViewModel, IModalStackProviderAndMainViewMod
             catch (Exception e) 
             {
                 ShowErrorAndLogDetails(log, e, ColibriModule.ColibriModuleEnum.Ui, nameof(WaitAndDoGetInfoMessagesAsync));
+                // A failed poll waits too before the next one; a cancelled wait returns and ends the loop.
+                await SleepService.WaitAsync(TimeSpan.FromMinutes(30), cancellationToken).ConfigureAwait(false);
             }
         }
     }
