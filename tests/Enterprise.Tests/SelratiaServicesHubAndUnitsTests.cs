@@ -218,5 +218,14 @@ namespace Enterprise.Tests
             Assert.Equal(1000, unitHelper.UnitConversionFactor(DOSAGE_UNIT.GRAMM, DOSAGE_UNIT.MG), 9);
             Assert.Equal(0.001, unitHelper.UnitConversionFactor(DOSAGE_UNIT.MG, DOSAGE_UNIT.GRAMM), 9);
         }
+
+        [Fact]
+        public void KilogramsAndPoundsConvertToGramsByTheirOwnWeights()
+        {
+            var unitHelper = new UnitHelper();
+
+            Assert.Equal(1000, unitHelper.UnitConversionFactor(DOSAGE_UNIT.KG, DOSAGE_UNIT.GRAMM), 9);
+            Assert.Equal(453.59237, unitHelper.UnitConversionFactor(DOSAGE_UNIT.POUND, DOSAGE_UNIT.GRAMM), 9);
+        }
     }
 }

@@ -34,7 +34,7 @@ public class UnitHelper : IUnitHelper
                 factor *= 1.0 / 1000.0;
                 break;
 
-            case DOSAGE_UNIT.KG:
+            case DOSAGE_UNIT.POUND:
                 factor *= 0.45359237;
                 break;
 
@@ -73,7 +73,7 @@ public class UnitHelper : IUnitHelper
                 factor *= 1000;
                 break;
 
-            case DOSAGE_UNIT.KG:
+            case DOSAGE_UNIT.POUND:
                 factor /= 0.45359237;
                 break;
 
