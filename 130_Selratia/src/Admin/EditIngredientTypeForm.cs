@@ -211,6 +211,8 @@ public class EditIngredientTypeForm : PopupForm
                     (int)
                     ColorGroup
                         .None, 0));
+            this.comboBoxColorGroup.EditValue =
+                (int)ColorGroup.None;
         }
         else
         {
