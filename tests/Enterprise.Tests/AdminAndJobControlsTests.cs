@@ -93,4 +93,35 @@ public class AdminAndJobControlsTests
         Assert.Equal((int)IngredientType.Effectpigment, ingredient.IngredientType);
         Assert.Equal((int)ColorGroup.None, ingredient.ColorGroup);
     }
+
+    /// <summary>
+    /// A user with the imperial thickness permission creates a colorant set in the properties
+    /// dialog as the colorant set editor opens it; the set is saved with the sub-industry's US
+    /// thickness unit, not with no selection (-1).
+    /// </summary>
+    [Fact]
+    public void NewColorantSetOfAnImperialUserIsSavedWithAUsThicknessUnit()
+    {
+        DataImportTests.UseDesktopBindings();
+        var principals = (ColibriRichClientClaimsPrincipalProvider)ServiceLocator.ObjectFactory.Create<IColibriClaimsPrincipalProvider>();
+        principals.ClaimsPrincipal = new ClaimsPrincipal(new ClaimsIdentity(
+            new[] { new Claim(ClaimTypes.Role, Permission.ImperialThicknessUnitEdit.Oid.ToString()) }, "Test"));
+        try
+        {
+            using var dlg = new ColorantSetPropertiesForm { Mode = COLORANTSET_EDITOR_MODE.NEW_COLORANTSET, ShowLoadButton = true };
+            var result = ShowAndRun(dlg, () =>
+            {
+                ((TextEdit)dlg.Controls.Find("textEditName", true).Single()).Text = "Plastics set";
+                ((SimpleButton)dlg.Controls.Find("buttonOK", true).Single()).PerformClick();
+            }, out var failure);
+
+            Assert.Null(failure);
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal(2, dlg.ColorantSetRow.UsDefaultThicknessUnit);
+        }
+        finally
+        {
+            principals.ClaimsPrincipal = null!;
+        }
+    }
 }

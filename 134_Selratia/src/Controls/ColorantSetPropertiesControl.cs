@@ -64,13 +64,13 @@ namespace Selratia.Controls
             this.InitIndustrySelection();
             this.InitThicknessUnitSelection();
             this.InitViscosityUnitSelection();
+            this.InitImperialThicknessUnit();
             // Unchecked baseline for the volumetric option. InitFromColorantSet may then change it
             // from the row or from the permission.
             this.checkEditVolumetricCalculation.EditValue = false;
             // Must come before line 60, which reads colorantSetRow.
             this.InitFromColorantSet();
             this.InitFormulationTypeSelection(colorantSetRow.IsInkIndustry());
-            this.InitImperialThicknessUnit();
         }
 
         private void InitViscosityUnitSelection()
