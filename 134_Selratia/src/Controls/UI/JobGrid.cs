@@ -313,13 +313,12 @@ namespace Selratia.Controls.UI
             {
                 return;
             }
-            // The selected handles are captured before any rows are removed, yet each later handle
-            // is mapped to a source index after earlier removals. With more than one row selected,
-            // later mappings may point at shifted rows.
-            foreach (int num in selectedRows)
+            // Every selected handle is mapped to its folder before any row is removed, so earlier
+            // removals cannot shift the rows that later handles stand for.
+            List<IFolder> selectedFolders = selectedRows.Select(num => ((List<IFolder>)this.gridViewJob.DataSource)[this.gridViewJob.GetDataSourceRowIndex(num)]).ToList();
+            foreach (IFolder selectedFolder in selectedFolders)
             {
-                int dataSourceRowIndex = this.gridViewJob.GetDataSourceRowIndex(num);
-                IJob job = ColibriBusinessObjectFactory.GetJob(((List<IFolder>)this.gridViewJob.DataSource)[dataSourceRowIndex].OID);
+                IJob job = ColibriBusinessObjectFactory.GetJob(selectedFolder.OID);
                 if (job != null)
                 {
                     job.Delete();
