@@ -38,6 +38,22 @@ namespace Enterprise.Tests;
 [Collection("ServiceLocator")]
 public class AdminAndJobControlsTests
 {
+    private sealed class SingletonLogger : DummyLogger, IColibriLoggerSingleton { }
+
+    /// <summary>The container as DataImportTests.UseDesktopBindings builds it, with the desktop's image services (C5).</summary>
+    private static void UseDesktopBindingsWithImages()
+    {
+        var services = new ServiceCollection();
+        services.UseSelratiaBindings(new DummyLogger(), LifeStyle.Scoped, useAsServiceLocator: true)
+            .Add<DomainBindings>().Add<ColorimetryBindings>().Add<ComputationBindings>().Add<ComputationMatchingBindings>()
+            .Add<Selratia.Biz.BizBindings>().Add<C15.C15Bindings>().Add<C5.C5Bindings>()
+            .Add<Selratia.Biz.LocalSettings.Windows.BizLocalSettingsWindowsBindings>();
+        services.AddSingleton<IColibriLogger>(new DummyLogger());
+        services.AddSingleton<IColibriLoggerSingleton>(new SingletonLogger());
+        services.AddSingleton(typeof(Microsoft.Extensions.Logging.ILogger<>), typeof(Microsoft.Extensions.Logging.Abstractions.NullLogger<>));
+        services.AddSingleton(typeof(Selratia.Domain.Interfaces.Biz.IColibriStatusPoco), _ => null!);
+    }
+
     private static T Field<T>(object owner, string name) =>
         (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
 
@@ -122,6 +138,54 @@ public class AdminAndJobControlsTests
         finally
         {
             principals.ClaimsPrincipal = null!;
+        }
+    }
+
+    /// <summary>
+    /// A measurement with a gloss of 12.3456 is shown in the details panel; showing it leaves the
+    /// stored gloss as it was and reports no change.
+    /// </summary>
+    [Fact]
+    public void ShowingAMeasurementKeepsItsGlossAndReportsNoChange()
+    {
+        // The panel reads the user's temperature unit only where a container is set up.
+        ColibriDependencyInjection.ClearServiceLocator();
+        using var panel = new MeasurementDetailsControl();
+        UseDesktopBindingsWithImages();
+
+        // Offline, as on an exported QC job (no database): the sample has no dilution levels.
+        SelratiaPersistenceManager.Init(new ExportQCJobPersistenceManager(new ExportQCJob()));
+        try
+        {
+            var bo = new SampleBO();
+            var row = bo.Sample.NewSampleRow();
+            row.Sample_OID = Guid.NewGuid();
+            row.Name = "Glossy red";
+            row.SampleType = (int)SAMPLE_TYPE.Standard;
+            row.BreakdownLevel = 100;
+            bo.Sample.AddSampleRow(row);
+            var spectrum = new SpectrumBO();
+            var conditions = spectrum.SpectrumConditions.AddSpectrumConditionsRow(
+                Guid.NewGuid(), "Reflectance", GeometryType.GEOMETRY_D8.Code, "SPIN", 400, 10, 31, "nm", "absolute",
+                (string)SpectrumOriginType.Measured, "Test", "Test", "1", string.Empty, string.Empty, 0, (int)BandpassCorrectedState.Corrected);
+            spectrum.AddSpectrum(Enumerable.Repeat(0.4, 31).ToArray(), 1, false, conditions);
+            bo.SetOverWhiteSpectrum(spectrum);
+            var meas = new SampleImpl(bo).SpectrumMeasCollection.Measurement;
+            meas.Gloss = 12.3456;
+            // A picture taken with the measurement, still held in memory.
+            bo.CreateImageBoIfNotAlreadyExisting();
+            bo.ImageBo.AddImage(new System.Drawing.Bitmap(8, 8), meas.SampleSpectrumOid, "Sample_Spectrum", 1, "Camera", null);
+
+            int changes = 0;
+            panel.OnChanged += (s, e) => changes++;
+            panel.Meas = meas;
+
+            Assert.Equal(12.3456, meas.Gloss);
+            Assert.Equal(0, changes);
+        }
+        finally
+        {
+            SelratiaPersistenceManager.Init((Selratia.BusinessLayer.I_BL_DALTELIX_API.ISelratiaPersistenceManager)null!);
         }
     }
 }

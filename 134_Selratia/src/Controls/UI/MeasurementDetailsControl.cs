@@ -434,7 +434,9 @@ public class MeasurementDetailsControl : DevExpress.XtraEditors.XtraUserControl,
             this.xtraTabPageSparkle.Dispose();
         } else {
             if (measExt != null) {
+                this.spinEditGloss.EditValueChanged -= this.spinEditGloss_EditValueChanged;
                 ShowValue(measExt.Gloss, this.spinEditGloss);
+                this.spinEditGloss.EditValueChanged += this.spinEditGloss_EditValueChanged;
                 ShowValue(measExt.Graininess, this.textEditGraininess);
                 ISparkleValues svc;
                 // Each key fills the edits whose names end in the same number.
