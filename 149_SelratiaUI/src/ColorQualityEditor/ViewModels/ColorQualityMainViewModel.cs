@@ -736,14 +736,6 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
                                                   return false;
                                               }
 
-                                              if (AveragingMeasurementAssignmentViewModel.EditMode)
-                                              {
-                                                  // The old sequence is deleted before validation. If
-                                                  // validation below fails, the dialog stays open and
-                                                  // the sequence is already gone from the job.
-                                                  this.ColorQuality.JobSequences.DeleteItem(currentJobSequence);
-                                              }
-
                                               string reason;
                                               if (!AveragingMeasurementAssignmentViewModel.AreMeasurementsValid(message: out reason))
                                               {
@@ -753,6 +745,13 @@ namespace Selratia.Ui.ColorQualityEditor.ViewModels
                                                                ToastModel.ToastrTypeEnum.Error,
                                                                ToastModel.ToastrMessageTypeEnum.ToastWarning);
                                                   return false;
+                                              }
+
+                                              if (AveragingMeasurementAssignmentViewModel.EditMode)
+                                              {
+                                                  // The old sequence is deleted only once the measurements
+                                                  // are valid, so a failed validation or a cancel keeps it.
+                                                  this.ColorQuality.JobSequences.DeleteItem(currentJobSequence);
                                               }
 
                                               // Must run before the stop call, because stopping

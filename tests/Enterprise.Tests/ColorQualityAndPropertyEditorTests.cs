@@ -1,0 +1,89 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using Selratia.CustomProperties.Abstractions.PublishedLanguage;
+using Selratia.Domain.Abstractions.Tracking;
+using Selratia.Domain.Constants;
+using Selratia.Domain.DbEntities.CustomProperties;
+using Selratia.Domain.DbEntities.SystemManagement;
+using Selratia.Domain.DbEntities.UserAggregate;
+using Selratia.Domain.EntitySearchParameters;
+using Selratia.Domain.Interfaces.Factory;
+using Selratia.Domain.Interfaces.Persistence.Repositories;
+using SimpleInjector;
+using SimpleInjector.Lifestyles;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    /// <summary>
+    /// The colour quality editor's and the custom property editors' view models, built from the web UI's
+    /// container as WebUiTests builds it.
+    /// </summary>
+    [Collection("ServiceLocator")]
+    public class ColorQualityAndPropertyEditorTests
+    {
+        private static Container Build() =>
+            (Container)typeof(WebUiTests).GetMethod("Build", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+
+        private static Selratia.Ui.Main.ViewModels.MainViewModel OpenMain(Container container) =>
+            (Selratia.Ui.Main.ViewModels.MainViewModel)((Selratia.Ui.Main.App.MainApplicationModel)typeof(WebUiTests)
+                .GetMethod("OpenMainApplication", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { container }))
+                .DefaultWindowModel.RootViewModel;
+
+        /// <summary>The database's custom property types by table: none.</summary>
+        private sealed class NoPropertyTypesByTable : Selratia.Domain.Interfaces.Services.IPropertyTypeByTableCache
+        {
+            public Task<IReadOnlyDictionary<CustomPropertyEntityTypeEnum, Dictionary<string, CustomPropertyTypeReadOnlyModel>>> GetPropertyTypesByTableNameAsync(CancellationToken ct) =>
+                Task.FromResult<IReadOnlyDictionary<CustomPropertyEntityTypeEnum, Dictionary<string, CustomPropertyTypeReadOnlyModel>>>(
+                    new Dictionary<CustomPropertyEntityTypeEnum, Dictionary<string, CustomPropertyTypeReadOnlyModel>>());
+        }
+
+        [Fact]
+        public async Task SequenceReeditedWithAMissingNameIsKeptWhenTheDialogIsCancelled()
+        {
+            var container = Build();
+            container.Register<Microsoft.Extensions.Logging.ILogger<Selratia.ImportExportTools.Infrastructure.Cxf.CxF3Reader>, Selratia.LocalApp.ColibriDotNetLogger>(Lifestyle.Singleton);
+            container.Register<Selratia.Domain.Interfaces.Services.IPropertyTypeByTableCache, NoPropertyTypesByTable>(Lifestyle.Singleton);
+            using (AsyncScopedLifestyle.BeginScope(container))
+            {
+                var main = OpenMain(container);
+
+                // An industrial job with one target colour and one measured sequence, whose measurements must be named.
+                var job = container.GetInstance<IColorQualityFactory>().CreateEmpty(JobTypeEnum.Industrial);
+                var condition = container.GetInstance<IJobConditionFactory>().CreateWildcard(
+                    StdIlluminant.D65, StdObserver.TenDegree, new List<Selratia.Domain.DbEntities.ColorQualityAggregate.JobLimit>());
+                job.AddNewCondition(condition);
+                var sequences = container.GetInstance<IJobSequenceFactory>();
+                var colour = sequences.CreateArtificial(JobTypeEnum.Industrial, null, new Selratia.Computation.Colorimetry.Implementations.ColorCoordLabCh(50, 20, 30, 36.06, 56.31),
+                    Selratia.Domain.DbEntities.ColorQualityAggregate.Enums.ColorQualitySpectrumFormat.R3801036, condition, null);
+                job.SetTarget(container.GetInstance<IJobTargetFactory>().CreateTarget(JobTypeEnum.Industrial, null, colour.Measurements, condition));
+                var sequence = sequences.CreateSequence(JobTypeEnum.Industrial, null, job.Target, condition, job.Conditions,
+                    MeasurementClassification.Sample);
+                job.AddOrReplaceNewSequence(container.GetInstance<IColorQualityRepository>(), sequence, null);
+                job.Settings.TemplateData.SkipMeasurementPropertyWindow = false;
+                job.Settings.TemplateData.MeasurementNameMandatory = true;
+                foreach (var measurement in sequence.Measurements)
+                    measurement.Name = "";
+
+                var view = container.GetInstance<Selratia.Ui.ColorQualityEditor.ViewModels.ColorQualityMainViewModel>();
+                view.Init(job, out _);
+                Assert.True(await main.ForceSetCurrentViewModelAsync(view, CancellationToken.None));
+
+                // Re-edit the sequence: OK is refused for the missing name, then the user cancels.
+                await view.ReassignMeasurementsAsync(sequence);
+                var dialog = Assert.IsType<Selratia.Ui.Modal.ViewModels.ModalViewModel>(Assert.Single(main.ModalStackViewModel.ModalViewModels));
+                await dialog.ActionCommand.Execute();
+                Assert.Single(main.ModalStackViewModel.ModalViewModels);
+                await dialog.CancelActionCommand.Execute();
+
+                Assert.Empty(main.ModalStackViewModel.ModalViewModels);
+                Assert.Contains(sequence, job.JobSequences);
+            }
+        }
+    }
+}
