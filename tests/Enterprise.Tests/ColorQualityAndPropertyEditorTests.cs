@@ -85,5 +85,28 @@ namespace Enterprise.Tests
                 Assert.Contains(sequence, job.JobSequences);
             }
         }
+
+        [Fact]
+        public async Task IndustrialJobsTargetStepSetsUpTheTargetViewItUses()
+        {
+            var container = Build();
+            // As the desktop's ColibriMainBindings give it.
+            container.Register<Microsoft.Extensions.Logging.ILogger<Selratia.ImportExportTools.Infrastructure.Cxf.CxF3Reader>, Selratia.LocalApp.ColibriDotNetLogger>(Lifestyle.Singleton);
+            container.Register<Selratia.Domain.Interfaces.Services.IPropertyTypeByTableCache, NoPropertyTypesByTable>(Lifestyle.Singleton);
+            using (AsyncScopedLifestyle.BeginScope(container))
+            {
+                var job = container.GetInstance<IColorQualityFactory>().CreateEmpty(JobTypeEnum.Industrial);
+                job.AddNewCondition(container.GetInstance<IJobConditionFactory>().CreateWildcard(
+                    StdIlluminant.D65, StdObserver.TenDegree, new List<Selratia.Domain.DbEntities.ColorQualityAggregate.JobLimit>()));
+
+                var step = container.GetInstance<Selratia.Ui.ColorQualityEditor.ViewModels.Wizard.ColorQualityWizardTargetViewModel>();
+                await step.InitializeAsync(job);
+
+                Assert.IsType<Selratia.Ui.Widgets.SingleAndMultiTargetSelection.ViewModels.SingleAndMultiTargetSelectionWithAveragingViewModel>(step.TargetSelectionViewModel);
+                // Leaving the step writes the target view's state into the job.
+                await step.OnExitStepAsync();
+                Assert.NotNull(job.Target);
+            }
+        }
     }
 }

@@ -72,12 +72,12 @@ public class ColorQualityWizardTargetViewModel : ColibriViewModel, IColorQuality
         this.ColorQuality = newColorQuality ?? throw new ArgumentNullException(nameof(newColorQuality));
 
         switch (this.ColorQuality.JobTypeEnum) {
-            case JobTypeEnum.Industrial:
             case JobTypeEnum.Cmyk:
                 this.CreateTargetIfNeeded();
                 this.SelectByJobType();
                 await this.stripChartDefinitionViewModel.InitializeAsync();
                 break;
+            case JobTypeEnum.Industrial:
             case JobTypeEnum.SingleMultiColor:
             case JobTypeEnum.Multi:
             case JobTypeEnum.Unknown:
@@ -172,8 +172,7 @@ public class ColorQualityWizardTargetViewModel : ColibriViewModel, IColorQuality
     }
 
     /// <summary>
-    /// Industrial jobs go to the single and multi target view, although InitializeAsync sets up the
-    /// strip chart view for them.
+    /// Industrial jobs go to the single and multi target view, which InitializeAsync sets up for them.
     /// </summary>
     private ITargetDefinitionViewModel TryGetViewModelFieldByJobType() {
         if (this.ColorQuality?.JobType == null) {
