@@ -108,5 +108,24 @@ namespace Enterprise.Tests
                 Assert.NotNull(job.Target);
             }
         }
+
+        [Fact]
+        public void LookupPropertyIsShownInViewModeWithItsStoredValue()
+        {
+            var container = Build();
+            using (AsyncScopedLifestyle.BeginScope(container))
+            {
+                var type = container.GetInstance<IPropertyTypeFactory>().Create("LOT", new List<CustomPropertiesType> { CustomPropertiesType.SAMPLE },
+                    PropertyDataType.LookupEnum, "", "", ".*", "Lot", 0, false, false, null, "", "");
+
+                // A sample's lookup property that has no value yet, shown read-only.
+                var property = container.GetInstance<Selratia.Ui.CustomProperties.ViewModels.CustomPropertyViewModel>();
+                property.Property = new Selratia.Domain.Search.SearchCustomProperty(type.ToReadOnly(null, null), "", false);
+
+                var view = Assert.IsType<Selratia.Ui.CustomProperties.ViewModels.PropertyTypes.ViewLookupEnumPropertyViewModel>(property.PropertyViewModel);
+                Assert.Equal("", view.DisplayValue);
+                Assert.False(view.Restricted);
+            }
+        }
     }
 }

@@ -20,6 +20,8 @@ namespace Selratia.Ui.CustomProperties.ViewModels.PropertyTypes
 
         public ViewLookupEnumPropertyViewModel(SearchCustomProperty property) : base(property)
         {
+            customPropertyBizService = Domain.Abstractions.Factory.ServiceLocator.ObjectFactory.Create<ICustomPropertyBizService>();
+            customPropertyEnumBizService = Domain.Abstractions.Factory.ServiceLocator.ObjectFactory.Create<ICustomPropertyEnumBizService>();
             // Blocks the constructor until the async search finishes, and keeps only the first
             // match for the stored value.
             var customPropertyEnumeration = System.Threading.Tasks.Task.Run(() =>
