@@ -127,5 +127,120 @@ namespace Enterprise.Tests
                 Assert.False(view.Restricted);
             }
         }
+
+        /// <summary>A table held in memory (SQL Server is not here): rows by Oid; filtered reads as the lookups below need them.</summary>
+        private class Rows<T> : IRepository<T> where T : ModelBase
+        {
+            public readonly ConcurrentDictionary<Guid, T> All = new ConcurrentDictionary<Guid, T>();
+            public T GetSingle(Guid id, CancellationToken ct) => All.TryGetValue(id, out var row) ? row : null;
+            public Task<T> GetSingleAsync(Guid id, CancellationToken ct) => Task.FromResult(GetSingle(id, ct));
+            public IList<T> GetAll(CancellationToken ct) => All.Values.ToList();
+            public Task<IList<T>> GetAllAsync(CancellationToken ct) => Task.FromResult(GetAll(ct));
+            public int Save(T entity, CancellationToken ct)
+            {
+                All[entity.Oid] = entity;
+                return 1;
+            }
+            public Task<int> SaveAsync(T entity, CancellationToken ct) => Task.FromResult(Save(entity, ct));
+            public int Save(IList<T> entities, CancellationToken ct) => entities.Sum(e => Save(e, ct));
+            public Task<int> SaveAsync(IList<T> entities, CancellationToken ct) => Task.FromResult(Save(entities, ct));
+            public int Count(FilterSet filterSet, CancellationToken ct) => throw new NotSupportedException();
+            public Task<int> CountAsync(FilterSet filterSet, CancellationToken ct) => throw new NotSupportedException();
+        }
+
+        private sealed class PropertyTypes : Rows<PropertyType>, IPropertyTypeRepository
+        {
+            public IList<PropertyType> GetByFilter(PropertyTypeFilterSet f, CancellationToken ct) => throw new NotSupportedException();
+            public Task<IList<PropertyType>> GetByFilterAsync(PropertyTypeFilterSet f, CancellationToken ct) => throw new NotSupportedException();
+            public int Count(PropertyTypeFilterSet f, CancellationToken ct) => throw new NotSupportedException();
+            public Task<int> CountAsync(PropertyTypeFilterSet f, CancellationToken ct) => throw new NotSupportedException();
+        }
+
+        private sealed class Translations : Rows<Translation>, ITranslationRepository
+        {
+            public IList<Translation> GetByFilter(TranslationFilterSet f, CancellationToken ct) => All.Values.Where(t => f.PropertyTypeIds.Contains(t.TranslationKey)).ToList();
+            public Task<IList<Translation>> GetByFilterAsync(TranslationFilterSet f, CancellationToken ct) => Task.FromResult(GetByFilter(f, ct));
+            public int Count(TranslationFilterSet f, CancellationToken ct) => throw new NotSupportedException();
+            public Task<int> CountAsync(TranslationFilterSet f, CancellationToken ct) => throw new NotSupportedException();
+        }
+
+        private sealed class EnumerationTranslations : Rows<PropertyEnumerationTranslation>, IPropertyEnumerationTranslationRepository
+        {
+            public IList<PropertyEnumerationTranslation> GetByFilter(PropertyEnumerationTranslationFilterSet f, CancellationToken ct) => throw new NotSupportedException();
+            public Task<IList<PropertyEnumerationTranslation>> GetByFilterAsync(PropertyEnumerationTranslationFilterSet f, CancellationToken ct) => throw new NotSupportedException();
+            public int Count(PropertyEnumerationTranslationFilterSet f, CancellationToken ct) => throw new NotSupportedException();
+            public Task<int> CountAsync(PropertyEnumerationTranslationFilterSet f, CancellationToken ct) => throw new NotSupportedException();
+        }
+
+        private sealed class UserGroups : Rows<ColibriUserGroup>, IColibriUserGroupRepository
+        {
+            public IList<ColibriUserGroup> GetByFilter(ColibriUserGroupFilterSet f, CancellationToken ct) => throw new NotSupportedException();
+            public Task<IList<ColibriUserGroup>> GetByFilterAsync(ColibriUserGroupFilterSet f, CancellationToken ct) => throw new NotSupportedException();
+            public int Count(ColibriUserGroupFilterSet f, CancellationToken ct) => throw new NotSupportedException();
+            public Task<int> CountAsync(ColibriUserGroupFilterSet f, CancellationToken ct) => throw new NotSupportedException();
+        }
+
+        private sealed class PropertyTypeUserGroups : Rows<PropertyTypeUserGroup>, IPropertyTypeUserGroupRepository
+        {
+            // No type has user groups here.
+            public IList<PropertyTypeUserGroup> GetByFilter(PropertyTypeUserGroupFilterSet f, CancellationToken ct) => new List<PropertyTypeUserGroup>();
+            public Task<IList<PropertyTypeUserGroup>> GetByFilterAsync(PropertyTypeUserGroupFilterSet f, CancellationToken ct) => Task.FromResult(GetByFilter(f, ct));
+        }
+
+        private sealed class EnumerationUserGroups : Rows<PropertyEnumerationUserGroup>, IPropertyEnumerationUserGroupRepository
+        {
+            public IList<PropertyEnumerationUserGroup> GetByFilter(PropertyEnumerationUserGroupFilterSet f, CancellationToken ct) => new List<PropertyEnumerationUserGroup>();
+            public Task<IList<PropertyEnumerationUserGroup>> GetByFilterAsync(PropertyEnumerationUserGroupFilterSet f, CancellationToken ct) => Task.FromResult(GetByFilter(f, ct));
+        }
+
+        private sealed class SettingsRows : Rows<Selratia.Domain.DbEntities.Settings.Settings>, ISettingsRepository
+        {
+            public IList<Selratia.Domain.DbEntities.Settings.Settings> GetByFilter(SettingsFilterSet f, CancellationToken ct) => throw new NotSupportedException();
+            public Task<IList<Selratia.Domain.DbEntities.Settings.Settings>> GetByFilterAsync(SettingsFilterSet f, CancellationToken ct) => throw new NotSupportedException();
+            public int Count(SettingsFilterSet f, CancellationToken ct) => throw new NotSupportedException();
+            public Task<int> CountAsync(SettingsFilterSet f, CancellationToken ct) => throw new NotSupportedException();
+        }
+
+        [Fact]
+        public async Task ClonedPropertyTypeKeepsTheOriginalsTranslationsUnderTheIdItIsSavedWith()
+        {
+            var container = Build();
+            var types = new PropertyTypes();
+            var translations = new Translations();
+            container.Register<IPropertyTypeRepository>(() => types, Lifestyle.Singleton);
+            container.Register<ITranslationRepository>(() => translations, Lifestyle.Singleton);
+            container.Register<IPropertyEnumerationTranslationRepository>(() => new EnumerationTranslations(), Lifestyle.Singleton);
+            container.Register<IColibriUserGroupRepository>(() => new UserGroups(), Lifestyle.Singleton);
+            container.Register<IPropertyTypeUserGroupRepository>(() => new PropertyTypeUserGroups(), Lifestyle.Singleton);
+            container.Register<IPropertyEnumerationUserGroupRepository>(() => new EnumerationUserGroups(), Lifestyle.Singleton);
+            container.Register<ISettingsRepository>(() => new SettingsRows(), Lifestyle.Singleton);
+            using (AsyncScopedLifestyle.BeginScope(container))
+            {
+                var main = OpenMain(container);
+
+                // A stored text type "BATCH" with its German label.
+                var original = container.GetInstance<IPropertyTypeFactory>().Create("BATCH", new List<CustomPropertiesType> { CustomPropertiesType.SAMPLE },
+                    PropertyDataType.Text, "", "", ".*", "Batch", 0, false, false, null, "", "");
+                types.Save(original, CancellationToken.None);
+                translations.Save(new Translation { Oid = Guid.NewGuid(), TranslationKey = "BATCH", LanguageCode = "de", TranslationText = "Charge" }, CancellationToken.None);
+
+                var editor = container.GetInstance<Selratia.Ui.CustomPropertyEditor.ViewModels.CustomPropertyEditorBaseViewModel>();
+                await editor.InitAsync();
+                Assert.True(await main.ForceSetCurrentViewModelAsync(editor, CancellationToken.None));
+                editor.CurrentPropertyTypeOid = original.Oid;
+
+                // Clone opens the type dialog; the user names the copy and presses OK.
+                await editor.CloneCurrentPropertyTypeAsync();
+                var dialog = Assert.IsType<Selratia.Ui.Modal.ViewModels.ModalViewModel>(Assert.Single(main.ModalStackViewModel.ModalViewModels));
+                editor.EditPropertyTypeViewModel.PropertyType.PropertyTypeId = "BATCH2";
+                await dialog.ActionCommand.Execute();
+
+                Assert.Empty(main.ModalStackViewModel.ModalViewModels);
+                Assert.Contains(types.All.Values, t => t.PropertyTypeId == "BATCH2");
+                var copied = Assert.Single(translations.All.Values, t => t.TranslationKey != "BATCH");
+                Assert.Equal("BATCH2", copied.TranslationKey);
+                Assert.Equal("Charge", copied.TranslationText);
+            }
+        }
     }
 }

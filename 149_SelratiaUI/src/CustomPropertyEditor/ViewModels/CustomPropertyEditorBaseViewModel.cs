@@ -76,6 +76,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
         private EditPropertyTypeViewModel? editPropertyTypeViewModel;
         private EditPropertyTranslationViewModel? editPropertyTranslationViewModel;
         private string? settingsTitle;
+        private List<Translation>? clonedTranslations;
         private readonly SelratiaCancellationTokenSource selratiaCancellationTokenSource;
         /// <summary>
         /// Initializes a new instance of the <see cref="CustomPropertyEditorBaseViewModel"/> class.
@@ -642,8 +643,8 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
 
         /// <summary>
         /// Builds a new type from a copy of the selected type's fields and opens it in the editor.
-        /// The translations of the original are copied with new ids and saved at once, under the
-        /// new PropertyTypeId, while the editor dialog is still open.
+        /// The translations of the original are copied with new ids and saved with the new type,
+        /// under the PropertyTypeId it is saved with.
         /// </summary>
         public async Task<bool> CloneCurrentPropertyTypeAsync()
         {
@@ -693,14 +694,14 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
                 var translation = new Translation();
                 translation.Oid = Guid.NewGuid();
                 translation.LanguageCode = originalTranslation.LanguageCode;
-                // The key is taken from the new type, so these translations belong to the clone
-                // and not to the original.
+                // The key is taken from the new type when it is saved, so these translations
+                // belong to the clone and not to the original.
                 translation.TranslationKey = newPropertyType.PropertyTypeId;
                 translation.TranslationText = originalTranslation.TranslationText;
                 translations.Add(translation);
             }
 
-            await this.translationRepository.SaveAsync(translations, this.CancellationTokenSource.Token).ConfigureAwait(false);
+            this.clonedTranslations = translations;
             await this.propertyEnumerationTranslationRepository.SaveAsync(newPropertyEnumerationTranslations, this.CancellationTokenSource.Token).ConfigureAwait(false);
 
             return true;
@@ -917,6 +918,13 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
 
                 var res = await this.propertyTypeRepository.SaveAsync(editedPropertyType, this.CancellationTokenSource.Token).ConfigureAwait(false);
                 this.logger.DebugFormat("Saving of edited property type affected {0} row(s).", res);
+                if (this.clonedTranslations != null)
+                {
+                    this.clonedTranslations.ForEach(t => t.TranslationKey = editedPropertyType.PropertyTypeId);
+                    await this.translationRepository.SaveAsync(this.clonedTranslations, this.CancellationTokenSource.Token).ConfigureAwait(false);
+                    this.clonedTranslations = null;
+                }
+
                 // The reload clears the selection, so the edited type is selected again
                 // afterwards. This also works for a new type, whose Oid is only known here.
                 var success = await this.LoadPropertyTypesAsync().ConfigureAwait(false);
@@ -953,6 +961,7 @@ namespace Selratia.Ui.CustomPropertyEditor.ViewModels
         public void CancelEditedPropertyType()
         {
             this.EditPropertyTypeViewModel.PropertyType = null;
+            this.clonedTranslations = null;
         }
 
         /// <summary>
