@@ -99,8 +99,10 @@ public class PushRecipeAndDirectlyAssignUiService
         else if (mainViewModel == null)
         {
             // SendToPosAsyncFromClassic passes no main view model, so there is no window to show
-            // the product template selection in, and nothing is pushed.
-            logger.Debug("No MainViewModel available to show the product template selection.");
+            // the product template selection in: nothing is pushed, and the user is told so.
+            logger.Error("No MainViewModel available to show the product template selection.");
+            toastProvider?.CreateToastr(LiteralsResx.ERROR, LiteralsResx.ERROR, ToastrTypeEnum.ErrorMessage,
+                ToastrMessageTypeEnum.ImportantMessage, null);
         }
         else
         {
