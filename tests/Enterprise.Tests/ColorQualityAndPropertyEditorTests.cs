@@ -49,9 +49,14 @@ namespace Enterprise.Tests
             var container = Build();
             container.Register<Microsoft.Extensions.Logging.ILogger<Selratia.ImportExportTools.Infrastructure.Cxf.CxF3Reader>, Selratia.LocalApp.ColibriDotNetLogger>(Lifestyle.Singleton);
             container.Register<Selratia.Domain.Interfaces.Services.IPropertyTypeByTableCache, NoPropertyTypesByTable>(Lifestyle.Singleton);
+            // A measurement names itself through the service that the first object factory of the run gave it; this container's is used here.
+            var namingService = typeof(Selratia.Domain.DbEntities.ColorQualityAggregate.JobMeasurement).GetField("ColorQualityService", BindingFlags.NonPublic | BindingFlags.Static);
+            var namingServiceBefore = namingService.GetValue(null);
             using (AsyncScopedLifestyle.BeginScope(container))
+            try
             {
                 var main = OpenMain(container);
+                namingService.SetValue(null, container.GetInstance<Selratia.Domain.Interfaces.Services.Job.IColorQualityService>());
 
                 // An industrial job with one target colour and one measured sequence, whose measurements must be named.
                 var job = container.GetInstance<IColorQualityFactory>().CreateEmpty(JobTypeEnum.Industrial);
@@ -83,6 +88,10 @@ namespace Enterprise.Tests
 
                 Assert.Empty(main.ModalStackViewModel.ModalViewModels);
                 Assert.Contains(sequence, job.JobSequences);
+            }
+            finally
+            {
+                namingService.SetValue(null, namingServiceBefore);
             }
         }
 
