@@ -51,11 +51,12 @@ namespace Enterprise.Tests
             container.Register<Selratia.Domain.Interfaces.Services.IPropertyTypeByTableCache, NoPropertyTypesByTable>(Lifestyle.Singleton);
             // A measurement names itself through the service that the first object factory of the run gave it; this container's is used here.
             var namingService = typeof(Selratia.Domain.DbEntities.ColorQualityAggregate.JobMeasurement).GetField("ColorQualityService", BindingFlags.NonPublic | BindingFlags.Static);
-            var namingServiceBefore = namingService.GetValue(null);
+            object namingServiceBefore = null;
             using (AsyncScopedLifestyle.BeginScope(container))
             try
             {
                 var main = OpenMain(container);
+                namingServiceBefore = namingService.GetValue(null);
                 namingService.SetValue(null, container.GetInstance<Selratia.Domain.Interfaces.Services.Job.IColorQualityService>());
 
                 // An industrial job with one target colour and one measured sequence, whose measurements must be named.
