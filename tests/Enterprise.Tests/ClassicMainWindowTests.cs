@@ -181,6 +181,7 @@ public sealed class DesktopDomainClassicJobs : MarshalByRefObject
 
     private static readonly System.Collections.Concurrent.BlockingCollection<Action> work = new System.Collections.Concurrent.BlockingCollection<Action>();
     private static Thread uiThread;
+    private static volatile bool stopped;
     private static Selratia.Framework.DependencyInjection.IObjectFactory factory;
     private static Exception startFailure;
 
@@ -227,6 +228,8 @@ public sealed class DesktopDomainClassicJobs : MarshalByRefObject
         work.Add(() =>
         {
             foreach (var form in Application.OpenForms.Cast<Form>().ToList()) form.Dispose();
+            // The UI thread then ends, so that no thread is left inside Windows Forms when the domain unloads.
+            stopped = true;
             done.Set();
         });
         done.Wait(TimeSpan.FromSeconds(30));
@@ -242,7 +245,7 @@ public sealed class DesktopDomainClassicJobs : MarshalByRefObject
         {
             startFailure = ex;
         }
-        while (true)
+        while (!stopped)
         {
             if (work.TryTake(out var job, 20)) job();
             else Application.DoEvents();
