@@ -27,13 +27,10 @@ namespace Enterprise.Tests
     [Collection("ServiceLocator")]
     public class ColorQualityAndPropertyEditorTests
     {
-        private static Container Build() =>
-            (Container)typeof(WebUiTests).GetMethod("Build", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+        private static Container Build() => WebUiTests.Build();
 
         private static Selratia.Ui.Main.ViewModels.MainViewModel OpenMain(Container container) =>
-            (Selratia.Ui.Main.ViewModels.MainViewModel)((Selratia.Ui.Main.App.MainApplicationModel)typeof(WebUiTests)
-                .GetMethod("OpenMainApplication", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { container }))
-                .DefaultWindowModel.RootViewModel;
+            (Selratia.Ui.Main.ViewModels.MainViewModel)WebUiTests.OpenMainApplication(container).DefaultWindowModel.RootViewModel;
 
         /// <summary>The database's custom property types by table: none.</summary>
         private sealed class NoPropertyTypesByTable : Selratia.Domain.Interfaces.Services.IPropertyTypeByTableCache

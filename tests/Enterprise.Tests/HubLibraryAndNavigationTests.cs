@@ -41,116 +41,19 @@ namespace Enterprise.Tests
 {
     /// <summary>
     /// The hub push, the library's brand search and the main window's navigation and info messages, built as
-    /// WebUiTests builds the web UI (its container and main application, copied here).
+    /// WebUiTests builds the web UI (its container and main application).
     /// </summary>
     [Collection("ServiceLocator")]
     public class HubLibraryAndNavigationTests
     {
-        /// <summary>
-        /// The service parts' bindings as the desktop's SimpleInjectorContainerFactory binds them, and the web UI's
-        /// UiBindings on top.
-        /// </summary>
-        private static Container Build()
-        {
-            Container container = null;
-            ColibriDependencyInjection.Build()
-                .UseSimpleInjector(c =>
-                    {
-                        c.Options.PropertySelectionBehavior =
-                            new PropertySelectionBehavior<Selratia.Domain.Constants.DInjectAttribute>();
-                        c.Options.ConstructorResolutionBehavior =
-                            new UseInjectionAttributeConstructorResolutionBehaviour<Selratia.Domain.Constants.DInjectAttribute>(
-                                c.Options.ConstructorResolutionBehavior);
-                        c.Options.ResolveUnregisteredConcreteTypes = true;
-                        c.Options.EnableAutoVerification = false;
-                        c.Options.AllowOverridingRegistrations = true;
-                        c.Options.DefaultScopedLifestyle = new AsyncScopedLifestyle();
-                        container = c;
-                    },
-                    s => { s.SessionLifeStyle = Lifestyle.Scoped; })
-                .Bind<Selratia.Auth.Infrastructure.IocBindings.AuthBindings>()
-                .Bind<Selratia.Auth.EfCore.Infrastructure.IocBindings.AuthEfCoreBindings>()
-                .Bind(new Selratia.Auth.AspNetCore.Infrastructure.DependencyInjection.AuthAspNetCoreBindings(null, null))
-                .Bind<Selratia.Domain.DomainBindings>()
-                .Bind<ServiceBindings>()
-                .Bind<Selratia.Services.Hub.HubBindings>()
-                .Bind<ServiceLegacyBindings>()
-                .Bind<ServiceLegacyWindowsBindings>()
-                .Bind<RootServiceBindings>()
-                .Bind<Selratia.Services.Pdf.ServicePdfBindings>()
-                .Bind<Selratia.Services.ReportConverter.ServiceReportConverterBindings>()
-                .Bind<Selratia.Services.SpectroAbstraction.ServicesSpectroAbstractionBindings>()
-                .Bind<Selratia.Biz.BizBindings>()
-                .Bind<Selratia.ImportExportTools.Infrastructure.IocBindings.ImportExportBindings>()
-                .Bind<LocalLicensingBindings>()
-                .Bind<Selratia.Computation.ComputationBindings>()
-                .Bind<Selratia.Computation.Matching.ComputationMatchingBindings>()
-                .Bind<Selratia.Computation.Matching.ComputationMatchingLoggingBindings>()
-                .Bind<Selratia.Persistence.PersistenceBindings>()
-                .Bind<Selratia.Persistence.WinForms.Windows.PersistenceWinFormsBindings>()
-                .Bind<Selratia.Root.Persistence.SimpleInjector.DiBindings.RootPersistenceBindingsForRichClient>()
-                .Bind<Selratia.Library.Backend.LibraryBackendBindings>()
-                .Bind<C5.C5Bindings>()
-                .Bind<Selratia.C7Bindings>()
-                .Bind<C15.C15Bindings>()
-                .Bind<C15.Windows.C15WindowsBindings>()
-                .Bind<Selratia.C1Bindings>()
-                .Bind<Selratia.Services.Legacy.PowerBiBindings>()
-                .Bind<Selratia.Biz.LocalSettings.BizLocalSettingsBindings>()
-                .Bind<Selratia.Biz.Diagnostics.Windows.BizDiagnosticsWindowsBindings>()
-                .Bind<CIELab3D.ConvexHull.CieLab3DConvexHullBindings>()
-                .Bind<Selratia.Domain.WinForms.Windows.DomainWinFormsWindowsBindings>()
-                .Bind<LocalAppBindings>()
-                .Bind<PwiClientBindings>()
-                .Bind<ConfigurationBindings>()
-                .Bind<UiBindings>()
-                .Complete();
-            RootServiceBindingsStatic.DoServiceBindingsLogger(container, ConfigurationBindings.Configuration, Lifestyle.Scoped);
-            // What the desktop's ColibriMainBindings register for the desktop's app type and user state.
-            container.Register<Selratia.Startup.Common.Abstractions.IAppType>(() => Selratia.Startup.Common.AppType.Colibri);
-            container.Register<Selratia.Domain.Interfaces.Biz.AppState.IApplication, Selratia.Biz.AppState.Application.ApplicationRichClient>(Lifestyle.Singleton);
-            container.Register<Selratia.Domain.Interfaces.Biz.AppState.IUserState, Selratia.Biz.AppState.UserStateLocale>(Lifestyle.Singleton);
-            container.Register<Selratia.Services.SettingsServer.ISettingsServiceClientService, Selratia.Services.SettingsServer.RichClientSettingsServiceClientService>(Lifestyle.Singleton);
-            container.Register<Selratia.Domain.Interfaces.Biz.AppState.IColibriClaimsPrincipalProvider, Selratia.Services.Legacy.Auth.ColibriRichClientClaimsPrincipalProvider>(Lifestyle.Singleton);
-            container.Register<System.Net.Http.IHttpClientFactory, Selratia.Services.Http.StaticHttpClientFactory>(Lifestyle.Singleton);
-            container.Register<Selratia.Domain.Interfaces.Persistence.IUserDbConnection, Selratia.Biz.AppState.Connection.UserDbConnectionRichClient>(Lifestyle.Singleton);
-            container.Register<Selratia.Auth.Abstractions.ExternalApiV1.Interfaces.IColibriPlatformProvider, Selratia.Services.Legacy.Auth.RichClientColibriPlatformProvider>(Lifestyle.Singleton);
-            container.Register<Selratia.Auth.Abstractions.ExternalApiV1.Interfaces.IDbConnectionProvider, RichClientDbConnectionProvider>(Lifestyle.Singleton);
-            // The classic client's C1WindowsBindings hand out the WinForms main form's controller (it is not
-            // built); the web UI's own DummyMainController takes its place where no navigation call is made.
-            container.Register<Selratia.Domain.Interfaces.Ui.IMainControllerPoco, Selratia.Ui.Main.DummyMainController>();
-            return container;
-        }
-
-        /// <summary>The desktop's private RichClientDbConnectionProvider, line for line: the read-only connection's string.</summary>
-        private sealed class RichClientDbConnectionProvider : Selratia.Auth.Abstractions.ExternalApiV1.Interfaces.IDbConnectionProvider
-        {
-            private readonly IObjectFactory objectFactory;
-            public RichClientDbConnectionProvider(IObjectFactory objectFactory) => this.objectFactory = objectFactory;
-            public Task<string> GetConnectionStringAsync(CancellationToken ct = default) =>
-                Task.FromResult(objectFactory.Create<Selratia.Domain.Interfaces.Persistence.IUserDbConnection>().ReadonlyColibriDbConnection.ConnectionString);
-        }
-
-        /// <summary>
-        /// The desktop's main application model as MainApplicationModelFactory builds it. The desktop's
-        /// LocalMeasurementApiV1 (the spectrometer bridge) is not used here; the local app's measurement API
-        /// without a device takes its place, as the calculation worker binds it.
-        /// </summary>
-        private static Selratia.Ui.Main.App.MainApplicationModel OpenMainApplication(Container container)
-        {
-            container.Register<Selratia.Domain.SpectroAbstraction.Interfaces.IMeasurementApiV1, DummyMeasurementApiV1>(Lifestyle.Singleton);
-            container.Register<Selratia.Ui.Interfaces.IMeasurementsViewModel, Selratia.Ui.Measurements.ViewModels.LocalMeasurementsViewModel>();
-            return container.GetInstance<Selratia.Ui.Main.MainApplicationModelFactory>().CreateApplicationModel();
-        }
-
 
         [Fact]
         public void MarkingACommandWhoseMenuEntryIsHiddenLeavesTheMenuAlone()
         {
-            var container = Build();
+            var container = WebUiTests.Build();
             using (AsyncScopedLifestyle.BeginScope(container))
             {
-                var main = (MainViewModel)OpenMainApplication(container).DefaultWindowModel.RootViewModel;
+                var main = (MainViewModel)WebUiTests.OpenMainApplication(container).DefaultWindowModel.RootViewModel;
                 // Nobody is signed in: the menu is built without permissions, so the editor's entry is hidden.
                 main.NavigationBarViewModel.InitMainMenu(main);
                 // The menu loads the user's shortcuts in the background; let them finish (or fail) first.
@@ -175,7 +78,7 @@ namespace Enterprise.Tests
         [Fact]
         public void BrandSearchTakesTheCmcToleranceEnteredInThePicker()
         {
-            var container = Build();
+            var container = WebUiTests.Build();
             container.Register<ISearchBizService>(() => new NoCustomProperties(), Lifestyle.Singleton);
             // The desktop's ColibriMainBindings give the picker's CxF3 reader a logger; a null one stands in here.
             container.Register<Microsoft.Extensions.Logging.ILogger<CxF3Reader>>(() => Microsoft.Extensions.Logging.Abstractions.NullLogger<CxF3Reader>.Instance, Lifestyle.Singleton);
@@ -250,7 +153,7 @@ namespace Enterprise.Tests
         [Fact]
         public async Task ClassicSendOfARecipeWhoseProductCannotBeGuessedDoesNotThrow()
         {
-            var container = Build();
+            var container = WebUiTests.Build();
             using (AsyncScopedLifestyle.BeginScope(container))
             {
                 var logger = container.GetInstance<IColibriLoggerSingleton>();

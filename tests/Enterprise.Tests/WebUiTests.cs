@@ -67,7 +67,7 @@ namespace Enterprise.Tests
         /// The service parts' bindings as the desktop's SimpleInjectorContainerFactory binds them, and the web UI's
         /// UiBindings on top.
         /// </summary>
-        private static Container Build()
+        internal static Container Build()
         {
             Container container = null;
             ColibriDependencyInjection.Build()
@@ -158,7 +158,7 @@ namespace Enterprise.Tests
         /// LocalMeasurementApiV1 (the spectrometer bridge) is not used here; the local app's measurement API
         /// without a device takes its place, as the calculation worker binds it.
         /// </summary>
-        private static Selratia.Ui.Main.App.MainApplicationModel OpenMainApplication(Container container)
+        internal static Selratia.Ui.Main.App.MainApplicationModel OpenMainApplication(Container container)
         {
             container.Register<Selratia.Domain.SpectroAbstraction.Interfaces.IMeasurementApiV1, DummyMeasurementApiV1>(Lifestyle.Singleton);
             container.Register<Selratia.Ui.Interfaces.IMeasurementsViewModel, Selratia.Ui.Measurements.ViewModels.LocalMeasurementsViewModel>();
